@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+
+namespace NorbeRex.Lun11Mod9.UI.View
+{
+    /// <summary>
+    /// Interaction logic for CrowVideoView.xaml
+    /// </summary>
+    public partial class CrowVideoView : UserControl
+    {
+        public CrowVideoView()
+        {
+            InitializeComponent();
+        }
+
+    }
+}

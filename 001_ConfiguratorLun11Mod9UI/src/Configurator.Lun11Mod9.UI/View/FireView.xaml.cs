@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace NorbeRex.Lun11Mod9.UI.View
+{
+    public partial class FireView : UserControl
+    {
+        public FireView()
+        {
+            InitializeComponent();
+        }
+    }
+}

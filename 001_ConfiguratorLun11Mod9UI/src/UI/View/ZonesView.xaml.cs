@@ -1,0 +1,21 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+using NorbeRex.Lun11Mod9.UI.ViewModel;
+
+namespace NorbeRex.Lun11Mod9.UI.View
+{
+    /// <summary>
+    /// Логика взаимодействия для ZonesView.xaml
+    /// </summary>
+    public partial class ZonesView : UserControl
+    {
+        public ZonesView()
+        {
+            InitializeComponent();
+        }
+
+        private void lstZones_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
+    }
+}

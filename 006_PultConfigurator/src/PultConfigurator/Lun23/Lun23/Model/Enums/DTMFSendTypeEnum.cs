@@ -1,0 +1,9 @@
+namespace NorbeRex.Lun23.Model.Enums
+{
+    public enum DTMFSendTypeEnum
+    {
+        BaseSend,
+        AutoSend,
+        ModemSend
+    }
+}

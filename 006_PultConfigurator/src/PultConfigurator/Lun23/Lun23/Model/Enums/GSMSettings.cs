@@ -1,0 +1,13 @@
+using System;
+
+namespace NorbeRex.Lun23.Model.Enums
+{
+    [Flags]
+    public enum GSMSettings : byte
+    {
+        Enable = 1,
+        Roaming = 2,
+        SendModemReboot = 4,
+        AutoReturnToMainSim = 8,
+    }
+}

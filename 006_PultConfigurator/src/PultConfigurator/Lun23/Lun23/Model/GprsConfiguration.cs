@@ -1,0 +1,18 @@
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun23.Model
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct GprsConfiguration
+    {
+        public ApnSettings Apn;
+
+        public uint TestTimeout;
+
+        public byte ConfirmationTimeout;
+
+        public byte AttemptCount;
+
+        public byte WorkSettings;
+    }
+}

@@ -1,0 +1,15 @@
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun23.Model
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct ZoneConfiguration
+    {
+        public byte ZoneType;
+
+        public byte Group;
+
+        public Line Line;
+    }
+
+}

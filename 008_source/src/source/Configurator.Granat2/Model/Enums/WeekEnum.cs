@@ -1,0 +1,11 @@
+namespace NorbeRex.Granat2.Model.Enums
+{
+    public enum WeekEnum
+    {
+        First = 0,
+        Second,
+        Third,
+        Fourth,
+        Last
+    }
+}

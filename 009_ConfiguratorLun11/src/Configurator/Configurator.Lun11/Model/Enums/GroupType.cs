@@ -1,0 +1,29 @@
+namespace NorbeRex.Lun11.Model.Enums
+{
+    /// <summary>
+    /// Тип группы
+    /// </summary>
+    public enum GroupType : byte
+    {
+        /// <summary>
+        /// Неиспользуемая
+        /// </summary>
+        Unused,
+        /// <summary>
+        /// Обычная
+        /// </summary>
+        Usual,
+        /// <summary>
+        /// ИЛИ
+        /// </summary>
+        OR,
+        /// <summary>
+        /// И
+        /// </summary>
+        AND,
+        /// <summary>
+        /// ГРИФ
+        /// </summary>
+        Grif
+    }
+}

@@ -1,0 +1,39 @@
+using System.Collections.Generic;
+using Configurator.CommonViewModel;
+using NorbeRex.Lun11.Model;
+
+namespace NorbeRex.Lun11.ViewModel
+{
+    public class DecoratorViewModelBase : ViewModelBase
+    {
+        protected readonly BaseLun11ConfigurationProxy _model;
+        public Dictionary<int, int[]> ExtendersVsAdresSensorMapping = new Dictionary<int, int[]>()
+        {
+            { 1, new[] {   1,    2,    3,     4} },
+            { 2, new[] {   4,    5,    6,     7} },
+            { 3, new[] {   7,    8,    9,    10} },
+            { 4, new[] {  11,   12,   13,    14} },
+            { 5, new[] {  14,   15,   16,    17} },
+            { 6, new[] {  17,   18,   19,    20} },
+            { 7, new[] {  21,   22,   23,    24} },
+            { 8, new[] {  24,   25,   26,    27} },
+            { 9, new[] {  27,   28,   29,    30} },
+            { 10, new[] { 31} }
+        };
+
+        public DecoratorViewModelBase()
+        {}
+
+        protected DecoratorViewModelBase(string displayName) : base(displayName)
+        {}
+        protected DecoratorViewModelBase(BaseLun11ConfigurationProxy model) : base(string.Empty)
+        {
+            _model = model;
+        }
+        
+        public override void Update()
+        {
+            UpdateBinding(this);
+        }
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Media.Imaging; 
+
+namespace Configurator.ViewModel
+{
+    public class PicClass
+    {
+        public BitmapImage Img { get; set; }
+        public string ImgName { get; set; }
+    }
+}

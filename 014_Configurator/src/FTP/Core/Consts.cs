@@ -1,0 +1,7 @@
+namespace Configurator.Core
+{
+    public static class Consts
+    {
+        public const string Salt = "SALT_PLACEHOLDER";
+    }
+}

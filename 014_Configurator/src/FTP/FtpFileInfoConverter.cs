@@ -1,0 +1,27 @@
+using System;
+using Configurator.ViewModels;
+using Configurator.Views;
+using Languages;
+
+    
+
+namespace Configurator
+{
+    #region types
+    public enum FileListStyle
+    {
+        UnixStyle,
+        WindowsStyle,
+        Unknown
+    }
+    // Holds file/directory information
+    public struct FileStruct
+    {
+        public string Flags;
+        public string Owner;
+        public bool IsDirectory;
+        public string CreateTime;
+        public string Name;
+    }
+    #endregion
+}

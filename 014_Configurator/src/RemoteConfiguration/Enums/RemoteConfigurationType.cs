@@ -1,0 +1,18 @@
+namespace Configurator.Services.RemoteConfiguration.Enum
+{
+    public enum RemoteConfigurationType
+    {
+        Read,
+        Write,
+
+        ReadKeys,
+        WriteKeys,
+
+        InnitConnectReadConfig,
+        InnitConnectReadKeys,
+        InnitConnectWriteConfig,
+        InnitConnectWriteKeys,
+
+        ReadSimParam
+    }
+}

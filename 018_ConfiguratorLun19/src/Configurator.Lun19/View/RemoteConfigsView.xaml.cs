@@ -1,0 +1,13 @@
+namespace NorbeRex.Lun19.View
+{
+    /// <summary>
+    /// Lógica de interacción para RemoteConfigsView.xaml
+    /// </summary>
+    public partial class RemoteConfigsView
+    {
+        public RemoteConfigsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

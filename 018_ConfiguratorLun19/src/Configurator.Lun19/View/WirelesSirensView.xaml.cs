@@ -1,0 +1,13 @@
+namespace NorbeRex.Lun19.View
+{
+    /// <summary>
+    /// Lógica de interacción para WirelesSirensView.xaml
+    /// </summary>
+    public partial class WirelesSirensView
+    {
+        public WirelesSirensView()
+        {
+            InitializeComponent();
+        }
+    }
+}

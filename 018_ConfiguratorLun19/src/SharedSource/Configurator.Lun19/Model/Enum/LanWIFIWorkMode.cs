@@ -1,0 +1,9 @@
+namespace Configurator.Lun19.Model.Enum
+{
+    public enum LanWIFIWorkMode
+    {
+        WorkModeOff  = 0,
+        WorkModeLan  = 1,
+        WorkModeWIFI = 2
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace Configurator.Lun19.Model.Enum
+{
+    [Flags]
+     public enum WirelesRecieverTypeEnum  // RRM-0X энумератор
+    {      
+        Rielta = 0,                      // Рубеж - стационарный (Рубеж-868)    
+        Crow = 1,                        // Ворон - автомобильный
+        ViSonic = 2,                     // Визион - портативный
+        R433M_Jablotron = 3,             // РРМ-303 на 433МГц (протокол Jablotron)
+		R433M_Rielta = 4,                // РРМ-303 на 433МГц (протокол Рубеж)
+		Astra = 5,                       // Астра Р921М (433МГ) и Р931М (868МГц)
+        Ajax = 6,                        // РРМ-404 - Ajax
+        AstraRimNew = 7,                 // Астра-Р915М(433 Mhz - Новый вариант (rim))
+        RieltaRk = 8,                    // РРМ-405 (Рубеж РК) (868 MHz)
+        RieltaRkAxsem = 9,
+        ProtectionAndSecurity =10,        // Явор
+    }
+}

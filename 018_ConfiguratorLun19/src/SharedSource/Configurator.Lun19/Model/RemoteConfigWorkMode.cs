@@ -1,0 +1,10 @@
+using System;
+
+namespace Configurator.Lun19.Model
+{
+    [Flags]
+    public enum RemoteConfigWorkMode : byte
+    {
+        Enable = 0x01
+    }
+}

@@ -1,0 +1,10 @@
+namespace NorbeRex.Lun19.Model.Enum
+{
+    public enum PCNWorkMode
+    {
+        Phoenix,
+        Ritm,
+        Web,
+        SMS
+    }
+}

@@ -1,0 +1,8 @@
+namespace NorbeRex.Lun19.ViewModel
+{
+    public enum ArmDis : byte
+    {
+        Disarm,
+        Arm
+    }
+}

@@ -1,0 +1,8 @@
+namespace NorbeRex.Lun19.ViewModel
+{
+    public enum ConfProxy : byte
+    {
+        CnfgProxy,
+        CnfgProxyOrig
+    }
+}

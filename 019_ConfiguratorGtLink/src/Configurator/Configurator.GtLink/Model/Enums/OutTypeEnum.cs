@@ -1,0 +1,8 @@
+namespace NorbeRex.GtLink.Model.Enums
+{
+    public enum OutTypeEnum : byte
+    {
+        NormallyOpen,
+        NormallyClosed
+    }
+}

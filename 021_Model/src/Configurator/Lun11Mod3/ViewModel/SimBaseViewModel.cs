@@ -1,0 +1,77 @@
+using System.Diagnostics;
+using NorbeRex.Lun11Mod3.Model;
+using NorbeRex.SharedResources;
+
+namespace NorbeRex.Lun11Mod3.ViewModel
+{
+    /// <summary>
+    ///     The SimBaseViewModel class
+    /// </summary>
+    public class SimBaseViewModel : Lun11M3ViewModelBase
+    {
+        protected byte m_SimNumber;
+        private const string SimNumberMustPositive = "simNumber must be positive";
+
+        /// <summary>
+        ///     Initializes a new instance of the SimBaseViewModel class
+        /// </summary>
+        /// <param name="model"></param>
+        public SimBaseViewModel(BaseLun11M3ConfigurationProxy model) : this(model, 0)
+        {
+        }
+
+        /// <summary>
+        ///     Initializes a new instance of the SimBaseViewModel class
+        /// </summary>
+        /// <param name="model"></param>
+        /// <param name="simNumber"></param>
+        public SimBaseViewModel(BaseLun11M3ConfigurationProxy model, byte simNumber) : base(model)
+        {
+            Debug.Assert(simNumber >= 0, SimNumberMustPositive);
+
+            m_SimNumber = simNumber;
+        }
+
+        protected static string GetPhoneNumber(string number)
+        {
+            return string.IsNullOrEmpty(number) ? string.Empty : number.TrimEnd(';');
+        }
+
+        protected static string SetPhoneNumber(string number)
+        {
+            return number + ";";
+        }
+
+        protected virtual void ChangeImagePath()
+        {
+        }
+
+        public override void Update()
+        {
+            ChangeImagePath();
+            RaiseRefreshed();
+        }
+
+        protected void SetNewValueEnabledSim(bool enabled)
+        {
+            var model = _model as Lun11M3ConfigurationProxy;
+            if (enabled || !(new GprsViewModel(model, m_SimNumber).Enabled || new VoiceViewModel(model, m_SimNumber).Enabled ||
+                new CsdViewModel(model, m_SimNumber).Enabled))
+                new SimViewModel(model, m_SimNumber).Enabled = enabled;
+        }
+
+        protected void SetNewValueEnabledVoiceorCSDChannel(bool enabled, bool IsCSD)
+        {
+            if (enabled & IsCSD)
+            {
+                if (new CsdViewModel(_model as Lun11M3ConfigurationProxy, m_SimNumber).Enabled)
+                    new CsdViewModel(_model as Lun11M3ConfigurationProxy, m_SimNumber).Enabled = !enabled;
+            }
+            if (enabled & !IsCSD)
+            {
+                if (new VoiceViewModel(_model as Lun11M3ConfigurationProxy, m_SimNumber).Enabled)
+                    new VoiceViewModel(_model as Lun11M3ConfigurationProxy, m_SimNumber).Enabled = !enabled;
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace NorbeRex.Lun11Mod5.Model.Enums
+{
+    [Flags]
+    public enum NetworkEnum : byte
+    {
+        Enable = 1,
+        Roaming = 2,
+        CSD = 4,
+        AutoDtmf = 8,
+
+        ModemDtmf = 16,
+        ToneDuration200 = 17,
+        ToneDuration400 = 18
+    }
+}

@@ -1,0 +1,7 @@
+namespace NorbeRex.SharedResources.Blocking
+{
+	public static class SyncRoot
+	{
+		public static readonly object HidLock = new object();
+	}
+}

@@ -1,0 +1,13 @@
+namespace NorbeRex.SharedResources.Enums
+{
+	public enum LocalOperation
+	{
+		Read,
+		WriteAll,
+		ReadJournal,
+		EraseJournal,
+		WriteMainConfig,
+		WriteKeysConfig,
+		CompareConfigs
+	}
+}

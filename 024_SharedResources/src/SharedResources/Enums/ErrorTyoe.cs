@@ -1,0 +1,10 @@
+namespace NorbeRex.SharedResources.Enums
+{
+    public enum ErrorType
+    {
+        ErrorDeviceAlarm,
+        ErrorWrongAddress,
+        ErrorUnknownCommand,
+        ErrorUnknownParameters
+    }
+}

@@ -1,0 +1,11 @@
+namespace NorbeRex.SharedResources.Enums
+{
+    public enum TypeConfigEnum
+    {
+        MainConfig,
+        UsersConfig,
+        FirmWare,
+        Journal,
+        None
+    }
+}

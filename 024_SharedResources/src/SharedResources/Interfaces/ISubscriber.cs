@@ -1,0 +1,7 @@
+namespace NorbeRex.SharedResources.Interfaces
+{
+    public interface ISubscriber
+    {
+        void Update();
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace NorbeRex.Lun11Mod3.UI.View
+{
+    public partial class WirelesZonesView
+    {
+
+        public WirelesZonesView()
+        {
+            InitializeComponent();
+        }
+
+        private void lstZones_KeyDown(object sender, KeyEventArgs e)
+        {
+        }
+    }
+}

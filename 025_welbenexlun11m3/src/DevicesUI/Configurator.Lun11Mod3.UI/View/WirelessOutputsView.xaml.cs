@@ -1,0 +1,10 @@
+namespace NorbeRex.Lun11Mod3.UI.View
+{
+    public partial class WirelessOutputsView
+    {
+        public WirelessOutputsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using NorbeRex.Lun11M.ViewModel;
+using System.Windows.Controls;
+using NorbeRex.Lun11.Extensions;
+using Languages;
+using System.Windows;
+using NorbeRex.Lun11.Helper;
+using NorbeRex.Lun11.EventsReg;
+
+namespace NorbeRex.Lun11M.View
+{
+    public partial class LanComView : UserControl
+    {
+        public LanComView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace NorbeRex.Lun11M.Model.Enums
+{
+    public enum LanWIFIWorkMode
+    {
+        WorkModeOff,
+        WorkModeLan,
+        WorkModeWIFI
+    }
+}

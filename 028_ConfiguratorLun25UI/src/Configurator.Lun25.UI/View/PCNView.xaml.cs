@@ -1,0 +1,32 @@
+namespace NorbeRex.Lun25.UI.View
+{
+    using System.Windows.Controls;
+
+    /// <summary>Interaction logic for PCNView.xaml</summary>
+    public partial class PCNView : UserControl
+    {
+        #region Fields
+
+        int _errors = 0;
+
+        #endregion
+
+        #region Public Constructors
+
+        public PCNView() { this.InitializeComponent(); }
+
+        #endregion
+
+        #region Methods
+
+        private void Validation_Error(object sender, ValidationErrorEventArgs e)
+        {
+            if (e.Action == ValidationErrorEventAction.Added)
+                _errors++;
+            else
+                _errors--;
+        }
+
+        #endregion
+    }
+}

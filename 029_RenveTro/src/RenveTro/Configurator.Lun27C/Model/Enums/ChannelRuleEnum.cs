@@ -1,0 +1,8 @@
+namespace NorbeRex.Lun27C.Model.Enums
+{
+    public enum ChannelRuleEnum
+    {
+        G1V1G2V2, 
+        G1G2V2V1
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace NorbeRex.Lun27C.Model.Enums
+{
+    [Flags]
+    public enum NetworkEnum : byte
+    {
+        Enable = 1,
+        Roaming = 2,
+        CSD = 4,
+        AutoDtmf = 8,
+        ModemDtmf = 16,
+        ToneDuration200 = 17,
+        ToneDuration400 = 18
+    }
+}

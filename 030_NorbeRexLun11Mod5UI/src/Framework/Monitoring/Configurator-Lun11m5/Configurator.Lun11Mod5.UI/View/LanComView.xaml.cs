@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using Configurator.Lun11m5;
+
+namespace NorbeRex.Lun11Mod5.UI.View
+{
+	/// <summary>
+	/// Interaction logic for LanComView.xaml
+	/// </summary>
+	public partial class LanComView : UserControl
+	{
+		public LanComView()
+		{
+			InitializeComponent();
+		}
+	}
+}

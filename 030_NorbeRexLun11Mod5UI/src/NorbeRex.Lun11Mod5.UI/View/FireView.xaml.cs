@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using Configurator.Lun11m5;
+
+namespace NorbeRex.Lun11Mod5.UI.View
+{
+	/// <summary>
+	/// Interaction logic for FireView.xaml
+	/// </summary>
+	public partial class FireView : UserControl
+	{
+		public FireView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+using System.Windows.Controls;
+using Configurator.Lun11m5;
+
+namespace NorbeRex.Lun11Mod5.UI.View
+{
+	/// <summary>
+	/// Interaction logic for GPRSView.xaml
+	/// </summary>
+	public partial class GPRSView : UserControl
+	{
+		public GPRSView()
+		{
+			InitializeComponent();
+		}
+	}
+}

@@ -1,0 +1,28 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+using Configurator.Lun11m5;
+
+namespace NorbeRex.Lun11Mod5.UI.View
+{
+	/// <summary>
+	/// Interaction logic for GroupsView.xaml
+	/// </summary>
+	public partial class GroupsView : UserControl
+	{
+		public GroupsView()
+		{
+			InitializeComponent();
+		}
+
+		public bool NeedChangeSelectedGroups
+		{
+			get;
+			set;
+		}
+
+		private void lstGroups_KeyDown(object sender, KeyEventArgs e)
+		{
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using System.Windows;
+using System.Windows.Controls;
+using Configurator.Lun11m5;
+
+namespace NorbeRex.Lun11Mod5.UI.View
+{
+	/// <summary>
+	/// Interaction logic for PcnView.xaml
+	/// </summary>
+	public partial class PcnView : UserControl
+	{
+        public PcnView()
+		{
+			InitializeComponent();
+		}
+	}
+}
