@@ -7851,5 +7851,11 @@ namespace Languages {
                 return ResourceManager.GetString("ZoneType", resourceCulture);
             }
         }
+        
+        public static string Pcn_Dummy {
+            get {
+                return ResourceManager.GetString("Pcn_Dummy", resourceCulture);
+            }
+        }
     }
 }

@@ -5,6 +5,12 @@ namespace NorbeRex.SharedResources.Enums
         ErrorDeviceAlarm,
         ErrorWrongAddress,
         ErrorUnknownCommand,
-        ErrorUnknownParameters
+        ErrorUnknownParameters,
+
+        // Names the package manager uses (an error byte cast to ErrorType).
+        DeviceArmed = ErrorDeviceAlarm,
+        WrongAddress = ErrorWrongAddress,
+        UnknownCommand = ErrorUnknownCommand,
+        UnknownParameters = ErrorUnknownParameters
     }
 }

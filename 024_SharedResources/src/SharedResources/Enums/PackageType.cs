@@ -13,6 +13,30 @@ namespace NorbeRex.SharedResources.Enums
         PackageDeviceFinishSession,
         PackageDeviceError,
         PackageDevicePasswordNeed,
-        PackageDeviceTypeNotFound
+        PackageDeviceTypeNotFound,
+
+        // Names the package manager and the servers use.
+        DeviceInfo,
+        Connect = DeviceInfo,
+        ReadPasswordAccept = PackageDevicePasswordAccept,
+        PasswordAnswerTrue = PackageDevicePasswordAccept,
+        ReadPasswordDenied = PackageDevicePasswordDeny,
+        PasswordAnswerFalse = PackageDevicePasswordDeny,
+        ConfigCurrent = PackageDeviceReadConfig,
+        ConfigDataBlock = PackageDeviceReadConfig,
+        ConfigFlash = PackageDeviceReadKeys,
+        ConfigKeysDataBlock = PackageDeviceReadKeys,
+        ConfigCurrentForWrite = PackageDeviceWriteConfig,
+        WriteConfigDataBlockResponce = PackageDeviceWriteConfig,
+        ConfigFlashForWrite = PackageDeviceWriteKeys,
+        WriteConfigKeysDataBlockResponce = PackageDeviceWriteKeys,
+        GetStatus = PackageDeviceReadStatus,
+        GetStatusResponce = PackageDeviceReadStatus,
+        ConfigurationEnded = PackageDeviceFinishSession,
+        Disconnect = PackageDeviceFinishSession,
+        ComError = PackageDeviceError,
+        ErrorData = PackageDeviceError,
+        Unknown,
+        None = Unknown
     }
 }

@@ -10,7 +10,7 @@ namespace NorbeRex.SharedResources.Extensions
 		/// <param name="address">Value to convert.</param>
 		/// <param name="buf">Buffer for the result.</param>
 		/// <param name="offset">Offset.</param>
-		public static void ConvertIntToLittleEndianByteArray(int address, byte[] buf, int offset)
+		public static void ConvertIntToLittleEndianByteArray(this int address, byte[] buf, int offset)
 		{
 			if (BitConverter.IsLittleEndian)
 			{

@@ -1,0 +1,14 @@
+using Xunit;
+
+namespace Configurator.Tests.Languages
+{
+    public class LanguageTests
+    {
+        [Fact]
+        public void Language_ReturnsTheWordsOfItsKeyFromTheResources()
+        {
+            Assert.Equal("Access denied", global::Languages.Language.AccessDenied);
+            Assert.NotNull(global::Languages.Language.Pcn_Dummy);
+        }
+    }
+}
