@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using NorbeRex.Mercury.UI.ViewModel;
 using System.Security.Cryptography;
 
 namespace NorbeRex.Mercury.UI.View

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using NorbeRex.Mercury.UI.Helper;
 
 namespace NorbeRex.Mercury.UI.View
 {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using NorbeRex.Mercury.UI.ViewModel;
 
 namespace NorbeRex.Mercury.UI.View
 {
