@@ -1,4 +1,3 @@
-using Configurator.Properties;
 using System;
 using System.Runtime.Serialization;
 
