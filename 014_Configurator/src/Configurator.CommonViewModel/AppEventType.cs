@@ -1,0 +1,10 @@
+namespace Configurator.CommonViewModel
+{
+    public enum AppEventType
+    {
+        Connected,
+        Disconnected,
+        DeviceAppeared,
+        PopupConnectedDevice
+    }
+}

@@ -1,8 +1,0 @@
-namespace NorbeRex.GtLink.Model.Enums
-{
-    public enum AppEventType
-    {
-        Connected,
-        Disconnected
-    }
-}
