@@ -1,4 +1,4 @@
-namespace Configurator.CommonViewModel
+namespace NorbeRex.CommonLib.Services
 {
     public enum AppEventType
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Configurator.CommonViewModel
+namespace NorbeRex.CommonLib.Services
 {
     public class AppEventArgs : EventArgs
     {
@@ -12,6 +12,9 @@ namespace Configurator.CommonViewModel
 
         public AppEventType EventType { get; }
 
+        /// <summary>
+        /// Device the event is about (DeviceType name or device id as text).
+        /// </summary>
         public string DeviceId { get; }
     }
 }

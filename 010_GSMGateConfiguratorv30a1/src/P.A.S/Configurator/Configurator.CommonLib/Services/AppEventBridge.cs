@@ -1,9 +1,10 @@
 using System;
 
-namespace Configurator.CommonViewModel
+namespace NorbeRex.CommonLib.Services
 {
     /// <summary>
-    /// Passes the program's device events (device appeared, popup of the connected device) to the device plugins.
+    /// Passes events of the main program (device appeared, popup of the connected device) to the device
+    /// plugins that subscribe (GT-Link equipment page), without the plugins referencing the program.
     /// </summary>
     public class AppEventBridge
     {
