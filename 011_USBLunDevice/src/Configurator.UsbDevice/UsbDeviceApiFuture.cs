@@ -19,10 +19,10 @@ namespace usbdevice
         #region Consts
 
         private const byte ReportFromDeviceSmall = 2;
-        private const int Lun11ProductID = 0x5770;//22352
-        private const int Lun19ProductID = 0x5771;//22353
-        private const int Lun21ProductID = 0x5772;//22354
-        private const int GtLinkProductID = 0x5773;//22355
+        private const int Lun11ProductID = 0x5750;//22352
+        private const int Lun19ProductID = 0x5751;//22353
+        private const int Lun21ProductID = 0x5752;//22354
+        private const int GtLinkProductID = 0x5753;//22355
 
         #endregion
         #region Vars
@@ -60,6 +60,7 @@ namespace usbdevice
 
         public int VendorId { get; set; }
         public int[] ProductId { get; set; } //Для LUN и Falcon//for LUN and FALCON
+        public DeviceList Devices { get; set; } //список HID-устройств (null - DeviceList.Local)
 
         public bool IsDeviceConnected
         {
@@ -406,7 +407,7 @@ namespace usbdevice
                 bool res = false;
                 for (int i = 0; i < ProductId.Length; i++)
                 {
-                    connectedDev = DeviceList.Local.GetHidDeviceOrNull(vendorID: VendorId, productID: ProductId[i]);
+                    connectedDev = (Devices ?? DeviceList.Local).GetHidDeviceOrNull(vendorID: VendorId, productID: ProductId[i]);
                     if (connectedDev != null)
                     {
                         res = true;
