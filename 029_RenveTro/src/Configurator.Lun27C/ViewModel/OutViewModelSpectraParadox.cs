@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Languages;
-using NorbeRex.CommonViewModel.Interface;
 using NorbeRex.Lun27C.Model;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;

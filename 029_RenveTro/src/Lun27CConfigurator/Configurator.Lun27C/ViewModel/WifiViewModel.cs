@@ -648,7 +648,7 @@ namespace NorbeRex.Lun27C.ViewModel
                 {
 
                     ConfigProxy.Configuration.Wifi.Enable = 0;
-                    for (int i = 0; i < 4; i++)
+                    for (int i = 0; i < 3; i++)
                     {
                         if (ConfigProxy.Configuration.ChannelPrior[i] == 2)
                         {

@@ -1,0 +1,13 @@
+namespace NorbeRex.Lun27C.Model.Enums
+{
+    public enum DaysEnum
+    {
+        Monday,
+        Tuesday,
+        Wednesday,
+        Thursday,
+        Friday,
+        Saturday,
+        Sunday
+    }
+}
