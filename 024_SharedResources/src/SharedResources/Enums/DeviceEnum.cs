@@ -110,6 +110,16 @@ namespace NorbeRex.SharedResources.Enums
 
         Lun29Cm2CleanBoot = 204,
         Lun29Cm2 = 209,
+        PAC_132 = Lun23,
+        PAC_149 = Lun11M5,
+        PAC_151 = Lun11M6,
+        PAC_160 = Lun27C,
+        PAC_166 = Lun25M2,
+        PAC_171 = Lun29C,
+        PAC_191 = Lun11M9,
+        PAC_199 = Lun11M10_5G,
+        PAC_208 = LunTKm2,
+        PAC_209 = Lun29Cm2,
 
         // Names the code uses for the values above (aliases), and names of devices
         // this configurator has no values for (unique values from 1000 on).

@@ -22,7 +22,7 @@ namespace NorbeRex.SharedResources.Enums
 		OpenJournal = ReadJournal,
 		journal_read = ReadJournal,
 		EreaseJournal = EraseJournal,
-		Update,
+		Update = CompareConfigs + 1,
 		Upgrade = Update,
 		Upload = Update,
 		ImeiRead,
