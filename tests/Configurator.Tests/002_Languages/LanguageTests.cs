@@ -9,6 +9,7 @@ namespace Configurator.Tests.Languages
         {
             Assert.Equal("Access denied", global::Languages.Language.AccessDenied);
             Assert.NotNull(global::Languages.Language.Pcn_Dummy);
+            Assert.Equal(12, global::Languages.Language.MaxExtenders);
         }
     }
 }
