@@ -197,7 +197,7 @@ namespace Configurator.Tests.UsbDevice
                 Assert.Equal("356938035643809", monitor.ReadIMEI(type));
 
                 Assert.Equal("", monitor.ReadIMEI(DeviceType.Lun11M));
-                Assert.Equal(new[] { "wrong type Lun11M" }, events);
+                Assert.Equal(new[] { "wrong type " + DeviceType.Lun11M }, events);
             }
         }
 

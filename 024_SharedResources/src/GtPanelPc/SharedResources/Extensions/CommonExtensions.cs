@@ -46,6 +46,7 @@ namespace NorbeRex.SharedResources
 			byte[] arr = new byte[size];
 
 			IntPtr ptr = Marshal.AllocHGlobal(size);
+			Marshal.Copy(arr, 0, ptr, size); // start from zeros: bytes the marshaler leaves unwritten must not carry garbage
 			Marshal.StructureToPtr(obj, ptr, true);
 			Marshal.Copy(ptr, arr, 0, size);
 			Marshal.FreeHGlobal(ptr);
