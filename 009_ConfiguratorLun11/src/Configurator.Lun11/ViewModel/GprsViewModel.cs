@@ -6,7 +6,6 @@ using System.Windows;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11.Model;
-using NorbeRex.Lun11.Model.Tables;
 using NorbeRex.Lun11.ViewModel;
 
 namespace NorbeRex.Lun11.ViewModel

@@ -2,7 +2,6 @@ using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.Model.Enums;
-using NorbeRex.Lun11.Model.Properties;
 using NorbeRex.SharedResources;
 
 namespace NorbeRex.Lun11.ViewModel

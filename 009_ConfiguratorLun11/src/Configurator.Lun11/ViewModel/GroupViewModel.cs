@@ -206,7 +206,7 @@ namespace NorbeRex.Lun11.ViewModel
         var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
         if (proxy!=null)
           if(!GroupsViewModel.GroupTypes.TryGetValue((GroupType)proxy.Configuration.Groups[Number-1].GroupType,out name))
-            GroupsViewModel.GroupTypes.TryGetValue((GroupType)(byte)Configuration0.GroupType.NotUsed, out name);
+            GroupsViewModel.GroupTypes.TryGetValue(GroupType.NotUsed, out name);
         return name;
       }
     }
@@ -221,7 +221,7 @@ namespace NorbeRex.Lun11.ViewModel
         var proxy = _model as Lun11ConfigurationProxy;
         if (proxy != null)
           if (!GroupsViewModel.GroupTypes.TryGetValue((GroupType)proxy.Configuration.Groups[Number - 1].GroupType, out name))
-            GroupsViewModel.GroupTypes.TryGetValue((GroupType)(byte)Configuration0.GroupType.NotUsed, out name);
+            GroupsViewModel.GroupTypes.TryGetValue(GroupType.NotUsed, out name);
         ResetMasterGroupsIfGroupTypeANDOR(Number-1); //0 => 1 [1 group number]
         return name;
       }

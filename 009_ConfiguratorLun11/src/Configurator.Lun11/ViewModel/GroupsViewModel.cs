@@ -1,15 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using NorbeRex.Lun11.Command;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.Model.Enums;
-using NorbeRex.Lun11.Model.Exceptions;
-using NorbeRex.Lun11.Model.Tables;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.SharedResources;
-using NorbeRex.Lun11.ViewModel.Misc;
 
 namespace NorbeRex.Lun11.ViewModel
 {

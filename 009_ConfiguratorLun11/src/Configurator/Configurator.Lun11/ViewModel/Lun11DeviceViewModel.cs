@@ -10,10 +10,8 @@ using Languages;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.View;
 using NorbeRex.SharedResources;
-using NorbeRex.SharedResources.DataFormats;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
-using NorbeRex.SharedResources.Microsoft;
 namespace NorbeRex.Lun11.ViewModel
 {
     public class Lun11DeviceViewModel : ConfigurationViewModel

@@ -10,6 +10,12 @@ namespace NorbeRex.Lun11.Model.Enums
         LanCom,
         TK7,
         Unknown,
-        Dummy = Unknown
+        Dummy = Unknown,
+
+        Sim_1 = Sim1,
+        Sim_2 = Sim2,
+        LanWifi = LanCom,
+        TK17 = TK7,
+        None = Unknown
     }
 }

@@ -12,6 +12,9 @@ namespace NorbeRex.Lun11.Model.Enums
         /// <summary>
         /// JTV-AN5E
         /// </summary>
-        E = 2
+        E = 2,
+
+        H_Extender = N,
+        E_Extender = E
     }
 }

@@ -24,6 +24,14 @@ namespace NorbeRex.Lun11.Model.Enums
         /// <summary>
         /// ГРИФ
         /// </summary>
-        Grif
+        Grif,
+
+        NotUsed = Unused,
+        Or = OR,
+        And = AND,
+        /// <summary>
+        /// Пожарная (в списке типов LUN-11 нет; зоны клавиатур в ней не используются)
+        /// </summary>
+        FireSup = 5
     }
 }

@@ -88,5 +88,23 @@ namespace NorbeRex.Lun11.Model.Enums
         /// Пульт управления ПК-Норд
         /// </summary>
         RC60 = 0x60,
+
+        // Имена, под которыми значения используют страницы LUN-11/LUN-11M
+        NotUsed = Unused,
+        NC24HourUnsilent = Alarm24,
+        Normal = Alarm,
+        DelayedWithDelay = Delayed,
+        Passage = ThroughPassage,
+        PassageWithDelay = ThroughPassage,
+        ThroughPassageOrAlarm = DelayedOrAlarm,
+        // Кодировка радиозон LUN-11M (0x40 - подтип)
+        FireAlarm = Delayed,
+        FireDifferential = DelayedOrAlarm,
+        MedicalAlarm = RadioKeyFob,
+        ActivitySensor = RC60,
+        InfraredSensor = Unused,
+        // Типы, которых нет в LUN-11 (страница радиозон их только убирает из списка)
+        DelayDayOrFireInDelayNight = 0x0E,
+        MasterDayAndNightArm = 0x0F,
     }
 }

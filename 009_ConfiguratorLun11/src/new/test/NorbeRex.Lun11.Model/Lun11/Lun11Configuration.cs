@@ -1,6 +1,5 @@
 #region Usings
 
-using NorbeRex.CommonResources;
 using NorbeRex.Lun11.Model.Consts;
 using System;
 using System.Runtime.InteropServices;

@@ -2,8 +2,6 @@
 
 using System;
 using System.Runtime.InteropServices;
-using NorbeRex.CommonResources;
-using NorbeRex.CommonResources.Model;
 using NorbeRex.Lun11.Model.Consts;
 
 #endregion
@@ -111,6 +109,10 @@ namespace NorbeRex.Lun11.Model
             Configuration.ChannelPrior = new byte[5];
             Configuration.ChannelTout = new uint[5];
             Configuration.ArmReadyBypassZoneMask = new uint[8];
+            Configuration.ZonesQueue = new GriffQueue[64];
+            Configuration.Griffs = new GriffConfiguration[Lun11Consts.MaxGroups];
+            for (var i = 0; i < Configuration.Zones.Length; i++)
+                Configuration.Zones[i].Line.Level = new ushort[3];
 
             Configuration.Lancom = new LanComConfiguration
             {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Configurator.CommonViewModel;
-using Configurator.SharedResources;
 using Languages;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
