@@ -1,6 +1,6 @@
 using Xunit;
 
-namespace Configurator.Tests.Languages
+namespace Configurator.Tests.Localization
 {
     public class LanguageTests
     {

@@ -6,7 +6,7 @@ using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Extensions;
 using Xunit;
 
-namespace Configurator.Tests.SharedResources
+namespace Configurator.Tests.Shared
 {
     public class SharedResourcesTests
     {
