@@ -156,6 +156,7 @@ namespace NorbeRex.GtLink.ViewModel
                 {
                     System.Diagnostics.Debug.Print(e0.Message);
                 }
+                CreateTemplate();
             }
             CategoryChangeCommand = new RelayCommand(UpdateCategory);
         }
@@ -197,6 +198,15 @@ namespace NorbeRex.GtLink.ViewModel
             _confProxy.Configuration.Res04 = 0xFF;
             _confProxy.Configuration.Res05 = 0xFF;
             _confProxy.Configuration.Res06 = 0xFF;
+        }
+
+        /// <summary>
+        /// Шаблон данных устройства: главное представление GT-Link (дерево категорий и страница)
+        /// </summary>
+        private void CreateTemplate()
+        {
+            m_template = new DataTemplate { VisualTree = new FrameworkElementFactory(typeof(View.GtLinkMainView)) };
+            m_dtk = new DataTemplateKey(typeof(GtLinkDeviceViewModel));
         }
 
         public static AppEventBridge EventBridge { get; set; }
