@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Configurator.SharedResources.ViewModels;
 using NorbeRex.Granat2.Model;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;

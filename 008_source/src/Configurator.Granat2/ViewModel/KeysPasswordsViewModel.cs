@@ -9,8 +9,6 @@ using NorbeRex.Granat2.Model;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;
 using NorbeRex.SharedResources.Interfaces;
-using NorbeRex.SharedResources.Providers;
-using RenveTro.InputSignals.TM.ParseUtils;
 
 namespace NorbeRex.Granat2.ViewModel
 {

@@ -14,7 +14,7 @@ namespace NorbeRex.Granat2.ViewModel
     using SharedResources.Enums;
     using SharedResources.Interfaces;
 
-    using Configurator.Granat2.Model;
+    using NorbeRex.Granat2.Model;
 
 
     public class Granat2DeviceViewModel : ConfigurationViewModel
@@ -484,7 +484,7 @@ namespace NorbeRex.Granat2.ViewModel
             if (list.Count < 2)
                 throw new ArgumentException("Length of configurations must be greater than 2");
 
-            if (_cnctDevice.ID == DeviceType.GT_PANEL && _cnctDevice.Status?? false)
+            if (_cnctDevice != null && _cnctDevice.ID == DeviceType.GT_PANEL && (_cnctDevice.Status ?? false))
             {
                 string currentversion = _cnctDevice.Version;
                 if (currentversion != null && Int32.Parse(currentversion) < 10)

@@ -41,8 +41,8 @@ namespace NorbeRex.Granat2.ViewModel
                                                                               {
                                                                                   {GroupType.NotUsed, Language.NotUsed},
                                                                                   {GroupType.Usually, Language.GroupLogicUsual},
-                                                                                  {GroupType.Or, Language.GroupLogicAnd},
-                                                                                  {GroupType.And, Language.GroupLogicOR}
+                                                                                  {GroupType.Or, Language.GroupLogicOR},
+                                                                                  {GroupType.And, Language.GroupLogicAnd}
                                                                               };
 
         /// <summary>

@@ -1,12 +1,7 @@
 using System;
 using System.Windows;
 using NorbeRex.Granat2.Model;
-using NorbeRex.Granat2.Properties;
-using NorbeRex.CommonViewModel;
-using NorbeRex.CommonViewModel.Model;
-using NorbeRex.CommonViewModel.Types;
 using NorbeRex.SharedResources;
-using RenveTro.Languages;
 
 namespace NorbeRex.Granat2.ViewModel
 {

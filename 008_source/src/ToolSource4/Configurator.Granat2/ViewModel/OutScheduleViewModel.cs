@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Globalization;
 using Languages;
 using NorbeRex.Granat2.Model;
-using RenveTro.InputSignals.TM.ParseUtils;
 
 namespace NorbeRex.Granat2.ViewModel
 {

@@ -6,7 +6,7 @@ namespace NorbeRex.Granat2.ViewModel {
     using System.ComponentModel;
     using System.Globalization;
     using System.Windows.Media;
-    using Configurator.Granat2.Model;
+    using NorbeRex.Granat2.Model;
     using Languages;
     using SharedResources;
     using SharedResources.Extensions;

@@ -4,7 +4,7 @@ namespace NorbeRex.Granat2.ViewModel {
     using System;
     using System.ComponentModel;
     using System.Net;
-    using Configurator.Granat2.Model;
+    using NorbeRex.Granat2.Model;
     using Languages;
     using SharedResources.Extensions;
 

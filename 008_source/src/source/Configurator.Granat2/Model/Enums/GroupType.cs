@@ -5,6 +5,11 @@ namespace NorbeRex.Granat2.Model.Enums
         Unused = 0,
         Usual = 1,
         OR = 2,
-        AND = 3
+        AND = 3,
+
+        NotUsed = Unused,
+        Usually = Usual,
+        Or = OR,
+        And = AND
     }
 }

@@ -1,0 +1,13 @@
+namespace NorbeRex.Granat2.Model.Enums
+{
+    public enum DaysEnum
+    {
+        Monday,
+        Tuesday,
+        Wednesday,
+        Thursday,
+        Friday,
+        Saturday,
+        Sunday
+    }
+}
