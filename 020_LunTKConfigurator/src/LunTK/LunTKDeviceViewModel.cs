@@ -18,10 +18,10 @@ namespace NorbeRex.LunTK.ViewModel
 
     using SharedResources;
     using SharedResources.Enums;
-    using SharedResources.Helpers;
     using SharedResources.Interfaces;
 
     using Model;
+    using NorbeRex.Lun27C.ViewModel;
 
     public class LunTKDeviceViewModel : ConfigurationViewModel
     {        

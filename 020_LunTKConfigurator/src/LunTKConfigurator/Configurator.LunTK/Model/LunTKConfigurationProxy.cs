@@ -62,7 +62,10 @@ namespace NorbeRex.LunTK.Model
             };
             Configuration.panelName = new byte[40];
             Configuration.DescriptionZone = new TextDescriptionZone[2];
+            for (int i = 0; i < Configuration.DescriptionZone.Length; i++) Configuration.DescriptionZone[i].txt = new byte[40];
             Configuration.SmsMessage = new TextSmsMessage[32];
+            for (int i = 0; i < Configuration.SmsMessage.Length; i++) Configuration.SmsMessage[i].txt = new byte[40];
+            Configuration.InternalCid = Configuration.ExternalCid = 133;
 
             Configuration.Res00 = 0;
         }

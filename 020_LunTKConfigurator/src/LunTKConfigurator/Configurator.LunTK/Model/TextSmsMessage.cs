@@ -1,0 +1,16 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.LunTK.Model
+{
+    /// <summary>
+    /// Текст SMS (20 символов BigEndianUnicode)
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
+    public struct TextSmsMessage
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 40, ArraySubType = UnmanagedType.U1)]
+        public byte[] txt;
+    }
+}
