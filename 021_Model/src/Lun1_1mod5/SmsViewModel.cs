@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.SharedResources;
+using Enums = NorbeRex.Lun11Mod5.Model.Enums;
 
 namespace NorbeRex.Lun11Mod5.ViewModel
 {

@@ -5,8 +5,6 @@ namespace NorbeRex.Lun11Mod5.ViewModel
     using System.Linq;
     using System.Windows;
 
-    using NorbeRex.CommonViewModel;
-    using NorbeRex.CommonViewModel.ViewModel;
     using NorbeRex.Lun11Mod5.Model;
     using NorbeRex.SharedResources;
     using NorbeRex.SharedResources.Extensions;

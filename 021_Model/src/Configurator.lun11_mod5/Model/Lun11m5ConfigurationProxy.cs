@@ -1,10 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using NorbeRex.CommonViewModel.Events;
-using NorbeRex.CommonViewModel.Model;
-using NorbeRex.CommonViewModel.Utils;
 using NorbeRex.Lun11Mod5.Model.Enums;
-using NorbeRex.Lun11Mod5.TreeEventMessages;
 
 namespace NorbeRex.Lun11Mod5.Model
 {
@@ -12,6 +8,8 @@ namespace NorbeRex.Lun11Mod5.Model
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public class Lun11m5ConfigurationProxy : BaseLun11m5ConfigurationProxy
     {
+        public const int PcnPhoneCountConst = 2;
+
         public Lun11m5Configuration Configuration;
         public AdditionalLun11m5Configuration AdditionalConfiguration;
         public UserPass2Config UserPassTowConfig;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Languages;
 using NorbeRex.Lun11Mod5.Model;
-using NorbeRex.Model;
 using System.Linq;
 using NorbeRex.SharedResources.Extensions;
 

@@ -383,13 +383,13 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 			var zone = new ZoneViewModel(ConfigProxy, zoneNumber, false);
 
 			if (zone._LineTypes.Values.Count(x => x == Languages.Language.LineNormalClose) == 0)
-				zone._LineTypes.Add(LineType.NormalClose, Languages.Language.LineNormalClose);
+				zone._LineTypes[LineType.NormalClose] = Languages.Language.LineNormalClose;
 			zone.Lines = new List<string>(zone._LineTypes.Values.Where(x => x == Languages.Language.LineNormalClose || x == Languages.Language.LineNormalOpen) );
 
 			if (zone.Line != Languages.Language.LineNormalOpen && zone.Line != Languages.Language.LineNormalClose)
 			{
 				zone.Line = Languages.Language.LineNormalClose;
-				ConfigProxyOrig.Configuration.Zones[zoneNumber - 1].Line.Type = (UInt16) (LineType.NormalClose);
+				ConfigProxyOrig.Configuration.Zones[zoneNumber - 1].Line.Type = (byte) (LineType.NormalClose);
 			}
 			return zone;
 		}

@@ -7,24 +7,24 @@ namespace NorbeRex.Lun11Mod5.Helpers
 
     public class CameraEventSettingsHelper
     {
-        public static string getZone(Configurator.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, int number)
+        public static string getZone(NorbeRex.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, int number)
         {
             if (cameraEventSettings.zone_num[number] == 255) return Language.NotUse;
             else return (byte)(cameraEventSettings.zone_num[number] + 1) + "";
         }
 
-        public static void setZone(Configurator.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, int number, string value)
+        public static void setZone(NorbeRex.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, int number, string value)
         {
             cameraEventSettings.zone_num[number] = 255;
             if (value != Language.NotUse) cameraEventSettings.zone_num[number] = (byte)(int.Parse(value) - 1);
         }
 
-        public static bool GetCameraGroupState(Configurator.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, EventsSettings eventsSettings)
+        public static bool GetCameraGroupState(NorbeRex.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, EventsSettings eventsSettings)
         {
             return (cameraEventSettings.SettingsEvent & (1 << ((byte)eventsSettings))) > 0;
         }
 
-        public static void SetCameraGroupState(ref Configurator.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, EventsSettings eventsSettings, bool value)
+        public static void SetCameraGroupState(ref NorbeRex.Lun11Mod5.Model.CameraEventSettings cameraEventSettings, EventsSettings eventsSettings, bool value)
         {
             if (value)
             {

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Configurator.Lun11m5;
 
 namespace NorbeRex.Lun11Mod5.UI.View
 {

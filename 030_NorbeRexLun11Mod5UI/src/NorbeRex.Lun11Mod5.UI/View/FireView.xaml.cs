@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Configurator.Lun11m5;
 
 namespace NorbeRex.Lun11Mod5.UI.View
 {

@@ -29,5 +29,11 @@ namespace NorbeRex.Lun11Mod5.Model.Enums
 		RC60 = 0b0110_0000, // 0x60
 
 		RepeaterSH = 0b1111_1111,
+		Keypad = WirelessKeyboard,
+		Normal24 = Alarm,
+		Fire24 = Fire,
+		StayAtHome24 = StayAtHome,
+		Alarm24Alarm = Alarm,
+		ArmingAlarm = GeneralAlarm,
 	}
 }

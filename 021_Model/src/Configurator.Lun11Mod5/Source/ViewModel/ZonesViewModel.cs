@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using NorbeRex.Lun11Mod5.Model;
-using NorbeRex.CommonViewModel.ViewModel;
 using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.Lun11Mod5.ViewModel

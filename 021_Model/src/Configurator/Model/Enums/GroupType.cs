@@ -8,6 +8,12 @@ namespace NorbeRex.Lun11Mod5.Model.Enums
         Usual = 1,
         OR = 2,
         AND = 3,
-        Grif = 4
+        Grif = 4,
+        NotUsed = Unused,
+        SimpleGroup = Usual,
+        General = Usual,
+        LogicalOR = OR,
+        LogicalAND = AND,
+        PoliceOTD = Grif
     }
 }

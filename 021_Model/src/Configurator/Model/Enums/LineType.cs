@@ -22,6 +22,13 @@ namespace NorbeRex.Lun11Mod5.Model.Enums
         EOL_NO_NC = 6,
 
         //Датчик_(4-20)_мА	
-        GasDetec_4_20mA = 7
+        GasDetec_4_20mA = 7,
+        EOL_1_NO = EOL_NO,
+        EOL_1_NC = EOL_NC,
+        EOL_2_MIX = EOL_NO_NC,
+        EOL_1_NO_1_NC = EOL_NO_NC,
+        NO_2EOL = EOL_NO,
+        NC_2EOL = EOL_NC,
+        GasDetector_4_20 = GasDetec_4_20mA,
     }
 }

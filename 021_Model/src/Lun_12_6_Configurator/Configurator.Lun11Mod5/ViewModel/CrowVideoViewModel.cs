@@ -4,7 +4,6 @@ using System.Linq;
 using NorbeRex.Lun11Mod5.Helpers;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.Model.Enums;
-using NorbeRex.SharedResources.Utils;
 using NorbeRex.SharedResources.Extensions;
 using Languages;
 

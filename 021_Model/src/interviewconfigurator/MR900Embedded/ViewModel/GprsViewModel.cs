@@ -5,9 +5,7 @@ using System.Linq;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11Mod5.Model;
-using NorbeRex.Lun11Mod5.Model.Cgf;
 using NorbeRex.Lun11Mod5.Model.Enums;
-using NorbeRex.SharedResources.Constants;
 using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.Lun11Mod5.ViewModel

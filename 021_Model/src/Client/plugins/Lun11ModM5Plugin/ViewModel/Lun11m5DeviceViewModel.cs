@@ -10,7 +10,6 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.Model.Validation;
-using NorbeRex.Lun11Mod5.View;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
-using NorbeRex.CommonViewModel.ViewModelBase;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.Model.Enums;
 using NorbeRex.SharedResources.Extensions;

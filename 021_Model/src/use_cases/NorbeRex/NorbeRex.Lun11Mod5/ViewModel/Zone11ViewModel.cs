@@ -3,8 +3,6 @@ namespace NorbeRex.Lun11Mod5.ViewModel
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Common.ViewModel;
-    using Common.ViewModel.Helpers.StaticObjectsInit;
     using Languages;
     using Model;
     using Model.Enums;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Controls;
-using Configurator.Lun11m5;
 
 namespace NorbeRex.Lun11Mod5.UI.View
 {

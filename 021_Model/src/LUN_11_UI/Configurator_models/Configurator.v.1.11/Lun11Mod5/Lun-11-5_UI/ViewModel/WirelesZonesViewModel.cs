@@ -9,7 +9,6 @@ using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.Model.Enums;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;
-using NorbeRex.SharedResources.Helpers;
 using System.Windows;
 using Languages;
 
@@ -868,32 +867,32 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     var bLunAirButton = ((configuration.WirelessZones[_index].ZoneTypeAndSilentAndKeyFob & (uint)WirelessZoneObjectMask.ZonesTypeMask) == (uint)ZonesType.AlarmButton);
                     if (bDevTypeRadioKeyFob)
                     {
-                        configuration.crowWrlsSensors[_index].type = (uint)WrlsKbTypeLunAir.RadioKeyFob;
+                        configuration.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.RadioKeyFob;
                         configuration.crowWrlsSensors[_index].settings = (uint)0xFFF0;
                         conf.crowWrlsSensors[_index].settings = (uint)0xFFF0;
                     }
                     else if (bLunAirKeyboard)
                     {
-                        configuration.crowWrlsSensors[_index].type = (uint)WrlsKbTypeLunAir.Kb;
-                        conf.crowWrlsSensors[_index].type = (uint)WrlsKbTypeLunAir.Kb;
+                        configuration.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.Kb;
+                        conf.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.Kb;
                     }
                     else if (bLunAirButton)
-                        configuration.crowWrlsSensors[_index].type = (uint)WrlsKbTypeLunAir.AlarmButton;
+                        configuration.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.AlarmButton;
                     else
                     {
                         if (WirelesZones[_index].Type == Language.ZoneFire)
                         {
 
-                            configuration.crowWrlsSensors[_index].type = (uint)WrlsSensorType0x.WrlsSmoke;
-                            conf.crowWrlsSensors[_index].type = (uint)WrlsSensorType0x.WrlsSmoke;
+                            configuration.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsSmoke;
+                            conf.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsSmoke;
 
                             configuration.crowWrlsSensors[_index].settings = (uint)SmokeSetLunAirDefault;
                             conf.crowWrlsSensors[_index].settings = (uint)SmokeSetLunAirDefault;
                         }
                         else
                         {
-                            configuration.crowWrlsSensors[_index].type = (uint)WrlsSensorType0x.WrlsPir;
-                            conf.crowWrlsSensors[_index].type = (uint)WrlsSensorType0x.WrlsPir;
+                            configuration.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsPir;
+                            conf.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsPir;
                             configuration.crowWrlsSensors[_index].settings = (uint)0xFF02;
                             conf.crowWrlsSensors[_index].settings = (uint)0xFF02;
                         }
