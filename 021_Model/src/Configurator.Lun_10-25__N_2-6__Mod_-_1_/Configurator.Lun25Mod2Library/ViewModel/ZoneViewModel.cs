@@ -5,10 +5,8 @@ using System.Text;
 using System.Windows;
 
 using Languages;
-using NorbeRex.CommonViewModel;
 using NorbeRex.Lun25Mod2.Model;
 using NorbeRex.Lun25Mod2.Model.Enums;
-using NorbeRex.Lun25Mod2.ViewUtility;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;
 

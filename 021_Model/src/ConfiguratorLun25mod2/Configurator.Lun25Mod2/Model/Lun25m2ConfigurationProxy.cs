@@ -145,6 +145,12 @@ namespace NorbeRex.Lun25Mod2.Model
                                                       }
                                       };
 
+            // the key table read from the panel (LoadFromKeysConfigurationDto) has the same layout
+            Lun25GroupPasswords = new AdditionalLun25m2Configuration
+                                  {
+                                      GroupPass = new GroupPasswords { strUser = new User[256], AdminPassword = new uint[2], FirePassword = new uint[2] }
+                                  };
+
             Configuration.GsmSockets = new SocketsIPConfig[2];
             for (int j = 0; j < 2; j++)
             {
@@ -188,6 +194,8 @@ namespace NorbeRex.Lun25Mod2.Model
             Configuration.DescriptionZone = new TextDescriptionZone[54];
             Configuration.DescriptionGroup = new TextDescriptionGroup[2];
             Configuration.SmsMessage = new TextSmsMessage[128];
+            for (int i = 0; i < Configuration.SmsMessage.Length; i++)
+                Configuration.SmsMessage[i].txt = new byte[40];
             Configuration.DescriptionUser = new TextDescriptionUser[256];
             
             Configuration.PmOnDelayTout = new ushort[2];

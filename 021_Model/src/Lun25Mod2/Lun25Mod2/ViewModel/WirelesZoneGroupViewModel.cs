@@ -5,7 +5,6 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Windows;
-using NorbeRex.CommonViewModel;
 using NorbeRex.Lun25Mod2.Model;
 using NorbeRex.Lun25Mod2.Model.Enums;
 using NorbeRex.SharedResources;

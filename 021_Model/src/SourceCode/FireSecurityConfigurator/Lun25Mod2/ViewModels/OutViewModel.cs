@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using NorbeRex.CommonViewModel;
 using NorbeRex.Lun25Mod2.Model;
 
 using Languages;
@@ -227,7 +226,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
 
         // Event
-        public event System.EventHandler<Configurator.SharedResources.GenericEventArgs<int>> EventTypeChanged;
+        public event System.EventHandler<NorbeRex.SharedResources.GenericEventArgs<int>> EventTypeChanged;
 
         #region Type
 
@@ -281,7 +280,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 OnPropertyChanged("OutsAsSirenKeyFobAckVisible");           
 
                 if (EventTypeChanged != null)
-                    EventTypeChanged(this, new Configurator.SharedResources.GenericEventArgs<int>(Number-1));
+                    EventTypeChanged(this, new NorbeRex.SharedResources.GenericEventArgs<int>(Number-1));
             }
         }
 

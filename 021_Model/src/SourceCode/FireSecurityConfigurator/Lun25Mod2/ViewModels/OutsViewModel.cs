@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using NorbeRex.CommonViewModel;
 using NorbeRex.Lun25Mod2.Model;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
@@ -68,7 +67,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             }
         }
 
-        private void OnTypeChanged(object sender, Configurator.SharedResources.GenericEventArgs<int> e)
+        private void OnTypeChanged(object sender, NorbeRex.SharedResources.GenericEventArgs<int> e)
         {
             base.Update();
         }
