@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using NorbeRex.Core.Model.Configuration;
-using NorbeRex.Core.Model.Enums;
-using NorbeRex.Core.Model.Exceptions;
 using NorbeRex.Lun23.Model.Consts;
 
 namespace NorbeRex.Lun23.Model
@@ -75,7 +72,7 @@ namespace NorbeRex.Lun23.Model
             Configuration.Zones = new ZoneConfiguration[Lun23Consts.MaxZones];
             Configuration.Outs = new OutConfiguration[Lun23Consts.MaxOuts];
             Configuration.GprsUpdates = new GprsUpdate[2];
-            Configuration.ChannelPrior = new byte[5];
+            Configuration.ChannelPrior = new byte[3];
             Configuration.SendTestWhenSessionStarted = new byte[2];
             for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {

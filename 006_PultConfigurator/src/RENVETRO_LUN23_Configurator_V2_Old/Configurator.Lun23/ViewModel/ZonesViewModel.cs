@@ -5,9 +5,6 @@ using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using NorbeRex.CommonViewModel;
-using NorbeRex.CommonViewModel.RelayCommand;
-using NorbeRex.Lun23.CustomCommand;
 using NorbeRex.Lun23.Extensions;
 using NorbeRex.Lun23.Model;
 using NorbeRex.Lun23.Model.Enums;
@@ -312,7 +309,7 @@ namespace NorbeRex.Lun23.ViewModel
             }
             set
             {
-                ZoneType sType = value.FindKeyByValue(ZoneTypes);
+                ZoneType sType = ZoneTypes.FindKeyByValue(value);
 
                 if (!_ifExtender)
                     FillLineTypeDependsOnZoneType(sType);
@@ -336,7 +333,7 @@ namespace NorbeRex.Lun23.ViewModel
 
         protected void SetSilentIfAlarm24(ZoneType zoneType)
         {
-            ZoneType _oldZoneType = Type.FindKeyByValue(ZoneTypes);
+            ZoneType _oldZoneType = ZoneTypes.FindKeyByValue(Type);
             if ((_oldZoneType == ZoneType.Alarm24 && zoneType == ZoneType.Alarm24) ||
                 (_oldZoneType != ZoneType.Alarm24 && zoneType != ZoneType.Alarm24)) return;
 
@@ -400,7 +397,7 @@ namespace NorbeRex.Lun23.ViewModel
             var types = zoneType == ZoneType.Fire ? LineTypes.Where(x => isLineFire(x.Key)) : LineTypes.Where(x => !isLineFire(x.Key));
             Lines = types.Select(x => x.Value).ToList();
             OnPropertyChanged("Lines");
-            ZoneType _currentZoneType = Type.FindKeyByValue(ZoneTypes);
+            ZoneType _currentZoneType = ZoneTypes.FindKeyByValue(Type);
             if ((_currentZoneType == ZoneType.Fire && zoneType == ZoneType.Fire) ||
                 (_currentZoneType != ZoneType.Fire && zoneType != ZoneType.Fire)) return;
             Line = Lines[DefaultLineValue(zoneType)];
@@ -479,7 +476,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             if (!_ifExtender)
             {
-                ZoneType sType = Type.FindKeyByValue(ZoneTypes);
+                ZoneType sType = ZoneTypes.FindKeyByValue(Type);
                 FillLineTypeDependsOnZoneType(sType);
             }
 

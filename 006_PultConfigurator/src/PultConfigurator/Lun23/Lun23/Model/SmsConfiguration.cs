@@ -6,12 +6,12 @@ namespace NorbeRex.Lun23.Model
     [Serializable, StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct SmsConfiguration
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public DialNumber[] Phone_numbers;
 
         public byte PhoneEnableBits;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U4)]
         public uint[] FilterSet;
 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]

@@ -6,5 +6,8 @@ namespace NorbeRex.Lun23.Model.Enums
         Usual = 0x01,
         OR = 0x02,
         AND = 0x03,
+        NotUsed = Unused,
+        Or = OR,
+        And = AND,
     }
 }

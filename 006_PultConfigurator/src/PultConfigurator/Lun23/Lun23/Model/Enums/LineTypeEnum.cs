@@ -8,6 +8,9 @@ namespace NorbeRex.Lun23.Model.Enums
         EOL_2_NO = 0x03,
         EOL_2_NC = 0x04,
         EOL_NC = 0x05,
-        EOL_NO_NC = 0x06
+        EOL_NO_NC = 0x06,
+        EOL = EOL_NO,
+        EOL_S_NC = EOL_NC,
+        EOL_S_NO = EOL_NO_NC
     }
 }

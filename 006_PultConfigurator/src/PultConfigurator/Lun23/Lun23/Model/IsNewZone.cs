@@ -1,0 +1,14 @@
+namespace NorbeRex.Lun23.Model
+{
+    public class IsNewZone
+    {
+        public bool IsNew { get; set; }
+
+        public IsNewZone() { }
+
+        public IsNewZone(bool isNew)
+        {
+            IsNew = isNew;
+        }
+    }
+}

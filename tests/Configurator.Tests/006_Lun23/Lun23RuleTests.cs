@@ -1,0 +1,169 @@
+using System.Linq;
+using NorbeRex.Lun23.Extensions;
+using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Enums;
+using NorbeRex.Lun23.ViewModel;
+using Xunit;
+using L = Languages.Language;
+
+namespace Configurator.Tests.Lun23
+{
+    /// <summary>
+    /// Rules the LUN-23 pages rest on, including the slips mended in the first commit's code
+    /// (reversed FindKeyByValue in ZonesViewModel, LineType/GroupType member names, ChannelPrior length).
+    /// </summary>
+    [Collection("Lun23 pages")]
+    public class Lun23RuleTests
+    {
+        private readonly Lun23ConfigurationProxy _proxy = new Lun23ConfigurationProxy();
+        private Lun23Configuration Conf => _proxy.Configuration;
+
+        [Fact]
+        public void ZoneType_OrAlarmChoicesStoreTheBaseTypeWithTheSilentAlarmFlag()
+        {
+            var zone = new ZonesViewModel(_proxy).Zones[0];
+
+            zone.Type = L.ThroughPassageOrAlarm;
+            Assert.Equal((byte)ZoneType.Delayed | 0x10, Conf.Zones[0].ZoneType & 0x1F);
+            Assert.Equal(L.ThroughPassageOrAlarm, zone.Type);
+
+            zone.Type = L.ZoneAlarm;
+            Assert.Equal((byte)ZoneType.Alarm, Conf.Zones[0].ZoneType & 0x1F);
+
+            zone.Type = L.Zone24Hour;
+            Assert.True(zone.Silent);
+            zone.Type = L.ZoneAlarm;
+            Assert.False(zone.Silent);
+        }
+
+        [Fact]
+        public void ZoneLine_LabelsMapOntoTheDeviceLineTypesAndLevels()
+        {
+            var zone = new ZonesViewModel(_proxy).Zones[2];
+
+            Assert.Equal(new[] { L.LineNormalOpen, L.LineEOL, L.LineEOLNormalClose, L.LineEOLNormalOpenClose }, zone.Lines);
+            zone.Line = L.LineEOL;
+            Assert.Equal(0x02, Conf.Zones[2].Line.Type);
+            zone.Line = L.LineEOLNormalClose;
+            Assert.Equal(0x05, Conf.Zones[2].Line.Type);
+            zone.Line = L.LineEOLNormalOpenClose;
+            Assert.Equal(0x06, Conf.Zones[2].Line.Type);
+
+            zone.Type = L.ZoneFire;   // a fire zone gets the first fire line and its levels
+            Assert.Equal(new[] { L.LineNormalOpen2EOL, L.LineNormalClose2EOL }, zone.Lines);
+            Assert.Equal((byte)LineType.EOL_2_NO, Conf.Zones[2].Line.Type);
+            Assert.Equal(new ushort[] { 1392, 2369, 2631 }, Conf.Zones[2].Line.Level);
+
+            zone.Type = L.ZoneAlarm;  // and leaving fire falls back to EOL normal open/close
+            Assert.Equal((byte)LineType.EOL_NO_NC, Conf.Zones[2].Line.Type);
+            Assert.Equal(new ushort[] { 0, 2369, 2631 }, Conf.Zones[2].Line.Level);
+        }
+
+        [Fact]
+        public void ZoneGroup_MovesTheZoneBitBetweenGroupMasksAndNotUsedClearsIt()
+        {
+            var zone = new ZonesViewModel(_proxy).Zones[4];
+            zone.Type = L.ZoneAlarm;
+
+            const uint bit = 1u << 4;
+            zone.Group = 1;
+            Assert.Equal(bit, Conf.Groups[0].ZonesMask[0] & bit);
+            zone.Group = 2;
+            Assert.Equal(0u, Conf.Groups[0].ZonesMask[0] & bit);
+            Assert.Equal(bit, Conf.Groups[1].ZonesMask[0] & bit);
+
+            zone.Type = L.NotUsed;
+            Assert.Equal(0u, (Conf.Groups[0].ZonesMask[0] | Conf.Groups[1].ZonesMask[0]) & bit);
+        }
+
+        [Fact]
+        public void ArmReadyBypass_IsClearedWhenTheZoneIsNoLongerDelayedOrPassage()
+        {
+            var zone = new ZonesViewModel(_proxy).Zones[3];
+            zone.Type = L.ZonePassage;
+            zone.ArmReadyBypass = true;
+            Assert.Equal(1u << 3, Conf.ArmReadyBypassZoneMask);
+
+            zone.Type = L.ZoneAlarm;
+
+            Assert.False(zone.IsArmReadyBypass);
+            Assert.Equal(0u, Conf.ArmReadyBypassZoneMask);
+        }
+
+        [Fact]
+        public void ZoneSnapshot_IsTakenOnceAfterLoadingSoLaterPagesShowTheChange()
+        {
+            _proxy.Clone();
+            var zone = new ZonesViewModel(_proxy).Zones[1];
+            zone.Type = L.ZoneDelayed;
+
+            var reopened = new ZonesViewModel(_proxy).Zones[1];   // CloneZone again: zone 2 is no longer new
+
+            Assert.True(reopened.IsChangedType);
+        }
+
+        [Fact]
+        public void ChannelPriority_AChannelStandsInOnePriorityAndDummyClearsTheRest()
+        {
+            var pcn = new PCNViewModel(_proxy, null);
+
+            pcn.FirstChannelPriority = L.Pcn_SIM1;
+            pcn.SecondChannelPriority = L.Pcn_SIM2;
+            pcn.ThirdChannelPriority = L.Pcn_SIM1;          // SIM1 moves from the first priority to the third
+            Assert.Equal(new byte[] { 2, 1, 0 }, Conf.ChannelPrior);
+            Assert.DoesNotContain(L.Pcn_SIM2, pcn.FirstChannelTypesList);
+
+            pcn.SecondChannelPriority = L.Pcn_Dummy;        // "none" clears this and the following priorities
+            Assert.Equal(new byte[] { 2, 2, 2 }, Conf.ChannelPrior);
+            Assert.Equal(0, Conf.Sims[0].GSMSettings & 1);  // no SIM left in the priorities: both are off
+            Assert.Equal(0, Conf.Sims[1].GSMSettings & 1);
+            Assert.Equal(L.PeriodTestingVoiceGreaterGPRS, SetTests(pcn, gprs: 10, voice: 5));
+            Assert.Null(SetTests(pcn, gprs: 5, voice: 10));
+        }
+
+        private static string SetTests(PCNViewModel pcn, uint gprs, uint voice)
+        {
+            pcn.GprsTestPeriod = gprs;
+            pcn.VoiceTestPeriod = voice;
+            return pcn["GprsTestPeriod"];
+        }
+
+        [Fact]
+        public void SimOff_TakesTheSimOutOfTheChannelPriorities()
+        {
+            var pcn = new PCNViewModel(_proxy, null)
+            {
+                FirstChannelPriority = L.Pcn_SIM2,
+                SecondChannelPriority = L.Pcn_SIM1,
+                ThirdChannelPriority = L.Pcn_Dummy
+            };
+            var sim2 = new SimViewModel(_proxy, 1);
+            new GprsViewModel(_proxy, 1).Enabled = true;
+
+            sim2.Enabled = false;
+
+            Assert.Equal(new byte[] { (byte)ChannelTypesEnum.Dummy, 0, (byte)ChannelTypesEnum.Dummy }, Conf.ChannelPrior);
+            Assert.Equal(0, Conf.Sims[1].GPRS.WorkSettings & 1);
+            Assert.Equal(L.Pcn_Dummy, pcn.FirstChannelPriority);
+        }
+
+        [Fact]
+        public void GroupTypes_LabelsMapOntoTheDeviceGroupLogic()
+        {
+            Assert.Equal((GroupType)0, GroupsViewModel.GroupTypes.FindKeyByValue(L.NotUsed));
+            Assert.Equal((GroupType)1, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicUsual));
+            Assert.Equal((GroupType)2, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicOR));
+            Assert.Equal((GroupType)3, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicAnd));
+        }
+
+        [Fact]
+        public void CentralZonesAndOuts_AreTheFirstFiveAndFourAndExtenderOutsComeInPairs()
+        {
+            Assert.True(Lun23ConfigurationProxy.IsLunZone(4));
+            Assert.False(Lun23ConfigurationProxy.IsLunZone(5));
+            Assert.True(Lun23ConfigurationProxy.IsLunOut(3));
+            Assert.False(Lun23ConfigurationProxy.IsLunOut(4));
+            Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { 4, 5, 6, 7 }.Select(Lun23ConfigurationProxy.GetExtenderNumberByOut));
+        }
+    }
+}
