@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using NorbeRex.Lun11M.ViewModel;
-using NorbeRex.Lun11.EventsReg;
 
 namespace NorbeRex.Lun11M.View
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using NorbeRex.Lun11M.ViewModel;
-using NorbeRex.Lun11.EventsReg;
 
 namespace NorbeRex.Lun11M.View
 {

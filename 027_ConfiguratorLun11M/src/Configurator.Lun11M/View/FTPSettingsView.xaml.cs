@@ -1,7 +1,5 @@
 using NorbeRex.Lun11M.ViewModel;
 using System.Windows.Controls;
-using NorbeRex.Lun11.Helper;
-using NorbeRex.Lun11.EventsReg;
 
 namespace NorbeRex.Lun11M.View
 {

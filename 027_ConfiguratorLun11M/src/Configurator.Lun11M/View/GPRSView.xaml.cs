@@ -2,9 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using NorbeRex.Lun11M.ViewModel;
 using NorbeRex.Lun11.Extensions;
-using NorbeRex.Lun11.Helper;
 using Languages;
-using NorbeRex.Lun11.EventsReg;
 
 namespace NorbeRex.Lun11M.View
 {

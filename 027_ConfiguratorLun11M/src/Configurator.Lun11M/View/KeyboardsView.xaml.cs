@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using NorbeRex.Lun11.EventsReg;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.ViewModel;
 

@@ -3,8 +3,6 @@ using System.Windows.Controls;
 using NorbeRex.Lun11.Extensions;
 using Languages;
 using System.Windows;
-using NorbeRex.Lun11.Helper;
-using NorbeRex.Lun11.EventsReg;
 
 namespace NorbeRex.Lun11M.View
 {

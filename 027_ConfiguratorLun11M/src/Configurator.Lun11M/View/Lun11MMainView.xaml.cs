@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using NorbeRex.Lun11.Services;
-using NorbeRex.Lun11.Commands;
-using NorbeRex.Lun11.Helper;
 
 namespace NorbeRex.Lun11M.View
 {

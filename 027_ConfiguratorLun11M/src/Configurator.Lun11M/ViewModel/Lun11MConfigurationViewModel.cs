@@ -1,16 +1,17 @@
 namespace NorbeRex.Lun11M.ViewModel
 {
-    using Configurator.Lun11.Extensions;
-    using Configurator.Lun11.Model;
-    using Configurator.Lun11.Model.Enums;
-    using Configurator.Lun11.ViewModel;
-    using Configurator.SharedResources;
-    using Configurator.SharedResources.Extensions;
+    using NorbeRex.Lun11.Extensions;
+    using NorbeRex.Lun11.Model;
+    using NorbeRex.Lun11.Model.Enums;
+    using NorbeRex.Lun11.ViewModel;
+    using NorbeRex.SharedResources;
+    using NorbeRex.SharedResources.Extensions;
     using Languages;
     using NorbeRex.Lun11M.Helpers;
     using NorbeRex.Lun11M.Model;
     using NorbeRex.Lun11M.Model.Enums;
     using NorbeRex.Lun11M.Properties;
+    using WirelesRecieverTypeEnum = NorbeRex.Lun11M.Model.Enums.WirelesRecieverTypeEnum;
     using System;
     using System.Collections.Generic;
     using System.Diagnostics;
@@ -631,9 +632,9 @@ namespace NorbeRex.Lun11M.ViewModel
 
         protected override void CalculateOutsCount()
         {
-            this.CreateDefaultListOutViewModel(Resources.OutsPerLun);
+            this.CreateDefaultListOutViewModel(Properties.Resources.OutsPerLun);
 
-            for (int i = 1; i <= Resources.MaxExtenders; i++)
+            for (int i = 1; i <= Properties.Resources.MaxExtenders; i++)
             {
                 int firstIndexForExtender = i * 2 + 2;
                 if ((this.Lun11ConfigurationProxy.Configuration.EnableExtender & (1 << (i - 1))) > 0)

@@ -76,7 +76,7 @@ namespace NorbeRex.Lun11M.ViewModel
 	                }
 					if (((Lun11MConfiguration)ConfigProxy.Configuration).WirelessZonesRecieverType !=(int) WirelessZonesRecieverType.WifiUart)
 					{
-					    ((Lun11MConfiguration)ConfigProxy.Configuration).WifiConfig.Enable = (ushort) Lun11MWiFiStateMode.Disable;
+					    ((Lun11MConfiguration)ConfigProxy.Configuration).WifiConfig.Enable = (byte) Lun11MWiFiStateMode.Disable;
 					    ((Lun11MConfiguration)ConfigProxy.Configuration).WifiConfig.Uart =  0xFF;
 					}
 				}

@@ -20,7 +20,7 @@ namespace NorbeRex.Lun11M.ViewModel
         protected override void CalculateSirensCount()
         {
             Sirens = new List<SirenViewModel>(){new Lun11MSirenViewModel(_model,0)};
-            for (var i = 1; i <= Resources.MaxExtenders; ++i)
+            for (var i = 1; i <= Properties.Resources.MaxExtenders; ++i)
             {
                 var j = i;
                 if ((Lun11ConfigurationProxy.Configuration.EnableExtender & 1 << i - 1) > 0)

@@ -12,9 +12,9 @@ namespace NorbeRex.Lun11M.ViewModel
         {
         }
 
-        private Lun11ConfigurationProxy _ConfigurationProxy
+        private Lun11MConfigurationProxy _ConfigurationProxy
         {
-            get { return _model as Lun11ConfigurationProxy; }
+            get { return _model as Lun11MConfigurationProxy; }
         }
 
         #region 2'nd DetectFire checkBox

@@ -19,9 +19,9 @@ namespace NorbeRex.Lun11M.ViewModel
             Update();  
         }
 
-        private Lun11ConfigurationProxy lun11ConfigurationProxy
+        private Lun11MConfigurationProxy lun11ConfigurationProxy
         {
-            get { return _model as Lun11ConfigurationProxy; }
+            get { return _model as Lun11MConfigurationProxy; }
         }
 
         public override bool Enabled
@@ -130,9 +130,9 @@ namespace NorbeRex.Lun11M.ViewModel
 
         #region Send Test When Session Started
 
-        private Lun11ConfigurationProxy _ConfigurationProxy
+        private Lun11MConfigurationProxy _ConfigurationProxy
         {
-            get { return _model as Lun11ConfigurationProxy; }
+            get { return _model as Lun11MConfigurationProxy; }
         }
 
         public bool SendTestWhenSessionStarted
@@ -165,7 +165,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                var configurationProxy = ((Lun11ConfigurationProxy) _model.GetOriginalLunConfigurationProxy())
+                var configurationProxy = ((Lun11MConfigurationProxy) _model.GetOriginalLunConfigurationProxy())
                     .Configuration;
                 return configurationProxy.SendTestWhenSessionStarted[m_SimNumber] == 1;
             }

@@ -13,9 +13,9 @@ namespace NorbeRex.Lun11M.ViewModel
             : base(model, number)
         {
         }
-        private Lun11ConfigurationProxy lun11ConfigurationProxy
+        private Lun11MConfigurationProxy lun11ConfigurationProxy
         {
-            get { return _model as Lun11ConfigurationProxy; }
+            get { return _model as Lun11MConfigurationProxy; }
         }
 
         #region разрешение дистанционного взятия и снятия

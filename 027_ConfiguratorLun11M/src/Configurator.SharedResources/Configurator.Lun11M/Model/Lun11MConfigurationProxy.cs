@@ -10,8 +10,19 @@ namespace NorbeRex.Lun11M.Model
 {
     [Serializable]
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    [System.Xml.Serialization.XmlInclude(typeof(Lun11MConfiguration))]
     public class Lun11MConfigurationProxy : Lun11ConfigurationProxy
     {
+        /// <summary>
+        /// Основная конфигурация ББ LUN-11M (хранится в поле базового класса; в XML — через него)
+        /// </summary>
+        [System.Xml.Serialization.XmlIgnore]
+        public new Lun11MConfiguration Configuration
+        {
+            get => (Lun11MConfiguration) base.Configuration;
+            set => base.Configuration = value;
+        }
+
         #region HideData
 
         protected override void CreateOriginalModel()

@@ -1,7 +1,6 @@
 #region
 
 using System;
-using NorbeRex.Common.ViewModel;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;

@@ -59,7 +59,7 @@ namespace NorbeRex.Lun11M.ViewModel
         /// </summary>
         public List<String> Types { get; set; }
 
-        private Lun11ConfigurationProxy lun11ConfigurationProxy => _model as Lun11ConfigurationProxy;
+        private Lun11MConfigurationProxy lun11ConfigurationProxy => _model as Lun11MConfigurationProxy;
 
         /// <summary>
         /// Включить

@@ -91,6 +91,13 @@ namespace NorbeRex.Lun11M.Model.ConstantsLun11M
 
         public const int MaxKeyboards = 16;
 
+        /// <summary>
+        /// Number of groups, Touch Memory keys per group and telephone numbers per group of LUN-11M
+        /// </summary>
+        public const int Lun11MGroupCount = MaxGroups;
+        public const int Lun11MMaxKeyCount = IButtonKeysPerGroup;
+        public const int Lun11MMaxPhoneCount = UserPhoneNumbersCountPerGroup;
+
 
         public static string Udp => Languages.Language.VPN;
     }
