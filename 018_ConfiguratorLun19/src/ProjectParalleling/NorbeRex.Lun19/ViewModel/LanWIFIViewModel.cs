@@ -7,13 +7,13 @@ namespace NorbeRex.Lun19.ViewModel
 	using System.Linq;
 	using System.Windows;
 	using global::Configurator.CommonViewModel;
-	using Configurator.CommonLib.Extensions;
-	using Configurator.Lun11.Extensions;
-	using Configurator.Lun11.Model;
+	using NorbeRex.CommonLib.Extensions;
+	using NorbeRex.Lun11.Extensions;
+	using NorbeRex.Lun11.Model;
 	using global::Configurator.Lun19.Model;
 	using global::Configurator.Lun19.Model.Enum;
-	using Configurator.Lun19.Resources;
-	using Configurator.SharedResources.Extensions;
+	using NorbeRex.Lun19.Resources;
+	using NorbeRex.SharedResources.Extensions;
 	using Languages;
 
 	/// <summary>

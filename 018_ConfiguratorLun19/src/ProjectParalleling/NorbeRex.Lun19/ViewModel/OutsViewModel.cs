@@ -3,7 +3,7 @@ namespace NorbeRex.Lun19.ViewModel
 	using System;
 	using System.Collections.Generic;
 	using System.Collections.ObjectModel;
-	using Configurator.Lun11.Extensions;
+	using NorbeRex.Lun11.Extensions;
 	using global::Configurator.Lun19.Model;
 	using global::Configurator.Lun19.Model.Enum;
 	using Languages;
@@ -11,7 +11,7 @@ namespace NorbeRex.Lun19.ViewModel
 	/// <summary>
 	/// Class OutsViewModel.
 	/// </summary>
-	public class OutsViewModel : Configurator.Lun11.ViewModel.Lun11ViewModelBase
+	public class OutsViewModel : NorbeRex.Lun11.ViewModel.Lun11ViewModelBase
 	{
 		/// <summary>
 		/// The _outs
@@ -22,7 +22,7 @@ namespace NorbeRex.Lun19.ViewModel
         /// Initializes a new instance of the <see cref="OutsViewModel"/> class.
         /// </summary>
         /// <param name="model">The model.</param>
-		public OutsViewModel(Configurator.Lun11.Model.BaseLun11ConfigurationProxy model)
+		public OutsViewModel(NorbeRex.Lun11.Model.BaseLun11ConfigurationProxy model)
             : base(model)
         {
             _Outs = new ObservableCollection<OutViewModel>();
@@ -91,7 +91,7 @@ namespace NorbeRex.Lun19.ViewModel
         /// </summary>
         /// <param name="model">The model.</param>
         /// <param name="number">The number.</param>
-        public OutViewModel(Configurator.Lun11.Model.BaseLun11ConfigurationProxy model, int number)
+        public OutViewModel(NorbeRex.Lun11.Model.BaseLun11ConfigurationProxy model, int number)
             : base(model)
         {
             _number = number;

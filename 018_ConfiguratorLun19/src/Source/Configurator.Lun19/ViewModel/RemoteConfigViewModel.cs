@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
 using NorbeRex.Lun19.Resources;
-using Model = global::Configurator.Lun19.Model;
 
 namespace NorbeRex.Lun19.ViewModel
 {
+    using Model = global::Configurator.Lun19.Model;
     public class RemoteConfigViewModel : DecoratorViewModelBase
     {
         private int _number;

@@ -1,9 +1,9 @@
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
-using Model = global::Configurator.Lun19.Model;
 
 namespace NorbeRex.Lun19.ViewModel
 {
+    using Model = global::Configurator.Lun19.Model;
     public class RemoteUpdateViewModel : Lun11ViewModelBase
     {
         public RemoteUpdateViewModel(BaseLun11ConfigurationProxy model)

@@ -1,8 +1,8 @@
 using NorbeRex.Lun11.Model;
-using Model = global::Configurator.Lun19.Model;
 
 namespace NorbeRex.Lun19.ViewModel
 {
+    using Model = global::Configurator.Lun19.Model;
     public class SimViewModel : SimBaseViewModel
     {
         public SimViewModel(BaseLun11ConfigurationProxy model)

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using NorbeRex.Lun19.Extensions;
 using NorbeRex.Lun19.Model;
 
 namespace Configurator.Lun19.Model

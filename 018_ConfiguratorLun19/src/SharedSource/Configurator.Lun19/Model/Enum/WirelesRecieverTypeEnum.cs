@@ -16,5 +16,17 @@ namespace Configurator.Lun19.Model.Enum
         RieltaRk = 8,                    // РРМ-405 (Рубеж РК) (868 MHz)
         RieltaRkAxsem = 9,
         ProtectionAndSecurity =10,        // Явор
+        // Receiver codes the pages test for; not in the receiver list of RadioViewModel, codes assumed (unique)
+        R433 = 11,
+        CR_W_96 = 12,
+        Silver = 13,
+        Arktur = 14,
+        Gart4 = 15,
+        R868M_Rielta = 16,
+        RieltaRk433 = 17,
+        AstraRim433 = 18,
+        ROSTELEKOM = 19,
+        RIM_Sawan = 20,
+        RieltaRkNew = 21,
     }
 }

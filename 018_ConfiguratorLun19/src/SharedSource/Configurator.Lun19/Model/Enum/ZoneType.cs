@@ -24,6 +24,11 @@ namespace Configurator.Lun19.Model.Enum
         Keychain        = 53,   //брелок
         RC60            = 54,   // RC-60 , Шлейф на постановку.
         ThroughOrAlarm  = 55,
-        RepeaterSH      = 255
+        RepeaterSH      = 255,
+        // Names ZoneViewModel uses for the values above
+        Passage         = ThroughPassage,
+        SilentAlarm     = DelayedAlarm,
+        RC_60           = RC60,
+        ThroughAlarm    = ThroughOrAlarm
     }
 }

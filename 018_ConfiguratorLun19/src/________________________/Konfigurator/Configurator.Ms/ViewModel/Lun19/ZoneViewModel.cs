@@ -2,10 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using NorbeRex.CommonViewModel;
 using Configurator.Lun19.Model.Enum;
 using Languages;
-using NorbeRex.Lun19.Extensions;
 using NorbeRex.Lun11.ViewModel;
 using NorbeRex.Lun11.Model;
 using Configurator.Lun19.Model;
@@ -310,7 +308,7 @@ namespace NorbeRex.Lun19.ViewModel
             }
         }
 
-        public event EventHandler<Configurator.SharedResources.GenericEventArgs<int>> EventIdCrowChanged;
+        public event EventHandler<NorbeRex.SharedResources.GenericEventArgs<int>> EventIdCrowChanged;
 
         public string NewRadioId
         {

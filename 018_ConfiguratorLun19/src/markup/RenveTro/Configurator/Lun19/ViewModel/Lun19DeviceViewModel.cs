@@ -1,7 +1,8 @@
 namespace NorbeRex.Lun19.ViewModel
 {
     using global::Configurator.CommonViewModel;
-    using Configurator.Lun11.ViewModel;
+    using NorbeRex.Lun11.ViewModel;
+    using NorbeRex.Lun19.Model;
     using Configurator.Lun19.Model;
     using global::Configurator.Lun19.Model;
     using NorbeRex.Lun11.Model;
@@ -16,6 +17,10 @@ namespace NorbeRex.Lun19.ViewModel
     using System.Windows;
     using System.Windows.Input;
     using Languages = Languages.Language;
+    using GroupConfiguration = global::Configurator.Lun19.Model.GroupConfiguration;
+    using SimConfiguration = global::Configurator.Lun19.Model.SimConfiguration;
+    using SocketConfiguration = global::Configurator.Lun19.Model.SocketConfiguration;
+    using ZoneConfiguration = global::Configurator.Lun19.Model.ZoneConfiguration;
 
     public class Lun19DeviceViewModel : ConfigurationViewModel
     {
