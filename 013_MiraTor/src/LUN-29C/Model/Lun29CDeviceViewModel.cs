@@ -112,7 +112,7 @@ namespace NorbeRex.Lun29C.ViewModel
         {
             get
             {
-                return _confProxy.AdditionalConfiguration;
+                return _confProxy.Lun29CGroupPasswords;
             }
             protected set
             {

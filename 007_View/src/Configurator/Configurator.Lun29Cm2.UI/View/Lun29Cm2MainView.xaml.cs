@@ -1,7 +1,5 @@
-using NorbeRex.Lun29Cm2.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
-using IConfiguration = NorbeRex.Lun29Cm2.ViewModel.IConfiguration;
 
 namespace NorbeRex.Lun29Cm2.UI.View
 {

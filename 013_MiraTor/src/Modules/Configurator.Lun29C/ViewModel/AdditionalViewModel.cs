@@ -6,7 +6,6 @@ namespace NorbeRex.Lun29C.ViewModel
     using Languages;
     using Model;
     using Model.Enums;
-    using CommonViewModel;
     using SharedResources.Extensions;
 
     /// <summary>

@@ -610,7 +610,7 @@ namespace NorbeRex.Lun29C.ViewModel
                 else
                 {
                     ConfigProxy.Configuration.Wifi.Enable = 0;
-                    for (int channelPrior = 0; channelPrior < 4; channelPrior++)
+                    for (int channelPrior = 0; channelPrior < 3; channelPrior++)
                     {
                         if (ConfigProxy.Configuration.ChannelPrior[channelPrior] != 2) continue;
                         ConfigProxy.Configuration.ChannelPrior[channelPrior] = 3; break;

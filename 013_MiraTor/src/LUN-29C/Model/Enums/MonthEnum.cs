@@ -1,0 +1,18 @@
+namespace NorbeRex.Lun29C.Model.Enums
+{
+    public enum MonthEnum
+    {
+        January,
+        February,
+        March,
+        April,
+        May,
+        June,
+        July,
+        August,
+        September,
+        October,
+        November,
+        December
+    }
+}

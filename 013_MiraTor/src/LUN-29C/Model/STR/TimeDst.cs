@@ -1,0 +1,13 @@
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun29C.Model
+{
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct TimeDst
+    {
+        public byte Month;  // MonthEnum
+        public byte Week;   // WeekEnum
+        public byte Day;    // DaysEnum
+        public byte Hour;   // HourEnum
+    }
+}
