@@ -11,7 +11,6 @@ using System.Windows.Threading;
 using Configurator.Exceptions;
 using Configurator.View;
 using NorbeRex.CommonLib.Utils;
-using NorbeRex.CommonViewModel.ViewModel;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.USBLunDevice;
 using Timer = System.Timers.Timer;

@@ -37,12 +37,14 @@ namespace Configurator.ViewModel
             public byte verBoot;
         }
 
+#if false // duplicate: StFileVer is built from P24_2_4_9_0_SN/Configurator/ViewModel/MainWindowViewModel.cs (used by GetFileMaxVer)
         [System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential, Pack = 1)]
         private struct StFileVer
         {
             public string file;
             public uint ver;
         }
+#endif
         #endregion
 
         #region CommonModule
@@ -352,7 +354,9 @@ namespace Configurator.ViewModel
                 _remoteConfigurationSocket.Send(snd);
         }
 
+#if false // duplicate: strData is built from Configurator.UI/ViewModel/MainWindowViewModel.cs
         private string strData;
+#endif
 
         #endregion
     }

@@ -24,13 +24,13 @@ namespace Configurator.ViewModel
         #endregion
 
         #region Public Properties
-        public RS232Device.RS232DeviceMonitor DeviceMonitor { get { return _deviceMonitor; } }
+        public global::RS232Device.RS232DeviceMonitor DeviceMonitor { get { return _deviceMonitor; } }
         #endregion
 
         public bool openPort = false;
 
-        private readonly RS232Device.RS232DeviceMonitor _deviceMonitor;
-        public OpenComPortViewModel(RS232Device.RS232DeviceMonitor monitor, string portName)
+        private readonly global::RS232Device.RS232DeviceMonitor _deviceMonitor;
+        public OpenComPortViewModel(global::RS232Device.RS232DeviceMonitor monitor, string portName)
         {
             _portName = portName;
             _deviceMonitor = monitor;

@@ -1,6 +1,4 @@
 using System;
-using Configurator.ViewModels;
-using Configurator.Views;
 using Languages;
 
     

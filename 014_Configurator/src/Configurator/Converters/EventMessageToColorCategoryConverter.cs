@@ -2,9 +2,6 @@ using System;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Data;
-using Configurator.Core.Enum;
-using Configurator.Core.Interface;
-using Configurator.ViewModels;
 using Colors= System.Windows.Media.Colors;
 using Languages;
 

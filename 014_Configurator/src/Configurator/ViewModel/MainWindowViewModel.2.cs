@@ -275,7 +275,7 @@ namespace Configurator.ViewModel
             var result = saveDialog.ShowDialog();
             if (result == true)
             {
-                _firmware = new FirmwareProxy();
+                _firmware = vm.Configuration as FirmwareProxy ?? _firmware;
                 _firmware.SaveToFile(saveDialog.FileName);
             }
         }
@@ -407,6 +407,7 @@ namespace Configurator.ViewModel
             return keysFactory.bufferWithConfiguration;
         }
 
+#if false // duplicate: ReceiveData is built from Configurator.ViewModel/MainWindowViewModel.cs; this copy calls members that exist nowhere (ResponseReceived, CurrentStep, RemoteConfigurationStep, RemoteConfigurationArgs.Count)
         private void ReceiveData(object sender, RemoteConfigurationArgs e)
         {
             MainDispatcher(DispatcherPriority.Normal, () =>
@@ -428,6 +429,7 @@ namespace Configurator.ViewModel
                 }
             });
         }
+#endif
 
         private bool AllowedId(DeviceType id)
         {

@@ -3,7 +3,6 @@ using Configurator.Core.Extensions;
 using Configurator.Helpers;
 using Configurator.Model;
 using Configurator.View;
-using Lun11SelectPort;
 using NorbeRex.CommonLib.Model;
 using NorbeRex.CommonLib.Services;
 using NorbeRex.SharedResources;
@@ -653,7 +652,7 @@ namespace Configurator.ViewModel
                                 // создаем массив соответствующий размеру current configuration
                                 var buffer = new byte[len];
                                 // заполняем его 0xFF
-                                buffer.Fill(0xFF);
+                                buffer.Fill((byte)0xFF);
                                 // копируем в этот массив данные без последних 4 байт crc
                                 System.Array.Copy(data, 1024, buffer, 0, Math.Min(data.Length - 1024 - 4, len));
                                 // копируем данные в current configuration view model

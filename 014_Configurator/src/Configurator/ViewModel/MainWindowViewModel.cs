@@ -1,5 +1,4 @@
 using Configurator.CommonViewModel;
-using NorbeRex.DeviceSystem;
 using NorbeRex.SharedResources;
 using System;
 using System.Collections.Generic;

@@ -34,5 +34,7 @@ namespace Configurator.Services.RemoteConfiguration.Enum
         MyErrTest01,
         MyErrTest02,
         MyErrTest03,
+        DeviceNotCompatible = WrongDevice,
+        ErrorSendToDevice = SendTrouble,
     }
 }

@@ -13,6 +13,11 @@ namespace Configurator.Services.RemoteConfiguration.Enum
         InnitConnectWriteConfig,
         InnitConnectWriteKeys,
 
-        ReadSimParam
+        ReadSimParam,
+        ReadWithoutPcn,
+        WriteWithoutPcn,
+        ReadKeysWithoutPcn,
+        WriteKeysWithoutPcn,
+        Synchronization
     }
 }

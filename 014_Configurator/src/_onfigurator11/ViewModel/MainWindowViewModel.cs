@@ -12,29 +12,16 @@ using System.Windows;
 using System.Windows.Threading;
 using System.Xml.Serialization;
 using Configurator.CommonViewModel;
-using Configurator.Extensions;
 using Configurator.Helpers;
 using Configurator.Model;
-using Configurator.Network;
 using Configurator.Properties;
 using Configurator.View;
-using Configurator.ViewModel.Base;
 using Languages;
 using Newtonsoft.Json;
 using NorbeRex.CommonLib;
-using NorbeRex.Devices.RC200;
-using NorbeRex.Infrastucture;
-using NorbeRex.Infrastucture.Server;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
-using NorbeRex.SharedResources.Events;
 using NorbeRex.SharedResources.Interfaces;
-using RenveTro.DeviceCommunication.Base.Interfaces;
-using RenveTro.DeviceCommunication.RS232;
-using RenveTro.DeviceCommunication.SerialPort;
-using RenveTro.DeviceCommunication.SerialPort.Base;
-using WPFLocalizeExtension.Engine;
-using UserControl = RenveTro.DeviceCommunication.RS232.UserControl;
 
 namespace Configurator.ViewModel
 {

@@ -13,17 +13,12 @@ using Configurator.Infrastructure;
 using Configurator.Model;
 using Configurator.Properties;
 using Configurator.Services;
-using Configurator.Services.Network;
-using Configurator.Services.Network.IPTablesLayer7Filter.Protocol;
-using Configurator.Services.Network.IPTablesLayer7Filter.Protocol.DataObject;
 using Configurator.Services.RemoteConfiguration;
 using Configurator.Services.RemoteConfiguration.Enum;
-using Configurator.Services.Update;
 using Configurator.View;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
-using NorbeRex.SharedResources.Monitor;
 
 namespace Configurator.ViewModel
 {

@@ -19,7 +19,6 @@ using Configurator.QkStGranat2.View;
 using Configurator.CommonViewModel;
 using Configurator.Helpers;
 using Configurator.QkStGranat2.Model;
-using NorbeRex.CommonLib.DbManager;
 using NorbeRex.CommonLib.Utils;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;

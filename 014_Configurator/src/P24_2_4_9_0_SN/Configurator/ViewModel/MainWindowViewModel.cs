@@ -17,16 +17,12 @@ using System.Xml;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 using Configurator.CommonViewModel;
-using Configurator.CommonViewModel.TabMain;
 using Configurator.Helpers;
 using Configurator.Model;
-using Configurator.Model.RemoteConfiguration;
 using Configurator.Properties;
 using Configurator.Services;
 using Configurator.Services.RemoteConfiguration;
 using Configurator.View;
-using MivoRia.Configurator.Common.RabbitCtrl;
-using NorbeRex.CommonLib.BinFile;
 using NorbeRex.CommonLib.Model;
 using NorbeRex.CommonLib.Services;
 using NorbeRex.CommonLib.Utils;
@@ -34,7 +30,6 @@ using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
 using Configurator.Services.RemoteConfiguration.Enum;
-using NorbeRex.DevicesSystem.Devices.Parameters;
 #pragma warning disable 1591
 
 namespace Configurator.ViewModel

@@ -6,7 +6,6 @@ using NorbeRex.DevicesSystem;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
-using rabbitconfig;
 using RS232Device;
 using SerialPortDevice;
 using System;
@@ -25,7 +24,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using usbdevice;
 
-using Configurator.CommonLib.Services.RemoteConf;
 using Configurator.CommonViewModel;
 using Configurator.Core;
 using Configurator.Helpers;
@@ -33,10 +31,9 @@ using Configurator.Model;
 using Configurator.Properties;
 using Configurator.Services.RemoteConfiguration;
 using Configurator.Services.RemoteConfiguration.Enum;
-using Configurator.Services.RemoteReadKey;
-using Configurator.SharedResources;
 using Configurator.View;
 
+using Configurator.Services.RemoteReadKey;
 using Microsoft.Win32;
 
 using NorbeRex.CommonLib.Model;
@@ -125,7 +122,7 @@ namespace Configurator.ViewModel
 
                 devicesSystem = new DevicesSystem(_bridge);
 
-                _requestService = new RequestService();
+                _requestService = new RequestService { Config = _remoteRabbitConfigParam };
 
                 _devices = new ReadOnlyCollection<ConfigurationViewModel>(devicesSystem.LoadDevices(devicesPath, _requestService).ToList());
 

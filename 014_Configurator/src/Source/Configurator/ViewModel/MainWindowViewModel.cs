@@ -16,17 +16,11 @@ using System.Xml;
 using System.Xml.Serialization;
 using Configurator.AM11;
 using Configurator.Core.Extensions;
-using Configurator.DevicesSystem;
 using Configurator.Helpers;
 using Configurator.Model;
 using Configurator.Properties;
-using Configurator.SharedResources.Dictionary;
-using Configurator.SerialPortDevice;
-using Configurator.Device19;
 using Configurator.View;
 using Configurator.CommonViewModel;
-using Configurator.USBDevice;
-using Configurator.ViewModel.Transport;
 using Languages;
 using Newtonsoft.Json;
 using NorbeRex.CommonLib.Model;
@@ -576,6 +570,21 @@ namespace Configurator.ViewModel
             _modalDialogHelper.ShowDialog(window, new DevicesDialogViewModel(Language.SpecifyDevice, _devices.ToArray<ConfigurationViewModel>()),
                 (vm) =>
                 {
+                    // the chosen device's view model, fresh, with its factory defaults (body rewritten: the original below
+                    // uses members that exist nowhere: SelectedDevice, GT511CConfigurationViewModel, DeviceTypeDictionary, _patchUserFiles)
+                    if (window.DialogResult != true || vm.SelectedItem == null)
+                        return;
+                    var deviceType = vm.SelectedItem.GetType();
+                    var ctor = deviceType.GetConstructor(new[] { typeof(IRequestService) });
+                    var device = ctor != null
+                        ? (ConfigurationViewModel)ctor.Invoke(new object[] { _requestService })
+                        : (ConfigurationViewModel)Activator.CreateInstance(deviceType);
+                    var defaults = System.IO.Path.Combine(GetDirectoryToDefaults(), device.DefaultFileName ?? string.Empty);
+                    if (!string.IsNullOrEmpty(device.DefaultFileName) && System.IO.File.Exists(defaults))
+                        OpenConfiguration(defaults);
+                    else
+                        ReloadCurrentWorkspace(device);
+#if false // scrambled original body
                     GT511CConfigurationViewModel cfgvm;
                     if (vm.SelectedDevice.Device.DisplayName == DeviceTypeDictionary.LUN11_TKDevice)
                     {
@@ -618,6 +627,7 @@ namespace Configurator.ViewModel
                     }
                     _devices.First().Save();
                     ReloadCurrentWorkspace(vm.SelectedDevice.Device);
+#endif
                 });
         }
         #region ComPort

@@ -7,7 +7,6 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Threading;
 using System.Xml.Serialization;
-using Configurator.CommonLib;
 using Configurator.CommonViewModel;
 using Configurator.Model;
 using Configurator.Properties;

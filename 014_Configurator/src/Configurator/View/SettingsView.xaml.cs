@@ -1,0 +1,23 @@
+using System.Windows;
+using Configurator.Helpers;
+
+namespace Configurator.View
+{
+    public partial class SettingsView : Window, IModalWindow
+    {
+        public SettingsView()
+        {
+            InitializeComponent();
+        }
+
+        public void SetOwner(Window owner)
+        {
+            Owner = owner;
+        }
+
+        private void OnOk(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+    }
+}
