@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using System.Windows.Input;
-using NorbeRex.Lun11Mod9.UI.ViewModel;
 
 namespace NorbeRex.Lun11Mod9.UI.View
 {

@@ -3,13 +3,13 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows;
-using NorbeRex.CommonViewModel.Interfaces;
-using NorbeRex.Lun11Mod9.Helpers;
+using NorbeRex.Lun11Mod5.Helpers;
 using NorbeRex.Lun11Mod9.Model;
 using NorbeRex.Lun11Mod9.Model.Enums;
+using NorbeRex.Lun11Mod5.Model;
+using NorbeRex.Lun11Mod5.Model.Enums;
+using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources.Extensions;
-using NorbeRex.SharedResources.Helpers;
-using NorbeRex.SharedResources.ViewModel.UserControls;
 using Languages;
 
 namespace NorbeRex.Lun11Mod9.ViewModel
