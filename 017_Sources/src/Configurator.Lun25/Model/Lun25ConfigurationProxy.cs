@@ -101,6 +101,7 @@ namespace NorbeRex.Lun25.Model
                 };
             }
 
+            this.Lun25GroupPasswords = new AdditionalLun25Configuration { GroupPass = new GroupPasswords[2], KeyboardPass = new KeyboardPasswords[2] };
             this.Configuration.GsmSockets = new SocketsIPConfig[2];
 
             for (int i = 0; i < 2; i++)

@@ -4,7 +4,6 @@ using System.Linq;
 using NorbeRex.Lun25.Extensions;
 using NorbeRex.Lun25.Model;
 using NorbeRex.Lun25.Model.Enums;
-using NorbeRex.CommonViewModel;
 
 namespace NorbeRex.Lun25.ViewModel
 {

@@ -3,10 +3,10 @@ namespace NorbeRex.Lun25.ViewModel
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using Configurator.Lun25.Extensions;
-    using Configurator.Lun25.Model;
-    using Configurator.Lun25.Model.Enums;
-    using Configurator.SharedResources;
+    using NorbeRex.Lun25.Extensions;
+    using NorbeRex.Lun25.Model;
+    using NorbeRex.Lun25.Model.Enums;
+    using NorbeRex.SharedResources;
     using System;
     using System.Diagnostics;
     using Languages;

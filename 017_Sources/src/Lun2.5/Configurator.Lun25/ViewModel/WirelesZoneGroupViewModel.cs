@@ -8,7 +8,6 @@ using ZoneType = NorbeRex.Lun25.Model.Enums.ZoneType;
 using System.Globalization;
 using NorbeRex.SharedResources;
 using NorbeRex.Lun25.Model;
-using NorbeRex.CommonViewModel;
 using Languages;
 using System.Text.RegularExpressions;
 

@@ -1,0 +1,112 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun25.Model
+{
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
+    public abstract class BaseLun25ConfigurationProxy
+    {
+        /// <summary>
+        /// Идентификатор устройства
+        /// </summary>
+        public int DeviceId { get; set; }
+        /// <summary>
+        /// Версия конфигурации
+        /// </summary>
+        public string Version { get; set; }
+        /// <summary>
+        /// Версия бутлоадера
+        /// </summary>
+        public int BootVersion { get; set; }
+        /// <summary>
+        /// Оригинальная прокси конфигурации (прочитанная из панели)
+        /// </summary>
+        [NonSerialized]
+        protected BaseLun25ConfigurationProxy OriginalLunConfigurationProxy;
+
+        public BaseLun25ConfigurationProxy GetOriginalLunConfigurationProxy()
+        {
+            return OriginalLunConfigurationProxy;
+        }
+
+        [NonSerialized]
+        protected IsNewZone[] IsNewZones;
+
+        public virtual void Clone()
+        {
+            if (IsNewZones != null)
+                for (int i = 0; i < IsNewZones.Length; i++)
+                {
+                    IsNewZones[i].IsNew = true;
+                }
+            CloneGroups();
+            CloneGroupStage();
+            CloneAdditional();
+            CloneFTP();
+            CloneFire();
+            CloneGPRS();
+            CloneCSD();
+            CloneVoice();
+            CloneSim();
+            CloneLind();
+            CloneWifi();
+            ClonePCN();
+            CloneSiren();
+            CloneWirelessSystem();
+            CloneWireless();
+            CloneWirelessSiren();
+            CloneWirelessOutputs();
+            CloneOut();
+            CloneZone();
+            CloneSms();
+            CloneRemoteConfig();
+            CloneRemoteUpdate();
+        }
+
+        public abstract void CloneGroups();
+
+        public abstract void CloneGroupStage();
+
+        public abstract void CloneAdditional();
+
+        public abstract void CloneFTP();
+
+        public abstract void CloneFire();
+
+        public abstract void CloneGPRS();
+
+        public abstract void CloneCSD();
+
+        public abstract void CloneVoice();
+
+        public abstract void CloneSim();
+
+        public abstract void CloneLind();
+
+        public abstract void CloneWifi();
+
+        public abstract void ClonePCN();
+
+        public abstract void CloneSiren();
+
+        public abstract void CloneWirelessSystem();
+
+        public abstract void CloneWireless();
+
+        public abstract void CloneWirelessSiren();
+
+        public abstract void CloneWirelessOutputs();
+
+        public abstract void CloneOut();
+
+        public abstract void CloneZone();
+
+        public abstract void CloneSms();
+
+        public abstract void CloneRemoteConfig();
+
+        public abstract void CloneRemoteUpdate();
+
+    }
+}

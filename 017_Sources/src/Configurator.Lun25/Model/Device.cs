@@ -1,0 +1,16 @@
+namespace NorbeRex.Lun25.Model
+{
+    /// <summary>
+    /// Device constants stored in the configuration
+    /// </summary>
+    public static class Device
+    {
+        /// <summary>
+        /// Values of Lun25Configuration.WorkMode
+        /// </summary>
+        public static class WorkMode
+        {
+            public const byte Norm = 0;
+        }
+    }
+}

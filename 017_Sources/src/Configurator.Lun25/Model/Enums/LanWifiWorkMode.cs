@@ -1,0 +1,12 @@
+namespace NorbeRex.Lun25.Model.Enums
+{
+    /// <summary>
+    /// Lun25Configuration.Wifi.Enable: 1 - Wi-Fi (LAN-25), 2 - LanCom (LAN-23)
+    /// </summary>
+    public enum LanWifiWorkMode : byte
+    {
+        WorkModeOff = 0,
+        WorkModeWifi = 1,
+        WorkModeLan = 2
+    }
+}

@@ -1,0 +1,17 @@
+namespace NorbeRex.Lun25.Model
+{
+    /// <summary>
+    /// Marks a zone whose settings were not yet compared with the read configuration
+    /// </summary>
+    public class IsNewZone
+    {
+        public bool IsNew { get; set; }
+
+        public IsNewZone() { }
+
+        public IsNewZone(bool isNew)
+        {
+            IsNew = isNew;
+        }
+    }
+}

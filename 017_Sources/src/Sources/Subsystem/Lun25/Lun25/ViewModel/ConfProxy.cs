@@ -1,0 +1,17 @@
+namespace NorbeRex.Lun25.ViewModel
+{
+    /// <summary>
+    /// Перечисление отвечающее за тип конфигурации.
+    /// </summary>
+    public enum ConfProxy : byte
+    {
+        /// <summary>
+        /// Конфигурация Прокси.
+        /// </summary>
+        CnfgProxy = 0,
+        /// <summary>
+        /// Конфигурация Прокси с блоком оригинал.
+        /// </summary>
+        CnfgProxyOrig = 1,
+    }
+}

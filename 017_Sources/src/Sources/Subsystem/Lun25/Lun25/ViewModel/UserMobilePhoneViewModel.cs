@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using Configurator.CommonViewModel;
+using NorbeRex.SharedResources.Extensions;
+using NorbeRex.Lun25.Model;
+using NorbeRex.SharedResources;
+
+namespace NorbeRex.Lun25.ViewModel
+{
+    public class UserMobilePhoneViewModel : DecoratorViewModelBase
+    {
+        public event EventHandler<GenericEventArgs<int>> OnPhoneChanged;
+        private readonly GroupViewModel _group;
+
+        private RelayCommand _mouseLeftButtonUpCommand;
+        public RelayCommand MouseLeftButtonUpCommand
+        {
+            get
+            {
+                return _mouseLeftButtonUpCommand ?? (_mouseLeftButtonUpCommand = new RelayCommand(p =>
+                {
+                    if (OnPhoneChanged != null)
+                        OnPhoneChanged.Invoke(this, new GenericEventArgs<int>(Number - 1));
+                }));
+            }
+        }
+
+        public byte Number { get; set; }
+
+        public UserMobilePhoneViewModel(BaseLun25ConfigurationProxy model, GroupViewModel group)
+            : base(model)
+        {
+            _group = group;
+            if (((Lun25ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number -1].GroupPhoneNumbers == null)
+                ((Lun25ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers = new ulong[7];
+        }
+
+        public string MobilePhone
+        {
+            get
+            {
+                if (((Lun25ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers[Number - 1] == UInt64.MaxValue)
+                    return string.Empty;
+                var tmp =
+                    ((Lun25ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers[Number - 1].ToString(
+                        CultureInfo.InvariantCulture);
+                return tmp == "0" ? string.Empty : tmp.GetPhoneNumber();
+            }
+            set
+            {
+                ((Lun25ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers[Number - 1] =
+                    value == string.Empty ? 0 : value.SetPhoneNumber();
+
+                OnPropertyChanged("IsChangedMobilePhone");
+            }
+        }
+
+        #region Original properties for check if values was changed.
+
+        public string OriginalMobilePhone
+        {
+            get
+            {
+                if (((Lun25ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers[Number - 1] == UInt64.MaxValue)
+                    return string.Empty;
+                var tmp =
+                    ((Lun25ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers[Number - 1].ToString(
+                        CultureInfo.InvariantCulture);
+                return tmp == "0" ? string.Empty : tmp.GetPhoneNumber();
+            }
+        }
+
+        public bool IsChangedMobilePhone
+        {
+            get { return !MobilePhone.Equals(OriginalMobilePhone); }
+        }
+        #endregion
+    }
+}
