@@ -8,6 +8,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod3.Model;
 using NorbeRex.Lun11Mod3.Model.Enums;
+using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;

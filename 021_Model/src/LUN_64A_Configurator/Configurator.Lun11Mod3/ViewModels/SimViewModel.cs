@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.CompilerServices;
 using NorbeRex.Lun11Mod3.Model;
-using NorbeRex.Lun11Mod3.Model.Structures;
 using Languages;
 
 namespace NorbeRex.Lun11Mod3.ViewModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using NorbeRex.Lun11Mod3.Model;
 using Languages;
-using NorbeRex.Lun11Mod3.Model.Structures;
 using NorbeRex.Lun11Mod3.Model.Enums;
 
 namespace NorbeRex.Lun11Mod3.ViewModel

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using NorbeRex.Lun11Mod3.Model;
-using NorbeRex.Lun11Mod3.Model.Structs;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.SharedResources;

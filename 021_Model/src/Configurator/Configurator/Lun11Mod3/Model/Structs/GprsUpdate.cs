@@ -1,0 +1,15 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun11Mod3.Model
+{
+    /// <summary>
+    /// Точка доступа для удаленного обновления
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct GprsUpdate
+    {
+        public ApnSettings Apn;
+    }
+}

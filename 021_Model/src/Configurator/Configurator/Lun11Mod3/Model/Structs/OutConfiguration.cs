@@ -1,0 +1,17 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun11Mod3.Model
+{
+    /// <summary>
+    /// Выход
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct OutConfiguration
+    {
+        public ushort GroupMask;
+        public byte Type;   //OutType
+        public byte Zone;
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace NorbeRex.Lun11Mod3.Model
+{
+    /// <summary>
+    /// Беспроводные сирены
+    /// </summary>
+    [Serializable]
+    [StructLayout(LayoutKind.Sequential, Pack = 1)]
+    public struct WirelessSirenConf
+    {
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.U4)]
+        public uint[] wid;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16, ArraySubType = UnmanagedType.U2)]
+        public ushort[] groupMask;
+        public ushort enabledMask;
+        public ushort armAckEnabled;
+    }
+}
