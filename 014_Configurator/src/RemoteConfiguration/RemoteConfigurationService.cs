@@ -13,7 +13,7 @@ namespace Configurator.Services.RemoteConfiguration
     /// <para>Configurator → control centre: "GetConfigurator:&lt;panel&gt;[:&lt;device ip&gt;]";
     /// answer "Configurator:SERVER|&lt;server&gt;" (the server the panel is on) or "Configurator:ERROR|&lt;error&gt;".</para>
     /// <para>Configurator → server, one after the other (GetNextCommand): "&lt;device&gt;:&lt;panel&gt;:M" (device parameters;
-    /// answer "Configurator:NEWPACK:M|" and 30 bytes in hex), then "&lt;device&gt;:&lt;panel&gt;:1R" (read; answer
+    /// answer "Configurator:NEWPACK:M" + a 2-digit packet number + 30 bytes in hex from index 24, as MainWindowViewModel reads it), then "&lt;device&gt;:&lt;panel&gt;:1R" (read; answer
     /// "Configurator:CONFIG|&lt;hex&gt;"), ":1K:&lt;group&gt;" (read keys; answer "Configurator:KEYS|&lt;group&gt;|&lt;hex&gt;"),
     /// ":1W" + data (write) or ":1w:&lt;group&gt;:" + data (write keys; answer "Configurator:ACCEPTED"),
     /// ":1S" (SIM parameters). &lt;device&gt; is the device IP or CPID, else the panel number.</para>
@@ -31,6 +31,7 @@ namespace Configurator.Services.RemoteConfiguration
         public const string KeysAnswer = "Configurator:KEYS|";
         public const string AcceptedAnswer = "Configurator:ACCEPTED";
         public const string ParametersAnswer = "Configurator:NEWPACK:M";
+        public const int ParametersDataIndex = 24;
         public const string GetConfiguratorCommand = "GetConfigurator:";
 
         private static readonly Encoding Text = Encoding.GetEncoding(1251);
@@ -156,8 +157,12 @@ namespace Configurator.Services.RemoteConfiguration
             }
             else if (text.StartsWith(ParametersAnswer))
             {
-                var hex = new string(text.Substring(ParametersAnswer.Length).Where(Uri.IsHexDigit).ToArray());
-                DeviceParameters = FromHex(hex);
+                DeviceParameters = text.Length > ParametersDataIndex ? FromHex(text.Substring(ParametersDataIndex)) : null;
+                if (DeviceParameters == null)
+                {
+                    Fail(RemoteConfigurationError.WriteErrUnknownCode);
+                    return;
+                }
                 OnChangeStatus?.Invoke(this, new GenericEventArgs<string>(Languages.Language.WaitingRemote));
             }
             else if (text.StartsWith(ConfigAnswer))

@@ -1,0 +1,255 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using Configurator.Infrastructure;
+using Configurator.Properties;
+using Configurator.Services.RemoteConfiguration;
+using Configurator.Services.RemoteConfiguration.Enum;
+using NorbeRex.SharedResources.Enums;
+using Stubs.ControlCentre;
+using Xunit;
+
+namespace Configurator.Tests.RemoteConfiguration
+{
+    /// <summary>
+    /// Remote configuration through the control centre, as MainWindowViewModel runs it (DoRemoteOperation,
+    /// OnRemoteConfigurationServerNameReceived, ReceiveData, ReceiveDataRs, TransmitRs232), against the stand-in
+    /// control centre on 127.0.0.1 that the settings point at.
+    /// </summary>
+    public class ControlCentreTests
+    {
+        private const string PanelId = "1234";
+        private static readonly Encoding Text = Encoding.GetEncoding(1251);
+
+        private static byte[] Pattern(int length, int seed)
+        {
+            return Enumerable.Range(0, length).Select(i => (byte)(i * 7 + seed)).ToArray();
+        }
+
+        /// <summary>Starts the stand-in and points the settings at it; restores them when disposed.</summary>
+        private sealed class ControlCentre : IDisposable
+        {
+            private readonly int _port = Settings.Default.ControlCenterPort;
+            public readonly ControlCentreServer Server;
+
+            public ControlCentre(RemotePanel panel)
+            {
+                Server = new ControlCentreServer(panel);
+                Settings.Default.ControlCenterPort = Server.Start();
+                Assert.Equal("127.0.0.1", Settings.Default.RemoteConfigurationComputer);
+            }
+
+            public void Dispose()
+            {
+                Settings.Default.ControlCenterPort = _port;
+                Server.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// The service's command chain: control centre → server name → "M" → read/write on the server,
+        /// the configuration appended after ":1W" (CheckNeedWriteData, GetConfigurationFromCurrentWorkspace).
+        /// </summary>
+        private static void RunService(RemoteConfigurationService service, string panelId, byte[] configuration)
+        {
+            var socket = new RemoteConfigurationSocket();
+            service.OnServerNameReceived += (s, e) =>
+            {
+                socket.Connect(e.Value, Settings.Default.ControlCenterPort);
+                socket.BeginReceive((s2, a) =>
+                {
+                    service.Analyze(a.Buffer);
+                    var next = service.GetNextCommand(Encoding.ASCII.GetString(a.Buffer), service.Type, "", panelId);
+                    if (next.Contains(":1W"))
+                        socket.Send(Text.GetBytes(next).Concat(configuration).ToArray());
+                    else if (next != string.Empty)
+                        socket.Send(next);
+                });
+                socket.Send(Text.GetBytes(service.GetNextCommand(e.Value2, service.Type, "", panelId)));
+            };
+            socket.Connect(Settings.Default.RemoteConfigurationComputer, Settings.Default.ControlCenterPort);
+            socket.Send(service.GetGetConfiguratorCommand("", panelId));
+            service.Analyze(socket.Receive());
+        }
+
+        [Fact]
+        public void RemoteRead_ReturnsThePanelMemoryThroughTheServer()
+        {
+            var memory = Pattern(600, 3);
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, (byte[])memory.Clone())))
+            {
+                var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Read };
+                var done = new ManualResetEventSlim();
+                byte[] received = null;
+                var statuses = new List<string>();
+                service.OnChangeStatus += (s, e) => statuses.Add(e.Value);
+                service.OnConfigurationReceived += (s, e) => { received = e.Value; done.Set(); };
+                service.OnError += (s, e) => done.Set();
+
+                RunService(service, PanelId, null);
+
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.Equal(memory, received);
+                Assert.Equal(new[] { "GetConfigurator:1234", "1234:1234:M", "1234:1234:1R" }, centre.Server.Commands);
+                Assert.Equal((byte)DeviceType.GT_PANEL, service.DeviceParameters[0]);
+                Assert.Equal(600u, BitConverter.ToUInt32(service.DeviceParameters, 19));
+            }
+        }
+
+        [Fact]
+        public void RemoteWrite_StoresTheConfigurationInThePanel()
+        {
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[600]);
+            var configuration = Pattern(600, 11);
+            using (var centre = new ControlCentre(panel))
+            {
+                var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Write };
+                var done = new ManualResetEventSlim();
+                var accepted = false;
+                service.OnWriteAccepted += (s, e) => { accepted = true; done.Set(); };
+                service.OnError += (s, e) => done.Set();
+
+                RunService(service, PanelId, configuration);
+
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.True(accepted);
+                Assert.Equal(configuration, panel.Memory);
+            }
+        }
+
+        [Fact]
+        public void UnknownPanel_ReportsDeviceNotPresent()
+        {
+            using (new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[16])))
+            {
+                var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Read };
+                var errors = new List<RemoteConfigurationError>();
+                var closed = 0;
+                service.OnError += (s, e) => errors.Add(e.Value);
+                service.OnNeedCloseRemoteConfigWindow += (s, e) => closed++;
+
+                RunService(service, "999", null);
+
+                Assert.Equal(RemoteConfigurationError.DeviceNotPresent, Assert.Single(errors));
+                Assert.Equal(1, closed);
+            }
+        }
+
+        /// <summary>
+        /// DoRemoteOperation for the panels the socket drives itself (GT-panel): server, device IP/CPID. The program sends
+        /// "M" before BeginReceive/BeginTransmit; the tests send it after (StartPanel), since on 127.0.0.1 the answer can
+        /// otherwise come before those methods have set _endReceive and the repeat timer their callbacks use.
+        /// </summary>
+        private static RemoteConfigurationSocket OpenPanel(RemoteConfigurationType type, DeviceType id)
+        {
+            var service = new RemoteConfigurationService { Type = type };
+            var socket = new RemoteConfigurationSocket();
+            socket.Connect(Settings.Default.RemoteConfigurationComputer, Settings.Default.ControlCenterPort);
+            socket.Send(service.GetGetConfiguratorCommand("", PanelId));
+            var server = Encoding.ASCII.GetString(socket.Receive()).Replace("Configurator:SERVER|", "");
+            socket.Connect(server, Settings.Default.ControlCenterPort);
+            socket.Send("GetDeviceIPorCpId:" + PanelId);
+            var device = Encoding.ASCII.GetString(socket.Receive()).Replace("DeviceIPorCpId|", "") + ":" + PanelId + ":M";
+            socket.DeviceIPorCpId = device;
+            socket.TypeRS232 = type.ToString();
+            socket.TypeLunDevId = id;
+            return socket;
+        }
+
+        private static void StartPanel(RemoteConfigurationSocket socket)
+        {
+            socket.Send(socket.DeviceIPorCpId);
+        }
+
+        [Fact]
+        public void BlockRead_AssemblesThePanelMemoryFromItsBlocks()
+        {
+            var memory = Pattern(700, 5);
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, (byte[])memory.Clone())))
+            {
+                var socket = OpenPanel(RemoteConfigurationType.Read, DeviceType.GT_PANEL);
+                socket.MainConfigurationLength = memory.Length;
+                var blocks = (memory.Length + 255) / 256;
+                var hex = new StringBuilder();
+                var count = 0;
+                var done = new ManualResetEventSlim();
+                // as ReceiveDataRs: the blocks' hex from index 24, the "M" answer first
+                socket.BeginReceive((s, e) =>
+                {
+                    var answer = Encoding.ASCII.GetString(e.Buffer);
+                    if (answer.StartsWith("Configurator:NEWPACK:C"))
+                    {
+                        Assert.Equal("Configurator:NEWPACK:C" + count.ToString("X2"), answer.Substring(0, 24));
+                        hex.Append(answer.Substring(24));
+                        if (++count == blocks)
+                            done.Set();
+                    }
+                    else if (!answer.StartsWith("Configurator:NEWPACK:M"))
+                        done.Set();
+                });
+                StartPanel(socket);
+
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                var read = Enumerable.Range(0, memory.Length).Select(i => Convert.ToByte(hex.ToString(i * 2, 2), 16)).ToArray();
+                Assert.Equal(memory, read);
+                socket.Close();
+            }
+        }
+
+        [Fact]
+        public void BlockWrite_StoresTheConfigurationAndAppliesIt()
+        {
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[700]);
+            var configuration = Pattern(700, 9);
+            using (var centre = new ControlCentre(panel))
+            {
+                var socket = OpenPanel(RemoteConfigurationType.Write, DeviceType.GT_PANEL);
+                var done = new ManualResetEventSlim();
+                var progress = new List<double>();
+                string error = null;
+                // as TransmitRs232: percents until 200 (done), or an error text
+                socket.BeginTransmit((s, e) =>
+                {
+                    if (e.Buffer.Length != 8)
+                    {
+                        error = Encoding.ASCII.GetString(e.Buffer);
+                        done.Set();
+                        return;
+                    }
+                    progress.Add(BitConverter.ToDouble(e.Buffer, 0));
+                    if (progress.Last() >= 200)
+                        done.Set();
+                }, configuration);
+                StartPanel(socket);
+
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.Null(error);
+                Assert.Equal(200.0, progress.Last());
+                Assert.True(SpinWait.SpinUntil(() => panel.Applied == 1, 5000)); // ":I" follows the last answer
+                Assert.Equal(configuration, panel.Memory);
+                socket.Close();
+            }
+        }
+
+        [Fact]
+        public void BlockRead_OfAnotherDeviceType_IsRefused()
+        {
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[300])))
+            {
+                var socket = OpenPanel(RemoteConfigurationType.Read, DeviceType.Lun11M);
+                socket.MainConfigurationLength = 300;
+                var answers = new List<string>();
+                var done = new ManualResetEventSlim();
+                socket.BeginReceive((s, e) => { answers.Add(Encoding.ASCII.GetString(e.Buffer)); done.Set(); });
+                StartPanel(socket);
+
+                Assert.True(done.Wait(10000));
+                Assert.Equal(new[] { "DeviceNotCompatible" }, answers);
+                Assert.DoesNotContain(centre.Server.Commands, c => c.EndsWith(":C"));
+                socket.Close();
+            }
+        }
+    }
+}
