@@ -171,8 +171,9 @@ namespace Configurator.QkStGranat2.Model
         public byte SendOutsSensors;
         public uint mainSirenGroup;
         public byte ArmWithTroubleConfirmation;
+        public byte WirelessDeviceLinkTimeout;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 122, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 121, ArraySubType = UnmanagedType.U1)]
         public byte[] reserv;
     }
 
