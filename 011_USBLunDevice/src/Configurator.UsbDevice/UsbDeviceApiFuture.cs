@@ -117,7 +117,7 @@ namespace usbdevice
         {
             lock (_syncObject)
             {
-                if (id == DeviceType.GTP && typeConfig == TypeConfigEnum.Firmware)
+                if (id == DeviceType.Granat2 && typeConfig == TypeConfigEnum.Firmware)
                 {
                 }
                 else
@@ -132,7 +132,7 @@ namespace usbdevice
 
         public byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType id)
         {
-            if (id == DeviceType.GTP)
+            if (id == DeviceType.Granat2)
             {
                 lock (_syncObject)
                 {
@@ -144,7 +144,7 @@ namespace usbdevice
 
         public void Write(int addrFrom, byte[] configuration, Action<int> progress, int flashPageSize, DeviceType id)
         {
-            if (id == DeviceType.GTP)
+            if (id == DeviceType.Granat2)
             {
                 lock (_syncObject)
                 {
@@ -244,7 +244,7 @@ namespace usbdevice
                     String log = id.ToString();
                     if (id == DeviceType.FALCON)
                         log = "Falcon";
-                    if (id == DeviceType.GTP)
+                    if (id == DeviceType.Granat2)
                         log = "GT Panel";
                     EventErrorDeviceType(this, new GenericEventArgs<string>(log));
                     return "";
@@ -458,44 +458,44 @@ namespace usbdevice
             {
                 switch (receivedDevice.AppDeviceId)
                 {
-                    case DeviceType.GT_U7: // 0x4f//79
-                        mismatch = !(id == DeviceType.GT_U7_1); //0x50?//80
+                    case DeviceType.Lun11CleanBoot: // 0x4f//79
+                        mismatch = !(id == DeviceType.Lun11); //0x50?//80
                         break;
-                    case DeviceType.GT_U7_1:
-                        mismatch = !(id == DeviceType.GT_U7); //не является GT_U7_1? То расхождение
+                    case DeviceType.Lun11:
+                        mismatch = !(id == DeviceType.Lun11CleanBoot); //не является GT_U7_1? То расхождение
                         break;
-                    case DeviceType.GT_540: //0x6b//107
-                        mismatch = !(id == DeviceType.GT_540_2); //0x6c //108
+                    case DeviceType.Lun11MCleanBoot: //0x6b//107
+                        mismatch = !(id == DeviceType.Lun11M); //0x6c //108
                         break;
-                    case DeviceType.GT_540_2:
-                        mismatch = !(id == DeviceType.GT_540); // и наоборот 
+                    case DeviceType.Lun11M:
+                        mismatch = !(id == DeviceType.Lun11MCleanBoot); // и наоборот 
                         break;
 
-                    case DeviceType.GT_VT_U7: //0x85 //133
-                        mismatch = !(id == DeviceType.GT_VT_U72);//0x86 //134
+                    case DeviceType.Lun11M3CleanBoot: //0x85 //133
+                        mismatch = !(id == DeviceType.Lun11M3);//0x86 //134
                         break;
-                    case DeviceType.GT_VT_U72:
-                        mismatch = !(id == DeviceType.GT_VT_U7); // и наоборот 
+                    case DeviceType.Lun11M3:
+                        mismatch = !(id == DeviceType.Lun11M3CleanBoot); // и наоборот 
                         break;
-                    case DeviceType.GT_560: //136
-                        mismatch = !(id == DeviceType.GT_560_2); //137
+                    case DeviceType.Lun11M4CleanBoot: //136
+                        mismatch = !(id == DeviceType.Lun11M4); //137
                         break;
-                    case DeviceType.GT_560_2:
-                        mismatch = !(id == DeviceType.GT_560); // и наоборот 
+                    case DeviceType.Lun11M4:
+                        mismatch = !(id == DeviceType.Lun11M4CleanBoot); // и наоборот 
                         break;
                     //GT-170
-                    case DeviceType.GT170_LINK: //0x94  //148
-                        mismatch = !(id == DeviceType.GT170_LINK2);//0x95 //149
+                    case DeviceType.Lun11M5CleanBoot: //0x94  //148
+                        mismatch = !(id == DeviceType.Lun11M5);//0x95 //149
                         break;
-                    case DeviceType.GT170_LINK2:
-                        mismatch = !(id == DeviceType.GT170_LINK);
+                    case DeviceType.Lun11M5:
+                        mismatch = !(id == DeviceType.Lun11M5CleanBoot);
                         break;
                     //GT-170+
-                    case DeviceType.GT170P_LINK: //150
-                        mismatch = !(id == DeviceType.GT170P_LINK2);//0x97 //151
+                    case DeviceType.Lun11M6CleanBoot: //150
+                        mismatch = !(id == DeviceType.Lun11M6);//0x97 //151
                         break;
-                    case DeviceType.GT170P_LINK2:
-                        mismatch = !(id == DeviceType.GT170P_LINK);
+                    case DeviceType.Lun11M6:
+                        mismatch = !(id == DeviceType.Lun11M6CleanBoot);
                         break;
 
                     //FALCON
@@ -503,7 +503,7 @@ namespace usbdevice
                         mismatch = true;
                         break;
                     //HYDRA-2 
-                    case DeviceType.GTP:
+                    case DeviceType.Granat2:
                         break;
                 }
 
@@ -519,19 +519,19 @@ namespace usbdevice
                 int config = 0;
                 if (cp.GetCapatibility(receivedDevice.AppDeviceId, out config))
                 {
-                    if (receivedDevice.AppDeviceId != DeviceType.GT_U7 &&
-                        receivedDevice.AppDeviceId != DeviceType.GT_540 &&
-                        receivedDevice.AppDeviceId != DeviceType.GT_VT_U7 &&
+                    if (receivedDevice.AppDeviceId != DeviceType.Lun11CleanBoot &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11MCleanBoot &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11M3CleanBoot &&
                         receivedDevice.AppDeviceId != DeviceType.GT_VT_Z &&
-                        receivedDevice.AppDeviceId != DeviceType.GT_560 &&
-                        receivedDevice.AppDeviceId != DeviceType.GT170_LINK &&
-                        receivedDevice.AppDeviceId != DeviceType.GT170P_LINK &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11M4CleanBoot &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11M5CleanBoot &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11M6CleanBoot &&
                         receivedDevice.AppDeviceId != DeviceType.GT_BZ &&
                         receivedDevice.AppDeviceId != DeviceType.GT_DL &&
                         receivedDevice.AppDeviceId != DeviceType.GT_VGN &&
                         receivedDevice.AppDeviceId != DeviceType.GT_NL &&
                         receivedDevice.AppDeviceId != DeviceType.GT_DL2 &&
-                        receivedDevice.AppDeviceId != DeviceType.GT_560_2 &&
+                        receivedDevice.AppDeviceId != DeviceType.Lun11M4 &&
                         receivedDevice.AppDeviceId != DeviceType.GT_TV &&
                         receivedDevice.AppDeviceId != DeviceType.SG2 &&
                         receivedDevice.AppDeviceId != DeviceType.KDU &&
@@ -540,13 +540,13 @@ namespace usbdevice
                         receivedDevice.AppDeviceId != DeviceType.BL &&
                         receivedDevice.AppDeviceId != DeviceType.GT_DL4)
                     {
-                        if ((receivedDevice.AppDeviceId == DeviceType.GTP || 
+                        if ((receivedDevice.AppDeviceId == DeviceType.Granat2 || 
                              receivedDevice.AppDeviceId == DeviceType.CF20V2) ||
                             receivedDevice.AppDeviceId == DeviceType.FALCON)
                         {//Предыдущие версии отваливаются - требуем 1.0
                             int iver = 0;
                             int version = int.Parse(receivedDevice.AppVersion);
-                            if (receivedDevice.AppDeviceId == DeviceType.GTP)
+                            if (receivedDevice.AppDeviceId == DeviceType.Granat2)
                                 iver = 10;
                             if (receivedDevice.AppDeviceId == DeviceType.CF20V2)
                                 iver = 1;

@@ -93,14 +93,14 @@ namespace Configurator.ViewModel
                 {
                     OnRemoteConfigurationChangeProgress(this, new SharedResources.GenericEventArgs<bool>(false));
                     var devType = _connectedDevice.ID;
-                    if (!str.Contains("nfiguration") && (devType == SharedResources.Enums.DeviceType.PAC_166 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_160 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_209 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_171 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_149 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_151 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_191 ||
-                        devType == SharedResources.Enums.DeviceType.PAC_199))
+                    if (!str.Contains("nfiguration") && (devType == SharedResources.Enums.DeviceType.Lun25M2 ||
+                        devType == SharedResources.Enums.DeviceType.Lun27C ||
+                        devType == SharedResources.Enums.DeviceType.Lun29Cm2 ||
+                        devType == SharedResources.Enums.DeviceType.Lun29C ||
+                        devType == SharedResources.Enums.DeviceType.Lun11M5 ||
+                        devType == SharedResources.Enums.DeviceType.Lun11M6 ||
+                        devType == SharedResources.Enums.DeviceType.Lun11M9 ||
+                        devType == SharedResources.Enums.DeviceType.Lun11M10_5G))
                     {
                         var buffer = e.Buffer;
                         if (buffer[0] == 1 || buffer[0] == 3)
@@ -120,10 +120,10 @@ namespace Configurator.ViewModel
                             if (addr == 0 && rs == 0)
                             {
                                 mainConfigSize = buffer[0] == 1 ? MainConfigurationToBuffer().Length : AdditionalConfigurationToBuffer().Length;
-                                if (devType == SharedResources.Enums.DeviceType.PAC_149
-                                    || devType == SharedResources.Enums.DeviceType.PAC_151
-                                    || devType == SharedResources.Enums.DeviceType.PAC_191
-                                    || devType == SharedResources.Enums.DeviceType.PAC_199)
+                                if (devType == SharedResources.Enums.DeviceType.Lun11M5
+                                    || devType == SharedResources.Enums.DeviceType.Lun11M6
+                                    || devType == SharedResources.Enums.DeviceType.Lun11M9
+                                    || devType == SharedResources.Enums.DeviceType.Lun11M10_5G)
                                 {
                                     mainConfigSize += TwoAdditionalConfigToBuffer().Length;
                                 }
@@ -143,17 +143,17 @@ namespace Configurator.ViewModel
                                 Array.Copy(buffer, 8, mainConfigBuf, addr, cnt);
                                 if ((addr + cnt) >= mainConfigSize)
                                 {
-                                    if (devType == SharedResources.Enums.DeviceType.PAC_149 ||
-                                        devType == SharedResources.Enums.DeviceType.PAC_151 ||
-                                        devType == SharedResources.Enums.DeviceType.PAC_191 ||
-                                        devType == SharedResources.Enums.DeviceType.PAC_199)
+                                    if (devType == SharedResources.Enums.DeviceType.Lun11M5 ||
+                                        devType == SharedResources.Enums.DeviceType.Lun11M6 ||
+                                        devType == SharedResources.Enums.DeviceType.Lun11M9 ||
+                                        devType == SharedResources.Enums.DeviceType.Lun11M10_5G)
                                     {
                                         LoadKeysConfiguration(mainConfigBuf, "newProtocol");
                                     }
                                     else
                                     {
                                         var iAdr = 0x04;
-                                        if (devType == SharedResources.Enums.DeviceType.PAC_160)
+                                        if (devType == SharedResources.Enums.DeviceType.Lun27C)
                                         {
                                             if (buffer[0] == 0x01) { iAdr = 0x114A; }
                                             else { iAdr = 0x6C; }
@@ -213,7 +213,7 @@ namespace Configurator.ViewModel
                                 var len = (MainConfigurationToBuffer().Length) * 2;
                                 var bufTmp = Enumerable.Range(0, len).Where(x => x % 2 == 0).Select(x => Convert.ToByte(strData.Substring(x, 2), 16)).ToArray();
                                 Debug.Print("strData.Length[{0}][{1}]", strData.Length, bufTmp.Length);
-                                if (devType == SharedResources.Enums.DeviceType.PAC_208)
+                                if (devType == SharedResources.Enums.DeviceType.LunTKm2)
                                 {
                                     //Checksum
                                     var crc32 = new CommonLib.Utils.Crc32();
@@ -243,14 +243,14 @@ namespace Configurator.ViewModel
                             var id = (SharedResources.Enums.DeviceType)e.Buffer[0];
                             switch (id)
                             {
-                                case SharedResources.Enums.DeviceType.PAC_149:
-                                case SharedResources.Enums.DeviceType.PAC_151:
-                                case SharedResources.Enums.DeviceType.PAC_191:
-                                case SharedResources.Enums.DeviceType.PAC_199:
+                                case SharedResources.Enums.DeviceType.Lun11M5:
+                                case SharedResources.Enums.DeviceType.Lun11M6:
+                                case SharedResources.Enums.DeviceType.Lun11M9:
+                                case SharedResources.Enums.DeviceType.Lun11M10_5G:
                                     step = 4.0;
                                     close = 24;
                                     break;
-                                case SharedResources.Enums.DeviceType.PAC_160:
+                                case SharedResources.Enums.DeviceType.Lun27C:
                                     step = 100.0;
                                     close = 0;
                                     break;
@@ -260,7 +260,7 @@ namespace Configurator.ViewModel
                             _remoteConfigurationViewModel.RemoteCurrentStep += step;
                             _remoteConfigurationViewModel.Status = (_remoteConfigurationViewModel.RemoteCurrentStep / 100).ToString("P1");
 
-                            var cnt = id == SharedResources.Enums.DeviceType.PAC_132 ? (e.Buffer[1] < 18 ? 120 : 256) : 256;
+                            var cnt = id == SharedResources.Enums.DeviceType.Lun23 ? (e.Buffer[1] < 18 ? 120 : 256) : 256;
                             Debug.Print("Read keys id[{0}] num[{1}] groupId[{2}] step[{3}] close[{4}]",
                                 (SharedResources.Enums.DeviceType)e.Buffer[0], cnt, e.Buffer[19], step, close);
                             byte[] buf = new byte[cnt];

@@ -59,8 +59,8 @@ namespace Configurator.ViewModel
                 return deviceInfo.RealAppId.ToString().Replace('_', '-');
             switch (deviceInfo.AppDeviceId)
             {
-                case DeviceType.GTpanel: return "GTPanel";
-                case DeviceType.GTpanelCleanBoot: return "GTPanelCleanBoot";
+                case DeviceType.Granat2: return "GTPanel";
+                case DeviceType.Granat2CleanBoot: return "GTPanelCleanBoot";
                 default: return deviceInfo.AppDeviceId.ToString();
             }
         }

@@ -24,7 +24,7 @@ namespace Configurator.Tests.Granat2
 
             var blocks = device.Configurations().ToList();
 
-            Assert.Equal(DeviceType.GT_PANEL, device.Id);
+            Assert.Equal(DeviceType.Granat2, device.Id);
             Assert.Equal(new[] { 0, 65536 }, blocks.Select(b => b.BaseAddress));
             Assert.Equal(Marshal.SizeOf(typeof(Granat2Configuration)), blocks[0].Length);
             Assert.True(blocks[0].BaseAddress + blocks[0].Length <= blocks[1].BaseAddress, "main block overlaps the params block");

@@ -181,7 +181,7 @@ namespace Configurator.Tests.Granat2
             var proxy = (Granat2ConfigurationProxy)device.Configuration;
             var group = new GroupsViewModel(proxy).Groups[1];
 
-            var old = new TestConnectedDevice { ID = DeviceType.GT_PANEL, Status = true, Version = "9" };
+            var old = new TestConnectedDevice { ID = DeviceType.Granat2, Status = true, Version = "9" };
             var oldDevice = new Granat2DeviceViewModel(new Granat2ConfigurationProxy(), old, new TestRequestService());
             oldDevice.LoadFromConfigurationDto(blocks);
 

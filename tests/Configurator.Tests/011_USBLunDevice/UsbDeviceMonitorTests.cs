@@ -120,7 +120,7 @@ namespace Configurator.Tests.UsbDevice
                 Assert.Equal(new[] { "wrong device" }, events);
                 Assert.All(panel.Peek(Lun11Config, 64), b => Assert.Equal(0xff, b));
 
-                panel.AppId = (ushort)DeviceType.Lun11CleanBoot; // GT_U7 / GT_U7_1 pair
+                panel.AppId = (ushort)DeviceType.Lun11CleanBoot; // boot/app pair (79/80)
                 var block = Block(64, 5);
                 monitor.Write(Lun11Config, block, p => { }, 1024, DeviceType.Lun11, TypeConfigEnum.Configuration);
                 Assert.Equal(block, panel.Peek(Lun11Config, 64));

@@ -149,5 +149,18 @@ namespace Configurator.Tests.Program
             Assert.Equal(0xAA, device.StatusPcnLock);
             Assert.Null(new LocalConnectedDevice(null).Status);
         }
+
+        [Fact]
+        public void ParamsConnectedDevice_MissedInTheDictionaryReadsAsNoDevice_AndAChangeToACopyStaysInIt()
+        {
+            // a tab switch reads the parameters of the workspace's device straight after a TryGetValue that may miss
+            var pcd = new Dictionary<DeviceType, ParamsConnectedDevice> { { DeviceType.Granat2, new ParamsConnectedDevice { DeviceId = DeviceType.Granat2, Status = true } } };
+
+            Assert.False(pcd.TryGetValue(DeviceType.Lun27C, out var missed));
+            Assert.Equal(DeviceType.LunFirst, missed.DeviceId);
+            pcd.TryGetValue(DeviceType.Granat2, out var copy);
+            copy.Status = false;
+            Assert.True(pcd[DeviceType.Granat2].Status);
+        }
     }
 }

@@ -78,7 +78,7 @@ namespace Configurator.Tests.RemoteConfiguration
         public void RemoteRead_ReturnsThePanelMemoryThroughTheServer()
         {
             var memory = Pattern(600, 3);
-            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, (byte[])memory.Clone())))
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, (byte[])memory.Clone())))
             {
                 var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Read };
                 var done = new ManualResetEventSlim();
@@ -93,7 +93,7 @@ namespace Configurator.Tests.RemoteConfiguration
                 Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
                 Assert.Equal(memory, received);
                 Assert.Equal(new[] { "GetConfigurator:1234", "1234:1234:M", "1234:1234:1R" }, centre.Server.Commands);
-                Assert.Equal((byte)DeviceType.GT_PANEL, service.DeviceParameters[0]);
+                Assert.Equal((byte)DeviceType.Granat2, service.DeviceParameters[0]);
                 Assert.Equal(600u, BitConverter.ToUInt32(service.DeviceParameters, 19));
             }
         }
@@ -101,7 +101,7 @@ namespace Configurator.Tests.RemoteConfiguration
         [Fact]
         public void RemoteWrite_StoresTheConfigurationInThePanel()
         {
-            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[600]);
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[600]);
             var configuration = Pattern(600, 11);
             using (var centre = new ControlCentre(panel))
             {
@@ -122,7 +122,7 @@ namespace Configurator.Tests.RemoteConfiguration
         [Fact]
         public void UnknownPanel_ReportsDeviceNotPresent()
         {
-            using (new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[16])))
+            using (new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[16])))
             {
                 var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Read };
                 var errors = new List<RemoteConfigurationError>();
@@ -167,9 +167,9 @@ namespace Configurator.Tests.RemoteConfiguration
         public void BlockRead_AssemblesThePanelMemoryFromItsBlocks()
         {
             var memory = Pattern(700, 5);
-            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, (byte[])memory.Clone())))
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, (byte[])memory.Clone())))
             {
-                var socket = OpenPanel(RemoteConfigurationType.Read, DeviceType.GT_PANEL);
+                var socket = OpenPanel(RemoteConfigurationType.Read, DeviceType.Granat2);
                 socket.MainConfigurationLength = memory.Length;
                 var blocks = (memory.Length + 255) / 256;
                 var hex = new StringBuilder();
@@ -201,11 +201,11 @@ namespace Configurator.Tests.RemoteConfiguration
         [Fact]
         public void BlockWrite_StoresTheConfigurationAndAppliesIt()
         {
-            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[700]);
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[700]);
             var configuration = Pattern(700, 9);
             using (var centre = new ControlCentre(panel))
             {
-                var socket = OpenPanel(RemoteConfigurationType.Write, DeviceType.GT_PANEL);
+                var socket = OpenPanel(RemoteConfigurationType.Write, DeviceType.Granat2);
                 var done = new ManualResetEventSlim();
                 var progress = new List<double>();
                 string error = null;
@@ -236,7 +236,7 @@ namespace Configurator.Tests.RemoteConfiguration
         [Fact]
         public void BlockRead_OfAnotherDeviceType_IsRefused()
         {
-            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.GT_PANEL, 5, new byte[300])))
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[300])))
             {
                 var socket = OpenPanel(RemoteConfigurationType.Read, DeviceType.Lun11M);
                 socket.MainConfigurationLength = 300;

@@ -45,7 +45,7 @@ namespace Configurator.Tests.Lun11Mod3
             var device = new Lun11M3DeviceViewModel();
             var images = device.Configurations().Cast<ConfigurationDto>().ToList();
 
-            Assert.Equal(DeviceType.LUN11M3, device.Id);
+            Assert.Equal(DeviceType.Lun11M3, device.Id);
             Assert.Equal("Lun11M3Default.xlf", device.DefaultFileName);
             Assert.Equal(2, images.Count);
             Assert.Equal(MainAddress, images[0].BaseAddress);

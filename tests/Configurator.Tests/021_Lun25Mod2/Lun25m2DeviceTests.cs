@@ -244,7 +244,7 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(0xFF, c.Res00);
             Assert.Equal(0, c.SntpDisable);
             Assert.Equal("Lun25M2Default.xlf", device.DefaultFileName);
-            Assert.Equal(DeviceType.LUN25Mod2, device.Id);
+            Assert.Equal(DeviceType.Lun25M2, device.Id);
 
             var offline = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new FakePanel { Status = false, Version = "x" });
             Assert.Null(offline.Version);
@@ -267,7 +267,7 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(0x00C0FFEEu, users[3].key);
             Assert.Equal(3, monitor.KeyReads);
             Assert.Equal("356938035643809", pcn.Imei);
-            Assert.Equal(DeviceType.LUN25Mod2, monitor.ImeiDevice);
+            Assert.Equal(DeviceType.Lun25M2, monitor.ImeiDevice);
         }
 
         private class FakeMonitor : IMonitor

@@ -69,7 +69,7 @@ namespace Configurator.Tests.Lun11M
             var proxy = new Lun11MConfigurationProxy { Version = "2.0.1", DeviceId = 108 };
             proxy.Configuration.ritm_enable = 1;
             proxy.Configuration.WifiConfig.APN = "home-ap";
-            // Lun11M (108) is read with XmlSerializer(type); the LUN1_1M board ids add the part types
+            // OpenConfiguration reads Lun11M (108) with the part types added; others with XmlSerializer(type)
             var serializers = new[]
             {
                 new XmlSerializer(typeof(Lun11MConfigurationProxy)),

@@ -5,7 +5,7 @@ namespace Configurator.Model
     /// <summary>
     /// Parameters of one connected device, kept per device type (a device can be connected by USB and RS-232 at once).
     /// </summary>
-    public class ParamsConnectedDevice
+    public struct ParamsConnectedDevice
     {
         public DeviceType DeviceId { get; set; }
         public bool Status { get; set; }

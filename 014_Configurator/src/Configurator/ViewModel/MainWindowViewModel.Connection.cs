@@ -29,8 +29,8 @@ namespace Configurator.ViewModel
             // проверяем, на каком приборе нажали "вход в режим настроек"
             switch (id)
             {
-                case DeviceType.LUN1_1M:
-                case DeviceType.LUN1_1MCleanBoot:
+                case DeviceType.Lun11M:
+                case DeviceType.Lun11MCleanBoot:
                 case DeviceType.LUN1_1M_BOARD_RevB2:
                 case DeviceType.LUN1_1M_BOARD_RevB2CleanBoot:
                 case DeviceType.LUN1_1M_BOARD_RevB2BOARD_Radiokit:
@@ -50,8 +50,8 @@ namespace Configurator.ViewModel
                 case DeviceType.LUN1_3_BOARD_RevA1CleanBoot:
                 case DeviceType.Discovery5_BOARD_RevE2:
                 case DeviceType.Discovery5_BOARD_RevE2CleanBoot:
-                case DeviceType.LUN6_BOARD_RevA3:
-                case DeviceType.LUN6_BOARD_RevA3CleanBoot:
+                case DeviceType.Granat2:
+                case DeviceType.Granat2CleanBoot:
                 case DeviceType.Discovery5_BOARD_RevE0:
                 case DeviceType.Discovery5_BOARD_RevE0CleanBoot:
                 case DeviceType.Discovery5_BOARD_RevD7:
@@ -257,7 +257,7 @@ namespace Configurator.ViewModel
             foreach (var cnf in _devices)
             {
                 System.Xml.Serialization.XmlSerializer serializer = null;
-                if (cnf.Id == DeviceType.LUN1_1M || 
+                if (cnf.Id == DeviceType.Lun11M || 
                     cnf.Id == DeviceType.LUN1_1M_BOARD_RevB2 ||
                     cnf.Id == DeviceType.LUN1_1M_BOARD_RevB2BOARD_Radiokit ||
                     cnf.Id == DeviceType.LUN5_BOARD_RevA3 ||
@@ -430,7 +430,7 @@ namespace Configurator.ViewModel
 
                             if (viewModel.Id == viewModelIDToCheck)
                             {
-                                if (viewModel.Id == DeviceType.LUN6_BOARD_RevA3)
+                                if (viewModel.Id == DeviceType.Granat2)
                                 {
                                     Type settingsConfigType = settings?.GetType() ?? typeof(object);
                                     var workspaceConfigCtor = workspaceConfigType.GetConstructor(new[]
@@ -465,11 +465,11 @@ namespace Configurator.ViewModel
                                 {
                                     confViewModel.Monitor = _deviceMonitor;
                                 }
-                                if (confViewModel.Id == DeviceType.LUN1_1M ||
+                                if (confViewModel.Id == DeviceType.Lun11M ||
                                     confViewModel.Id == DeviceType.Discovery4_BOARD_RevD2 ||
                                     confViewModel.Id == DeviceType.LUN1_3_BOARD_RevA1 ||
                                     confViewModel.Id == DeviceType.Discovery5_BOARD_RevE2 ||
-                                    confViewModel.Id == DeviceType.LUN6_BOARD_RevA3 ||
+                                    confViewModel.Id == DeviceType.Granat2 ||
                                     confViewModel.Id == DeviceType.Discovery5_BOARD_RevD7 ||
                                     confViewModel.Id == DeviceType.Discovery5_BOARD_RevE0 ||
                                     confViewModel.Id == DeviceType.LUN4_BOARD_RevB0 ||
@@ -594,7 +594,7 @@ namespace Configurator.ViewModel
 
                                 // загружаем данные из файла 
                                 System.Xml.Serialization.XmlSerializer serializerDef = null;
-                                if (vm.Id == DeviceType.LUN1_1M || 
+                                if (vm.Id == DeviceType.Lun11M || 
                                     vm.Id == DeviceType.Discovery5_BOARD_RevE2 ||
                                     vm.Id == DeviceType.Discovery6_BOARD_RevA1 ||
                                     vm.Id == DeviceType.LUN1_1M_BOARD_RevB2 ||
@@ -799,8 +799,8 @@ namespace Configurator.ViewModel
             // для LUN1_2, LUN1_3, LUN1_4
             if (id == DeviceType.LUN1_2 ||
                 id == DeviceType.LUN1_2CleanBoot ||
-                id == DeviceType.LUN1_1M ||
-                id == DeviceType.LUN1_1MCleanBoot ||
+                id == DeviceType.Lun11M ||
+                id == DeviceType.Lun11MCleanBoot ||
                 id == DeviceType.LMU_90_BOARD_RevA1 ||
                 id == DeviceType.Discovery4_BOARD_RevD2 ||
                 id == DeviceType.Discovery4_BOARD_RevD2CleanBoot ||
@@ -808,8 +808,8 @@ namespace Configurator.ViewModel
                 id == DeviceType.LUN1_3_BOARD_RevA1CleanBoot ||
                 id == DeviceType.Discovery5_BOARD_RevE2 ||
                 id == DeviceType.Discovery5_BOARD_RevE2CleanBoot ||
-                id == DeviceType.LUN6_BOARD_RevA3 ||
-                id == DeviceType.LUN6_BOARD_RevA3CleanBoot ||
+                id == DeviceType.Granat2 ||
+                id == DeviceType.Granat2CleanBoot ||
                 id == DeviceType.Discovery5_BOARD_RevD7 ||
                 id == DeviceType.Discovery5_BOARD_RevD7CleanBoot ||
                 id == DeviceType.Discovery5_BOARD_RevE0 ||
@@ -853,7 +853,7 @@ namespace Configurator.ViewModel
             // set default
             var dirToDefaults = GetDirectoryToDefaults();
             string fileName = $"{dirToDefaults}\\{viewModel.DefaultFileName}";
-            if (Configurator.Properties.Settings.Default.CheckQuickStart && id == DeviceType.LUN6_BOARD_RevA3)
+            if (Configurator.Properties.Settings.Default.CheckQuickStart && id == DeviceType.Granat2)
                 QuickStartGTPanal(fileName, viewModel);
             else
             {

@@ -262,7 +262,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         String DoReadIMEI()
         {
-            string imei =  Monitor.ReadIMEI(DeviceType.LUN25Mod2);
+            string imei =  Monitor.ReadIMEI(DeviceType.Lun25M2);
             return imei;
         }
 
@@ -633,7 +633,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         }
         public override string Version { get { return _confProxy.Version; } set { _confProxy.Version = value; } }
         public override int BootVersion { get { return _confProxy.BootVersion; } set { _confProxy.BootVersion = value; } }
-        public override DeviceType Id { get { return DeviceType.LUN25Mod2; } protected set { base.Id = value; } }
+        public override DeviceType Id { get { return DeviceType.Lun25M2; } protected set { base.Id = value; } }
         public override object Configuration { get { return _confProxy; } protected set { } }
         public override object ConfigurationProxy { get { return _confProxy.Configuration; } protected set { } }
         public override object ConfigurationAdditional { get { return _confProxy.AdditionalConfiguration; } protected set { } }

@@ -59,7 +59,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                return DeviceType.GT_PANEL;
+                return DeviceType.Granat2;
             }
         
             protected set {
@@ -121,7 +121,7 @@ namespace NorbeRex.Granat2.ViewModel
                 throw new Exception("SERVICE IS NULL");
 
             DefaultFileName = _defFileName;
-            _varG.dt = DeviceType.GT_PANEL;
+            _varG.dt = DeviceType.Granat2;
 
             switch(Environment.OSVersion.Platform)
             {
@@ -457,7 +457,7 @@ namespace NorbeRex.Granat2.ViewModel
         }
         private String DoReadIMEI()
         {
-            String imei = Monitor.ReadIMEI(DeviceType.GT_PANEL);
+            String imei = Monitor.ReadIMEI(DeviceType.Granat2);
             return imei;
         }
         
@@ -484,7 +484,7 @@ namespace NorbeRex.Granat2.ViewModel
             if (list.Count < 2)
                 throw new ArgumentException("Length of configurations must be greater than 2");
 
-            if (_cnctDevice != null && _cnctDevice.ID == DeviceType.GT_PANEL && (_cnctDevice.Status ?? false))
+            if (_cnctDevice != null && _cnctDevice.ID == DeviceType.Granat2 && (_cnctDevice.Status ?? false))
             {
                 string currentversion = _cnctDevice.Version;
                 if (currentversion != null && Int32.Parse(currentversion) < 10)

@@ -63,7 +63,7 @@ namespace Configurator.ViewModel
                         {
 
                         }
-                        else if (workspace.Id == DeviceType.GT_PANEL || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
+                        else if (workspace.Id == DeviceType.Granat2 || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
                         {
                             var AppId = _remoteRabbitConfig.GetM.AppId;  // occorrerebbe filtrare tramite DeviceType e non direttamente AppId
                         }
@@ -99,12 +99,12 @@ namespace Configurator.ViewModel
 
 
                     /// sistemo la versione di app e boot per la versione del protocollo rabbett. 
-                    if (workspace.Id == DeviceType.GT_PANEL || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
+                    if (workspace.Id == DeviceType.Granat2 || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
                     {
                         workspace.Version = _remoteRabbitConfig.GetM.AppVer;
                         workspace.BootVersion = int.Parse(_remoteRabbitConfig.GetM.BootVer);
                         var strDevId = "Ooops";
-                        if (workspace.Id == DeviceType.GT_PANEL) strDevId = "GT Panel";
+                        if (workspace.Id == DeviceType.Granat2) strDevId = "GT Panel";
                         if (workspace.Id == DeviceType.LUN_FALCON) strDevId = "Falcon";
                         if (workspace.Id == DeviceType.FL991_2W_LUN) strDevId = Languages.Language.Lun29Cm2;
                          strIdGet       = string.Format("{0,-20} {1,-10}\n\r", Languages.Language.RemoteDevId, strDevId);
@@ -201,7 +201,7 @@ namespace Configurator.ViewModel
                             case DeviceType.LUN13_GATEWAY:
                             case DeviceType.LUN_FALCON:
                             case DeviceType.LUN108_AM96P:
-                            case DeviceType.GT_PANEL:
+                            case DeviceType.Granat2:
                             case DeviceType.GT_SPORTIVA:
                             case DeviceType.GT_ROUTER:
                             case DeviceType.FL991_2W_LUN:
@@ -229,7 +229,7 @@ namespace Configurator.ViewModel
 
 
                 if (id == DeviceType.GSM_GATEWAY_MODEM || id == DeviceType.GSM_GATEWAY_PABX
-                    || id == DeviceType.GT_PANEL || id == DeviceType.LUN_FALCON || id == DeviceType.FL991_2W_LUN
+                    || id == DeviceType.Granat2 || id == DeviceType.LUN_FALCON || id == DeviceType.FL991_2W_LUN
                     || id == DeviceType.GT_ROUTER || id == DeviceType.LUN108_AM96P
                     || id == DeviceType.LUN13_GATEWAY || id == DeviceType.Lun108L_Conf_Telefonico || id == DeviceType.LUN108_AM96
                     || id == DeviceType.LunSportiva || id == DeviceType.LUN108 || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.GT_SPORTIVA
@@ -579,7 +579,7 @@ namespace Configurator.ViewModel
                 case DeviceType.LUN108_AM96:
                 case DeviceType.LUN13_GATEWAY:
                 case DeviceType.LUN_FALCON:
-                case DeviceType.GT_PANEL:
+                case DeviceType.Granat2:
                 case DeviceType.GT_WIRELESS_INTERFACE_KIT:
                 case DeviceType.GT_SPORTIVA:
                 case DeviceType.GT_ROUTER:
@@ -605,7 +605,7 @@ namespace Configurator.ViewModel
             var workspace = GetCurrentWorkspace() as ConfigurationViewModel;
             if (workspace == null) return;
 
-            if (workspace.Id==DeviceType.GT_PANEL || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
+            if (workspace.Id==DeviceType.Granat2 || workspace.Id == DeviceType.LUN_FALCON || workspace.Id == DeviceType.FL991_2W_LUN)
             {
                 RemoteRabbitCommand(RemoteConfigurationType.Read, workspace.Id);
                 ShowRemoteRabbitConfigWindow(false);

@@ -203,7 +203,7 @@ namespace Configurator.ViewModel
                 _notUpdateLfu = new Dictionary<DeviceType, NotUpdateLfu>() { //Boot,  App
                     { DeviceType.LST_1T_SUPRIM_AB, new NotUpdateLfu { BootVersion = 4, AppVersion = 6}} ,
                     { DeviceType.LST_1TR, new NotUpdateLfu { BootVersion = 11, AppVersion = 20}},
-                    { DeviceType.v10LST_1TK, new NotUpdateLfu { BootVersion = 2, AppVersion = 4}} };
+                    { DeviceType.LunTK, new NotUpdateLfu { BootVersion = 2, AppVersion = 4}} };
 
                 //ImagePcnLock[0] 'белый'                                                     
                 Bitmap bm = new Bitmap(32, 32);
@@ -357,8 +357,8 @@ namespace Configurator.ViewModel
                                       vm.Id == DeviceType.LST_2TKV_SA || vm.Id == DeviceType.LST_2TKV_CA ||
                                       vm.Id == DeviceType.LST_1TK_S || vm.Id == DeviceType.LST_1TK_A ||
                                       vm.Id == DeviceType.LST_1TK_S5 || vm.Id == DeviceType.LST_1TK_A5 ||
-                                      vm.Id == DeviceType.v10LST_1TK || vm.Id == DeviceType.RFU ||
-                                      vm.Id == DeviceType.v10LST_1TK_A || vm.Id == DeviceType.LST_1TK_C ||
+                                      vm.Id == DeviceType.LunTK || vm.Id == DeviceType.RFU ||
+                                      vm.Id == DeviceType.LunTKm2 || vm.Id == DeviceType.LST_1TK_C ||
                                       vm.Id == DeviceType.LST_1T_SUPRIM_AB || vm.Id == DeviceType.LST_1T_ACC ||
                                       vm.Id == DeviceType.LST_1T_A_RB || vm.Id == DeviceType.LST_1T_A5_RB ||
                                       vm.Id == DeviceType.LST_1T_A_V20_RB || vm.Id == DeviceType.LST_1T_A5_V20_RB ||
@@ -376,7 +376,7 @@ namespace Configurator.ViewModel
             get
             {
                 var vm = GetCurrentWorkspace() as ConfigurationViewModel;
-                return vm != null && (vm.Id == DeviceType.LST_1TK);
+                return vm != null && (vm.Id == DeviceType.Lun19);
             }
         }
 
@@ -385,7 +385,7 @@ namespace Configurator.ViewModel
             get
             {
                 var vm = GetCurrentWorkspace() as ConfigurationViewModel;
-                return vm != null && (vm.Id != DeviceType.v10LST_1TK && vm.Id != DeviceType.v10LST_1TK_A);
+                return vm != null && (vm.Id != DeviceType.LunTK && vm.Id != DeviceType.LunTKm2);
             }
         }
 
@@ -394,7 +394,7 @@ namespace Configurator.ViewModel
             get
             {
                 var vm = GetCurrentWorkspace() as ConfigurationViewModel;
-                return vm != null && ((vm.Id == DeviceType.v10LST_1TK) || (vm.Id == DeviceType.v10LST_1TK_A));
+                return vm != null && ((vm.Id == DeviceType.LunTK) || (vm.Id == DeviceType.LunTKm2));
             }
         }
 

@@ -62,27 +62,27 @@ namespace Configurator.ViewModel
                 _pcd.TryGetValue(key, out pcd);
                 if (gtlink) // GtLink
                 {
-                    if ((key == DeviceType.GtLinkCleanBoot) && ((_connectedDevice.RealAppId == DeviceType.Upgrader) || (_connectedDevice.RealAppId == DeviceType.UpgraderCleanBoot)))
+                    if ((key == DeviceType.GTLinkCleanBoot) && ((_connectedDevice.RealAppId == DeviceType.Upgrader) || (_connectedDevice.RealAppId == DeviceType.UpgraderCleanBoot)))
                     {
                         pcd.Status = false;
                         pcd.AppVersion = null;
                         pcd.BootVersion = 0;
                     }
-                    else if ((key == DeviceType.UpgraderCleanBoot) && (_connectedDevice.RealAppId == DeviceType.UnknownDevice))
+                    else if ((key == DeviceType.UpgraderCleanBoot) && (_connectedDevice.RealAppId == DeviceType.LunFirst))
                     {
                         pcd.Status = false;
                         pcd.AppVersion = null;
                         pcd.BootVersion = 0;
                     }
                     else if (key == DeviceType.UpgraderCleanBoot)
-                        key = DeviceType.GtLinkCleanBoot;
+                        key = DeviceType.GTLinkCleanBoot;
                     if ((key == DeviceType.Gt11CCleanBoot) && ((_connectedDevice.RealAppId == DeviceType.CfgLinkTK) || (_connectedDevice.RealAppId == DeviceType.CfgLinkLun11)))
                     {
                         pcd.Status = false;
                         pcd.AppVersion = null;
                         pcd.BootVersion = 0;
                     }
-                    else if ((key == DeviceType.CfgLinkTK) && (_connectedDevice.RealAppId == DeviceType.UnknownDevice))
+                    else if ((key == DeviceType.CfgLinkTK) && (_connectedDevice.RealAppId == DeviceType.LunFirst))
                     {
                         pcd.Status = false;
                         pcd.AppVersion = null;
@@ -91,7 +91,7 @@ namespace Configurator.ViewModel
                     else if (key == DeviceType.CfgLinkTK)
                         key = DeviceType.Gt11CCleanBoot;
                 }
-                if ((key == DeviceType.CrLink3) && (pcd.DeviceId == DeviceType.UnknownDevice))
+                if ((key == DeviceType.CrLink3) && (pcd.DeviceId == DeviceType.LunFirst))
                 {
                     if (gtlink)
                     {
@@ -101,7 +101,7 @@ namespace Configurator.ViewModel
                     else
                         _pcd.TryGetValue(DeviceType.CrLink3Gt, out pcd);
                 }
-                else if ((key == DeviceType.CrLink3CleanBoot) && (pcd.DeviceId == DeviceType.UnknownDevice))
+                else if ((key == DeviceType.CrLink3CleanBoot) && (pcd.DeviceId == DeviceType.LunFirst))
                 {
                     if (workspace.DisplayName.Contains(".lfu"))
                     {
@@ -111,7 +111,7 @@ namespace Configurator.ViewModel
                     else
                         _pcd.TryGetValue(DeviceType.CrLink3GtCleanBoot, out pcd);
                 }
-                else if (pcd.DeviceId == DeviceType.UnknownDevice)
+                else if (pcd.DeviceId == DeviceType.LunFirst)
                 {
                     string name = key.ToString();
                     DeviceType dt;
@@ -121,7 +121,7 @@ namespace Configurator.ViewModel
                     }
                     catch (Exception)
                     {
-                        dt = DeviceType.UnknownDevice;
+                        dt = DeviceType.LunFirst;
                     }
                     _pcd.TryGetValue(dt, out pcd);
                 }
@@ -221,7 +221,7 @@ namespace Configurator.ViewModel
                 --WorkSpaceIndex;
                 if (Workspaces.Count == 1)
                 {
-                    _connectedDevice.ID = DeviceType.UnknownDevice;
+                    _connectedDevice.ID = DeviceType.LunFirst;
                     _connectedDevice.Version = "0";
                     _connectedDevice.BootVersion = 0;
                     _connectedDevice.RemoteDeviceStatus = false;
@@ -402,7 +402,7 @@ namespace Configurator.ViewModel
                         var lstcfg = _configurations;
                         if ((_currentWorkspace.Id == DeviceType.Gt11CCleanBoot) ||
                             (_currentWorkspace.Id == DeviceType.CrLink3AX60) ||
-                            (_currentWorkspace.Id == DeviceType.GtLinkCleanBoot) ||
+                            (_currentWorkspace.Id == DeviceType.GTLinkCleanBoot) ||
                             (_currentWorkspace.Id == DeviceType.CrLink3BLE) ||
                             (_currentWorkspace.Id == DeviceType.UFK_12))
                         {

@@ -52,11 +52,11 @@ namespace Configurator.ViewModel
             {
                 ushort appVer = 0;
                 string defName = deviceInfo.AppDeviceId.ToString();
-                if (deviceInfo.AppDeviceId == DeviceType.GTpanel || deviceInfo.AppDeviceId == DeviceType.GTpanelCleanBoot || deviceInfo.AppDeviceId == DeviceType.Falcon || deviceInfo.AppDeviceId == DeviceType.FalconCleanBoot)
+                if (deviceInfo.AppDeviceId == DeviceType.Granat2 || deviceInfo.AppDeviceId == DeviceType.Granat2CleanBoot || deviceInfo.AppDeviceId == DeviceType.Falcon || deviceInfo.AppDeviceId == DeviceType.FalconCleanBoot)
                 {
-                    if (deviceInfo.AppDeviceId == DeviceType.GTpanel)
+                    if (deviceInfo.AppDeviceId == DeviceType.Granat2)
                         defName = "GTPanel";
-                    if (deviceInfo.AppDeviceId == DeviceType.GTpanelCleanBoot)
+                    if (deviceInfo.AppDeviceId == DeviceType.Granat2CleanBoot)
                         defName = "GTPanelCleanBoot";
                     if(deviceInfo.AppDeviceId == DeviceType.Falcon)
                         defName = "Falcon";
@@ -547,7 +547,7 @@ namespace Configurator.ViewModel
             quickStartAlreadyUse = true;
             _quickStartGranat2View = new QuickStartGranat2View();
             _quickStartGranat2ViewModel = new QuickStartGranat2ViewModel();
-            _pcd.TryGetValue(DeviceType.GTpanel, out var value);
+            _pcd.TryGetValue(DeviceType.Granat2, out var value);
             _quickStartGranat2ViewModel.DeviceIsConnected = value.Status;
             var cvm1 = workspace;
             var cvm2 = CreateCloneConfig(file, workspace, _quickStartGranat2ViewModel);
@@ -570,7 +570,7 @@ namespace Configurator.ViewModel
             {
                 var stDev = _connectedDevice.Status;
                 var deviceInfo = _deviceMonitor.GetDeviceInfo();
-                if ((deviceInfo.AppDeviceId == DeviceType.GTpanel) && (stDev == true) && (OnVersionCheckEvent != null))
+                if ((deviceInfo.AppDeviceId == DeviceType.Granat2) && (stDev == true) && (OnVersionCheckEvent != null))
                     OnVersionCheckEvent(this, deviceInfo);
             }
         }

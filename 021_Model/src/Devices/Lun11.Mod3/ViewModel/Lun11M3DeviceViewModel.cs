@@ -57,7 +57,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
             get { return _confProxy.BootVersion; }
             set { _confProxy.BootVersion = value; }
         }
-        public override DeviceType Id { get { return DeviceType.LUN11M3; } protected set { base.Id = value; } }
+        public override DeviceType Id { get { return DeviceType.Lun11M3; } protected set { base.Id = value; } }
 
         public override object Configuration { get { return _confProxy;} protected set { } }
 
@@ -590,7 +590,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
         string DoReadIMEI()
         {
-            string ret = Monitor.ReadIMEI(DeviceType.LUN11M3);
+            string ret = Monitor.ReadIMEI(DeviceType.Lun11M3);
             return ret;
         }
 

@@ -48,7 +48,7 @@ namespace Configurator.ViewModel
                         .Read(0, Resources.JournalSize, OnUSBDeviceStep, _currentWorkspace.Id, TypeConfigEnum.Journal);
                         _currentLength = Resources.JournalSize;      
                     }
-                    if (_connectedDevice.ID == DeviceType.LUN11_M3 || _connectedDevice.ID == DeviceType.GRK ||
+                    if (_connectedDevice.ID == DeviceType.Lun11M3 || _connectedDevice.ID == DeviceType.GRK ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3 ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2)
                     {
@@ -62,7 +62,7 @@ namespace Configurator.ViewModel
                 {
                   
                     if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull ||
-                        _connectedDevice.ID == DeviceType.LUN11_M3 || _connectedDevice.ID == DeviceType.GRK ||
+                        _connectedDevice.ID == DeviceType.Lun11M3 || _connectedDevice.ID == DeviceType.GRK ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3 ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2)
                     {
@@ -231,7 +231,7 @@ namespace Configurator.ViewModel
                         _currentLength = x.Length;
                     }
                     if ((_connectedDevice.ID == DeviceType.HVS) || (_connectedDevice.ID == DeviceType.HVS_External_Pult) ||
-                        (_connectedDevice.ID == DeviceType.LUN11_M3) || (_connectedDevice.ID == DeviceType.LUN11_M3_External_Pult) ||
+                        (_connectedDevice.ID == DeviceType.Lun11M3) || (_connectedDevice.ID == DeviceType.LUN11_M3_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.GRK) || (_connectedDevice.ID == DeviceType.ГРК_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.SGA_4T_M3) || (_connectedDevice.ID == DeviceType.SGA_4T_M3_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2) || (_connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2_External_Pult) ||
@@ -386,7 +386,7 @@ namespace Configurator.ViewModel
                 switch (connectedId)
                 {
                     case DeviceType.HVS3000A_Push_pull:
-                    case DeviceType.LUN11_M3:
+                    case DeviceType.Lun11M3:
                     case DeviceType.LUN11_M3_External_Pult:
                     case DeviceType.GRK:
                     case DeviceType.ГРК_External_Pult:

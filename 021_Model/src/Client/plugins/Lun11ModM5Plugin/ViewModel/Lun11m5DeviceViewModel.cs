@@ -59,7 +59,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             }
         }
 
-        public override DeviceType Id { get { return DeviceType.Lun11m5; } protected set { base.Id = value; } }
+        public override DeviceType Id { get { return DeviceType.Lun11M5; } protected set { base.Id = value; } }
         public override object Configuration { get { return _confProxy; } protected set {} }
 
         public override object ConfigurationProxy { get { return _confProxy.Configuration; } protected set {} }
@@ -641,7 +641,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         /// </returns>
         private string DoReadIMEI()
         {
-            string ret = Monitor.ReadIMEI(DeviceType.Lun11m5);
+            string ret = Monitor.ReadIMEI(DeviceType.Lun11M5);
             return ret;
         }
 

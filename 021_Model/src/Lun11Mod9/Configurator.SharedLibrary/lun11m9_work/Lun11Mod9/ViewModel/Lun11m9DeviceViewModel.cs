@@ -74,7 +74,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
     {
       get
       {
-        DeviceType result = DeviceType.lun11M9;
+        DeviceType result = DeviceType.Lun11M9;
         return result;
       }
       protected set
@@ -625,7 +625,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
 
     private string DoReadIMEI()
     {
-      var result = Monitor.ReadIMEI(DeviceType.lun11M9);
+      var result = Monitor.ReadIMEI(DeviceType.Lun11M9);
 
       return result;
     }
