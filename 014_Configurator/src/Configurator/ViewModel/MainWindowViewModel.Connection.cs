@@ -461,6 +461,10 @@ namespace Configurator.ViewModel
                             {
                                 #region confViewModel.Monitor
 
+                                if (_devices.Any(d => d.Id == confViewModel.Id))
+                                {
+                                    confViewModel.Monitor = _deviceMonitor;
+                                }
                                 if (confViewModel.Id == DeviceType.LUN1_2)
                                 {
                                     confViewModel.Monitor = _deviceMonitor;

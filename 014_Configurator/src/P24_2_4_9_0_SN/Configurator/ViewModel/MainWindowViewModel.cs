@@ -415,6 +415,7 @@ namespace Configurator.ViewModel
         case LocalOperation.Read:
         case LocalOperation.Write:
         case LocalOperation.Update:
+        case LocalOperation.CompareConfigs:
           _configurations = _currentWorkspace.Configurations().ToList();
 
         if (crc && operation == LocalOperation.Write && AllowedId(id))   //No addCrc when .lfu
@@ -475,6 +476,7 @@ namespace Configurator.ViewModel
           break;
 
         case LocalOperation.Journal:
+        case LocalOperation.EreaseJournal:
           if (id == DeviceType.Lun11ML3 ||
               id == DeviceType.IskraTK2000 ||
              id == DeviceType.Lun11M3 ||

@@ -369,7 +369,7 @@ namespace Configurator.ViewModel
                     _JournalWindow.DataContext = _journalViewModel;
                     _modalDialogHelper.ShowDialog(_JournalWindow, _journalViewModel);
                 }
-                else if (_currentOperation != LocalOperation.buffer_size)
+                else if (_currentOperation != LocalOperation.buffer_size && _currentOperation != LocalOperation.EraseJournal)
                 {
                     if ((_currentOperation == LocalOperation.read) ||
                         (_currentOperation == LocalOperation.local_load) ||

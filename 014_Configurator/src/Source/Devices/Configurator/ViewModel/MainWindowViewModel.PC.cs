@@ -42,7 +42,7 @@ namespace Configurator.ViewModel
             {
                 if (_currentOperation == LocalOperation.ReadJournal) // Нужно прочитать журнал
                 {
-                    if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull)  
+                    if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull || _connectedDevice.ID == DeviceType.Lun19)
                     {
                         journalbuffer = _deviceMonitor
                         .Read(0, Resources.JournalSize, OnUSBDeviceStep, _currentWorkspace.Id, TypeConfigEnum.Journal);
@@ -64,7 +64,7 @@ namespace Configurator.ViewModel
                     if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull ||
                         _connectedDevice.ID == DeviceType.LUN11_M3 || _connectedDevice.ID == DeviceType.GRK ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3 ||
-                        _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2)
+                        _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2 || _connectedDevice.ID == DeviceType.Lun19)
                     {
                         bool iSjournalErease = _deviceMonitor.SendEraseJournalCommand(_currentWorkspace.Id);                       
                         string comandAnswer = iSjournalErease ? Language.EraseSuccess : Language.EraseFailed;                      
@@ -250,10 +250,11 @@ namespace Configurator.ViewModel
                         (_connectedDevice.ID == DeviceType.UTS_805M) || (_connectedDevice.ID == DeviceType.UTS_805m_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot) || (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.RVM_46) || (_connectedDevice.ID == DeviceType.RVM_46_External_Pult) ||
-                        (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult)
+                        (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult) ||
+                        _devices.Any(d => d.Id == _currentWorkspace.Id)
                         )
                     {
-                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile)
+                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
                         {
                             if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull)
                             {
@@ -355,7 +356,7 @@ namespace Configurator.ViewModel
                         }
                         else
                         {
-                            _currentLength = x.Buffer == null ? 0 : x.Length;
+                            _currentLength += x.Buffer == null ? 0 : x.Length;
                         }
                     }
 
