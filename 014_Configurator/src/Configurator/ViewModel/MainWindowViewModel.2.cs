@@ -238,6 +238,10 @@ namespace Configurator.ViewModel
                     || _firmware.BootParameters.BootId == (int)DeviceType.BlockingAM4MBoot
                     || _firmware.AppDeviceId == DeviceType.AM4B
                     || _firmware.BootParameters.BootId == (int)DeviceType.AM4BBoot
+                    || _firmware.AppDeviceId == DeviceType.Lun23
+                    || _firmware.BootParameters.BootId == (int)DeviceType.Lun23CleanBoot
+                    || _firmware.AppDeviceId == DeviceType.Lun25
+                    || _firmware.BootParameters.BootId == (int)DeviceType.Lun25CleanBoot
                     ))
                 {
                     if (_iRs232CountTabl == 0)

@@ -498,7 +498,8 @@ namespace Configurator.ViewModel
                                 }
 
                                 if (confViewModel.Id == DeviceType.RIM_BOARD_RevA0 ||
-                                    confViewModel.Id == DeviceType.CLICK_BOARD_RevA0)
+                                    confViewModel.Id == DeviceType.CLICK_BOARD_RevA0 ||
+                                    confViewModel.Id == DeviceType.Lun23 || confViewModel.Id == DeviceType.Lun25)
                                 {
                                     confViewModel.Monitor = _rs232DeviceMonitor;
                                     ComVisibile = "Visible";
@@ -570,7 +571,8 @@ namespace Configurator.ViewModel
                                 // добавим подходящий УИ    
                                 var viewModel = Activator.CreateInstance(vm.GetType()) as ConfigurationViewModel;
                                 if (viewModel.Id == DeviceType.RIM_BOARD_RevA0 ||
-                                    viewModel.Id == DeviceType.CLICK_BOARD_RevA0)
+                                    viewModel.Id == DeviceType.CLICK_BOARD_RevA0 ||
+                                    viewModel.Id == DeviceType.Lun23 || viewModel.Id == DeviceType.Lun25)
                                 {
                                     //если список устройств RS232 равен 0, открываем окно выбора COM-порта
                                     if (_iRs232CountTabl == 0)

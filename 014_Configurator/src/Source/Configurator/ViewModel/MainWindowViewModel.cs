@@ -187,6 +187,8 @@ namespace Configurator.ViewModel
                     case DeviceType.Lun10RikaCfg:
                     case DeviceType.UfkECfg:
                     case DeviceType.ConvertCfg:
+                    case DeviceType.Lun23:
+                    case DeviceType.Lun25:
                         ComVisibile = "Visible";
                         NameComPort = " : " + _rs232PortName;
                         OnPropertyChanged("ComVisibile");

@@ -77,9 +77,9 @@ namespace Configurator.ViewModel
                 foreach (IConfigurationDto x in _configurations)
                 {
                     currentConfigurations = x.TypeConfig;
-                    if ((_iRs232CountTabl > 0) && _comPortPage && ((currentConfigurations == TypeConfigEnum.Firmware) || (_connectedDevice.ID == DeviceType.UTS_805A) || (_connectedDevice.ID == DeviceType.UTS_805a_External_Pult) || (_connectedDevice.ID == DeviceType.EXT852_20) || (_connectedDevice.ID == DeviceType.GSM_Modem)))
+                    if ((_iRs232CountTabl > 0) && _comPortPage && ((currentConfigurations == TypeConfigEnum.Firmware) || (_connectedDevice.ID == DeviceType.UTS_805A) || (_connectedDevice.ID == DeviceType.UTS_805a_External_Pult) || (_connectedDevice.ID == DeviceType.EXT852_20) || (_connectedDevice.ID == DeviceType.GSM_Modem) || (_currentWorkspace.Id == DeviceType.Lun23) || (_currentWorkspace.Id == DeviceType.Lun25)))
                     {                       
-                        if ((_currentOperation == LocalOperation.Read) || (_currentOperation == LocalOperation.SaveToFile))
+                        if ((_currentOperation == LocalOperation.Read) || (_currentOperation == LocalOperation.SaveToFile) || (_currentOperation == LocalOperation.CompareConfigs))
                         {
                             if (currentConfigurations == TypeConfigEnum.Firmware)
                             {
@@ -146,6 +146,10 @@ namespace Configurator.ViewModel
                                     case DeviceType.MSIUCSSP_RS485:
                                     case DeviceType.MSIUCSSP_1022:
                                     case DeviceType.MSIUCSSP_1022_RS485:
+                                    case DeviceType.Lun23:
+                                    case DeviceType.Lun23CleanBoot:
+                                    case DeviceType.Lun25:
+                                    case DeviceType.Lun25CleanBoot:
                                         break;
                                     default: iResult = 3; break;
                                 }
@@ -251,7 +255,7 @@ namespace Configurator.ViewModel
                         (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot) || (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.RVM_46) || (_connectedDevice.ID == DeviceType.RVM_46_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult) ||
-                        _devices.Any(d => d.Id == _currentWorkspace.Id)
+                        (_devices.Any(d => d.Id == _currentWorkspace.Id) && !_comPortPage)
                         )
                     {
                         if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
