@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Languages;
 using NorbeRex.SharedResources;
@@ -212,6 +213,24 @@ namespace Configurator.Tests.UsbDevice
                 Assert.Equal(Block(40, 8), journal);
 
                 Assert.True(monitor.SendEraseJournalCommand(DeviceType.Lun11));
+                Assert.Equal(0, panel.Journal.Length);
+            }
+        }
+
+        [Fact]
+        public void Lun19_ReadsJournalOfJournalSizeAndErasesIt()
+        {
+            var panel = AlarmPanel.Lun19(DeviceType.Lun19);
+            panel.AddJournalRecord(Block(40, 8));
+            using (var monitor = Connect(panel, new List<string>()))
+            {
+                // as the main window reads a LUN-19 journal: Resources.JournalSize bytes from 0, erased pages read as 0xFF
+                var journal = monitor.Read(0, 8192, p => { }, DeviceType.Lun19, TypeConfigEnum.Journal);
+                Assert.Equal(8192, journal.Length);
+                Assert.Equal(Block(40, 8), journal.Take(40));
+                Assert.All(journal.Skip(128), b => Assert.Equal(0xFF, b));
+
+                Assert.True(monitor.SendEraseJournalCommand(DeviceType.Lun19));
                 Assert.Equal(0, panel.Journal.Length);
             }
         }

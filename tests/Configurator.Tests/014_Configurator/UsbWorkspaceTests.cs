@@ -22,9 +22,10 @@ namespace Configurator.Tests.Program
         {
             PluginDomain.Run(() =>
             {
-                // a LUN-11 mod. 5 on the USB HID bus: 512 KB of flash (its configuration lives at 0x0805B000)
-                var panel = new AlarmPanel(AlarmPanel.Lun11ProductId, DeviceType.Lun11M5, DeviceType.Lun11M5);
+                // a LUN-27C on the USB HID bus: 512 KB of flash in 2 KB pages (its blocks live at 0x08071000 and 0x08079000)
+                var panel = new AlarmPanel(AlarmPanel.Lun11ProductId, DeviceType.Lun27C, DeviceType.Lun27C);
                 panel.AddMemory(0x08000000, 512 * 1024);
+                panel.PageSize = 2048;
                 var bus = new PanelDeviceList();
                 bus.Plug(panel);
                 var devices = new NorbeRex.DevicesSystem.DevicesSystem(new AppEventBridge())
@@ -45,16 +46,19 @@ namespace Configurator.Tests.Program
                     var workspace = (global::Configurator.CommonViewModel.ConfigurationViewModel)System.Activator.CreateInstance(plugin.GetType());
                     workspace.Monitor = monitor;
 
-                    // the main block (page-aligned at 0x0805B000) as WriteMainConfig writes it and Read reads it back
-                    var written = workspace.Configurations().First();
-                    monitor.Write(written.BaseAddress, written.Buffer, p => { }, 1024, workspace.Id, written.TypeConfig);
+                    // Write, then Read, as USBDoWork runs them for a loaded family: every block at its address, 2 KB pages
+                    var written = workspace.Configurations().ToList();
+                    foreach (var x in written)
+                        monitor.Write(x.BaseAddress, x.Buffer, p => { }, 2048, workspace.Id, x.TypeConfig);
                     var read = workspace.Configurations().ToList();
-                    read[0].Buffer = monitor.Read(read[0].BaseAddress, read[0].Length, p => { }, workspace.Id, read[0].TypeConfig);
+                    foreach (var x in read)
+                        x.Buffer = monitor.Read(x.BaseAddress, x.Length, p => { }, workspace.Id, x.TypeConfig);
                     workspace.LoadFromConfigurationDto(read);
 
-                    Assert.Equal(written.Buffer, read[0].Buffer);
-                    Assert.Equal(written.Buffer, panel.Peek(written.BaseAddress, written.Length));
-                    Assert.Equal(DeviceType.Lun11M5, workspace.Id);
+                    Assert.Equal(2, read.Count);
+                    Assert.Equal(written.Select(x => x.Buffer), read.Select(x => x.Buffer));
+                    Assert.Equal(written.Select(x => x.Buffer), written.Select(x => panel.Peek(x.BaseAddress, x.Length)));
+                    Assert.Equal(DeviceType.Lun27C, workspace.Id);
                     Assert.DoesNotContain("wrong device", events);
                 }
             });
