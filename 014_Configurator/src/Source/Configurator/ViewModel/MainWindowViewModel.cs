@@ -188,7 +188,9 @@ namespace Configurator.ViewModel
                     case DeviceType.UfkECfg:
                     case DeviceType.ConvertCfg:
                     case DeviceType.Lun23:
+                    case DeviceType.Lun23CleanBoot:
                     case DeviceType.Lun25:
+                    case DeviceType.Lun25CleanBoot:
                         ComVisibile = "Visible";
                         NameComPort = " : " + _rs232PortName;
                         OnPropertyChanged("ComVisibile");

@@ -255,7 +255,7 @@ namespace Configurator.ViewModel
                         (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot) || (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.RVM_46) || (_connectedDevice.ID == DeviceType.RVM_46_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult) ||
-                        (_devices.Any(d => d.Id == _currentWorkspace.Id) && !_comPortPage)
+                        (_devices.Any(d => d.Id.ToString() == _currentWorkspace.Id.ToString().Replace("CleanBoot", string.Empty)) && !_comPortPage)
                         )
                     {
                         if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
