@@ -187,6 +187,10 @@ namespace Configurator.ViewModel
                     case DeviceType.Lun10RikaCfg:
                     case DeviceType.UfkECfg:
                     case DeviceType.ConvertCfg:
+                    case DeviceType.Lun23:
+                    case DeviceType.Lun23CleanBoot:
+                    case DeviceType.Lun25:
+                    case DeviceType.Lun25CleanBoot:
                         ComVisibile = "Visible";
                         NameComPort = " : " + _rs232PortName;
                         OnPropertyChanged("ComVisibile");
@@ -369,7 +373,7 @@ namespace Configurator.ViewModel
                     _JournalWindow.DataContext = _journalViewModel;
                     _modalDialogHelper.ShowDialog(_JournalWindow, _journalViewModel);
                 }
-                else if (_currentOperation != LocalOperation.buffer_size)
+                else if (_currentOperation != LocalOperation.buffer_size && _currentOperation != LocalOperation.EraseJournal)
                 {
                     if ((_currentOperation == LocalOperation.read) ||
                         (_currentOperation == LocalOperation.local_load) ||

@@ -42,7 +42,7 @@ namespace Configurator.ViewModel
             {
                 if (_currentOperation == LocalOperation.ReadJournal) // Нужно прочитать журнал
                 {
-                    if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull)  
+                    if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull || _connectedDevice.ID == DeviceType.Lun19)
                     {
                         journalbuffer = _deviceMonitor
                         .Read(0, Resources.JournalSize, OnUSBDeviceStep, _currentWorkspace.Id, TypeConfigEnum.Journal);
@@ -64,7 +64,7 @@ namespace Configurator.ViewModel
                     if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull ||
                         _connectedDevice.ID == DeviceType.Lun11M3 || _connectedDevice.ID == DeviceType.GRK ||
                         _connectedDevice.ID == DeviceType.SGA_4T_M3 ||
-                        _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2)
+                        _connectedDevice.ID == DeviceType.SGA_4T_M3Cascade_PNT_17_2 || _connectedDevice.ID == DeviceType.Lun19)
                     {
                         bool iSjournalErease = _deviceMonitor.SendEraseJournalCommand(_currentWorkspace.Id);                       
                         string comandAnswer = iSjournalErease ? Language.EraseSuccess : Language.EraseFailed;                      
@@ -77,9 +77,9 @@ namespace Configurator.ViewModel
                 foreach (IConfigurationDto x in _configurations)
                 {
                     currentConfigurations = x.TypeConfig;
-                    if ((_iRs232CountTabl > 0) && _comPortPage && ((currentConfigurations == TypeConfigEnum.Firmware) || (_connectedDevice.ID == DeviceType.UTS_805A) || (_connectedDevice.ID == DeviceType.UTS_805a_External_Pult) || (_connectedDevice.ID == DeviceType.EXT852_20) || (_connectedDevice.ID == DeviceType.GSM_Modem)))
+                    if ((_iRs232CountTabl > 0) && _comPortPage && ((currentConfigurations == TypeConfigEnum.Firmware) || (_connectedDevice.ID == DeviceType.UTS_805A) || (_connectedDevice.ID == DeviceType.UTS_805a_External_Pult) || (_connectedDevice.ID == DeviceType.EXT852_20) || (_connectedDevice.ID == DeviceType.GSM_Modem) || (_currentWorkspace.Id == DeviceType.Lun23) || (_currentWorkspace.Id == DeviceType.Lun25)))
                     {                       
-                        if ((_currentOperation == LocalOperation.Read) || (_currentOperation == LocalOperation.SaveToFile))
+                        if ((_currentOperation == LocalOperation.Read) || (_currentOperation == LocalOperation.SaveToFile) || (_currentOperation == LocalOperation.CompareConfigs))
                         {
                             if (currentConfigurations == TypeConfigEnum.Firmware)
                             {
@@ -146,6 +146,10 @@ namespace Configurator.ViewModel
                                     case DeviceType.MSIUCSSP_RS485:
                                     case DeviceType.MSIUCSSP_1022:
                                     case DeviceType.MSIUCSSP_1022_RS485:
+                                    case DeviceType.Lun23:
+                                    case DeviceType.Lun23CleanBoot:
+                                    case DeviceType.Lun25:
+                                    case DeviceType.Lun25CleanBoot:
                                         break;
                                     default: iResult = 3; break;
                                 }
@@ -250,10 +254,11 @@ namespace Configurator.ViewModel
                         (_connectedDevice.ID == DeviceType.UTS_805M) || (_connectedDevice.ID == DeviceType.UTS_805m_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot) || (_connectedDevice.ID == DeviceType.Illy_307_CleanBoot_External_Pult) ||
                         (_connectedDevice.ID == DeviceType.RVM_46) || (_connectedDevice.ID == DeviceType.RVM_46_External_Pult) ||
-                        (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult)
+                        (_connectedDevice.ID == DeviceType.IKTS_PLUS) || (_connectedDevice.ID == DeviceType.IKTS_PLUS_External_Pult) ||
+                        (_devices.Any(d => d.Id.ToString() == _currentWorkspace.Id.ToString().Replace("CleanBoot", string.Empty)) && !_comPortPage)
                         )
                     {
-                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile)
+                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
                         {
                             if (_connectedDevice.ID == DeviceType.HVS3000A_Push_pull)
                             {
@@ -355,7 +360,7 @@ namespace Configurator.ViewModel
                         }
                         else
                         {
-                            _currentLength = x.Buffer == null ? 0 : x.Length;
+                            _currentLength += x.Buffer == null ? 0 : x.Length;
                         }
                     }
 
