@@ -25,10 +25,14 @@ namespace Configurator.Tests.Program
                 // GT Panel is made with its (IRequestService) constructor: it refuses to exist without one
                 Assert.DoesNotContain(new NorbeRex.DevicesSystem.DevicesSystem(new AppEventBridge()).LoadDevices(ProgramOutput.Devices, null),
                     d => d.Id == DeviceType.Granat2);
+                // their templates are made by reflection: the main window makes one of the family's main view, in the UI
+                // assembly deployed beside the device's own (assembly name + ".UI")
+                Assert.All(devices, d => Assert.True(File.Exists(Path.Combine(ProgramOutput.Devices, d.GetType().Assembly.GetName().Name + ".UI.dll")), d.GetType().Name));
                 // the others are reported, not thrown: their device view model has a WPF field (DataTemplate), and
-                // GT-Link's scan meets its WPF view (StateWindowView), whose failure Mono passes on to the view model
+                // GT-Link's scan meets its WPF view (StateWindowView), whose failure Mono passes on to the view model;
+                // so are the UI assemblies, whose views are WPF types
                 Assert.Equal(new[] { "Configurator.GtLink.dll", "Configurator.Lun11.dll", "Configurator.Lun11M.dll", "Configurator.Lun19.dll", "Configurator.Lun23.dll" },
-                             system.Errors.Select(e => Path.GetFileName(e.Key)).Distinct().OrderBy(f => f));
+                             system.Errors.Select(e => Path.GetFileName(e.Key)).Where(f => !f.EndsWith(".UI.dll")).Distinct().OrderBy(f => f));
             });
         }
 
