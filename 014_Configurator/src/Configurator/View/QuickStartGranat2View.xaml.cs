@@ -1,5 +1,6 @@
 using System.Windows;
 using Configurator.Helpers;
+using Configurator.ViewModel;
 
 namespace Configurator.View
 {
@@ -8,6 +9,14 @@ namespace Configurator.View
         public QuickStartGranat2View()
         {
             InitializeComponent();
+            // the wizard asks to close itself: Cancel (confirmed) and Finish
+            DataContextChanged += (s, e) =>
+            {
+                if (!(e.NewValue is QuickStartGranat2ViewModel vm))
+                    return;
+                vm.RequestCloseOk += Close;
+                vm.RequestCloseFinish += () => OnOk(this, null);
+            };
         }
 
         public void SetOwner(Window owner)
