@@ -2,6 +2,7 @@
 // RemoteConfigurationSocket / RemoteConfigurationService command. It listens on 127.0.0.1 (an ephemeral port
 // unless one is given), holds the panels' memory and answers every command from the request and that memory:
 //   "GetConfigurator:<panel>[:<ip>]"  -> "Configurator:SERVER|<address of this server>" or "Configurator:ERROR|DeviceNotPresent"
+//   "GetToken"                        -> "Configurator:TOKEN|" + hex of the AES-128 encrypted CloudToken
 //   "GetDeviceIPorCpId:<panel>"       -> "DeviceIPorCpId|<ip or cpid>" (the connection then speaks the block protocol unframed)
 //   "<dev>:<panel>:M"                 -> "Configurator:NEWPACK:M" + packet number (2 hex) + 30 parameter bytes in hex
 //                                        (device type, version, ..., configuration size at 19..22)
@@ -21,6 +22,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using NorbeRex.CommonLib.Services;
 using NorbeRex.CommonLib.Utils;
 
 namespace Stubs.ControlCentre
@@ -43,6 +45,9 @@ namespace Stubs.ControlCentre
         public IPAddress Address { get; private set; }
 
         public int Port { get; private set; }
+
+        /// <summary>Cloud (RabbitMQ) token answered to "GetToken": "company;broker user;password" (.ci/run creates the user).</summary>
+        public string CloudToken { get; set; } = "c42;configurator;configurator-cloud";
 
         /// <summary>Heads of the commands received ("GetConfigurator:1234", "CP7:1234:M", "CP7:1234:C", ...).</summary>
         public IList<string> Commands
@@ -137,6 +142,12 @@ namespace Stubs.ControlCentre
                 Send(connection.Socket, _panels.ContainsKey(panelId)
                     ? "Configurator:SERVER|" + ((IPEndPoint)connection.Socket.LocalEndPoint).Address
                     : "Configurator:ERROR|DeviceNotPresent", false);
+                return data.Length;
+            }
+            if (text.StartsWith("GetToken"))
+            {
+                Log("GetToken");
+                Send(connection.Socket, "Configurator:TOKEN|" + Hex(new AES128CryptService().EncryptBytes(Text.GetBytes(CloudToken))), false);
                 return data.Length;
             }
             if (text.StartsWith("GetDeviceIPorCpId:"))

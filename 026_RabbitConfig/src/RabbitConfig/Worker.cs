@@ -44,26 +44,22 @@ namespace RabbitConfig
         private TaskCompletionSource<JObject> _pending;
         private bool _disposed;
 
-        public Worker(ConfigWorker config) : this(config, CreateFactory(config))
-        {
-        }
-
-        internal Worker(ConfigWorker config, IConnectionFactory factory)
+        public Worker(ConfigWorker config)
         {
             _config = config;
-            _factory = factory;
+            _factory = CreateFactory(config);
             _responseHandler = OnResponseAsync;
         }
 
         /// <summary>
         /// Время ожидания ответа на чтение, мс
         /// </summary>
-        internal int ReadTimeout { get; set; } = AMQPConst.DEFAULT_READ_TIMEOUT;
+        private int ReadTimeout { get; } = AMQPConst.DEFAULT_READ_TIMEOUT;
 
         /// <summary>
         /// Время ожидания ответа на запись, мс
         /// </summary>
-        internal int WriteTimeout { get; set; } = AMQPConst.DEFAULT_WRITE_TIMEOUT;
+        private int WriteTimeout { get; } = AMQPConst.DEFAULT_WRITE_TIMEOUT;
 
         /// <summary>
         /// Запрос параметров прибора (тип, версии, блокировка)

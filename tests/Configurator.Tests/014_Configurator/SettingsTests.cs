@@ -25,9 +25,13 @@ namespace Configurator.Tests.Program
             vm.RemoteConfigurationPassword = "1234";
             vm.SaveToSettings();
 
-            // as MainWindowViewModel.CheckPassword: MD5(entered + salt) == Settings.RemoteConfigurationPassword
-            Assert.Equal(("1234" + "<password-salt>").ToMD5Hash(), settings.RemoteConfigurationPassword);
-            Assert.NotEqual(("4321" + "<password-salt>").ToMD5Hash(), settings.RemoteConfigurationPassword);
+            // as MainWindowViewModel.CheckPassword ("<password-salt>") and its cloud check (DoRemoteRabbitRead/Write,
+            // SettingsViewModel.PasswordSalt): MD5(entered + salt) == Settings.RemoteConfigurationPassword
+            foreach (var salt in new[] { "<password-salt>", SettingsViewModel.PasswordSalt })
+            {
+                Assert.Equal(("1234" + salt).ToMD5Hash(), settings.RemoteConfigurationPassword);
+                Assert.NotEqual(("4321" + salt).ToMD5Hash(), settings.RemoteConfigurationPassword);
+            }
             Assert.Equal(5051, settings.ControlCenterPort);
 
             var again = new SettingsViewModel(settings);

@@ -294,7 +294,7 @@ namespace Configurator.ViewModel
             Action x = () =>
             {
                 DeviceType id = _connectedDevice.ID;
-                string remotePass = _remoteRabbitConfigParam.RemotePassword + "REMOTE_CONFIG_SALT_PLACEHOLDER";
+                string remotePass = _remoteRabbitConfigParam.RemotePassword + SettingsViewModel.PasswordSalt;
                 string checkRemotepass = Lun11Extensions.ToMD5Hash(remotePass);
                 if (checkRemotepass != Settings.Default.RemoteConfigurationPassword)
                 {
@@ -349,7 +349,7 @@ namespace Configurator.ViewModel
             Action x = () =>
             {
                 DeviceType id = _connectedDevice.ID;
-                string remotePass = _remoteRabbitConfigParam.RemotePassword + "REMOTE_CONFIG_SALT_PLACEHOLDER";
+                string remotePass = _remoteRabbitConfigParam.RemotePassword + SettingsViewModel.PasswordSalt;
                 string checkRemotepass = Lun11Extensions.ToMD5Hash(remotePass);
                 if (checkRemotepass != Settings.Default.RemoteConfigurationPassword)
                 {

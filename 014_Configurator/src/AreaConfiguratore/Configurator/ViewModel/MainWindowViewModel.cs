@@ -314,7 +314,7 @@ namespace Configurator.ViewModel
                         if (id == DeviceType.LunSportiva || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.LUN108 || id == DeviceType.GT_SPORTIVA)
                             _remoteConfigurationSocket.TwoAdditionalConfigLength = TwoAdditionalConfigToBuffer().Length;
                         _remoteConfigurationSocket.EventErrorCompatibilityParamM += _deviceMonitor_OnWrongCapatibility;
-                        _remoteConfigurationSocket.BeginReceive(ReceiveDataRs232);
+                        _remoteConfigurationSocket.BeginReceive(ReceiveDataRs);
                     }
                 }
                 else
