@@ -87,16 +87,16 @@ namespace Configurator.Infrastructure {
         bool AllowedId(byte ver) {
             Debug.Print("+++ AllowedId({0})", ver);
             if (ver == 0) return !(TypeLunDevId != DeviceType.Lun25Mz && TypeLunDevId != DeviceType.Renvetro25Mz &&
-                   TypeLunDevId != DeviceType.Renvetro60Mz && TypeLunDevId != DeviceType.Lun60M && TypeLunDevId != DeviceType.Lun60M2 && TypeLunDevId != DeviceType.Renvetro25m2) ||
-                   TypeLunDevId == DeviceType.Lun60M3;
-            if (TypeLunDevId == DeviceType.Lun60M || TypeLunDevId == DeviceType.Lun60M2) {
+                   TypeLunDevId != DeviceType.Renvetro60Mz && TypeLunDevId != DeviceType.Lun11M5 && TypeLunDevId != DeviceType.Lun11M6 && TypeLunDevId != DeviceType.Lun11M10_5G) ||
+                   TypeLunDevId == DeviceType.Lun11M9;
+            if (TypeLunDevId == DeviceType.Lun11M5 || TypeLunDevId == DeviceType.Lun11M6) {
                 var bret = ver > 84;
                 Debug.Print("+++ {0} = AllowedId({1})", bret, ver);
                 return bret;
             }
             return !(TypeLunDevId != DeviceType.Lun25Mz && TypeLunDevId != DeviceType.Renvetro60Mz &&
-                   TypeLunDevId != DeviceType.Renvetro25Mz && TypeLunDevId != DeviceType.Renvetro25m2) ||
-                   TypeLunDevId == DeviceType.Lun60M3;
+                   TypeLunDevId != DeviceType.Renvetro25Mz && TypeLunDevId != DeviceType.Lun11M10_5G) ||
+                   TypeLunDevId == DeviceType.Lun11M9;
         }
 
         bool DevicesWithSizeConf(byte ver) {
@@ -491,7 +491,7 @@ namespace Configurator.Infrastructure {
                                     }
                                     var mArr = tmpData.Skip(1).ToArray();
                                     _getM.id = (DeviceType) mArr[0];
-                                    if (_getM.id == DeviceType.Lun60M2) _getM.id = DeviceType.Lun60M;
+                                    if (_getM.id == DeviceType.Lun11M6) _getM.id = DeviceType.Lun11M5;
                                     _getM.ver = mArr[1];
                                     if (_getM.id != TypeLunDevId) {
                                         _endReceive((this),
@@ -919,7 +919,7 @@ namespace Configurator.Infrastructure {
                                     }
                                     var mArr = tmp.Skip(1).ToArray();
                                     _getM.id = (DeviceType) mArr[0];
-                                    if (_getM.id == DeviceType.Lun60M2) _getM.id = DeviceType.Lun60M;
+                                    if (_getM.id == DeviceType.Lun11M6) _getM.id = DeviceType.Lun11M5;
                                     _getM.ver = mArr[1];
                                     if (_getM.id != TypeLunDevId) {
                                         _endReceive((this),
@@ -980,7 +980,7 @@ namespace Configurator.Infrastructure {
 
                                     var tmpBufLen = _outConfigBuf.Length;
                                     var tmpBufLenRw = _tmpConfigBuf.Length;
-                                    if(_getM.id == DeviceType.Lun60M2 || _getM.id == DeviceType.Lun60M) {
+                                    if(_getM.id == DeviceType.Lun11M6 || _getM.id == DeviceType.Lun11M5) {
                                         tmpBufLen = _outConfigBuf.Length - 6144;
                                         tmpBufLenRw = _tmpConfigBuf.Length - 6144;
                                     }
@@ -993,7 +993,7 @@ namespace Configurator.Infrastructure {
                                     indexBlockCounter = _prefixWriteConfig.Length;
                                     _prefixWriteConfig[indexBlockCounter - 1] = (byte) _cntBlocks;
                                     Array.Copy(_tmpConfigBuf,_outConfigBuf , tmpBufLenRw);
-                                    if (_getM.id == DeviceType.Lun60 && _getM.ver < 18) {
+                                    if (_getM.id == DeviceType.Lun23 && _getM.ver < 18) {
                                         Array.Copy(_tmpConfigBuf, 0, _outConfigBuf, 0, PrefixSize*16);
                                         Array.Copy(_tmpConfigBuf, PrefixSize*16, _outConfigBuf, PrefixSize*16, PrefixSize*14);
                                         Array.Copy(_tmpConfigBuf, PrefixSize*15 + PrefixSize*14, _outConfigBuf, PrefixSize*16 + PrefixSize*14, PrefixSize*16);
@@ -1040,7 +1040,7 @@ namespace Configurator.Infrastructure {
                                 _cntBlocks++;
                                 var indexBlockCounter = _prefixWriteConfig.Length;
                                 _outBuffer[indexBlockCounter - 1] = (byte) _cntBlocks;
-                                if (_getM.id == DeviceType.Lun60 && _getM.ver < 18)
+                                if (_getM.id == DeviceType.Lun23 && _getM.ver < 18)
                                     _outBuffer[indexBlockCounter - 1] = (byte) ((_cntBlocks/2 << 4) |
                                                                                 (_cntBlocks & 1));
                                 Array.Copy(_outConfigBuf, _cntBlocks*PrefixSize*16, _outBuffer,
@@ -1275,7 +1275,7 @@ namespace Configurator.Infrastructure {
                 } else if (TypeRS232 == "ReadKeys" && AdditionalConfigurationLength > 0) {
                     _amountBlocks = AdditionalConfigurationLength / (PrefixSize * 64);
                     if (AdditionalConfigurationLength % (PrefixSize * 64) > 0) _amountBlocks++;
-                    if (TypeLunDevId == DeviceType.Lun60M || TypeLunDevId == DeviceType.Lun60M2 || TypeLunDevId == DeviceType.Renvetro25m2 || TypeLunDevId == DeviceType.Lun60M3) AdditionalConfigurationLength += TwoAdditionalConfigLength;
+                    if (TypeLunDevId == DeviceType.Lun11M5 || TypeLunDevId == DeviceType.Lun11M6 || TypeLunDevId == DeviceType.Lun11M10_5G || TypeLunDevId == DeviceType.Lun11M9) AdditionalConfigurationLength += TwoAdditionalConfigLength;
                     _asyncCallback = ReadKeys;
                     Debug.Print(">>>>>>>>>>>>>>>>> ReadKeys[{0}][{1}]", AdditionalConfigurationLength, _amountBlocks);
                 } else if (TypeRS232 == "ReadSimParam") {

@@ -7,6 +7,7 @@ using Configurator.Infrastructure;
 using Configurator.Properties;
 using Configurator.Services.RemoteConfiguration;
 using Configurator.Services.RemoteConfiguration.Enum;
+using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources.Enums;
 using Stubs.ControlCentre;
 using Xunit;
@@ -229,6 +230,49 @@ namespace Configurator.Tests.RemoteConfiguration
                 Assert.Equal(200.0, progress.Last());
                 Assert.True(SpinWait.SpinUntil(() => panel.Applied == 1, 5000)); // ":I" follows the last answer
                 Assert.Equal(configuration, panel.Memory);
+                socket.Close();
+            }
+        }
+
+        /// <summary>
+        /// LUN-11 mod 5 (firmware above 84) keys over ":X": DoRemoteOperation hands the users blocks 1 and 2 joined;
+        /// the read is assembled by address as ReceiveDataRs does (op, addr, size, result, data).
+        /// </summary>
+        [Fact]
+        public void Lun11M5Keys_AreWrittenAndReadByAddressWithCrc()
+        {
+            var images = new Lun11m5DeviceViewModel().Configurations().ToList();
+            var keys = images[1].Buffer.Concat(images[2].Buffer).ToArray();
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Lun11M5, 85, new byte[16], new byte[keys.Length]);
+            using (var centre = new ControlCentre(panel))
+            {
+                var socket = OpenPanel(RemoteConfigurationType.WriteKeys, DeviceType.Lun11M5);
+                var done = new ManualResetEventSlim();
+                var answers = new List<byte[]>();
+                socket.BeginTransmit((s, e) => { answers.Add(e.Buffer); if (e.Buffer.Length != 8 || BitConverter.ToDouble(e.Buffer, 0) >= 200) done.Set(); }, keys);
+                StartPanel(socket);
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.Equal(200.0, BitConverter.ToDouble(answers.Last(), 0));
+                Assert.Equal(keys, panel.Keys);
+                socket.Close();
+
+                socket = OpenPanel(RemoteConfigurationType.ReadKeys, DeviceType.Lun11M5);
+                socket.AdditionalConfigurationLength = images[1].Buffer.Length;
+                socket.TwoAdditionalConfigLength = images[2].Buffer.Length;
+                var read = new byte[keys.Length];
+                done.Reset();
+                socket.BeginReceive((s, e) =>
+                {
+                    var addr = BitConverter.ToUInt32(e.Buffer, 1);
+                    var cnt = BitConverter.ToUInt16(e.Buffer, 5);
+                    Assert.Equal(new byte[] { 3, 0 }, new[] { e.Buffer[0], e.Buffer[7] });
+                    Array.Copy(e.Buffer, 8, read, addr, cnt);
+                    if (addr + cnt >= read.Length) done.Set();
+                });
+                StartPanel(socket);
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.Equal(keys, read);
+                Assert.True(centre.Server.Commands.Count(c => c == "CP7:1234:X") > 4);
                 socket.Close();
             }
         }

@@ -73,8 +73,8 @@ namespace Configurator.ViewModel
                         }
 
 
-                        if (workspace.Id == DeviceType.LunSportiva || workspace.Id == DeviceType.Lun108L_Conf_Radio ||
-                            workspace.Id == DeviceType.LUN108 || workspace.Id == DeviceType.GT_SPORTIVA)
+                        if (workspace.Id == DeviceType.Lun11M5 || workspace.Id == DeviceType.Lun11M6 ||
+                            workspace.Id == DeviceType.Lun11M9 || workspace.Id == DeviceType.Lun11M10_5G)
                         {
                             conf[1].Buffer[20] = 0x00; // adc2000
                             conf[1].Buffer[21] = 0x00; // adc2000
@@ -138,8 +138,8 @@ namespace Configurator.ViewModel
                             workspace.LoadFromConfigurationDto(conf);
                         }
                         else if ( groupId == "newProtocol" &&
-                            (workspace.Id == DeviceType.LunSportiva || workspace.Id== DeviceType.Lun108L_Conf_Radio 
-                            || workspace.Id==DeviceType.LUN108 ||  workspace.Id==DeviceType.GT_SPORTIVA) )
+                            (workspace.Id == DeviceType.Lun11M5 || workspace.Id== DeviceType.Lun11M6 
+                            || workspace.Id==DeviceType.Lun11M9 ||  workspace.Id==DeviceType.Lun11M10_5G) )
                         {
                             var configLun = workspace.Configurations().ToList();
                             
@@ -193,16 +193,16 @@ namespace Configurator.ViewModel
                     {
                         switch (id)
                         {
-                            case DeviceType.LunSportiva:
-                            case DeviceType.LUN108:
+                            case DeviceType.Lun11M5:
+                            case DeviceType.Lun11M9:
                             case DeviceType.Lun108L_Conf_Telefonico:
-                            case DeviceType.Lun108L_Conf_Radio:
+                            case DeviceType.Lun11M6:
                             case DeviceType.LUN108_AM96:
                             case DeviceType.LUN13_GATEWAY:
                             case DeviceType.LUN_FALCON:
                             case DeviceType.LUN108_AM96P:
                             case DeviceType.GT_PANEL:
-                            case DeviceType.GT_SPORTIVA:
+                            case DeviceType.Lun11M10_5G:
                             case DeviceType.GT_ROUTER:
                             case DeviceType.FL991_2W_LUN:
                                 break;
@@ -232,11 +232,11 @@ namespace Configurator.ViewModel
                     || id == DeviceType.GT_PANEL || id == DeviceType.LUN_FALCON || id == DeviceType.FL991_2W_LUN
                     || id == DeviceType.GT_ROUTER || id == DeviceType.LUN108_AM96P
                     || id == DeviceType.LUN13_GATEWAY || id == DeviceType.Lun108L_Conf_Telefonico || id == DeviceType.LUN108_AM96
-                    || id == DeviceType.LunSportiva || id == DeviceType.LUN108 || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.GT_SPORTIVA
+                    || id == DeviceType.Lun11M5 || id == DeviceType.Lun11M9 || id == DeviceType.Lun11M6 || id == DeviceType.Lun11M10_5G
                     )
                 {
 
-                    if (id == DeviceType.LunSportiva || id == DeviceType.LUN108 || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.GT_SPORTIVA)
+                    if (id == DeviceType.Lun11M5 || id == DeviceType.Lun11M9 || id == DeviceType.Lun11M6 || id == DeviceType.Lun11M10_5G)
                     {
                         if (remoteConfigType == RemoteConfigurationType.Write || remoteConfigType==RemoteConfigurationType.Read)
                         {
@@ -285,7 +285,7 @@ namespace Configurator.ViewModel
                         else
                         {
                             var additionalConfiguration = AdditionalConfigurationToBuffer();
-                            if (id == DeviceType.LunSportiva || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.LUN108 || id == DeviceType.GT_SPORTIVA)
+                            if (id == DeviceType.Lun11M5 || id == DeviceType.Lun11M6 || id == DeviceType.Lun11M9 || id == DeviceType.Lun11M10_5G)
                             {
                                 var configKeys = AdditionalConfigurationToBuffer();
                                 var configProfole = TwoAdditionalConfigToBuffer();
@@ -311,7 +311,7 @@ namespace Configurator.ViewModel
                                 ? 0
                                 : AdditionalConfigurationToBuffer().Length;
                         _remoteConfigurationSocket.MainConfigurationLength = MainConfigurationToBuffer().Length;
-                        if (id == DeviceType.LunSportiva || id == DeviceType.Lun108L_Conf_Radio || id == DeviceType.LUN108 || id == DeviceType.GT_SPORTIVA)
+                        if (id == DeviceType.Lun11M5 || id == DeviceType.Lun11M6 || id == DeviceType.Lun11M9 || id == DeviceType.Lun11M10_5G)
                             _remoteConfigurationSocket.TwoAdditionalConfigLength = TwoAdditionalConfigToBuffer().Length;
                         _remoteConfigurationSocket.EventErrorCompatibilityParamM += _deviceMonitor_OnWrongCapatibility;
                         _remoteConfigurationSocket.BeginReceive(ReceiveDataRs232);
@@ -572,16 +572,16 @@ namespace Configurator.ViewModel
             switch (id)
             {
                 case DeviceType.LUN108_AM96P:
-                case DeviceType.LunSportiva:
-                case DeviceType.LUN108:
-                case DeviceType.Lun108L_Conf_Radio:
+                case DeviceType.Lun11M5:
+                case DeviceType.Lun11M9:
+                case DeviceType.Lun11M6:
                 case DeviceType.Lun108L_Conf_Telefonico:
                 case DeviceType.LUN108_AM96:
                 case DeviceType.LUN13_GATEWAY:
                 case DeviceType.LUN_FALCON:
                 case DeviceType.GT_PANEL:
                 case DeviceType.GT_WIRELESS_INTERFACE_KIT:
-                case DeviceType.GT_SPORTIVA:
+                case DeviceType.Lun11M10_5G:
                 case DeviceType.GT_ROUTER:
                 case DeviceType.FL991_2W_LUN:
                     showGroup = Visibility.Collapsed;
