@@ -9,6 +9,9 @@
 //   "<dev>:<panel>:W" + lo hi size + data  -> stores the 32-byte block, "Configurator:NEWPACK:W" + result byte 0
 //   "<dev>:<panel>:X" + op addr(4) size(2) [data crc32] -> "Configurator:NEWPACK:X" + hex of op, addr, size, result, [data]
 //                                        (op 1/3 read main/keys, 2/4 write main/keys; result 5 on a CRC error)
+//   "<dev>:<panel>:c" + n             -> "ConfigurationKeys:c" + n + 256 bytes of the keys from n*256 (raw bytes)
+//   "<dev>:<panel>:w" + n + 64 bytes + checksum (the 16-bit words from "w" on sum to 0)
+//                                     -> stores the block at n*64 in the keys, "ConfigurationKeys:w" + result byte (1: bad sum)
 //   "<dev>:<panel>:I"                 -> applies the written configuration (no answer)
 //   "<dev>:<panel>:1R", ":1K:<group>", ":1W"+data, ":1w:<group>:"+data -> "Configurator:CONFIG|<hex>",
 //                                        "Configurator:KEYS|<group>|<hex>", "Configurator:ACCEPTED"
@@ -192,6 +195,29 @@ namespace Stubs.ControlCentre
                 }
                 case 'X':
                     return HandleBlock(connection, panel, head, data, at);
+                case 'c':
+                {
+                    if (data.Length < at + 1)
+                        return 0;
+                    Log(head);
+                    var block = new List<byte>(Text.GetBytes("ConfigurationKeys:c")) { data[at] };
+                    block.AddRange(ReadMemory(panel.Keys, data[at] * BlockSize, BlockSize));
+                    Answer(connection, block.ToArray());
+                    return at + 1;
+                }
+                case 'w':
+                {
+                    if (data.Length < at + 67)
+                        return 0;
+                    Log(head);
+                    ushort sum = 0;
+                    for (var i = second + 1; i < at + 67; i += 2)
+                        sum += BitConverter.ToUInt16(data, i);
+                    if (sum == 0)
+                        WriteMemory(panel.Keys, data[at] * 64, data, at + 1, 64);
+                    Answer(connection, Text.GetBytes("ConfigurationKeys:w" + (char)(sum == 0 ? 0 : 1)));
+                    return at + 67;
+                }
                 case 'I':
                     Log(head);
                     lock (panel) panel.Applied++;
@@ -312,12 +338,21 @@ namespace Stubs.ControlCentre
 
         private void Answer(Connection connection, string answer)
         {
+            Answer(connection, Text.GetBytes(answer));
+        }
+
+        private void Answer(Connection connection, byte[] answer)
+        {
             Send(connection.Socket, answer, !connection.Raw);
         }
 
         private static void Send(Socket socket, string answer, bool framed)
         {
-            var payload = Text.GetBytes(answer);
+            Send(socket, Text.GetBytes(answer), framed);
+        }
+
+        private static void Send(Socket socket, byte[] payload, bool framed)
+        {
             socket.Send(framed ? BitConverter.GetBytes(payload.Length).Concat(payload).ToArray() : payload);
         }
 

@@ -235,46 +235,76 @@ namespace Configurator.Tests.RemoteConfiguration
         }
 
         /// <summary>
-        /// LUN-11 mod 5 (firmware above 84) keys over ":X": DoRemoteOperation hands the users blocks 1 and 2 joined;
-        /// the read is assembled by address as ReceiveDataRs does (op, addr, size, result, data).
+        /// LUN-11 mod 5 keys as DoRemoteOperation hands them to the socket (users blocks 1 and 2 joined), to a panel
+        /// with firmware <paramref name="version"/>: written as TransmitRs232 follows it (percents until 200), then
+        /// read back, <paramref name="block"/> taking each answer apart as ReceiveDataRs does.
         /// </summary>
-        [Fact]
-        public void Lun11M5Keys_AreWrittenAndReadByAddressWithCrc()
+        private static void WriteAndReadLun11M5Keys(byte version, Action<byte[], RemotePanel, ControlCentreServer> check, Func<byte[], int[], bool> block)
         {
             var images = new Lun11m5DeviceViewModel().Configurations().ToList();
             var keys = images[1].Buffer.Concat(images[2].Buffer).ToArray();
-            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Lun11M5, 85, new byte[16], new byte[keys.Length]);
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Lun11M5, version, new byte[16], new byte[keys.Length]);
             using (var centre = new ControlCentre(panel))
             {
                 var socket = OpenPanel(RemoteConfigurationType.WriteKeys, DeviceType.Lun11M5);
                 var done = new ManualResetEventSlim();
-                var answers = new List<byte[]>();
-                socket.BeginTransmit((s, e) => { answers.Add(e.Buffer); if (e.Buffer.Length != 8 || BitConverter.ToDouble(e.Buffer, 0) >= 200) done.Set(); }, keys);
+                var last = new byte[0];
+                socket.BeginTransmit((s, e) => { last = e.Buffer; if (e.Buffer.Length != 8 || BitConverter.ToDouble(e.Buffer, 0) >= 200) done.Set(); }, keys);
                 StartPanel(socket);
                 Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
-                Assert.Equal(200.0, BitConverter.ToDouble(answers.Last(), 0));
-                Assert.Equal(keys, panel.Keys);
+                Assert.Equal(200.0, BitConverter.ToDouble(last, 0));
                 socket.Close();
 
                 socket = OpenPanel(RemoteConfigurationType.ReadKeys, DeviceType.Lun11M5);
                 socket.AdditionalConfigurationLength = images[1].Buffer.Length;
                 socket.TwoAdditionalConfigLength = images[2].Buffer.Length;
-                var read = new byte[keys.Length];
                 done.Reset();
-                socket.BeginReceive((s, e) =>
-                {
-                    var addr = BitConverter.ToUInt32(e.Buffer, 1);
-                    var cnt = BitConverter.ToUInt16(e.Buffer, 5);
-                    Assert.Equal(new byte[] { 3, 0 }, new[] { e.Buffer[0], e.Buffer[7] });
-                    Array.Copy(e.Buffer, 8, read, addr, cnt);
-                    if (addr + cnt >= read.Length) done.Set();
-                });
+                var lengths = new[] { images[1].Buffer.Length, images[2].Buffer.Length };
+                socket.BeginReceive((s, e) => { if (block(e.Buffer, lengths)) done.Set(); });
                 StartPanel(socket);
                 Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
-                Assert.Equal(keys, read);
-                Assert.True(centre.Server.Commands.Count(c => c == "CP7:1234:X") > 4);
                 socket.Close();
+                check(keys, panel, centre.Server);
             }
+        }
+
+        [Fact]
+        public void Lun11M5Keys_AreWrittenAndReadByAddressWithCrc()
+        {
+            var read = new List<byte>();
+            // ReceiveDataRs: op 3, address, size, result 0, data; done at the end of blocks 1 + 2
+            WriteAndReadLun11M5Keys(85, (keys, panel, server) =>
+            {
+                Assert.Equal(keys, panel.Keys);
+                Assert.Equal(keys, read);
+                Assert.DoesNotContain(server.Commands, c => c.EndsWith(":c") || c.EndsWith(":w"));
+            }, (b, lengths) =>
+            {
+                Assert.Equal(new byte[] { 3, 0 }, new[] { b[0], b[7] });
+                Assert.Equal((uint)read.Count, BitConverter.ToUInt32(b, 1));
+                read.AddRange(b.Skip(8).Take(BitConverter.ToUInt16(b, 5)));
+                return read.Count == lengths.Sum();
+            });
+        }
+
+        [Fact]
+        public void Lun11M5KeysOfFirmware84_GoBy64ByteWritesAnd256ByteReads()
+        {
+            var read = new List<byte>();
+            // ReceiveDataRs: device type, version, block number at 19, 256 bytes from 20, as many as users block 1 fills
+            WriteAndReadLun11M5Keys(84, (keys, panel, server) =>
+            {
+                // WriteKeys leaves the last 6144 bytes (the second users block, as it counts it) out of the old protocol
+                Assert.Equal(keys.Take(keys.Length - 6144), panel.Keys.Take(keys.Length - 6144));
+                Assert.All(panel.Keys.Skip(keys.Length - 6144), b => Assert.Equal(0, b));
+                Assert.Equal(panel.Keys.Take(read.Count), read);
+                Assert.DoesNotContain(server.Commands, c => c.EndsWith(":X"));
+            }, (b, lengths) =>
+            {
+                Assert.Equal(new byte[] { (byte)DeviceType.Lun11M5, 84, (byte)(read.Count / 256) }, new[] { b[0], b[1], b[19] });
+                read.AddRange(b.Skip(20).Take(256));
+                return read.Count >= lengths[0];
+            });
         }
 
         [Fact]
