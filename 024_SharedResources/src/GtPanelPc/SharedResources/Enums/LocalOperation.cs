@@ -12,8 +12,8 @@ namespace NorbeRex.SharedResources.Enums
 
 		// Names the code uses for the values above, and the other operations.
 		Write = WriteAll,
-		write = WriteAll,
-		read = Read,
+		write = Read,
+		read = WriteAll,
 		WriteParameters = WriteMainConfig,
 		WriteKeys = WriteKeysConfig,
 		WriteKeyConfig = WriteKeysConfig,
