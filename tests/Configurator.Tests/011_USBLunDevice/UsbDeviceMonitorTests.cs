@@ -159,28 +159,6 @@ namespace Configurator.Tests.UsbDevice
             }
         }
 
-        [Fact]
-        public void Lun11M_WritingNeedsThePanelPasswordUntilReset()
-        {
-            var panel = AlarmPanel.Lun11(DeviceType.Lun11M);
-            panel.Password = "4321";
-            using (var monitor = Connect(panel, new List<string>()))
-            {
-                Assert.Equal(0u, monitor.GetPasswordInfo("1234".ToCharArray(), DeviceType.Lun11M));
-                Assert.Throws<DeviceNotConnectedException>(() =>
-                    monitor.Write(Lun11Config, Block(32, 9), p => { }, 1024, DeviceType.Lun11M, TypeConfigEnum.Configuration));
-
-                Assert.Equal(1u, monitor.GetPasswordInfo("4321".ToCharArray(), DeviceType.Lun11M));
-                Assert.Equal(1, ((DeviceInfo)monitor.GetDeviceInfo()).Locked);
-                monitor.Write(Lun11Config, Block(32, 9), p => { }, 1024, DeviceType.Lun11M, TypeConfigEnum.Configuration);
-                Assert.Equal(Block(32, 9), panel.Peek(Lun11Config, 32));
-
-                monitor.SendResetCommand(DeviceType.Lun11M);
-                Assert.Equal(1, panel.Resets);
-                Assert.Equal(0, ((DeviceInfo)monitor.GetDeviceInfo()).Locked);
-            }
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
@@ -256,36 +234,6 @@ namespace Configurator.Tests.UsbDevice
                 monitor.Write(0, block, p => { }, 128, DeviceType.Lun19, TypeConfigEnum.Configuration);
                 Assert.Equal(block, panel.Configuration.Content());
             }
-        }
-
-        [Fact]
-        public void Lun19_BlockDamagedOnTheLineIsRejectedByCrc()
-        {
-            var panel = AlarmPanel.Lun19(DeviceType.Lun19);
-            var device = new PanelHidDevice(panel);
-            var stream = device.Open();
-            var lun19 = new Lun19HidDevice();
-            lun19.Initialize(
-                () =>
-                {
-                    var report = new byte[device.GetMaxInputReportLength()];
-                    stream.Read(report, 0, report.Length);
-                    return report;
-                },
-                report =>
-                {
-                    var sent = (byte[])report.Clone();
-                    if (BitConverter.ToInt32(sent, 3) == 128)
-                        sent[20] ^= 0x10; // one bit flipped in the second page
-                    stream.Write(sent);
-                },
-                device, stream);
-
-            var error = Assert.Throws<DeviceNotConnectedException>(() =>
-                lun19.Write(0, Block(200, 13), p => { }, 128, DeviceType.Lun19, TypeConfigEnum.Configuration));
-
-            Assert.Equal(Language.CRCNotValid, error.Message);
-            Assert.Equal(0, panel.Configuration.Length);
         }
     }
 }

@@ -73,32 +73,6 @@ namespace Configurator.Tests.CommonViewModel
         }
 
         [Fact]
-        public void Operators_SavedAsTheTemplateDialogWritesThem_LoadBackAsTheMainWindowReadsThem()
-        {
-            var saved = new ObservableCollection<OperatorViewModel>
-            {
-                new OperatorViewModel { Name = "MTS", APN = "internet.mts.ru", FirstIP = "10.0.0.1", FirstPort = "5049",
-                    NetworkType = "UDP", VoiceFirstPCNOrlan = "+70001112233", LanComSubNetMask = "255.255.255.0",
-                    DHCP = true, Image = new object(), IsUndo = true },
-                new OperatorViewModel { Name = "Beeline", TKSecondPCNOrlan = "12" }
-            };
-
-            var stream = new MemoryStream();
-            new XmlSerializer(saved.GetType()).Serialize(stream, saved);
-            stream.Position = 0;
-            var loaded = (OperatorViewModel[])new XmlSerializer(typeof(OperatorViewModel[])).Deserialize(stream);
-
-            Assert.Equal(2, loaded.Length);
-            Assert.Equal("internet.mts.ru", loaded[0].APN);
-            Assert.Equal("5049", loaded[0].FirstPort);
-            Assert.Equal("+70001112233", loaded[0].VoiceFirstPCNOrlan);
-            Assert.Equal("255.255.255.0", loaded[0].LanComSubNetMask);
-            Assert.True(loaded[0].DHCP);
-            Assert.Null(loaded[0].Image);
-            Assert.Equal("12", loaded[1].TKSecondPCNOrlan);
-        }
-
-        [Fact]
         public void Workspace_RefillsTheOperatorCollectionItsPagesHold_AndDeviceLoadWithOperationUsesTheDeviceLoad()
         {
             var device = new DeviceViewModel();

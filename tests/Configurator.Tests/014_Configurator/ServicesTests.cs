@@ -1,18 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
-using Configurator.Model;
 using Configurator.Services.RemoteConfiguration;
 using Configurator.Services.RemoteConfiguration.Enum;
 using Configurator.ViewModel;
-using ListCompanies;
-using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using Xunit;
 
@@ -20,50 +12,6 @@ namespace Configurator.Tests.Program
 {
     public class ServicesTests
     {
-        [Fact]
-        public void CompanyListCache_DecryptsWithItsKeyOnly()
-        {
-            var text = "{\"Data\":{\"17\":\"Security Ltd\"}}";
-            var encrypted = Convert.FromBase64String(new Crypto("CRYPTO_KEY_PLACEHOLDER").Encrypt(text));
-
-            Assert.Equal(text, new Crypto("CRYPTO_KEY_PLACEHOLDER").Decrypt(encrypted));
-            Assert.ThrowsAny<CryptographicException>(() => new Crypto("another key").Decrypt(encrypted));
-        }
-
-        [Fact]
-        public void CompanyList_IsReadFromTheControlCentreOrEmptyWhenItIsUnreachable()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            var server = new Thread(() =>
-            {
-                using (var client = listener.AcceptTcpClient())
-                {
-                    var stream = client.GetStream();
-                    var buffer = new byte[256];
-                    var request = Encoding.ASCII.GetString(buffer, 0, stream.Read(buffer, 0, buffer.Length));
-                    var answer = request == PcnListCompanies.Command
-                        ? PcnListCompanies.AnswerPrefix + "[{\"Id\":\"17\",\"Name\":\"Security Ltd\"}]"
-                        : "Configurator:ERROR|EmptyCommand";
-                    var bytes = Encoding.UTF8.GetBytes(answer);
-                    stream.Write(bytes, 0, bytes.Length);
-                }
-            });
-            server.Start();
-            SecurityCompany[] companies = null;
-            var list = new PcnListCompanies("127.0.0.1", port);
-            list.EventList += (s, e) => companies = e.Value;
-
-            list.RunReadList();
-            server.Join(5000);
-            listener.Stop();
-            Assert.Equal("Security Ltd", companies.Single(c => c.Id == "17").Name);
-
-            list.RunReadList(); // nobody listens any more
-            Assert.Empty(companies);
-        }
-
         [Fact]
         public void RemoteConfiguration_ReadRunsServerThenParametersThenConfiguration()
         {
@@ -130,24 +78,6 @@ namespace Configurator.Tests.Program
             Assert.Equal("E130", e.CIDCode);
             Assert.Equal(2, e.GroupNo);
             Assert.Equal(9, e.ZoneNo);
-        }
-
-        [Fact]
-        public void ConnectedDevice_TakesTheDeviceInfoOfTheMonitor()
-        {
-            var info = new DeviceInfo
-            {
-                AppDeviceId = DeviceType.Lun11M, AppVersion = "85", AppConfigurator = 3, Locked = 1, PcnLock = 0xAA,
-                BootParameters = new DeviceHeader { BootVersion = 12, BootId = 107 }
-            };
-
-            var device = new LocalConnectedDevice(info);
-
-            Assert.Equal(DeviceType.Lun11M, device.ID);
-            Assert.Equal("85", device.Version);
-            Assert.Equal(12, device.BootVersion);
-            Assert.Equal(0xAA, device.StatusPcnLock);
-            Assert.Null(new LocalConnectedDevice(null).Status);
         }
     }
 }

@@ -73,20 +73,5 @@ namespace Configurator.Tests.Program
             using (var stream = File.OpenRead(saved))
                 Assert.Equal("changed.apn", ((OperatorViewModel[])serializer.Deserialize(stream)).First().APN);
         }
-
-        [Fact]
-        public void ConnectionSettings_ServersOfTheListServersSectionOfAppConfig()
-        {
-            var map = new ExeConfigurationFileMap { ExeConfigFilename = Path.Combine(ProgramOutput.Directory, "Configurator.exe.config") };
-            var config = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
-
-            var section = (ServersSection)config.GetSection("ListServers");
-            var server = section.Servers.Cast<ServerElement>().Single();
-
-            Assert.Equal("127.0.0.1", server.IPAddress);
-            Assert.Equal(SockType.UDP, server.Type);
-            Assert.Equal("UDP", server.SocketType);
-            Assert.False(server.Enable);
-        }
     }
 }

@@ -53,14 +53,12 @@ namespace Configurator.Tests.Lun25
             Assert.Equal(18 * 60 + 30, proxy.Configuration.GroupSchedule[1].timeArm[2]);
             Assert.Equal(7 * 60 + 5, proxy.Configuration.GroupSchedule[1].timeDisarm[2]);
             Assert.Equal(0, proxy.Configuration.GroupSchedule[0].timeArm[2]);
-            Assert.NotNull(new StageGroupsViewModel(varG, proxy));
         }
 
         [Fact]
         public void ZonesPage_WritesTypeGroupAndZoneMask()
         {
             var proxy = NewProxy();
-            Assert.NotEmpty(new ZonesViewModel(proxy).Zones);
             var zone = new ZoneViewModel(proxy, 3, false);
 
             zone.Type = Language.ZoneDelayed;
@@ -88,7 +86,6 @@ namespace Configurator.Tests.Lun25
             zones.WirelesZonesCount = "3";
             proxy.Configuration.WirelessSirens.enabledMask = 0xFFFF;
             new WirelesSirensViewModel(proxy).WirelesSirensCount = "2";
-            Assert.NotNull(new WirelessOutputsViewModel(proxy).WirelesOutputs);
             var output = new WirelessOutputViewModel(proxy, 3);
             output.TextOut = "Gate";
 

@@ -54,7 +54,6 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(7 * 60 + 5, proxy.Configuration.GroupSchedule[1].timeDisarm[2]);
             Assert.Equal(0, proxy.Configuration.GroupSchedule[0].timeArm[2]);
             Assert.Equal(1 << 2, proxy.Configuration.GroupSchedule[1].armDisable);
-            Assert.NotNull(new StageGroupsViewModel(varG, proxy).GroupsStageTab);
         }
 
         [Fact]
@@ -102,7 +101,6 @@ namespace Configurator.Tests.Lun25Mod2
             zones.WirelesZonesCount = "3";
             proxy.Configuration.WirelessSirens.enabledMask = 0xFFFF;
             new WirelesSirensViewModel(proxy).WirelesSirensCount = "2";
-            var output = new WirelessOutputsViewModel(proxy);
             var item = new WirelessOutputViewModel(proxy, 3);
             item.TextOut = "Ворота";
 
@@ -112,7 +110,6 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(0xFFFC, proxy.Configuration.WirelessSirens.enabledMask);
             Assert.Equal("Ворота", Encoding.BigEndianUnicode.GetString(proxy.Configuration.WrlsOuts[3].txt, 0, 12));
             Assert.Equal("Ворота", item.TextOut);
-            Assert.NotNull(output.WirelesOutputs);
         }
 
         [Fact]

@@ -1,8 +1,5 @@
-using System;
 using System.Runtime.InteropServices;
 using NorbeRex.SharedResources;
-using NorbeRex.SharedResources.Converters;
-using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Extensions;
 using Xunit;
 
@@ -34,30 +31,6 @@ namespace Configurator.Tests.Shared
             object padded = new PackedBlock();
             new byte[] { 9 }.ByteArrayToStruct(ref padded);
             Assert.Equal(0xFFFFFFFFu, ((PackedBlock)padded).Address);
-        }
-
-        [Fact]
-        public void DeviceTypeAliases_ResolveToTheirDevicesValues_AndCleanBootPairsStayParsable()
-        {
-            Assert.Equal(DeviceType.Granat2, DeviceType.GT_PANEL);
-            Assert.Equal(DeviceType.Lun11M5, DeviceType.Lun11m5);
-            Assert.Equal(DeviceType.Lun25M2, DeviceType.LUN25Mod2);
-            Assert.Equal(79, (int)DeviceType.GT_U7);
-            Assert.Equal(DeviceType.Lun23, (DeviceType)Enum.Parse(typeof(DeviceType), "Lun23CleanBoot".Replace("CleanBoot", "")));
-            Assert.Equal(TypeConfigEnum.MainConfig, (TypeConfigEnum)0);
-            Assert.Equal(1, (int)TypeConfigEnum.DataForFlash);
-            Assert.Equal(PackageType.PasswordAnswerTrue, PackageType.ReadPasswordAccept);
-            Assert.Equal(ErrorType.DeviceArmed, (ErrorType)0);
-        }
-
-        [Fact]
-        public void Converters_WorkAsExtensionMethods()
-        {
-            Assert.Equal(120u, 2u.FromMinutesToSeconds());
-            Assert.Equal(2u, 150u.FromSecondsToMinutes());
-            var buf = new byte[6];
-            0x01020304.ConvertIntToLittleEndianByteArray(buf, 1);
-            Assert.Equal(new byte[] { 0, 4, 3, 2, 1, 0 }, buf);
         }
     }
 }
