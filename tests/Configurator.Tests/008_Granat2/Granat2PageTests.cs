@@ -1,7 +1,10 @@
 using System.Linq;
+using Configurator.Services.RemoteReadKey;
 using NorbeRex.Granat2.Model;
 using NorbeRex.Granat2.Model.Enums;
 using NorbeRex.Granat2.ViewModel;
+using RabbitConfig;
+using Stubs.RabbitCloud;
 using Xunit;
 using L = Languages.Language;
 
@@ -55,27 +58,33 @@ namespace Configurator.Tests.Granat2
         [Fact]
         public void UsersPage_WritesCodesGroupsRemoteRequestedPasswordAndKey_AndTheKeyReadFromTheDevice()
         {
-            var service = new TestRequestService { Reply = "875770417" }; // "1234" as the panel's ASCII uint
+            // the program's RequestService asking the panel behind the cloud (stand-in) through the RabbitMQ worker
+            var cloud = new RabbitCloudStub("c42", "gt_01");
+            cloud.Keys[2] = "875770417"; // "1234" as the panel's ASCII uint
+            cloud.Keys[3] = "12648430";
+            var service = new RequestService(c => new Worker(c, cloud.Factory))
+            {
+                Config = new ConfigWorker { DeviceId = "gt_01", CompanyId = "c42", User = "u", Password = "p" }
+            };
             var page = new KeysPasswordsViewModel(_varG, _proxy, service, () => 0x00BEEF01u);
             var user = page.LstKeysPass[2];
+            var users = _proxy.AdditionalConfiguration.GroupPass.strUser;
 
             user.ForceUserCode = "9876";
             user.Group5 = true;
             user.RemotePassRequestCommand.Execute(null);
-            service.Reply = "12648430";
-            user.RemoteKeyRequestCommand.Execute(null);
+            page.LstKeysPass[3].RemoteKeyRequestCommand.Execute(null);
             page.SelectedListRight = page.LstKeysPass[7];
             page.ReadKey.Command.Execute(null);
-            for (int i = 0; i < 250 && _proxy.AdditionalConfiguration.GroupPass.strUser[7].key == 0; i++)
+            for (int i = 0; i < 250 && (users[7].key == 0 || users[3].key == 0 || user.UserCode != "1234"); i++)
                 System.Threading.Thread.Sleep(20);
 
-            var stored = _proxy.AdditionalConfiguration.GroupPass.strUser[2];
+            var stored = users[2];
             Assert.Equal(0x00BEEF01u, _proxy.AdditionalConfiguration.GroupPass.strUser[7].key);
             Assert.Equal(256, page.LstKeysPass.Count);
-            Assert.Equal(2, service.LastNum);
             Assert.Equal("1234", user.UserCode);
             Assert.Equal("9876", user.ForceUserCode);
-            Assert.Equal(0x00C0FFEEu, stored.key);
+            Assert.Equal(0x00C0FFEEu, users[3].key);
             Assert.Equal(1u << 4, stored.available_groups_mask);
         }
 

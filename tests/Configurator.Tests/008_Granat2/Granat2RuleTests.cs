@@ -1,7 +1,10 @@
 using System.Linq;
+using Configurator.Model;
+using Configurator.Services.RemoteReadKey;
 using NorbeRex.Granat2.Model;
 using NorbeRex.Granat2.Model.Enums;
 using NorbeRex.Granat2.ViewModel;
+using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using Xunit;
 using L = Languages.Language;
@@ -55,7 +58,7 @@ namespace Configurator.Tests.Granat2
         [Fact]
         public void Users_CopyRightsGivesTheSourceGroupsToTheMarkedUsersAcrossMaskWords()
         {
-            var page = new KeysPasswordsViewModel(_varG, _proxy, new TestRequestService(), null);
+            var page = new KeysPasswordsViewModel(_varG, _proxy, new RequestService(), null);
             var users = _proxy.AdditionalConfiguration.GroupPass.strUser;
             page.SelectedListRight = page.LstKeysPass[0];
             page.LstKeysPass[0].Group1 = true;
@@ -76,7 +79,7 @@ namespace Configurator.Tests.Granat2
         [Fact]
         public void Users_PasswordsMustBeFourDigitsUniqueAndRegularBeforeDuress()
         {
-            var page = new KeysPasswordsViewModel(_varG, _proxy, new TestRequestService(), null);
+            var page = new KeysPasswordsViewModel(_varG, _proxy, new RequestService(), null);
             var users = _proxy.AdditionalConfiguration.GroupPass.strUser;
 
             page.LstKeysPass[0].UserCode = "1111";
@@ -173,16 +176,16 @@ namespace Configurator.Tests.Granat2
             var source = new Granat2ConfigurationProxy();
             source.Configuration.Res00 = 0;
             source.Configuration.Groups[1].EntryTimeout = 15;
-            var blocks = new Granat2DeviceViewModel(source, new TestConnectedDevice(), new TestRequestService()).Configurations().ToList();
+            var blocks = new Granat2DeviceViewModel(source, new LocalConnectedDevice(null), new RequestService()).Configurations().ToList();
             blocks[0].Buffer[blocks[0].Length - 1] = 0;
 
-            var device = new Granat2DeviceViewModel(new Granat2ConfigurationProxy(), new TestConnectedDevice(), new TestRequestService());
+            var device = new Granat2DeviceViewModel(new Granat2ConfigurationProxy(), new LocalConnectedDevice(null), new RequestService());
             device.LoadFromConfigurationDto(blocks);
             var proxy = (Granat2ConfigurationProxy)device.Configuration;
             var group = new GroupsViewModel(proxy).Groups[1];
 
-            var old = new TestConnectedDevice { ID = DeviceType.GT_PANEL, Status = true, Version = "9" };
-            var oldDevice = new Granat2DeviceViewModel(new Granat2ConfigurationProxy(), old, new TestRequestService());
+            var old = new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.Granat2, AppVersion = "9", BootParameters = new DeviceHeader() }) { Status = true };
+            var oldDevice = new Granat2DeviceViewModel(new Granat2ConfigurationProxy(), old, new RequestService());
             oldDevice.LoadFromConfigurationDto(blocks);
 
             Assert.Equal(0xFF, proxy.Configuration.Res00);

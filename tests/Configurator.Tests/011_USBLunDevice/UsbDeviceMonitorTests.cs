@@ -17,7 +17,7 @@ namespace Configurator.Tests.UsbDevice
         private static readonly int[] ProductIds = { 22352, 22353, 22354, 22355 };
 
         /// <summary>Plugs the panel into a stand-in USB bus and waits until the monitor, polling it, connects.</summary>
-        private static USBDeviceMonitor Connect(AlarmPanel panel, List<string> events)
+        internal static USBDeviceMonitor Connect(AlarmPanel panel, List<string> events)
         {
             var bus = new PanelDeviceList();
             bus.Plug(panel);

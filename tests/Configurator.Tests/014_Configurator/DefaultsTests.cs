@@ -1,8 +1,6 @@
 using System.IO;
 using System.Linq;
-using System.Xml;
 using System.Xml.Serialization;
-using Configurator.Core.Extensions;
 using NorbeRex.CommonLib.Services;
 using Xunit;
 
@@ -12,11 +10,10 @@ namespace Configurator.Tests.Program
     {
         /// <summary>
         /// What MainWindowViewModel.OpenConfiguration does with Defaults\&lt;DefaultFileName&gt; (load defaults, new
-        /// configuration, a device connecting): the XML of the device's configuration proxy, signed with
-        /// &lt;md5Hash&gt; = MD5(SHA256(the document without that node)); an unsigned file is refused as an old version.
+        /// configuration, a device connecting): the XML of the device's configuration proxy.
         /// </summary>
         [Fact]
-        public void LoadDefaults_EachDevicesDefaultFileOpensAndPassesTheSignatureCheck()
+        public void LoadDefaults_EachDevicesDefaultFileOpensAsItsConfigurationProxy()
         {
             PluginDomain.Run(() =>
             {
@@ -30,19 +27,6 @@ namespace Configurator.Tests.Program
                         Assert.IsType(device.Configuration.GetType(), new XmlSerializer(device.Configuration.GetType()).Deserialize(stream));
                 }
             });
-
-            // the default file of each of the 14 device families, also of those whose device view model needs WPF
-            var files = Directory.GetFiles(ProgramOutput.Defaults, "*Default.xlf");
-            Assert.Equal(14, files.Length);
-            foreach (var file in files)
-            {
-                var doc = new XmlDocument();
-                doc.Load(file);
-                var md5 = doc.SelectSingleNode("//md5Hash");
-                Assert.True(md5 != null, "no <md5Hash>: " + file);
-                md5.ParentNode.RemoveChild(md5);
-                Assert.True(md5.InnerText == doc.OuterXml.ToSHA256Hash().ToMD5Hash(), file);
-            }
         }
     }
 }

@@ -1,6 +1,6 @@
 using System.Linq;
 using System.Runtime.InteropServices;
-using Configurator.Tests.Granat2;
+using Configurator.Services.RemoteReadKey;
 using NorbeRex.Granat2.Model;
 using NorbeRex.Granat2.ViewModel;
 using NorbeRex.SharedResources;
@@ -19,7 +19,7 @@ namespace Configurator.Tests.QuickStart
         [Fact]
         public void DeviceBlock_ReadsIntoTheWizardsConfiguration_AndTheWizardsChangesLoadBackIntoTheDevice()
         {
-            var device = new Granat2DeviceViewModel(new TestRequestService());
+            var device = new Granat2DeviceViewModel(new RequestService());
             var config = ((Granat2ConfigurationProxy)device.Configuration).Configuration;
             config.Wifi.APN = "office";
             config.Wifi.lan_wifi_mode = 1;

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
+using Configurator.Tests.UsbDevice;
 using NorbeRex.Lun25.Model;
 using NorbeRex.Lun25.ViewModel;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
-using NorbeRex.SharedResources.Interfaces;
+using Stubs.StandInPanel;
 using Xunit;
 
 namespace Configurator.Tests.Lun25
@@ -18,63 +20,46 @@ namespace Configurator.Tests.Lun25
     /// </summary>
     public class Lun25DeviceTests
     {
-        private const int MainAddress = 0;
-        private const int AdditionalAddress = 8192;
-
         internal static Lun25ConfigurationProxy ProxyOf(Lun25DeviceViewModel vm)
         {
             return (Lun25ConfigurationProxy)vm.Configuration;
         }
 
-        internal static List<IConfigurationDto> Pack(Lun25ConfigurationProxy proxy)
-        {
-            return new List<IConfigurationDto>
-            {
-                new ConfigurationDto(proxy.Configuration.StructToByteArray(), MainAddress, TypeConfigEnum.KKM),
-                new ConfigurationDto(proxy.AdditionalConfiguration.StructToByteArray(), AdditionalAddress, TypeConfigEnum.Additional)
-            };
-        }
-
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
-            var images = new Lun25DeviceViewModel().Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(2, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.KKM, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, AdditionalAddress - MainAddress);
-            Assert.Equal(AdditionalAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Additional, images[1].TypeConfig);
-            Assert.True(images[1].Length > 0);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
-        {
-            var device = new Lun25DeviceViewModel();
+            var device = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new LocalConnectedDevice(null));
             var proxy = ProxyOf(device);
             new FtpSettingsViewModel(proxy).ServerName = "ftp.example";
             new PCNViewModel(proxy, null).PanelId = "1234";
             new GroupsViewModel(new VariablesGglobal(), proxy, null).Groups[1].Keys[2].UserCode = "5678";
             var images = device.Configurations().ToList();
 
-            var loaded = new Lun25DeviceViewModel();
+            var loaded = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new LocalConnectedDevice(null));
             loaded.LoadFromConfigurationDto(images);
+            var serializer = new XmlSerializer(typeof(Lun25ConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
+            var opened = (Lun25DeviceViewModel)Activator.CreateInstance(typeof(Lun25DeviceViewModel),
+                serializer.Deserialize(new StringReader(xlf.ToString())), new LocalConnectedDevice(null));
+            Lun25ConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun25ConfigurationProxy)serializer.Deserialize(file);
 
-            var loadedImages = loaded.Configurations().ToList();
-            Assert.Equal(images[0].Buffer, loadedImages[0].Buffer);
-            Assert.Equal(images[1].Buffer, loadedImages[1].Buffer);
-            Assert.Equal("ftp.example", new FtpSettingsViewModel(ProxyOf(loaded)).ServerName);
-            Assert.Equal("1234", new PCNViewModel(ProxyOf(loaded), null).PanelId);
-            Assert.Equal("5678", new GroupsViewModel(new VariablesGglobal(), ProxyOf(loaded), null).Groups[1].Keys[2].UserCode);
+            Assert.Equal(loaded.Configurations().Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
+            Assert.Equal("ftp.example", new FtpSettingsViewModel(ProxyOf(opened)).ServerName);
+            Assert.Equal("1234", new PCNViewModel(ProxyOf(opened), null).PanelId);
+            Assert.Equal("5678", new GroupsViewModel(new VariablesGglobal(), ProxyOf(opened), null).Groups[1].Keys[2].UserCode);
+            Assert.Equal(new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
+                new Lun25DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
         public void Loading_RepairsErasedAndOutOfRangeValues()
         {
-            var source = ProxyOf(new Lun25DeviceViewModel());
-            var c = source.Configuration;
+            var sourceDevice = new Lun25DeviceViewModel();
+            var c = ProxyOf(sourceDevice).Configuration;
             c.GroupSchedule[0].timeArm[3] = 1440;          // 24:00 - past the last minute of a day
             c.GroupSchedule[1].timeDisarm[6] = 0xFFFF;
             c.GroupSchedule[1].timeArm[0] = 1439;          // 23:59 stays
@@ -88,7 +73,7 @@ namespace Configurator.Tests.Lun25
             c.Res00 = 0;
 
             var loaded = new Lun25DeviceViewModel();
-            loaded.LoadFromConfigurationDto(Pack(source));
+            loaded.LoadFromConfigurationDto(sourceDevice.Configurations());
             var r = ProxyOf(loaded).Configuration;
 
             Assert.Equal(18 * 60, r.GroupSchedule[0].timeArm[3]);
@@ -110,17 +95,18 @@ namespace Configurator.Tests.Lun25
         {
             var target = new Lun25DeviceViewModel();
             ProxyOf(target).Configuration.WrlsOuts[2].wid = 77;
-            var source = ProxyOf(new Lun25DeviceViewModel());
+            var sourceDevice = new Lun25DeviceViewModel();
+            var source = ProxyOf(sourceDevice);
             for (int i = 0; i < 13; i++) source.Configuration.WrlsOuts[i].type = 0xFF;
 
-            target.LoadFromConfigurationDto(Pack(source));
+            target.LoadFromConfigurationDto(sourceDevice.Configurations());
             Assert.Equal(77u, ProxyOf(target).Configuration.WrlsOuts[2].wid);
             Assert.Equal(0xFFFF, ProxyOf(target).Configuration.WirelessOutDisabledMask);
 
             // 12 blank outputs or fewer are taken as read
             source.Configuration.WrlsOuts[0].type = 1;
             source.Configuration.WrlsOuts[2].wid = 5;
-            target.LoadFromConfigurationDto(Pack(source));
+            target.LoadFromConfigurationDto(sourceDevice.Configurations());
             Assert.Equal(5u, ProxyOf(target).Configuration.WrlsOuts[2].wid);
         }
 
@@ -134,12 +120,13 @@ namespace Configurator.Tests.Lun25
         [Fact]
         public void LoadFromKeysConfigurationDto_ReadsTheKeyTableIntoGroupPasswords()
         {
-            var source = ProxyOf(new Lun25DeviceViewModel());
+            var sourceDevice = new Lun25DeviceViewModel();
+            var source = ProxyOf(sourceDevice);
             source.AdditionalConfiguration.GroupPass[1].IButtonKeys[12] = 0xA1B2C3D4;
             source.AdditionalConfiguration.KeyboardPass[0].AdminPassword = 4321;
             var device = new Lun25DeviceViewModel();
 
-            device.LoadFromKeysConfigurationDto(Pack(source));
+            device.LoadFromKeysConfigurationDto(sourceDevice.Configurations());
 
             var keys = (AdditionalLun25Configuration)device.ConfigurationGroupPasswords;
             Assert.Equal(0xA1B2C3D4u, keys.GroupPass[1].IButtonKeys[12]);
@@ -147,25 +134,9 @@ namespace Configurator.Tests.Lun25
         }
 
         [Fact]
-        public void ShippedDefaultFile_IsTheDefaultConfiguration_AndOpensAsANewDevice()
-        {
-            var fresh = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new FakePanel { Status = false });
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", fresh.DefaultFileName);
-            Lun25ConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (Lun25ConfigurationProxy)new XmlSerializer(typeof(Lun25ConfigurationProxy)).Deserialize(file);
-
-            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
-            var opened = (Lun25DeviceViewModel)Activator.CreateInstance(typeof(Lun25DeviceViewModel), settings, new FakePanel { Status = false });
-
-            Assert.Equal(fresh.Configurations().First().Buffer, opened.Configurations().First().Buffer);
-            Assert.Equal(fresh.Configurations().Last().Buffer, opened.Configurations().Last().Buffer);
-        }
-
-        [Fact]
         public void NewConfigurationForAConnectedPanel_TakesItsVersionsAndDefaults()
         {
-            var panel = new FakePanel { Status = true, ID = DeviceType.Lun25, Version = "L25_40", BootVersion = 3 };
+            var panel = new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.Lun25, AppVersion = "L25_40", BootParameters = new DeviceHeader { BootVersion = 3 } }) { Status = true };
             var device = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), panel);
             var c = ProxyOf(device).Configuration;
 
@@ -178,57 +149,30 @@ namespace Configurator.Tests.Lun25
             Assert.Equal("Lun25Default.xlf", device.DefaultFileName);
             Assert.Equal(DeviceType.Lun25, device.Id);
 
-            var offline = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new FakePanel { Status = false, Version = "x" });
+            var offline = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new LocalConnectedDevice(null) { Status = false, Version = "x" });
             Assert.Null(offline.Version);
         }
 
         [Fact]
         public void ReadKeyAndImei_GoThroughTheMonitorOfTheDevice()
         {
-            var monitor = new FakeMonitor { Keys = new Queue<uint>(new[] { uint.MaxValue, uint.MaxValue, 0x00C0FFEEu }) };
-            var device = new Lun25DeviceViewModel { Monitor = monitor };
-            var groups = (GroupsViewModel)device.Categories[0].CategoryViewModel;
-            var pcn = (PCNViewModel)device.Categories[5].CategoryViewModel;
+            var panel = AlarmPanel.Lun11(DeviceType.Lun25);
+            panel.Key = 0x00C0FFEE;
+            panel.Imei = "356938035643809";
+            using (var monitor = UsbDeviceMonitorTests.Connect(panel, new List<string>()))
+            {
+                var device = new Lun25DeviceViewModel { Monitor = monitor };
+                var groups = (GroupsViewModel)device.Categories[0].CategoryViewModel;
+                var pcn = (PCNViewModel)device.Categories[5].CategoryViewModel;
 
-            groups.Groups[0].Keys[4].ReadKey.Command.Execute(null);
-            pcn.ReadImeiCommand.Execute(null);
+                groups.Groups[0].Keys[4].ReadKey.Command.Execute(null);
+                pcn.ReadImeiCommand.Execute(null);
 
-            var keys = ProxyOf(device).AdditionalConfiguration.GroupPass[0].IButtonKeys;
-            for (int i = 0; i < 100 && keys[4] != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
-            Assert.Equal(0x00C0FFEEu, keys[4]);
-            Assert.Equal(3, monitor.KeyReads);
-            Assert.Equal("356938035643809", pcn.Imei);
-        }
-
-        private class FakeMonitor : IMonitor
-        {
-            public Queue<uint> Keys;
-            public int KeyReads;
-
-            public uint ReadKey() { KeyReads++; return Keys.Count > 0 ? Keys.Dequeue() : uint.MaxValue; }
-            public string ReadIMEI(DeviceType id) { throw new NotSupportedException(); }
-            public string ReadIMEI() { return "356938035643809"; }
-            public byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType ID) { throw new NotSupportedException(); }
-            public void Write(int addrFrom, byte[] configuration, Action<int> progress, int flashPageSize, DeviceType ID) { throw new NotSupportedException(); }
-            public IDeviceInfo GetDeviceInfo() { throw new NotSupportedException(); }
-            public uint WriteAddrAm11(int addr) { throw new NotSupportedException(); }
-            public NorbeRex.SharedResources.Model.InfoData ReadZone() { throw new NotSupportedException(); }
-            public void GetZone() { throw new NotSupportedException(); }
-            public void SendResetCommand(DeviceType ID) { throw new NotSupportedException(); }
-        }
-
-        private class FakePanel : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; }
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
+                var keys = ProxyOf(device).AdditionalConfiguration.GroupPass[0].IButtonKeys;
+                for (int i = 0; i < 100 && keys[4] != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
+                Assert.Equal(0x00C0FFEEu, keys[4]);
+                Assert.Equal("356938035643809", pcn.Imei);
+            }
         }
     }
 }

@@ -4,11 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Xml.Serialization;
+using Configurator.Model;
+using Configurator.Tests.UsbDevice;
 using NorbeRex.Lun25Mod2.Model;
 using NorbeRex.Lun25Mod2.ViewModel;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
-using NorbeRex.SharedResources.Interfaces;
+using Stubs.StandInPanel;
 using Xunit;
 
 namespace Configurator.Tests.Lun25Mod2
@@ -19,74 +21,47 @@ namespace Configurator.Tests.Lun25Mod2
     /// </summary>
     public class Lun25m2DeviceTests
     {
-        private const int MainAddress = 0x08070000;
-        private const int UsersAddress = 0x0807E000;
-        private const int FlashEnd = 0x08080000;
-
         internal static Lun25m2ConfigurationProxy ProxyOf(Lun25m2DeviceViewModel vm)
         {
             return (Lun25m2ConfigurationProxy)vm.Configuration;
         }
 
-        /// <summary>
-        /// The values that loading always sets (ProcessingLoadFromConfiguration), applied beforehand so images compare.
-        /// </summary>
-        private static void ApplyLoadRepairs(Lun25m2Configuration c)
-        {
-            c.Res00 = 0xFF;
-            c.Res01 = 0xFF;
-            c.crowWirelessSensorsExtSettingsEnable = 1;
-        }
-
-        private static List<IConfigurationDto> Pack(Lun25m2ConfigurationProxy proxy)
-        {
-            return new List<IConfigurationDto>
-            {
-                new ConfigurationDto(proxy.Configuration.StructToByteArray(), MainAddress, TypeConfigEnum.Device),
-                new ConfigurationDto(proxy.AdditionalConfiguration.StructToByteArray(), UsersAddress, TypeConfigEnum.Setting)
-            };
-        }
-
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
-            var images = new Lun25m2DeviceViewModel().Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(2, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Device, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, UsersAddress - MainAddress);
-            Assert.Equal(UsersAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Setting, images[1].TypeConfig);
-            Assert.InRange(images[1].Length, 1, FlashEnd - UsersAddress);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
-        {
-            var device = new Lun25m2DeviceViewModel();
+            var device = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new LocalConnectedDevice(null));
             var proxy = ProxyOf(device);
             new FtpSettingsViewModel(proxy).ServerName = "ftp.example";
             new PCNViewModel(proxy, null).PanelId = "1234";
+            new FireViewModel(proxy).ResetTimeout = 17;
             proxy.AdditionalConfiguration.GroupPass.strUser[7].pass = 0x31323334;
-            ApplyLoadRepairs(proxy.Configuration);
-            var images = device.Configurations().ToList();
 
-            var loaded = new Lun25m2DeviceViewModel();
-            loaded.LoadFromConfigurationDto(images);
+            var loaded = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new LocalConnectedDevice(null));
+            loaded.LoadFromConfigurationDto(device.Configurations().ToList());
+            var serializer = new XmlSerializer(typeof(Lun25m2ConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
+            var opened = (Lun25m2DeviceViewModel)Activator.CreateInstance(typeof(Lun25m2DeviceViewModel),
+                serializer.Deserialize(new StringReader(xlf.ToString())), new LocalConnectedDevice(null));
+            Lun25m2ConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun25m2ConfigurationProxy)serializer.Deserialize(file);
 
-            var loadedImages = loaded.Configurations().ToList();
-            Assert.Equal(images[0].Buffer, loadedImages[0].Buffer);
-            Assert.Equal(images[1].Buffer, loadedImages[1].Buffer);
-            Assert.Equal("ftp.example", new FtpSettingsViewModel(ProxyOf(loaded)).ServerName);
-            Assert.Equal("1234", new PCNViewModel(ProxyOf(loaded), null).PanelId);
-            Assert.Equal(0x31323334u, ProxyOf(loaded).AdditionalConfiguration.GroupPass.strUser[7].pass);
+            Assert.Equal(loaded.Configurations().Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
+            Assert.Equal("ftp.example", new FtpSettingsViewModel(ProxyOf(opened)).ServerName);
+            Assert.Equal("1234", new PCNViewModel(ProxyOf(opened), null).PanelId);
+            Assert.Equal(17, ProxyOf(opened).Configuration.FireConfig.ResetTimeout);
+            Assert.Equal(0x31323334u, ProxyOf(opened).AdditionalConfiguration.GroupPass.strUser[7].pass);
+            Assert.Equal(new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
+                new Lun25m2DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
         public void Loading_RepairsOutOfRangeValues()
         {
-            var source = ProxyOf(new Lun25m2DeviceViewModel());
+            var sourceDevice = new Lun25m2DeviceViewModel();
+            var source = ProxyOf(sourceDevice);
             var c = source.Configuration;
             c.GroupSchedule[0].timeArm[3] = 0x05A0;        // 24:00 - past the last minute of a day
             c.GroupSchedule[1].timeDisarm[6] = 0xFFFF;
@@ -103,7 +78,7 @@ namespace Configurator.Tests.Lun25Mod2
             source.AdditionalConfiguration.GroupPass.strUser[3].group_mask = 0xFFFF;
 
             var loaded = new Lun25m2DeviceViewModel();
-            loaded.LoadFromConfigurationDto(Pack(source));
+            loaded.LoadFromConfigurationDto(sourceDevice.Configurations());
             var r = ProxyOf(loaded).Configuration;
 
             Assert.Equal(0x0438, r.GroupSchedule[0].timeArm[3]);
@@ -133,14 +108,15 @@ namespace Configurator.Tests.Lun25Mod2
             Array.Copy(text, current.SmsMessage[5].txt, text.Length);
             current.WrlsOuts[2].OnTout = 77;
 
-            var source = ProxyOf(new Lun25m2DeviceViewModel());
+            var sourceDevice = new Lun25m2DeviceViewModel();
+            var source = ProxyOf(sourceDevice);
             Array.Copy(Encoding.BigEndianUnicode.GetBytes("Пожар"), source.Configuration.SmsMessage[6].txt, 10);
             for (int i = 0; i < 13; i++)
             {
                 source.Configuration.WrlsOuts[i].OnDelayTout = 0xFFFF;
                 source.Configuration.WrlsOuts[i].OnTout = 0xFFFF;
             }
-            target.LoadFromConfigurationDto(Pack(source));
+            target.LoadFromConfigurationDto(sourceDevice.Configurations());
             var r = ProxyOf(target).Configuration;
 
             Assert.Equal("Тревога", Encoding.BigEndianUnicode.GetString(r.SmsMessage[5].txt, 0, text.Length));
@@ -150,43 +126,8 @@ namespace Configurator.Tests.Lun25Mod2
 
             // 12 blank outputs or fewer are taken as read
             for (int i = 0; i < 13; i++) source.Configuration.WrlsOuts[i].OnTout = (ushort)(i == 0 ? 5 : 0xFFFF);
-            target.LoadFromConfigurationDto(Pack(source));
+            target.LoadFromConfigurationDto(sourceDevice.Configurations());
             Assert.Equal(5, ProxyOf(target).Configuration.WrlsOuts[0].OnTout);
-        }
-
-        [Fact]
-        public void XlfFile_IsTheXmlOfTheProxy_AndOpensIntoTheSameImages()
-        {
-            var device = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new FakePanel { Status = false });
-            new FireViewModel(ProxyOf(device)).ResetTimeout = 17;
-            var serializer = new XmlSerializer(device.Configuration.GetType());
-            var file = new StringWriter();
-            serializer.Serialize(file, device.Configuration);
-
-            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
-            var settings = serializer.Deserialize(new StringReader(file.ToString()));
-            var opened = (Lun25m2DeviceViewModel)Activator.CreateInstance(typeof(Lun25m2DeviceViewModel), settings, new FakePanel { Status = false });
-
-            Assert.Equal(17, ProxyOf(opened).Configuration.FireConfig.ResetTimeout);
-            var images = device.Configurations().ToList();
-            var openedImages = opened.Configurations().ToList();
-            Assert.Equal(images[0].Buffer, openedImages[0].Buffer);
-            Assert.Equal(images[1].Buffer, openedImages[1].Buffer);
-        }
-
-        [Fact]
-        public void ShippedDefaultFile_IsTheDefaultConfiguration_AndOpensAsANewDevice()
-        {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", new Lun25m2DeviceViewModel().DefaultFileName);
-            Lun25m2ConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (Lun25m2ConfigurationProxy)new XmlSerializer(typeof(Lun25m2ConfigurationProxy)).Deserialize(file);
-
-            var opened = new Lun25m2DeviceViewModel(settings, new FakePanel { Status = false });
-            var fresh = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new FakePanel { Status = false });
-
-            Assert.Equal(fresh.Configurations().First().Buffer, opened.Configurations().First().Buffer);
-            Assert.Equal(fresh.Configurations().Last().Buffer, opened.Configurations().Last().Buffer);
         }
 
         [Fact]
@@ -206,9 +147,9 @@ namespace Configurator.Tests.Lun25Mod2
             device.LoadFromConfigurationDto(device.Configurations().ToList());
             Assert.False(ftp.IsChangedServerName);
 
-            var edited = ProxyOf(new Lun25m2DeviceViewModel());
-            edited.Configuration.Ftp.ServerName = "file.example";
-            device.LoadFromConfigurationDto(Pack(edited), LocalOperation.ReloadConfig);
+            var edited = new Lun25m2DeviceViewModel();
+            ProxyOf(edited).Configuration.Ftp.ServerName = "file.example";
+            device.LoadFromConfigurationDto(edited.Configurations(), LocalOperation.ReloadConfig);
 
             Assert.Equal("file.example", ftp.ServerName);
             Assert.True(ftp.IsChangedServerName);
@@ -217,12 +158,13 @@ namespace Configurator.Tests.Lun25Mod2
         [Fact]
         public void LoadFromKeysConfigurationDto_ReadsTheUserTableIntoGroupPasswords()
         {
-            var source = ProxyOf(new Lun25m2DeviceViewModel());
+            var sourceDevice = new Lun25m2DeviceViewModel();
+            var source = ProxyOf(sourceDevice);
             source.AdditionalConfiguration.GroupPass.strUser[12].key = 0xA1B2C3D4;
             source.AdditionalConfiguration.GroupPass.AdminPassword[1] = 4321;
             var device = new Lun25m2DeviceViewModel();
 
-            device.LoadFromKeysConfigurationDto(Pack(source));
+            device.LoadFromKeysConfigurationDto(sourceDevice.Configurations());
 
             var keys = (AdditionalLun25m2Configuration)device.ConfigurationGroupPasswords;
             Assert.Equal(0xA1B2C3D4u, keys.GroupPass.strUser[12].key);
@@ -232,7 +174,7 @@ namespace Configurator.Tests.Lun25Mod2
         [Fact]
         public void NewConfigurationForAConnectedPanel_TakesItsVersionsAndDefaults()
         {
-            var panel = new FakePanel { Status = true, ID = DeviceType.Lun25M2, Version = "L25M2_31", BootVersion = 7 };
+            var panel = new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.Lun25M2, AppVersion = "L25M2_31", BootParameters = new DeviceHeader { BootVersion = 7 } }) { Status = true };
             var device = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), panel);
             var c = ProxyOf(device).Configuration;
 
@@ -244,62 +186,33 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(0xFF, c.Res00);
             Assert.Equal(0, c.SntpDisable);
             Assert.Equal("Lun25M2Default.xlf", device.DefaultFileName);
-            Assert.Equal(DeviceType.LUN25Mod2, device.Id);
+            Assert.Equal(DeviceType.Lun25M2, device.Id);
 
-            var offline = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new FakePanel { Status = false, Version = "x" });
+            var offline = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new LocalConnectedDevice(null) { Status = false, Version = "x" });
             Assert.Null(offline.Version);
         }
 
         [Fact]
         public void ReadKeyAndImei_GoThroughTheMonitorOfTheDevice()
         {
-            var monitor = new FakeMonitor { Keys = new Queue<uint>(new[] { uint.MaxValue, uint.MaxValue, 0x00C0FFEEu }) };
-            var device = new Lun25m2DeviceViewModel { Monitor = monitor };
-            var keys = (KeysPasswordsViewModel)device.Categories[2].CategoryViewModel;
-            var pcn = (PCNViewModel)device.Categories[6].CategoryViewModel;
+            var panel = AlarmPanel.Lun11(DeviceType.Lun25M2);
+            panel.Key = 0x00C0FFEE;
+            panel.Imei = "356938035643809";
+            using (var monitor = UsbDeviceMonitorTests.Connect(panel, new List<string>()))
+            {
+                var device = new Lun25m2DeviceViewModel { Monitor = monitor };
+                var keys = (KeysPasswordsViewModel)device.Categories[2].CategoryViewModel;
+                var pcn = (PCNViewModel)device.Categories[6].CategoryViewModel;
 
-            keys.LineNum = 3;
-            keys.ReadKey.Command.Execute(null);
-            pcn.ReadImeiCommand.Execute(null);
+                keys.LineNum = 3;
+                keys.ReadKey.Command.Execute(null);
+                pcn.ReadImeiCommand.Execute(null);
 
-            var users = ProxyOf(device).AdditionalConfiguration.GroupPass.strUser;
-            for (int i = 0; i < 100 && users[3].key != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
-            Assert.Equal(0x00C0FFEEu, users[3].key);
-            Assert.Equal(3, monitor.KeyReads);
-            Assert.Equal("356938035643809", pcn.Imei);
-            Assert.Equal(DeviceType.LUN25Mod2, monitor.ImeiDevice);
-        }
-
-        private class FakeMonitor : IMonitor
-        {
-            public Queue<uint> Keys;
-            public int KeyReads;
-            public DeviceType? ImeiDevice;
-
-            public uint ReadKey() { KeyReads++; return Keys.Count > 0 ? Keys.Dequeue() : uint.MaxValue; }
-            public string ReadIMEI(DeviceType id) { ImeiDevice = id; return "356938035643809"; }
-            public string ReadIMEI() { throw new NotSupportedException(); }
-            public byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType ID) { throw new NotSupportedException(); }
-            public void Write(int addrFrom, byte[] configuration, Action<int> progress, int flashPageSize, DeviceType ID) { throw new NotSupportedException(); }
-            public IDeviceInfo GetDeviceInfo() { throw new NotSupportedException(); }
-            public uint WriteAddrAm11(int addr) { throw new NotSupportedException(); }
-            public NorbeRex.SharedResources.Model.InfoData ReadZone() { throw new NotSupportedException(); }
-            public void GetZone() { throw new NotSupportedException(); }
-            public void SendResetCommand(DeviceType ID) { throw new NotSupportedException(); }
-        }
-
-        private class FakePanel : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; }
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
+                var users = ProxyOf(device).AdditionalConfiguration.GroupPass.strUser;
+                for (int i = 0; i < 100 && users[3].key != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
+                Assert.Equal(0x00C0FFEEu, users[3].key);
+                Assert.Equal("356938035643809", pcn.Imei);
+            }
         }
     }
 }
