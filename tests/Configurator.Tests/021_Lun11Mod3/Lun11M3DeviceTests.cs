@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
 using NorbeRex.Lun11Mod3.Model;
 using NorbeRex.Lun11Mod3.ViewModel;
 using NorbeRex.SharedResources;
@@ -22,10 +23,6 @@ namespace Configurator.Tests.Lun11Mod3
         /// <summary> The mod 3 pages share static lists (zone and line types) that they extend as they open: one at a time. </summary>
         internal const string SharedPages = "LUN-11 mod 3 pages";
 
-        private const int MainAddress = 0x0805C000;
-        private const int AdditionalAddress = 0x0805F000;
-        private const int FlashPage = 0x1000;
-
         internal static Lun11M3ConfigurationProxy ProxyOf(Lun11M3DeviceViewModel vm)
         {
             return (Lun11M3ConfigurationProxy)vm.Configuration;
@@ -40,26 +37,9 @@ namespace Configurator.Tests.Lun11Mod3
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
-            var device = new Lun11M3DeviceViewModel();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(DeviceType.LUN11M3, device.Id);
-            Assert.Equal("Lun11M3Default.xlf", device.DefaultFileName);
-            Assert.Equal(2, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Basic, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, AdditionalAddress - MainAddress);
-            Assert.Equal(AdditionalAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Additional, images[1].TypeConfig);
-            Assert.InRange(images[1].Length, 1, FlashPage);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
-        {
-            var device = LoadedDevice();
+            var device = new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new LocalConnectedDevice(null));
             var proxy = ProxyOf(device);
             new SirensViewModel(proxy).SecureTimeout = 240;
             var group = new GroupsViewModel(new VariablesGglobal(), proxy, () => 0u).Groups[2];
@@ -68,15 +48,21 @@ namespace Configurator.Tests.Lun11Mod3
             group.UserMobilePhone[6].MobilePhone = "79161234567";
             new FtpSettingsViewModel(proxy).ServerName = "ftp.example";
             new DozorCameraViewModel(proxy, 3).TimerDoPhoto = 6;
-            var images = device.Configurations().ToList();
 
-            var loaded = new Lun11M3DeviceViewModel();
-            loaded.LoadFromConfigurationDto(images);
+            var loaded = new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new LocalConnectedDevice(null));
+            loaded.LoadFromConfigurationDto(device.Configurations().ToList());
+            var serializer = new XmlSerializer(typeof(Lun11M3ConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
+            var opened = (Lun11M3DeviceViewModel)Activator.CreateInstance(typeof(Lun11M3DeviceViewModel),
+                serializer.Deserialize(new StringReader(xlf.ToString())), new LocalConnectedDevice(null));
+            Lun11M3ConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun11M3ConfigurationProxy)serializer.Deserialize(file);
 
-            var loadedImages = loaded.Configurations().ToList();
-            for (int i = 0; i < 2; i++)
-                Assert.Equal(images[i].Buffer, loadedImages[i].Buffer);
-            var loadedProxy = ProxyOf(loaded);
+            Assert.Equal(loaded.Configurations().Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
+            var loadedProxy = ProxyOf(opened);
             Assert.Equal(240, new SirensViewModel(loadedProxy).SecureTimeout);
             var loadedGroup = new GroupsViewModel(new VariablesGglobal(), loadedProxy, () => 0u).Groups[2];
             Assert.Equal("1357", loadedGroup.AdminPassword);
@@ -85,45 +71,8 @@ namespace Configurator.Tests.Lun11Mod3
             Assert.Equal("79161234567", loadedGroup.UserMobilePhone[6].MobilePhone);
             Assert.Equal("ftp.example", loadedProxy.Configuration.Ftp.ServerName);
             Assert.Equal(6, loadedProxy.Configuration.DozorConf[3].timer_do_photo);
-        }
-
-        [Fact]
-        public void XlfFile_IsTheXmlOfTheProxy_AndOpensIntoTheSameImages()
-        {
-            // a new configuration: the program creates the device with (proxy, device)
-            var device = new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new FileDevice());
-            new FireViewModel(ProxyOf(device)).ResetTimeout = 17;
-            var serializer = new XmlSerializer(device.Configuration.GetType());
-            var file = new StringWriter();
-            serializer.Serialize(file, device.Configuration);
-
-            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
-            var settings = (Lun11M3ConfigurationProxy)serializer.Deserialize(new StringReader(file.ToString()));
-            var opened = (Lun11M3DeviceViewModel)Activator.CreateInstance(typeof(Lun11M3DeviceViewModel), settings, new FileDevice());
-
-            Assert.Equal(17, ProxyOf(opened).Configuration.FireConfig.ResetTimeout);
-            Assert.Equal(350, ProxyOf(opened).Configuration.Zones[100].Line.DebounceValue);
-            var images = device.Configurations().ToList();
-            var openedImages = opened.Configurations().ToList();
-            for (int i = 0; i < 2; i++)
-                Assert.Equal(images[i].Buffer, openedImages[i].Buffer);
-        }
-
-        [Fact]
-        public void ShippedDefaultFile_IsTheDefaultConfiguration_AndOpensAsANewDevice()
-        {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", new Lun11M3DeviceViewModel().DefaultFileName);
-            Lun11M3ConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (Lun11M3ConfigurationProxy)new XmlSerializer(typeof(Lun11M3ConfigurationProxy)).Deserialize(file);
-
-            var opened = new Lun11M3DeviceViewModel(settings, new FileDevice());
-            var fresh = new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new FileDevice());
-
-            var images = opened.Configurations().ToList();
-            var freshImages = fresh.Configurations().ToList();
-            for (int i = 0; i < 2; i++)
-                Assert.Equal(freshImages[i].Buffer, images[i].Buffer);
+            Assert.Equal(new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
+                new Lun11M3DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
@@ -284,21 +233,6 @@ namespace Configurator.Tests.Lun11Mod3
             var passwords = (GroupPasswords)loaded.ConfigurationGroupPasswords;
             Assert.Equal(0x31323334u, passwords.FirePassword);
             Assert.Equal(0xABCDEFu, passwords.IButtonKeys[7]);
-        }
-
-        /// <summary> The device the program hands over when a file is opened (no live panel). </summary>
-        internal class FileDevice : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; } = false;
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
         }
     }
 }

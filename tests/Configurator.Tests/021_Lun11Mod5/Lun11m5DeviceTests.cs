@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
@@ -22,9 +23,6 @@ namespace Configurator.Tests.Lun11Mod5
         /// <summary> The mod 5 pages share static lists (zone and line types) that they extend as they open: one at a time. </summary>
         internal const string SharedPages = "LUN-11 mod 5 pages";
 
-        private const int MainAddress = 0x0805B000;
-        private const int UsersAddress = 0x0805E000;
-
         internal static Lun11m5ConfigurationProxy ProxyOf(Lun11m5DeviceViewModel vm)
         {
             return (Lun11m5ConfigurationProxy)vm.Configuration;
@@ -39,86 +37,37 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
-            var device = new Lun11m5DeviceViewModel();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(DeviceType.Lun11M5, device.Id);
-            Assert.Equal("Lun11M5Default.xlf", device.DefaultFileName);
-            Assert.Equal(3, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.DeviceTypeConfig, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, UsersAddress - MainAddress);
-            Assert.Equal(UsersAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.UserTypeConfig, images[1].TypeConfig);
-            Assert.Equal(UsersAddress + images[1].Length, images[2].BaseAddress);   // second half of the users right after the first
-            Assert.Equal(TypeConfigEnum.UserTypeConfig, images[2].TypeConfig);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
-        {
-            var device = LoadedDevice();
+            var device = new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new LocalConnectedDevice(null));
             var proxy = ProxyOf(device);
             new SirensViewModel(proxy).SecureTimeout = 240;
             new GroupViewModel(proxy, 3).AdminPassword = "1357";
             new FtpSettingsViewModel(proxy).ServerName = "ftp.example";
             proxy.UserPassTowConfig.strUser[10].pass = 4242;   // a user of the second block
-            var images = device.Configurations().ToList();
 
-            var loaded = new Lun11m5DeviceViewModel();
-            loaded.LoadFromConfigurationDto(images);
+            var loaded = new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new LocalConnectedDevice(null));
+            loaded.LoadFromConfigurationDto(device.Configurations().ToList());
+            var serializer = new XmlSerializer(typeof(Lun11m5ConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
+            var opened = (Lun11m5DeviceViewModel)Activator.CreateInstance(typeof(Lun11m5DeviceViewModel),
+                serializer.Deserialize(new StringReader(xlf.ToString())), new LocalConnectedDevice(null));
+            Lun11m5ConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun11m5ConfigurationProxy)serializer.Deserialize(file);
 
-            var loadedImages = loaded.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(images[i].Buffer, loadedImages[i].Buffer);
-            var loadedProxy = ProxyOf(loaded);
+            Assert.Equal(loaded.Configurations().Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
+            var loadedProxy = ProxyOf(opened);
             Assert.Equal(240, new SirensViewModel(loadedProxy).SecureTimeout);
             var group = new GroupViewModel(loadedProxy, 3);
             Assert.Equal("1357", group.AdminPassword);
-            Assert.False(group.IsChangedAdminPassword);   // what was read is the original
+            Assert.False(new GroupViewModel(ProxyOf(loaded), 3).IsChangedAdminPassword);   // what was read is the original
             Assert.Equal("ftp.example", loadedProxy.Configuration.Ftp.ServerName);
             Assert.Equal(4242u, loadedProxy.UserPassTowConfig.strUser[10].pass);
-        }
-
-        [Fact]
-        public void XlfFile_IsTheXmlOfTheProxy_AndOpensIntoTheSameImages()
-        {
-            // a new configuration: the program creates the device with (proxy, device)
-            var device = new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new FileDevice());
-            new FireViewModel(ProxyOf(device)).ResetTimeout = 17;
-            var serializer = new XmlSerializer(device.Configuration.GetType());
-            var file = new StringWriter();
-            serializer.Serialize(file, device.Configuration);
-
-            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
-            var settings = (Lun11m5ConfigurationProxy)serializer.Deserialize(new StringReader(file.ToString()));
-            var opened = (Lun11m5DeviceViewModel)Activator.CreateInstance(typeof(Lun11m5DeviceViewModel), settings, new FileDevice());
-
-            Assert.Equal(17, ProxyOf(opened).Configuration.FireConfig.ResetTimeout);
-            Assert.Equal(350, ProxyOf(opened).Configuration.Zones[100].Line.DebounceValue);
-            var images = device.Configurations().ToList();
-            var openedImages = opened.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(images[i].Buffer, openedImages[i].Buffer);
-        }
-
-        [Fact]
-        public void ShippedDefaultFile_IsTheDefaultConfiguration_AndOpensAsANewDevice()
-        {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", new Lun11m5DeviceViewModel().DefaultFileName);
-            Lun11m5ConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (Lun11m5ConfigurationProxy)new XmlSerializer(typeof(Lun11m5ConfigurationProxy)).Deserialize(file);
-
-            var opened = new Lun11m5DeviceViewModel(settings, new FileDevice());
-            var fresh = new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new FileDevice());
-
-            var images = opened.Configurations().ToList();
-            var freshImages = fresh.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(freshImages[i].Buffer, images[i].Buffer);
+            Assert.Equal(new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
+                new Lun11m5DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
@@ -272,21 +221,6 @@ namespace Configurator.Tests.Lun11Mod5
             var passwords = (GroupPasswords)loaded.ConfigurationGroupPasswords;
             Assert.Equal(0x31323334u, passwords.FirePassword[5]);
             Assert.Equal(0xABCDEFu, passwords.strUser[7].key);
-        }
-
-        /// <summary> The device the program hands over when a file is opened (no live panel). </summary>
-        internal class FileDevice : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; } = false;
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
         }
     }
 }

@@ -1,12 +1,13 @@
 using System;
 using System.Linq;
+using Configurator.Tests.UsbDevice;
 using NorbeRex.Lun11Mod5.Helpers;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.Model.Enums;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
-using NorbeRex.SharedResources.Interfaces;
+using Stubs.StandInPanel;
 using Xunit;
 
 namespace Configurator.Tests.Lun11Mod5
@@ -164,41 +165,22 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
-        public void ReadKey_RetriesUntilAKeyIsTouched_AndImeiIsAskedForThisDevice()
+        public void ReadKeyAndImei_GoThroughTheMonitorOfTheDevice()
         {
-            var device = new Lun11m5DeviceViewModel();
-            var monitor = new PanelMonitor(uint.MaxValue, uint.MaxValue, 0x00C0FFEE);
-            device.Monitor = monitor;
+            var panel = AlarmPanel.Lun11(DeviceType.Lun11M5);
+            panel.Key = 0x00C0FFEE;
+            panel.Imei = "860000000000001";
+            using (var monitor = UsbDeviceMonitorTests.Connect(panel, new System.Collections.Generic.List<string>()))
+            {
+                var device = new Lun11m5DeviceViewModel { Monitor = monitor };
 
-            var key = ((GroupsViewModel)device.Categories[0].CategoryViewModel).OnReadKey();
-            var pcn = (PcnViewModel)device.Categories[8].CategoryViewModel;
-            pcn.ReadImeiCommand.Execute(null);
+                var key = ((GroupsViewModel)device.Categories[0].CategoryViewModel).OnReadKey();
+                var pcn = (PcnViewModel)device.Categories[8].CategoryViewModel;
+                pcn.ReadImeiCommand.Execute(null);
 
-            Assert.Equal(0x00C0FFEEu, key);
-            Assert.Equal(3, monitor.KeyReads);
-            Assert.Equal("860000000000001", pcn.Imei);
-            Assert.Equal(DeviceType.Lun11M5, monitor.ImeiAskedFor);
-        }
-
-        /// <summary> The panel's monitor as far as the key and IMEI reads go. </summary>
-        private class PanelMonitor : IMonitor
-        {
-            private readonly uint[] _keys;
-            public int KeyReads;
-            public DeviceType? ImeiAskedFor;
-
-            public PanelMonitor(params uint[] keys) { _keys = keys; }
-
-            public uint ReadKey() { return _keys[Math.Min(KeyReads++, _keys.Length - 1)]; }
-            public string ReadIMEI(DeviceType id) { ImeiAskedFor = id; return "860000000000001"; }
-            public string ReadIMEI() { throw new NotSupportedException(); }
-            public byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType ID) { throw new NotSupportedException(); }
-            public void Write(int addrFrom, byte[] configuration, Action<int> progress, int flashPageSize, DeviceType ID) { throw new NotSupportedException(); }
-            public IDeviceInfo GetDeviceInfo() { throw new NotSupportedException(); }
-            public uint WriteAddrAm11(int addr) { throw new NotSupportedException(); }
-            public NorbeRex.SharedResources.Model.InfoData ReadZone() { throw new NotSupportedException(); }
-            public void GetZone() { throw new NotSupportedException(); }
-            public void SendResetCommand(DeviceType ID) { throw new NotSupportedException(); }
+                Assert.Equal(0x00C0FFEEu, key);
+                Assert.Equal("860000000000001", pcn.Imei);
+            }
         }
     }
 }

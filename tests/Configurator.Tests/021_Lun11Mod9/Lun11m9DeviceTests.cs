@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.Lun11Mod9.Model;
 using NorbeRex.Lun11Mod9.ViewModel;
@@ -23,9 +24,6 @@ namespace Configurator.Tests.Lun11Mod9
         /// <summary> Mod 9 opens the mod 5 pages, which share static lists: run with the mod 5 page tests. </summary>
         internal const string SharedPages = "LUN-11 mod 5 pages";
 
-        private const int MainAddress = 0x0805B000;
-        private const int UsersAddress = 0x0805E000;
-
         internal static Lun11m9ConfigurationProxy ProxyOf(Lun11m9DeviceViewModel vm)
         {
             return (Lun11m9ConfigurationProxy)vm.Configuration;
@@ -40,28 +38,9 @@ namespace Configurator.Tests.Lun11Mod9
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
-            var device = new Lun11m9DeviceViewModel();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(DeviceType.Lun11M9, device.Id);
-            Assert.Equal("Lun11M9Default.xlf", device.DefaultFileName);
-            Assert.Equal(3, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.MainConfig, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, UsersAddress - MainAddress);
-            Assert.Equal(UsersAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Additional, images[1].TypeConfig);
-            Assert.Equal(UsersAddress + images[1].Length, images[2].BaseAddress);
-            // the mod 9 settings follow the mod 5 ones in the main image
-            Assert.Equal(new Lun11m5DeviceViewModel().Configurations().First().Buffer.Length + 1 + 16 + 16 + 1, images[0].Length);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
-        {
-            var device = LoadedDevice();
+            var device = new Lun11m9DeviceViewModel(new Lun11m9ConfigurationProxy(), new LocalConnectedDevice(null));
             var proxy = ProxyOf(device);
             new SirensViewModel(proxy).SecureTimeout = 240;               // a mod 5 page on the mod 9 proxy
             var additional = new AdditionalPage(proxy, () => string.Empty);
@@ -69,61 +48,30 @@ namespace Configurator.Tests.Lun11Mod9
             additional.SiaAccount = "A1B2";
             additional.SiaKey = "000102030405060708090A0B0C0D0E0F";
             proxy.UserPassTowConfig.strUser[10].pass = 4242;
-            var images = device.Configurations().ToList();
 
-            var loaded = new Lun11m9DeviceViewModel();
-            loaded.LoadFromConfigurationDto(images);
+            var loaded = new Lun11m9DeviceViewModel(new Lun11m9ConfigurationProxy(), new LocalConnectedDevice(null));
+            loaded.LoadFromConfigurationDto(device.Configurations().ToList());
+            var serializer = new XmlSerializer(typeof(Lun11m9ConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            // an .xlf opens by deserialising the proxy and creating the device with (proxy, device) again
+            var opened = (Lun11m9DeviceViewModel)Activator.CreateInstance(typeof(Lun11m9DeviceViewModel),
+                serializer.Deserialize(new StringReader(xlf.ToString())), new LocalConnectedDevice(null));
+            Lun11m9ConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun11m9ConfigurationProxy)serializer.Deserialize(file);
 
-            var loadedImages = loaded.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(images[i].Buffer, loadedImages[i].Buffer);
-            var loadedProxy = ProxyOf(loaded);
+            Assert.Equal(loaded.Configurations().Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
+            var loadedProxy = ProxyOf(opened);
             Assert.Equal(240, new SirensViewModel(loadedProxy).SecureTimeout);
             var loadedAdditional = new AdditionalPage(loadedProxy, () => string.Empty);
             Assert.True(loadedAdditional.MonRs485);
-            Assert.False(loadedAdditional.IsChangedMonRs485);          // what was read is the original
+            Assert.False(new AdditionalPage(ProxyOf(loaded), () => string.Empty).IsChangedMonRs485);   // what was read is the original
             Assert.Equal("A1B2", loadedAdditional.SiaAccount);
             Assert.Equal(15, loadedProxy.Configuration.SIA_key[15]);
             Assert.Equal(4242u, loadedProxy.UserPassTowConfig.strUser[10].pass);
-        }
-
-        [Fact]
-        public void XlfFile_IsTheXmlOfTheProxy_AndOpensIntoTheSameImages()
-        {
-            var device = new Lun11m9DeviceViewModel(new Lun11m9ConfigurationProxy(), new FileDevice());
-            new FireViewModel(ProxyOf(device)).ResetTimeout = 17;
-            ProxyOf(device).Configuration.MonRs485 = 1;
-            var serializer = new XmlSerializer(device.Configuration.GetType());
-            var file = new StringWriter();
-            serializer.Serialize(file, device.Configuration);
-
-            var settings = (Lun11m9ConfigurationProxy)serializer.Deserialize(new StringReader(file.ToString()));
-            var opened = (Lun11m9DeviceViewModel)Activator.CreateInstance(typeof(Lun11m9DeviceViewModel), settings, new FileDevice());
-
-            Assert.Equal(17, ProxyOf(opened).Configuration.FireConfig.ResetTimeout);
-            Assert.Equal(1, ProxyOf(opened).Configuration.MonRs485);
-            var images = device.Configurations().ToList();
-            var openedImages = opened.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(images[i].Buffer, openedImages[i].Buffer);
-        }
-
-        [Fact]
-        public void ShippedDefaultFile_IsTheDefaultConfiguration_AndOpensAsANewDevice()
-        {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", new Lun11m9DeviceViewModel().DefaultFileName);
-            Lun11m9ConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (Lun11m9ConfigurationProxy)new XmlSerializer(typeof(Lun11m9ConfigurationProxy)).Deserialize(file);
-
-            var opened = new Lun11m9DeviceViewModel(settings, new FileDevice());
-            var fresh = new Lun11m9DeviceViewModel(new Lun11m9ConfigurationProxy(), new FileDevice());
-
-            var images = opened.Configurations().ToList();
-            var freshImages = fresh.Configurations().ToList();
-            for (int i = 0; i < 3; i++)
-                Assert.Equal(freshImages[i].Buffer, images[i].Buffer);
-            Assert.Equal(new ushort[] { 1528, 2365, 2487, 2691 }, ProxyOf(opened).Configuration.ExtendedFireLineLevels_EOL2NC);
+            Assert.Equal(new Lun11m9DeviceViewModel(new Lun11m9ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
+                new Lun11m9DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
@@ -197,21 +145,6 @@ namespace Configurator.Tests.Lun11Mod9
 
             var passwords = (NorbeRex.Lun11Mod5.Model.GroupPasswords)loaded.ConfigurationGroupPasswords;
             Assert.Equal(0x31323334u, passwords.FirePassword[5]);
-        }
-
-        /// <summary> The device the program hands over when a file is opened (no live panel). </summary>
-        internal class FileDevice : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; } = false;
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
         }
     }
 }

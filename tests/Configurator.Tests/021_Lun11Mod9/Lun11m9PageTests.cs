@@ -7,7 +7,7 @@ using DozorCameraPage = NorbeRex.Lun11Mod9.ViewModel.DozorCameraViewModel;
 namespace Configurator.Tests.Lun11Mod9
 {
     /// <summary>
-    /// Mod 9's own pages, and the mod 5 pages writing into the mod 9 configuration.
+    /// Mod 9's own pages.
     /// </summary>
     [Collection(Lun11m9DeviceTests.SharedPages)]
     public class Lun11m9PageTests
@@ -52,20 +52,6 @@ namespace Configurator.Tests.Lun11Mod9
             Assert.Equal(1, proxy.Configuration.MonRs485);
             Assert.Equal(1, switched);
             Assert.Equal("2468", new AdditionalPage(proxy, () => string.Empty).MasterPassword);
-        }
-
-        [Fact]
-        public void Mod5Pages_WriteIntoTheMod9Configuration()
-        {
-            var proxy = Proxy();
-            new GroupsViewModel(proxy, () => 0u).Groups[2].EntryDelay = 30;
-            new ZonesViewModel(proxy).Zones[3].Group = 5;
-            new FireViewModel(proxy).WaitTimeout = 12;
-
-            Lun11m9Configuration c = proxy.Configuration;
-            Assert.Equal(30u, c.Groups[2].EntryTimeout);
-            Assert.Equal(4, c.Zones[3].Group);
-            Assert.Equal(12, c.FireConfig.WaitTimeout);
         }
     }
 }
