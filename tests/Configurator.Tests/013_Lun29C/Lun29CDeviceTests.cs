@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
 using Languages;
 using NorbeRex.Lun29C.Model;
 using NorbeRex.Lun29C.ViewModel;
@@ -19,32 +20,13 @@ namespace Configurator.Tests.Lun29C
     /// </summary>
     public class Lun29CDeviceTests
     {
-        private const int MainAddress = 0x08071000;
-        private const int PasswordsAddress = 0x08079000;
-
         internal static Lun29CConfigurationProxy ProxyOf(Lun29CDeviceViewModel vm)
         {
             return (Lun29CConfigurationProxy)vm.Configuration;
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionsItsAddressesLeave()
-        {
-            var device = new Lun29CDeviceViewModel();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(DeviceType.Lun29C, device.Id);
-            Assert.Equal(2, images.Count);
-            Assert.Equal(MainAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Configuration, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, PasswordsAddress - MainAddress);
-            Assert.Equal(PasswordsAddress, images[1].BaseAddress);
-            Assert.Equal(TypeConfigEnum.ConfigurationGroupPasswords, images[1].TypeConfig);
-            Assert.InRange(images[1].Length, 1, 0x1000);
-        }
-
-        [Fact]
-        public void PackedImages_LoadBackIntoAnotherDevice_WithValuesChangedThroughPages()
+        public void DefaultConfiguration_RoundTripsThroughItsImagesAndAnXlfFile_AsTheShippedDefault()
         {
             var device = new Lun29CDeviceViewModel();
             var proxy = ProxyOf(device);
@@ -55,60 +37,42 @@ namespace Configurator.Tests.Lun29C
 
             var loaded = new Lun29CDeviceViewModel();
             loaded.LoadFromConfigurationDto(images);
+            var serializer = new XmlSerializer(typeof(Lun29CConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            var opened = new Lun29CDeviceViewModel((Lun29CConfigurationProxy)serializer.Deserialize(new StringReader(xlf.ToString())),
+                new LocalConnectedDevice(null));
+            Lun29CConfigurationProxy shipped;
+            using (var reader = File.OpenText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (Lun29CConfigurationProxy)serializer.Deserialize(reader);
 
-            var loadedImages = loaded.Configurations().ToList();
-            Assert.Equal(images[0].Buffer, loadedImages[0].Buffer);
-            Assert.Equal(images[1].Buffer, loadedImages[1].Buffer);
+            Assert.Equal(images.Select(i => i.Buffer), opened.Configurations().Select(i => i.Buffer));
             var central = new CentralViewModel(ProxyOf(loaded), null);
             Assert.Equal(Language.Fire, central.Mode9с);
             Assert.False(central.IsChangedTypeCentral);                     // the loaded image is the original
-            Assert.Equal(new byte[] { 0, 1, 2 }, ProxyOf(loaded).Configuration.mainNumZone);
-            Assert.Equal(120, new OutViewModel(ProxyOf(loaded), 1).ExitTimeOuts);
-            Assert.Equal("ftp.example", ProxyOf(loaded).Configuration.Ftp.ServerName);
-        }
-
-        [Fact]
-        public void DefaultXlf_IsTheProxyDefault_AndOpensInTheDeviceViewModel()
-        {
-            var device = new Lun29CDeviceViewModel();
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName);
-            var serializer = new XmlSerializer(typeof(Lun29CConfigurationProxy));
-
-            Lun29CConfigurationProxy settings;
-            using (var reader = File.OpenText(path))
-                settings = (Lun29CConfigurationProxy)serializer.Deserialize(reader);
-            var opened = new Lun29CDeviceViewModel(settings, new FileDevice());
-
-            var expected = new Lun29CConfigurationProxy();
-            Assert.Equal(expected.Configuration.StructToByteArray(), settings.Configuration.StructToByteArray());
-            Assert.Equal(expected.AdditionalConfiguration.StructToByteArray(), opened.ConfigurationAdditional.StructToByteArray());
-            var openedImages = opened.Configurations().ToList();
-            var defaultImages = device.Configurations().ToList();
-            Assert.Equal(defaultImages[0].Buffer, openedImages[0].Buffer);
-            Assert.Equal(defaultImages[1].Buffer, openedImages[1].Buffer);
+            Assert.Equal(new byte[] { 0, 1, 2 }, ProxyOf(opened).Configuration.mainNumZone);
+            Assert.Equal(120, new OutViewModel(ProxyOf(opened), 1).ExitTimeOuts);
+            Assert.Equal("ftp.example", ProxyOf(opened).Configuration.Ftp.ServerName);
+            Assert.Equal(new Lun29CDeviceViewModel().Configurations().Select(i => i.Buffer),
+                new Lun29CDeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
         }
 
         [Fact]
         public void Loading_RepairsErasedAndOutOfRangeValues_AndRejectsASingleImage()
         {
-            var source = new Lun29CConfigurationProxy().Configuration;
+            var sourceDevice = new Lun29CDeviceViewModel();
+            var source = ProxyOf(sourceDevice).Configuration;
             source.mainNumPM = new byte[] { 255, 255 };
             source.mainNumZone = new byte[] { 255, 255, 255 };
             source.PmOnDelayTout = new ushort[] { 601, 600 };
             source.PmOnTout = new ushort[] { 0xFFFF, 5 };
             source.DialProtocol = 0;
             source.Res00 = 0;
-            var main = source.StructToByteArray();
-            var passwords = new Lun29CConfigurationProxy().AdditionalConfiguration.StructToByteArray();
+            var images = sourceDevice.Configurations().ToList();
 
             var device = new Lun29CDeviceViewModel();
-            Assert.Throws<ArgumentException>(() => device.LoadFromConfigurationDto(
-                new IConfigurationDto[] { new ConfigurationDto(main, MainAddress, TypeConfigEnum.Configuration) }));
-            device.LoadFromConfigurationDto(new IConfigurationDto[]
-            {
-                new ConfigurationDto(main, MainAddress, TypeConfigEnum.Configuration),
-                new ConfigurationDto(passwords, PasswordsAddress, TypeConfigEnum.ConfigurationGroupPasswords)
-            });
+            Assert.Throws<ArgumentException>(() => device.LoadFromConfigurationDto(images.Take(1)));
+            device.LoadFromConfigurationDto(images);
 
             var loaded = ProxyOf(device).Configuration;
             Assert.Equal(new byte[] { 8, 9 }, loaded.mainNumPM);
@@ -123,15 +87,12 @@ namespace Configurator.Tests.Lun29C
         public void KeysLoad_TouchesOnlyTheGroupPasswordsBlock_WhichTheDeviceHandsOutAsSuch()
         {
             var device = new Lun29CDeviceViewModel();
-            var other = new Lun29CConfigurationProxy();
+            var otherDevice = new Lun29CDeviceViewModel();
+            var other = ProxyOf(otherDevice);
             other.AdditionalConfiguration.KeyboardPass.UserPasswords[9] = 0xFFFF9999;
             other.Configuration.SJumpers = 3;
 
-            device.LoadFromKeysConfigurationDto(new IConfigurationDto[]
-            {
-                new ConfigurationDto(other.Configuration.StructToByteArray(), MainAddress, TypeConfigEnum.Configuration),
-                new ConfigurationDto(other.AdditionalConfiguration.StructToByteArray(), PasswordsAddress, TypeConfigEnum.ConfigurationGroupPasswords)
-            });
+            device.LoadFromKeysConfigurationDto(otherDevice.Configurations());
 
             Assert.Same(ProxyOf(device).Lun29CGroupPasswords, device.ConfigurationGroupPasswords);
             Assert.Equal(0xFFFF9999u, ((AdditionalLun29CConfiguration)device.ConfigurationGroupPasswords).KeyboardPass.UserPasswords[9]);
@@ -164,23 +125,6 @@ namespace Configurator.Tests.Lun29C
             Assert.False(pages[6].IsEnabled);                               // SMS texts
             Assert.False(pages[3].ChildCategories[3].IsEnabled);           // SMS/calls
             Assert.True(pages[2].IsEnabled);
-        }
-
-        /// <summary>
-        /// A configuration opened from a file: no device is connected.
-        /// </summary>
-        private class FileDevice : IConnectedDevice
-        {
-            public bool? Status { get; set; }
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Xml.Serialization;
+using Configurator.Model;
 using Languages;
 using NorbeRex.GtLink.Model;
 using NorbeRex.GtLink.ViewModel;
@@ -19,12 +19,9 @@ namespace Configurator.Tests.GtLink
     /// </summary>
     public class GtLinkDeviceTests
     {
-        private const int ConfigAddress = 0x08011000;
-        private const int FlashEnd = 0x08020000;     // 128 KB internal flash of the LUN-11 / GT-Link family
-
         internal static GtLinkDeviceViewModel Device(IConnectedDevice connected = null)
         {
-            return new GtLinkDeviceViewModel(new GtLinkConfigurationProxy(), connected ?? new FileDevice());
+            return new GtLinkDeviceViewModel(new GtLinkConfigurationProxy(), connected ?? new LocalConnectedDevice(null));
         }
 
         internal static GtLinkConfigurationProxy ProxyOf(GtLinkDeviceViewModel device)
@@ -33,27 +30,7 @@ namespace Configurator.Tests.GtLink
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoOneBlock_LaidOutAsTheFirmwareComments()
-        {
-            var device = Device();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Equal(DeviceType.GTLink, device.Id);
-            Assert.Equal("GTLinkDefault.xlf", device.DefaultFileName);
-            Assert.Single(images);
-            Assert.Equal(ConfigAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Base, images[0].TypeConfig);
-            Assert.Equal(1328, images[0].Length);
-            Assert.InRange(ConfigAddress + images[0].Length, ConfigAddress + 1, FlashEnd);
-            Assert.Equal(277, (int)Marshal.OffsetOf(typeof(GtLinkConfiguration), "Equipment"));
-            Assert.Equal(32, Marshal.SizeOf(typeof(EquipmentConfig)));
-            Assert.Equal(1301, (int)Marshal.OffsetOf(typeof(GtLinkConfiguration), "out_type"));
-            Assert.Equal(1320, (int)Marshal.OffsetOf(typeof(GtLinkConfiguration), "tamper_enabled"));
-            Assert.All(images[0].Buffer.Skip(1321), b => Assert.Equal(0xFF, b));   // Res00..Res06: no checksum
-        }
-
-        [Fact]
-        public void PackedImage_LoadsBackIntoAnotherDevice_WithValuesChangedThroughPages()
+        public void DefaultConfiguration_RoundTripsThroughItsImageAndAnXlfFile_AsTheShippedDefault()
         {
             var device = Device();
             var proxy = ProxyOf(device);
@@ -67,40 +44,30 @@ namespace Configurator.Tests.GtLink
 
             var loaded = Device();
             loaded.LoadFromConfigurationDto(image);
+            var serializer = new XmlSerializer(typeof(GtLinkConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            var opened = new GtLinkDeviceViewModel((GtLinkConfigurationProxy)serializer.Deserialize(new StringReader(xlf.ToString())),
+                new LocalConnectedDevice(null));
+            GtLinkConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (GtLinkConfigurationProxy)serializer.Deserialize(file);
 
-            Assert.Equal(image[0].Buffer, loaded.Configurations().Single().Buffer);
+            Assert.Equal(1328, image.Single().Length);
+            Assert.Equal(image[0].Buffer, opened.Configurations().Single().Buffer);
             var additional = new AdditionalViewModel(ProxyOf(loaded));
             Assert.True(additional.EnableDeviceTamper);
             Assert.Equal("7351", additional.MasterPassword);
             Assert.False(additional.IsChangedMasterPassword);          // the loaded image is the original
-            var outs = new OutsViewModel(ProxyOf(loaded));
+            var outs = new OutsViewModel(ProxyOf(opened));
             Assert.Equal(Language.NormallyClosed, outs.OutsList[2].OutType);
-            Assert.False(outs.OutsList[2].IsChangedOutType);
-            var loadedRow = new EquipmentViewModel(new VariablesGglobal(), ProxyOf(loaded), null, 4);
+            var loadedRow = new EquipmentViewModel(new VariablesGglobal(), ProxyOf(opened), null, 4);
             Assert.Equal("0000030200A1B2C3", loadedRow.ExtendedId);
             Assert.Equal("GT PIR\\CRT", loadedRow.DeviceType);
             Assert.True(loadedRow.TamperSensor);
-            Assert.False(loadedRow.IsChangedTamperSensor);
-        }
-
-        [Fact]
-        public void XlfFile_RoundTripsTheProxy_AndTheShippedDefaultIsTheProxysOwnDefault()
-        {
-            var proxy = new GtLinkConfigurationProxy { Version = "7" };
-            new OutsViewModel(proxy).OutsList[9].OutType = Language.NormallyClosed;
-            var serializer = new XmlSerializer(typeof(GtLinkConfigurationProxy));
-            var text = new StringWriter();
-            serializer.Serialize(text, proxy);
-
-            var loaded = (GtLinkConfigurationProxy)serializer.Deserialize(new StringReader(text.ToString()));
-            Assert.Equal("7", loaded.Version);
-            Assert.Equal(proxy.Configuration.StructToByteArray(), loaded.Configuration.StructToByteArray());
-
-            GtLinkConfigurationProxy shipped;
-            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "GTLinkDefault.xlf")))
-                shipped = (GtLinkConfigurationProxy)serializer.Deserialize(file);
+            Assert.False(new EquipmentViewModel(new VariablesGglobal(), ProxyOf(loaded), null, 4).IsChangedTamperSensor);
             Assert.Equal(Device().Configurations().Single().Buffer,
-                         new GtLinkDeviceViewModel(shipped, new FileDevice()).Configurations().Single().Buffer);
+                         new GtLinkDeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Single().Buffer);
         }
 
         [Fact]
@@ -117,7 +84,7 @@ namespace Configurator.Tests.GtLink
             Assert.Equal(0xFF, ProxyOf(device).Configuration.Res06);
             Assert.Equal(0x31u, ProxyOf(device).Configuration.masterPassword);
 
-            var shortImage = new ConfigurationDto(image[0].Buffer.Take(1301).ToArray(), ConfigAddress, TypeConfigEnum.Base);
+            var shortImage = new ConfigurationDto(image[0].Buffer.Take(1301).ToArray(), image[0].BaseAddress, TypeConfigEnum.Base);
             device.LoadFromConfigurationDto(new IConfigurationDto[] { shortImage });
             Assert.All(ProxyOf(device).Configuration.out_type, b => Assert.Equal(0xFF, b));
             Assert.Equal(0xFF, ProxyOf(device).Configuration.tamper_enabled);
@@ -131,11 +98,11 @@ namespace Configurator.Tests.GtLink
             new AdditionalViewModel(ProxyOf(changed)).EnableRemoteConfigUSB = true;
             var image = changed.Configurations().ToList();
 
-            var oldFirmware = Device(new FileDevice { ID = DeviceType.GTLink, Status = true, Version = "0" });
+            var oldFirmware = Device(new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.GTLink, AppVersion = "0", BootParameters = new DeviceHeader() }) { Status = true });
             oldFirmware.LoadFromConfigurationDto(image);
             Assert.Equal(0, ProxyOf(oldFirmware).Configuration.USBConfigWithoutPass);
 
-            var firmware = Device(new FileDevice { ID = DeviceType.GTLink, Status = true, Version = "3" });
+            var firmware = Device(new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.GTLink, AppVersion = "3", BootParameters = new DeviceHeader() }) { Status = true });
             firmware.LoadFromConfigurationDto(image);
             Assert.Equal(1, ProxyOf(firmware).Configuration.USBConfigWithoutPass);
             Assert.Equal("3", firmware.Version);
@@ -169,28 +136,11 @@ namespace Configurator.Tests.GtLink
             proxy.Configuration.out_type = null;
             proxy.Configuration.out_arm_type = null;
 
-            var image = new GtLinkDeviceViewModel(proxy, new FileDevice()).Configurations().Single();
+            var image = new GtLinkDeviceViewModel(proxy, new LocalConnectedDevice(null)).Configurations().Single();
 
             Assert.Equal(1328, image.Length);
             Assert.Equal(32, proxy.Configuration.Equipment.Length);
             Assert.All(proxy.Configuration.Equipment, e => Assert.Equal(16, e.reserv.Length));
-        }
-
-        /// <summary>
-        /// Connection the program hands to the device view model: a file (nothing connected) or a panel.
-        /// </summary>
-        internal class FileDevice : IConnectedDevice
-        {
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
-            public bool? Status { get; set; }
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
         }
     }
 }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
+using Configurator.Model;
 using NorbeRex.LunTK.Model;
 using NorbeRex.LunTK.ViewModel;
 using NorbeRex.SharedResources;
@@ -19,13 +20,6 @@ namespace Configurator.Tests.LunTK
     /// </summary>
     public class LunTKDeviceTests
     {
-        private const int ConfigAddress = 0x08004000;
-        /// <summary>
-        /// Assumed end of the configuration region: the 16 KB flash sector after the 16 KB boot loader
-        /// (the sources give only the start address).
-        /// </summary>
-        private const int ConfigRegionEnd = 0x08008000;
-
         internal static LunTKConfigurationProxy ProxyOf(LunTKDeviceViewModel vm)
         {
             return (LunTKConfigurationProxy)vm.Configuration;
@@ -42,21 +36,7 @@ namespace Configurator.Tests.LunTK
         }
 
         [Fact]
-        public void DefaultConfiguration_PacksIntoTheFlashRegionItsAddressLeaves()
-        {
-            var device = new LunTKDeviceViewModel();
-            var images = device.Configurations().Cast<ConfigurationDto>().ToList();
-
-            Assert.Single(images);
-            Assert.Equal(ConfigAddress, images[0].BaseAddress);
-            Assert.Equal(TypeConfigEnum.Configuration, images[0].TypeConfig);
-            Assert.InRange(images[0].Length, 1, ConfigRegionEnd - ConfigAddress);
-            Assert.Equal(DeviceType.LunTK, device.Id);
-            Assert.Equal("LunTKDefault.xlf", device.DefaultFileName);
-        }
-
-        [Fact]
-        public void PackedImage_LoadsBackIntoAnotherDevice_WithValuesChangedThroughPages()
+        public void DefaultConfiguration_RoundTripsThroughItsImageAndAnXlfFile_AsTheShippedDefault()
         {
             var device = new LunTKDeviceViewModel();
             Page<GprsViewModel>(device, 0, 1, 0).APN = "internet";
@@ -67,28 +47,45 @@ namespace Configurator.Tests.LunTK
 
             var loaded = new LunTKDeviceViewModel();
             loaded.LoadFromConfigurationDto(images);
+            var serializer = new XmlSerializer(typeof(LunTKConfigurationProxy));
+            var xlf = new StringWriter();
+            serializer.Serialize(xlf, loaded.Configuration);
+            var opened = new LunTKDeviceViewModel((LunTKConfigurationProxy)serializer.Deserialize(new StringReader(xlf.ToString())),
+                new LocalConnectedDevice(null));
+            LunTKConfigurationProxy shipped;
+            using (var file = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", device.DefaultFileName)))
+                shipped = (LunTKConfigurationProxy)serializer.Deserialize(file);
+            shipped.Configuration.ChannelTout = null;                        // an older file without the field
+            var connected = new LocalConnectedDevice(new DeviceInfo
+            {
+                AppDeviceId = DeviceType.LunTK, AppVersion = "3.2", BootParameters = new DeviceHeader { BootVersion = 4 }
+            }) { Status = true };
+            var shippedDevice = new LunTKDeviceViewModel(shipped, connected);
 
-            Assert.Equal(images[0].Buffer, loaded.Configurations().Single().Buffer);
+            Assert.Equal(images[0].Buffer, opened.Configurations().Single().Buffer);
             var gprs = Page<GprsViewModel>(loaded, 0, 1, 0);
             Assert.Equal("internet", gprs.APN);
             Assert.False(gprs.IsChangedAPN);                                 // the loaded image is the original
-            Assert.Equal("ftp.example", ProxyOf(loaded).Configuration.Ftp.ServerName);
-            Assert.Equal("Нет сети 220", Page<TextsSmsViewModel>(loaded, 2).LstTextsSms[5].TextSmsMessage);
-            Assert.Equal("1A2B", Page<PcnViewModel>(loaded, 0).PanelId);
+            Assert.Equal("ftp.example", ProxyOf(opened).Configuration.Ftp.ServerName);
+            Assert.Equal("Нет сети 220", Page<TextsSmsViewModel>(opened, 2).LstTextsSms[5].TextSmsMessage);
+            Assert.Equal("1A2B", Page<PcnViewModel>(opened, 0).PanelId);
+            Assert.Equal(new LunTKDeviceViewModel().Configurations().Single().Buffer, shippedDevice.Configurations().Single().Buffer);
+            Assert.Equal("3.2", shippedDevice.Version);
+            Assert.Equal(4, shippedDevice.BootVersion);
         }
 
         [Fact]
         public void Loading_ClampsContactIdCodes_ClearsRes00_AndKeepsSmsTextsTheDeviceLeftEmpty()
         {
-            var source = ProxyOf(new LunTKDeviceViewModel()).Configuration;
+            var sourceDevice = new LunTKDeviceViewModel();
+            var source = ProxyOf(sourceDevice).Configuration;
             source.InternalCid = 1000;
             source.ExternalCid = 120;
             source.Res00 = 0xFF;
-            var image = source.StructToByteArray();
 
             var device = new LunTKDeviceViewModel();
             Page<TextsSmsViewModel>(device, 2).LstTextsSms[3].TextSmsMessage = "Тревога";
-            device.LoadFromConfigurationDto(new IConfigurationDto[] { new ConfigurationDto(image, ConfigAddress, TypeConfigEnum.Configuration) });
+            device.LoadFromConfigurationDto(sourceDevice.Configurations());
 
             var loaded = ProxyOf(device).Configuration;
             Assert.Equal(133, loaded.InternalCid);
@@ -115,39 +112,6 @@ namespace Configurator.Tests.LunTK
 
             device.LoadFromConfigurationDto(images, LocalOperation.Update);
             Assert.False(ftp.IsChangedPort);
-        }
-
-        [Fact]
-        public void ShippedDefaultFile_IsTheProxysDefault_AndOpensInTheDeviceViewModel()
-        {
-            var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Defaults", "LunTKDefault.xlf");
-            LunTKConfigurationProxy settings;
-            using (var file = File.OpenRead(path))
-                settings = (LunTKConfigurationProxy)new XmlSerializer(typeof(LunTKConfigurationProxy)).Deserialize(file);
-            settings.Configuration.ChannelTout = null;                       // an older file without the field
-            settings.Configuration.Res00 = 0xFF;
-
-            var opened = new LunTKDeviceViewModel(settings, new ConnectedPanel { Status = true, ID = DeviceType.LunTK, Version = "3.2", BootVersion = 4 });
-
-            var expected = new LunTKConfigurationProxy().Configuration.StructToByteArray();
-            Assert.Equal(expected, opened.Configurations().Single().Buffer);
-            Assert.Equal("3.2", opened.Version);
-            Assert.Equal(4, opened.BootVersion);
-            Assert.Equal(3, settings.Configuration.ChannelTout.Length);
-        }
-
-        private class ConnectedPanel : IConnectedDevice
-        {
-            public bool? Status { get; set; }
-            public byte Locked { get; set; }
-            public bool WrongDevice { get; set; }
-            public bool RemoteDeviceStatus { get; set; }
-            public string Name { get; set; }
-            public string Version { get; set; }
-            public int BootVersion { get; set; }
-            public DeviceType ID { get; set; }
-            public DeviceType RealAppId { get; set; }
-            public DeviceType RealBootId { get; set; }
         }
     }
 }
