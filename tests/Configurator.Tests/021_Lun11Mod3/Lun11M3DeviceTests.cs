@@ -204,10 +204,9 @@ namespace Configurator.Tests.Lun11Mod3
             Assert.Equal("pcn.example", new string(ProxyOf(kept).Configuration.GsmSockets[1].PCNDomainName[0].IP).TrimEnd('\0'));
 
             // the sockets start at 0x159E: three erased bytes there mean the panel never held domain names
-            var erased = images[0].Buffer.ToArray();
-            erased[0x159E] = erased[0x159F] = erased[0x15A0] = 0xFF;
+            images[0].Buffer[0x159E] = images[0].Buffer[0x159F] = images[0].Buffer[0x15A0] = 0xFF;
             var dropped = new Lun11M3DeviceViewModel();
-            dropped.LoadFromConfigurationDto(new List<IConfigurationDto> { new ConfigurationDto(erased, 0x0805C000, TypeConfigEnum.Basic), images[1] });
+            dropped.LoadFromConfigurationDto(images);
             Assert.All(ProxyOf(dropped).Configuration.GsmSockets, s => Assert.All(s.PCNDomainName, d => Assert.Null(d.IP)));
         }
 
