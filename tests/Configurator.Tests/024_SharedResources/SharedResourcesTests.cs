@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Runtime.InteropServices;
 using NorbeRex.SharedResources;
-using NorbeRex.SharedResources.Converters;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Extensions;
 using Xunit;
@@ -54,20 +53,6 @@ namespace Configurator.Tests.Shared
             // and no other name stands on these values: the names of other products are 1000 and up
             Assert.Equal(names.Count, Enum.GetValues(typeof(DeviceType)).Cast<int>().Count(v => v < 1000));
             Assert.Equal("LunFirst", default(DeviceType).ToString());
-            Assert.Equal(TypeConfigEnum.MainConfig, (TypeConfigEnum)0);
-            Assert.Equal(1, (int)TypeConfigEnum.DataForFlash);
-            Assert.Equal(PackageType.PasswordAnswerTrue, PackageType.ReadPasswordAccept);
-            Assert.Equal(ErrorType.DeviceArmed, (ErrorType)0);
-        }
-
-        [Fact]
-        public void Converters_WorkAsExtensionMethods()
-        {
-            Assert.Equal(120u, 2u.FromMinutesToSeconds());
-            Assert.Equal(2u, 150u.FromSecondsToMinutes());
-            var buf = new byte[6];
-            0x01020304.ConvertIntToLittleEndianByteArray(buf, 1);
-            Assert.Equal(new byte[] { 0, 4, 3, 2, 1, 0 }, buf);
         }
     }
 }

@@ -12,17 +12,6 @@ namespace Configurator.Services.RemoteReadKey
     /// </summary>
     public class RequestService : IRequestService
     {
-        private readonly Func<ConfigWorker, Worker> _createWorker;
-
-        public RequestService() : this(config => new Worker(config))
-        {
-        }
-
-        public RequestService(Func<ConfigWorker, Worker> createWorker)
-        {
-            _createWorker = createWorker;
-        }
-
         /// <summary>
         /// Cloud connection of the panel (device id, company, host...), filled by the remote configuration dialog.
         /// </summary>
@@ -50,7 +39,7 @@ namespace Configurator.Services.RemoteReadKey
 
             try
             {
-                using (var worker = _createWorker(Config))
+                using (var worker = new Worker(Config))
                 {
                     return await worker.ReadKeyAsync(num, command).ConfigureAwait(false);
                 }
