@@ -3,6 +3,7 @@
 // unless one is given), holds the panels' memory and answers every command from the request and that memory:
 //   "GetConfigurator:<panel>[:<ip>]"  -> "Configurator:SERVER|<address of this server>" or "Configurator:ERROR|DeviceNotPresent"
 //   "GetToken"                        -> "Configurator:TOKEN|" + hex of the AES-128 encrypted CloudToken
+//   "GetListCompanies"                -> "Configurator:ListCompanies|" + JSON array of {"Id","Name"} of Companies (UTF-8)
 //   "GetDeviceIPorCpId:<panel>"       -> "DeviceIPorCpId|<ip or cpid>" (the connection then speaks the block protocol unframed)
 //   "<dev>:<panel>:M"                 -> "Configurator:NEWPACK:M" + packet number (2 hex) + 30 parameter bytes in hex
 //                                        (device type, version, ..., configuration size at 19..22)
@@ -25,6 +26,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json;
 using NorbeRex.CommonLib.Services;
 using NorbeRex.CommonLib.Utils;
 
@@ -51,6 +53,9 @@ namespace Stubs.ControlCentre
 
         /// <summary>Cloud (RabbitMQ) token answered to "GetToken": "company;broker user;password" (.ci/run creates the user).</summary>
         public string CloudToken { get; set; } = "c42;configurator;configurator-cloud";
+
+        /// <summary>Security companies answered to "GetListCompanies": id to name.</summary>
+        public IDictionary<string, string> Companies { get; } = new Dictionary<string, string>();
 
         /// <summary>Heads of the commands received ("GetConfigurator:1234", "CP7:1234:M", "CP7:1234:C", ...).</summary>
         public IList<string> Commands
@@ -151,6 +156,13 @@ namespace Stubs.ControlCentre
             {
                 Log("GetToken");
                 Send(connection.Socket, "Configurator:TOKEN|" + Hex(new AES128CryptService().EncryptBytes(Text.GetBytes(CloudToken))), false);
+                return data.Length;
+            }
+            if (text.StartsWith("GetListCompanies"))
+            {
+                Log("GetListCompanies");
+                var list = JsonConvert.SerializeObject(Companies.Select(c => new { Id = c.Key, Name = c.Value }));
+                connection.Socket.Send(Encoding.UTF8.GetBytes("Configurator:ListCompanies|" + list));
                 return data.Length;
             }
             if (text.StartsWith("GetDeviceIPorCpId:"))

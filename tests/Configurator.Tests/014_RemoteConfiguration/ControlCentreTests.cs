@@ -49,6 +49,25 @@ namespace Configurator.Tests.RemoteConfiguration
             }
         }
 
+        [Fact]
+        public void CompanyList_IsReadFromTheControlCentreOfTheSettings_AndIsEmptyWhenItIsUnreachable()
+        {
+            // as the main window at start (GetListCompanies): the list, or an empty one that sends it to its cache
+            var lists = new List<ListCompanies.SecurityCompany[]>();
+            var pcn = new ListCompanies.PcnListCompanies { TimeoutMs = 2000 };
+            pcn.EventList += (s, e) => lists.Add(e.Value);
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, PanelId, 0, 0, new byte[256])))
+            {
+                centre.Server.Companies["c42"] = "Охрана-Сервис";
+                pcn.RunReadList();
+            }
+            pcn.RunReadList();
+
+            Assert.Equal(2, lists.Count);
+            Assert.Equal("Охрана-Сервис", Assert.Single(lists[0], c => c.Id == "c42").Name);
+            Assert.Empty(lists[1]);
+        }
+
         /// <summary>
         /// The service's command chain: control centre → server name → "M" → read/write on the server,
         /// the configuration appended after ":1W" (CheckNeedWriteData, GetConfigurationFromCurrentWorkspace).
