@@ -4,8 +4,11 @@
 //   "GetConfigurator:<panel>[:<ip>]"  -> "Configurator:SERVER|<address of this server>" or "Configurator:ERROR|DeviceNotPresent"
 //   "GetToken"                        -> "Configurator:TOKEN|" + hex of the AES-128 encrypted CloudToken
 //   "GetListCompanies"                -> "Configurator:ListCompanies|" + JSON array of {"Id","Name"} of Companies (UTF-8)
-//   "GetDeviceIPorCpId:<panel>"       -> "DeviceIPorCpId|<ip or cpid>" (the connection then speaks the block protocol unframed)
-//   "<dev>:<panel>:M"                 -> "Configurator:NEWPACK:M" + packet number (2 hex) + 30 parameter bytes in hex
+//   "GetDeviceIPorCpId:<panel>"       -> "Configurator:DeviceIPorCpId|<ip or cpid>", empty after "|" for an unknown panel
+//                                        (the cloud path strips "Configurator:DeviceIPorCpId|", the socket path only
+//                                        "DeviceIPorCpId|": the connection then speaks the block protocol unframed,
+//                                        its commands headed "Configurator:<ip or cpid>:<panel>:...")
+//   "[Configurator:]<dev>:<panel>:M"  -> "Configurator:NEWPACK:M" + packet number (2 hex) + 30 parameter bytes in hex
 //                                        (device type, version, ..., configuration size at 19..22)
 //   "<dev>:<panel>:C" + (char)(48+n)  -> "Configurator:NEWPACK:C" + n (2 hex) + 256 bytes of memory from n*256 in hex
 //   "<dev>:<panel>:W" + lo hi size + data  -> stores the 32-byte block, "Configurator:NEWPACK:W" + result byte 0
@@ -171,12 +174,12 @@ namespace Stubs.ControlCentre
                 Log("GetDeviceIPorCpId:" + panelId);
                 connection.Raw = true;
                 RemotePanel found;
-                Send(connection.Socket, "DeviceIPorCpId|" + (_panels.TryGetValue(panelId, out found) ? found.DeviceIPorCpId : string.Empty), false);
+                Send(connection.Socket, "Configurator:DeviceIPorCpId|" + (_panels.TryGetValue(panelId, out found) ? found.DeviceIPorCpId : string.Empty), false);
                 return data.Length;
             }
 
-            // "<dev>:<panel>:<command>..."
-            var first = Array.IndexOf(data, (byte)':');
+            // "[Configurator:]<dev>:<panel>:<command>..."
+            var first = Array.IndexOf(data, (byte)':', text.StartsWith("Configurator:") ? "Configurator:".Length : 0);
             var second = first < 0 ? -1 : Array.IndexOf(data, (byte)':', first + 1);
             if (second < 0 || second + 1 >= data.Length)
                 return 0;

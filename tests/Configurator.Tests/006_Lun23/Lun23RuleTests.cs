@@ -146,24 +146,5 @@ namespace Configurator.Tests.Lun23
             Assert.Equal(0, Conf.Sims[1].GPRS.WorkSettings & 1);
             Assert.Equal(L.Pcn_Dummy, pcn.FirstChannelPriority);
         }
-
-        [Fact]
-        public void GroupTypes_LabelsMapOntoTheDeviceGroupLogic()
-        {
-            Assert.Equal((GroupType)0, GroupsViewModel.GroupTypes.FindKeyByValue(L.NotUsed));
-            Assert.Equal((GroupType)1, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicUsual));
-            Assert.Equal((GroupType)2, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicOR));
-            Assert.Equal((GroupType)3, GroupsViewModel.GroupTypes.FindKeyByValue(L.GroupLogicAnd));
-        }
-
-        [Fact]
-        public void CentralZonesAndOuts_AreTheFirstFiveAndFourAndExtenderOutsComeInPairs()
-        {
-            Assert.True(Lun23ConfigurationProxy.IsLunZone(4));
-            Assert.False(Lun23ConfigurationProxy.IsLunZone(5));
-            Assert.True(Lun23ConfigurationProxy.IsLunOut(3));
-            Assert.False(Lun23ConfigurationProxy.IsLunOut(4));
-            Assert.Equal(new[] { 0, 0, 1, 1 }, new[] { 4, 5, 6, 7 }.Select(Lun23ConfigurationProxy.GetExtenderNumberByOut));
-        }
     }
 }

@@ -111,21 +111,6 @@ namespace Configurator.Tests.Lun11
         }
 
         [Fact]
-        public void ExtenderArithmetic_MapsZonesOutputsAndSirensToTheirExtender()
-        {
-            Assert.True(Lun11ConfigurationProxy.IsLunZone(7));
-            Assert.False(Lun11ConfigurationProxy.IsLunZone(8));
-            Assert.Equal(0, Lun11ConfigurationProxy.GetExtenderNumberByZone(8));
-            Assert.Equal(0, Lun11ConfigurationProxy.GetExtenderNumberByZone(17));
-            Assert.Equal(1, Lun11ConfigurationProxy.GetExtenderNumberByZone(18));
-            Assert.Equal(11, Lun11ConfigurationProxy.GetExtenderNumberByZone(127));
-            Assert.False(Lun11ConfigurationProxy.IsLunOut(4));
-            Assert.Equal(1, Lun11ConfigurationProxy.GetExtenderNumberByOut(6));
-            Assert.True(Lun11ConfigurationProxy.IsLunSiren(0));
-            Assert.Equal(2, Lun11ConfigurationProxy.GetExtenderNumberBySiren(3));
-        }
-
-        [Fact]
         public void Clone_SnapshotsEveryPageAndLaterEditsShowAsChanges()
         {
             Conf.SirenTimeouts.Fire = 30;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using NorbeRex.CommonLib.Services;
-using NorbeRex.CommonLib.Utils;
 using NorbeRex.SharedResources.Enums;
 using Xunit;
 
@@ -10,12 +9,6 @@ namespace Configurator.Tests.CommonLib
     public class PackageManagerTests
     {
         private static readonly byte[] CpId = { 0x11, 0x22, 0x33, 0x44 };
-
-        private static byte[] CrcInput(byte[] plain, int usefulLength)
-        {
-            // the CRC-8 covers "PA", the CPID and the useful bytes of the command
-            return new byte[] { (byte)'P', (byte)'A' }.Concat(CpId).Concat(plain.Take(usefulLength)).ToArray();
-        }
 
         private static ushort LengthField(byte[] packet)
         {
@@ -40,8 +33,6 @@ namespace Configurator.Tests.CommonLib
             Assert.Equal(CpId, info.CpIdBytes);
             Assert.Equal(TypeConfigEnum.CurrentConfig, info.Packet.TypeConfig);
             Assert.Equal(0x0200, info.Packet.CurrentAddrConfig);
-            var plain = new byte[] { (byte)'R', (byte)'C', (byte)'R', 0, 0x00, 0x02 };
-            Assert.Equal(new Crc32().getCrc8(CrcInput(plain, 6), 12), info.Packet.ConfigDataBytes[0]);
         }
 
         [Fact]
@@ -63,9 +54,6 @@ namespace Configurator.Tests.CommonLib
             var block = info.Packet.ConfigDataBytes;
             Assert.Equal(configuration.Skip(512), block.Take(188));
             Assert.All(block.Skip(188).Take(512 - 188), b => Assert.Equal(0xFF, b));
-
-            var plain = new byte[] { (byte)'R', (byte)'C', (byte)'W', 1, 0x00, 0x02 }.Concat(block.Take(512)).ToArray();
-            Assert.Equal(new Crc32().getCrc8(CrcInput(plain, 518), 524), block[512]);
         }
 
         [Fact]

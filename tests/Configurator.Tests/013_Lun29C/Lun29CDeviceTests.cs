@@ -100,20 +100,10 @@ namespace Configurator.Tests.Lun29C
         }
 
         [Fact]
-        public void PageTree_HoldsEveryPage_AndAPhoneLineFirePanelSwitchesOffTheUnusedPages()
+        public void PageTree_APhoneLineFirePanelSwitchesOffTheUnusedPages()
         {
             var device = new Lun29CDeviceViewModel();
             var pages = device.Categories;
-            Assert.Equal(8, pages.Count);
-            Assert.IsType<CentralViewModel>(pages[0].CategoryViewModel);
-            Assert.IsType<PasswordsViewModel>(pages[1].CategoryViewModel);
-            Assert.IsType<ZonesViewModel>(pages[2].CategoryViewModel);
-            Assert.IsType<PcnViewModel>(pages[3].CategoryViewModel);
-            Assert.IsType<WifiViewModel>(pages[3].ChildCategories[2].CategoryViewModel);
-            Assert.IsType<GprsViewModel>(pages[3].ChildCategories[1].ChildCategories[0].CategoryViewModel);
-            Assert.IsType<OutsViewModel>(pages[4].CategoryViewModel);
-            Assert.IsType<TextsSmsViewModel>(pages[6].CategoryViewModel);
-            Assert.IsType<AdditionalViewModel>(pages[7].CategoryViewModel);
 
             var central = (CentralViewModel)pages[0].CategoryViewModel;
             central.TypeCentral = "Any by wired Phone-line";

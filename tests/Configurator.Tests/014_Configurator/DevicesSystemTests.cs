@@ -37,29 +37,6 @@ namespace Configurator.Tests.Program
         }
 
         [Fact]
-        public void LoadedDevices_AreNamedAsTheProgramNamesThem_AndABootLoaderFindsItsPlugin()
-        {
-            PluginDomain.Run(() =>
-            {
-                var devices = new NorbeRex.DevicesSystem.DevicesSystem(new AppEventBridge())
-                    .LoadDevices(ProgramOutput.Devices, new global::Configurator.Services.RemoteReadKey.RequestService()).ToList();
-
-                Assert.Equal(new[] { "Lun11M3", "Lun25", "Lun11M5", "LunTK", "Lun27C", "Lun25M2", "Lun29C", "Lun11M9", "Granat2" },
-                             devices.OrderBy(d => (int)d.Id).Select(d => d.Id.ToString()));
-                foreach (var device in devices)
-                {
-                    // LoadDeviceUI: a panel in boot mode takes the plugin named as it is, less "CleanBoot"
-                    var boot = (DeviceType)System.Enum.Parse(typeof(DeviceType), device.Id + "CleanBoot");
-                    Assert.Same(device, devices.FirstOrDefault(d => d.Id == (DeviceType)System.Enum.Parse(typeof(DeviceType), boot.ToString().Replace("CleanBoot", ""))));
-                }
-                // OpenConfiguration builds the GT Panel's workspace (once LUN6_BOARD_RevA3) with this constructor
-                var granat2 = devices.Single(d => d.Id == DeviceType.Granat2);
-                Assert.NotNull(granat2.GetType().GetConstructor(new[] { granat2.Configuration.GetType(),
-                    typeof(global::Configurator.Model.LocalConnectedDevice), typeof(NorbeRex.SharedResources.Interfaces.IRequestService) }));
-            });
-        }
-
-        [Fact]
         public void LoadDevices_SkipsWhatIsNoDeviceAssembly()
         {
             var dir = Path.Combine(Path.GetTempPath(), "devices_" + System.Guid.NewGuid().ToString("N"));

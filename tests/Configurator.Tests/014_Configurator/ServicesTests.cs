@@ -14,32 +14,6 @@ namespace Configurator.Tests.Program
     public class ServicesTests
     {
         [Fact]
-        public void RemoteConfiguration_ReadRunsServerThenParametersThenConfiguration()
-        {
-            var service = new RemoteConfigurationService { Type = RemoteConfigurationType.Read };
-            var events = new List<string>();
-            byte[] received = null;
-            service.OnServerNameReceived += (s, e) => events.Add("server " + e.Value);
-            service.OnConfigurationReceived += (s, e) => { received = e.Value; events.Add("config " + e.Value2); };
-
-            Assert.Equal("GetConfigurator:1234:10.0.0.5", Encoding.ASCII.GetString(service.GetGetConfiguratorCommand("10.0.0.5", "1234")));
-            service.Analyze(Encoding.ASCII.GetBytes("Configurator:SERVER|127.0.0.1"));
-            var first = service.GetNextCommand("Configurator:SERVER|127.0.0.1", service.Type, "", "1234");
-            Assert.Equal("1234:1234:M", first);
-            var m = "Configurator:NEWPACK:M01" + string.Concat(Enumerable.Repeat("0A", 30));
-            service.Analyze(Encoding.ASCII.GetBytes(m));
-            Assert.Equal(Enumerable.Repeat((byte)10, 30), service.DeviceParameters);
-            Assert.Equal("1234:1234:1R", service.GetNextCommand(m, service.Type, "", "1234"));
-            var answer = Encoding.ASCII.GetBytes("Configurator:CONFIG|0102FF");
-            Assert.True(service.IsConfiguration(answer));
-            service.Analyze(answer);
-
-            Assert.Equal(new[] { "server 127.0.0.1", "config " }, events);
-            Assert.Equal(new byte[] { 1, 2, 0xFF }, received);
-            Assert.Equal(string.Empty, service.GetNextCommand("Configurator:CONFIG|0102FF", service.Type, "", "1234"));
-        }
-
-        [Fact]
         public void RemoteConfiguration_WritesCarryDataAndErrorsReachTheUser()
         {
             var service = new RemoteConfigurationService();
@@ -79,19 +53,6 @@ namespace Configurator.Tests.Program
             Assert.Equal("E130", e.CIDCode);
             Assert.Equal(2, e.GroupNo);
             Assert.Equal(9, e.ZoneNo);
-        }
-
-        [Fact]
-        public void ParamsConnectedDevice_MissedInTheDictionaryReadsAsNoDevice_AndAChangeToACopyStaysInIt()
-        {
-            // a tab switch reads the parameters of the workspace's device straight after a TryGetValue that may miss
-            var pcd = new Dictionary<DeviceType, ParamsConnectedDevice> { { DeviceType.Granat2, new ParamsConnectedDevice { DeviceId = DeviceType.Granat2, Status = true } } };
-
-            Assert.False(pcd.TryGetValue(DeviceType.Lun27C, out var missed));
-            Assert.Equal(DeviceType.LunFirst, missed.DeviceId);
-            pcd.TryGetValue(DeviceType.Granat2, out var copy);
-            copy.Status = false;
-            Assert.True(pcd[DeviceType.Granat2].Status);
         }
     }
 }

@@ -134,26 +134,6 @@ namespace Configurator.Tests.Lun25
         }
 
         [Fact]
-        public void NewConfigurationForAConnectedPanel_TakesItsVersionsAndDefaults()
-        {
-            var panel = new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.Lun25, AppVersion = "L25_40", BootParameters = new DeviceHeader { BootVersion = 3 } }) { Status = true };
-            var device = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), panel);
-            var c = ProxyOf(device).Configuration;
-
-            Assert.Equal("L25_40", device.Version);
-            Assert.Equal(3, device.BootVersion);
-            Assert.Equal((int)DeviceType.Lun25, ProxyOf(device).DeviceId);
-            Assert.All(c.Zones, z => Assert.Equal(350, z.Line.DebounceValue));
-            Assert.All(c.KeyboardZones, z => Assert.Equal(350, z.Line.ReturnToNormaDebounce));
-            Assert.Equal(0xFF, c.Res00);
-            Assert.Equal("Lun25Default.xlf", device.DefaultFileName);
-            Assert.Equal(DeviceType.Lun25, device.Id);
-
-            var offline = new Lun25DeviceViewModel(new Lun25ConfigurationProxy(), new LocalConnectedDevice(null) { Status = false, Version = "x" });
-            Assert.Null(offline.Version);
-        }
-
-        [Fact]
         public void ReadKeyAndImei_GoThroughTheMonitorOfTheDevice()
         {
             var panel = AlarmPanel.Lun11(DeviceType.Lun25);

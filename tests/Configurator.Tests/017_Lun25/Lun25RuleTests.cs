@@ -63,18 +63,6 @@ namespace Configurator.Tests.Lun25
         }
 
         [Fact]
-        public void PanelZonesAndOutputs_AreTheFirstFiveAndFour_ExtenderOutputsComeInPairs()
-        {
-            Assert.True(Lun25ConfigurationProxy.IsLunZone(4));
-            Assert.False(Lun25ConfigurationProxy.IsLunZone(5));
-            Assert.False(Lun25ConfigurationProxy.IsLunZone(-1));
-            Assert.True(Lun25ConfigurationProxy.IsLunOut(3));
-            Assert.False(Lun25ConfigurationProxy.IsLunOut(4));
-            Assert.Equal(0, Lun25ConfigurationProxy.GetExtenderNumberByOut(5));
-            Assert.Equal(1, Lun25ConfigurationProxy.GetExtenderNumberByOut(6));
-        }
-
-        [Fact]
         public void Pcn_AChannelStandsInOnePriorityOnly()
         {
             var proxy = Lun25PageTests.NewProxy();

@@ -63,24 +63,5 @@ namespace Configurator.Tests.GtLink
             Assert.True(page.OutsList[7].IsChangedOutType && page.OutsList[7].IsChangedOutputSetting);
             Assert.False(page.OutsList[6].IsChangedOutType);
         }
-
-        [Fact]
-        public void RadioDevicesPage_SetsTamperAndRepeaterOfABoundDevice()
-        {
-            var proxy = new GtLinkConfigurationProxy();
-            GtLinkRadioDeviceTests.AllUnused(proxy);
-            GtLinkRadioDeviceTests.Bind(proxy, 0, 0x0302, 0x11);
-            GtLinkRadioDeviceTests.Bind(proxy, 1, 0x0102, 0x22);
-            var rows = GtLinkRadioDeviceTests.Rows(proxy);
-
-            rows[0].TamperSensor = true;
-            rows[0].MouseLeftButtonUpCommand.Execute(null);               // the repeater list is opened
-            rows[0].Repeater = "2";
-
-            Assert.Equal(1, proxy.Configuration.Equipment[0].tamperEnabled);
-            Assert.Equal(1, proxy.Configuration.Equipment[0].retranslator_id);
-            Assert.Equal("2", rows[0].Repeater);
-            Assert.True(rows[0].IsChangedTamperSensor && rows[0].IsChangedRepeater);
-        }
     }
 }

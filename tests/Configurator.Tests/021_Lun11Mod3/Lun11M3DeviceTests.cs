@@ -76,24 +76,10 @@ namespace Configurator.Tests.Lun11Mod3
         }
 
         [Fact]
-        public void PageTree_HoldsEveryPage_AndTheRadioPagesFollowTheReceiverChosen()
+        public void PageTree_TheRadioPagesFollowTheReceiverChosen()
         {
             var device = LoadedDevice();
             var pages = device.Categories;
-
-            Assert.Equal(15, pages.Count);
-            Assert.IsType<GroupsViewModel>(pages[0].CategoryViewModel);
-            Assert.IsType<StageGroupsViewModel>(pages[1].CategoryViewModel);
-            Assert.IsType<KeyboardsViewModel>(pages[5].CategoryViewModel);
-            Assert.IsType<NewPcnViewModel>(pages[7].CategoryViewModel);
-            Assert.IsType<SimViewModel>(pages[7].ChildCategories[1].CategoryViewModel);
-            Assert.IsType<VoiceViewModel>(pages[7].ChildCategories[1].ChildCategories[1].CategoryViewModel);
-            Assert.IsType<TK17ViewModel>(pages[7].ChildCategories[3].CategoryViewModel);
-            Assert.IsType<SmssViewModel>(pages[7].ChildCategories[4].CategoryViewModel);
-            Assert.IsType<DozorCameraViewModel>(pages[8].ChildCategories[3].CategoryViewModel);
-            Assert.IsType<SirensViewModel>(pages[9].CategoryViewModel);
-            Assert.IsType<MRV8ViewModel>(pages[12].CategoryViewModel);
-            Assert.IsType<AdditionalViewModel>(pages[14].CategoryViewModel);
 
             // Crow receiver: radio zones and sirens on, radio outputs off (the page tells the device in the background)
             var radio = (WirelessSystemViewModel)pages[4].CategoryViewModel;

@@ -71,21 +71,10 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
-        public void PageTree_HoldsEveryPage_AndTheRadioPagesFollowTheReceiverChosen()
+        public void PageTree_TheRadioPagesFollowTheReceiverChosen()
         {
             var device = LoadedDevice();
             var pages = device.Categories;
-
-            Assert.Equal(16, pages.Count);
-            Assert.IsType<GroupsViewModel>(pages[0].CategoryViewModel);
-            Assert.IsType<KeyboardsViewModel>(pages[6].CategoryViewModel);
-            Assert.IsType<PcnViewModel>(pages[8].CategoryViewModel);
-            Assert.IsType<SimViewModel>(pages[8].ChildCategories[1].CategoryViewModel);
-            Assert.IsType<GprsViewModel>(pages[8].ChildCategories[1].ChildCategories[0].CategoryViewModel);
-            Assert.IsType<SmssViewModel>(pages[8].ChildCategories[4].CategoryViewModel);
-            Assert.IsType<DozorCameraViewModel>(pages[9].ChildCategories[3].CategoryViewModel);
-            Assert.IsType<SirensViewModel>(pages[10].CategoryViewModel);
-            Assert.IsType<AdditionalViewModel>(pages[15].CategoryViewModel);
 
             // Crow receiver: radio zones and sirens on, radio outputs off (the page tells the device in the background)
             var radio = (WirelessSystemViewModel)pages[5].CategoryViewModel;

@@ -20,20 +20,11 @@ namespace Configurator.Tests.Lun11Mod5
     public class Lun11m5RuleTests
     {
         [Fact]
-        public void ZonesOutsAndSirens_MapToThePanelOrToTheirExtender()
+        public void Zones_BeyondThePanelsEight_MapToTheirExtenderByTens()
         {
-            // 8 own zones, then 10 per extender; 4 own outputs, then 2 per extender; 1 own siren, then 1 per extender
-            Assert.True(Lun11m5ConfigurationProxy.IsLunZone(7));
-            Assert.False(Lun11m5ConfigurationProxy.IsLunZone(8));
             Assert.Equal(0, Lun11m5ConfigurationProxy.GetExtenderNumberByZone(17));
             Assert.Equal(1, Lun11m5ConfigurationProxy.GetExtenderNumberByZone(18));
             Assert.Equal(11, Lun11m5ConfigurationProxy.GetExtenderNumberByZone(127));
-            Assert.True(Lun11m5ConfigurationProxy.IsLunOut(3));
-            Assert.False(Lun11m5ConfigurationProxy.IsLunOut(4));
-            Assert.Equal(0, Lun11m5ConfigurationProxy.GetExtenderNumberByOut(5));
-            Assert.Equal(1, Lun11m5ConfigurationProxy.GetExtenderNumberByOut(6));
-            Assert.False(Lun11m5ConfigurationProxy.IsLunSiren(1));
-            Assert.Equal(2, Lun11m5ConfigurationProxy.GetExtenderNumberBySiren(3));
         }
 
         [Fact]

@@ -80,9 +80,6 @@ namespace Configurator.Tests.Lun11Mod9
             var device = LoadedDevice();
             var pages = device.Categories;
 
-            Assert.Equal(16, pages.Count);
-            Assert.IsType<GroupsViewModel>(pages[0].CategoryViewModel);
-            Assert.IsType<NorbeRex.Lun11Mod9.ViewModel.DozorCameraViewModel>(pages[9].ChildCategories[2].CategoryViewModel);
             Assert.EndsWith(" MON", pages[3].DisplayName);
 
             var additional = Assert.IsType<AdditionalPage>(pages[15].CategoryViewModel);

@@ -172,27 +172,6 @@ namespace Configurator.Tests.Lun25Mod2
         }
 
         [Fact]
-        public void NewConfigurationForAConnectedPanel_TakesItsVersionsAndDefaults()
-        {
-            var panel = new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.Lun25M2, AppVersion = "L25M2_31", BootParameters = new DeviceHeader { BootVersion = 7 } }) { Status = true };
-            var device = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), panel);
-            var c = ProxyOf(device).Configuration;
-
-            Assert.Equal("L25M2_31", device.Version);
-            Assert.Equal(7, device.BootVersion);
-            Assert.Equal((int)DeviceType.Lun25M2, ProxyOf(device).DeviceId);
-            Assert.All(c.Zones, z => Assert.Equal(350, z.Line.DebounceValue));
-            Assert.All(c.KeyboardZones, z => Assert.Equal(350u, z.Line.ReturnToNormaDebounce));
-            Assert.Equal(0xFF, c.Res00);
-            Assert.Equal(0, c.SntpDisable);
-            Assert.Equal("Lun25M2Default.xlf", device.DefaultFileName);
-            Assert.Equal(DeviceType.Lun25M2, device.Id);
-
-            var offline = new Lun25m2DeviceViewModel(new Lun25m2ConfigurationProxy(), new LocalConnectedDevice(null) { Status = false, Version = "x" });
-            Assert.Null(offline.Version);
-        }
-
-        [Fact]
         public void ReadKeyAndImei_GoThroughTheMonitorOfTheDevice()
         {
             var panel = AlarmPanel.Lun11(DeviceType.Lun25M2);

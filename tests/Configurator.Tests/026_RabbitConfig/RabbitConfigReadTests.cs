@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using Configurator.Infrastructure;
 using Configurator.Properties;
 using NorbeRex.SharedResources.Enums;
@@ -12,16 +13,17 @@ namespace Configurator.Tests.Rabbit
 {
     /// <summary>
     /// Remote configuration through the RabbitMQ cloud as MainWindowViewModel runs it (DoRemoteRabbitRead/Write):
-    /// RemoteRabbitConfig takes the token from the control-centre stand-in the settings point at, and its Worker
-    /// connects to the real broker (.ci/run starts it on 127.0.0.1) at CloudServerAddressName, where the panel
-    /// stand-in answers.
+    /// the panel's CPID comes from the control-centre stand-in the settings point at, RemoteRabbitConfig takes the
+    /// token from it, and its Worker connects to the real broker (.ci/run starts it on 127.0.0.1) at
+    /// CloudServerAddressName, where the panel stand-in answers.
     /// </summary>
     public sealed class RabbitConfigReadTests : IDisposable
     {
+        private const string PanelId = "1234";
         private const string CpId = "00A1B2";
         private const int Timeout = 30000;
         private readonly int _port = Settings.Default.ControlCenterPort;
-        private readonly ControlCentreServer _centre = new ControlCentreServer();
+        private readonly ControlCentreServer _centre = new ControlCentreServer(new RemotePanel(PanelId, CpId, (byte)DeviceType.Lun11M5, 3, new byte[0]));
         private readonly CloudPanel _panel;
         private readonly List<string> _errors = new List<string>();
 
@@ -44,11 +46,22 @@ namespace Configurator.Tests.Rabbit
             return Enumerable.Range(0, length).Select(i => (byte)(i * 7 + 3)).ToArray();
         }
 
+        /// <summary>As DoRemoteRabbitRead/Write ask it: the panel's IP or CPID from the control centre, empty when unknown.</summary>
+        private static string DeviceIPorCpId(string panelId)
+        {
+            var socket = new RemoteConfigurationSocket();
+            socket.Connect(Settings.Default.RemoteConfigurationComputer, Settings.Default.ControlCenterPort);
+            socket.Send("GetDeviceIPorCpId:" + panelId);
+            var cpid = Encoding.ASCII.GetString(socket.Receive()).Replace("Configurator:DeviceIPorCpId|", "");
+            socket.Close();
+            return cpid;
+        }
+
         /// <summary>Set up as DoRemoteRabbitRead/Write do: "lun_" + CPID, the broker host from the settings.</summary>
         private RemoteRabbitConfig Remote()
         {
             var remote = new RemoteRabbitConfig { DevId = DeviceType.Lun11M5 };
-            remote.Config.DeviceId = "lun_" + CpId;
+            remote.Config.DeviceId = "lun_" + DeviceIPorCpId(PanelId);
             Assert.False(Settings.Default.CheckCloudServer);
             Assert.Equal("127.0.0.1", Settings.Default.CloudServerAddressName);
             remote.Config.Host = Settings.Default.CloudServerAddressName;
@@ -77,6 +90,8 @@ namespace Configurator.Tests.Rabbit
 
             Assert.Empty(_errors);
             Assert.Equal(_panel.Config, read);
+            // an unknown panel: empty after "|", which DoRemoteRabbitRead reports as DeviceNotFound
+            Assert.Equal(string.Empty, DeviceIPorCpId("999"));
         }
 
         [Fact]

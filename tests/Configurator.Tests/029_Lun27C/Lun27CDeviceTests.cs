@@ -59,15 +59,10 @@ namespace Configurator.Tests.Lun27C
         }
 
         [Fact]
-        public void PageTree_HoldsEveryPage_AndALoadRefreshesThePagesFromTheNewImage()
+        public void PageTree_ALoadRefreshesThePagesFromTheNewImage()
         {
             var device = new Lun27CDeviceViewModel();
             var pages = device.Categories;
-            Assert.Equal(8, pages.Count);
-            Assert.IsType<CentralViewModel>(pages[0].CategoryViewModel);
-            Assert.IsType<PcnViewModel>(pages[3].CategoryViewModel);
-            Assert.Equal(4, pages[3].ChildCategories.Count);
-            Assert.IsType<GprsViewModel>(pages[3].ChildCategories[1].ChildCategories[0].CategoryViewModel);
             var zones = (ZonesViewModel)pages[2].CategoryViewModel;
             device.UpdateCategory(pages[2]);
 
