@@ -39,7 +39,7 @@ namespace RabbitConfig
         private IConnection _connection;
         private IModel _channel;
         private string _exchange;
-        private int _lastId;
+        private static int _lastId; // one count for all workers: they share the device's answer key, so an id tells whose answer it is
         private string _pendingId;
         private TaskCompletionSource<JObject> _pending;
         private bool _disposed;
