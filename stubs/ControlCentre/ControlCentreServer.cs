@@ -1,7 +1,8 @@
 // Stands in for the control-centre server (and the PCN server the panels are on) that the configurator's
 // RemoteConfigurationSocket / RemoteConfigurationService command. It listens on 127.0.0.1 (an ephemeral port
 // unless one is given), holds the panels' memory and answers every command from the request and that memory:
-//   "GetConfigurator:<panel>[:<ip>]"  -> "Configurator:SERVER|<address of this server>" or "Configurator:ERROR|DeviceNotPresent"
+//   "GetConfigurator:<panel>[:<ip>]"  -> "Configurator:SERVER|<address of this server>", empty after "|" for an unknown panel
+//                                        (the program and RemoteConfigurationService.Analyze take that for DeviceNotPresent)
 //   "GetToken"                        -> "Configurator:TOKEN|" + hex of the AES-128 encrypted CloudToken
 //   "GetListCompanies"                -> "Configurator:ListCompanies|" + JSON array of {"Id","Name"} of Companies (UTF-8)
 //   "GetDeviceIPorCpId:<panel>"       -> "Configurator:DeviceIPorCpId|<ip or cpid>", empty after "|" for an unknown panel
@@ -12,6 +13,9 @@
 //                                        (device type, version, ..., configuration size at 19..22)
 //   "<dev>:<panel>:C" + (char)(48+n)  -> "Configurator:NEWPACK:C" + n (2 hex) + 256 bytes of memory from n*256 in hex
 //   "<dev>:<panel>:W" + lo hi size + data  -> stores the 32-byte block, "Configurator:NEWPACK:W" + result byte 0
+//   "<dev>:<panel>:X" with nothing after it (SIM parameters) -> "Configurator:NEWPACK:X08" + hex of the panel's SIM data:
+//                                        phone number (32 bytes), ICCID (20) of SIM 1, then of SIM 2, ASCII, zero-padded
+//                                        (the form MainWindowViewModel.ReceiveDataSimParam reads)
 //   "<dev>:<panel>:X" + op addr(4) size(2) [data crc32] -> "Configurator:NEWPACK:X" + hex of op, addr, size, result, [data]
 //                                        (op 1/3 read main/keys, 2/4 write main/keys; result 5 on a CRC error)
 //   "<dev>:<panel>:c" + n             -> "ConfigurationKeys:c" + n + 256 bytes of the keys from n*256 (raw bytes)
@@ -150,9 +154,9 @@ namespace Stubs.ControlCentre
             {
                 var panelId = text.Substring("GetConfigurator:".Length).Split(':')[0].TrimEnd('\0');
                 Log("GetConfigurator:" + panelId);
-                Send(connection.Socket, _panels.ContainsKey(panelId)
-                    ? "Configurator:SERVER|" + ((IPEndPoint)connection.Socket.LocalEndPoint).Address
-                    : "Configurator:ERROR|DeviceNotPresent", false);
+                Send(connection.Socket, "Configurator:SERVER|" + (_panels.ContainsKey(panelId)
+                    ? ((IPEndPoint)connection.Socket.LocalEndPoint).Address.ToString()
+                    : string.Empty), false);
                 return data.Length;
             }
             if (text.StartsWith("GetToken"))
@@ -220,6 +224,12 @@ namespace Stubs.ControlCentre
                     return at + 3 + size;
                 }
                 case 'X':
+                    if (data.Length == at)
+                    {
+                        Log(head);
+                        Answer(connection, "Configurator:NEWPACK:X08" + Hex(SimParameters(panel)));
+                        return at;
+                    }
                     return HandleBlock(connection, panel, head, data, at);
                 case 'c':
                 {
@@ -342,6 +352,17 @@ namespace Stubs.ControlCentre
             parameters[1] = panel.Version;
             Array.Copy(BitConverter.GetBytes((uint)panel.Memory.Length), 0, parameters, 19, 4);
             return parameters;
+        }
+
+        /// <summary>Phone number (32 bytes) and ICCID (20) of SIM 1, then of SIM 2, ASCII, zero-padded.</summary>
+        private static byte[] SimParameters(RemotePanel panel)
+        {
+            var fields = new[] { panel.PhoneNumberSim1, panel.IccIdSim1, panel.PhoneNumberSim2, panel.IccIdSim2 };
+            var sizes = new[] { 32, 20, 32, 20 };
+            var sim = new List<byte>();
+            for (var i = 0; i < fields.Length; i++)
+                sim.AddRange(Encoding.ASCII.GetBytes(fields[i]).Concat(new byte[sizes[i]]).Take(sizes[i]));
+            return sim.ToArray();
         }
 
         /// <summary>Memory from <paramref name="address"/>; beyond its end the flash reads erased (0xFF).</summary>

@@ -327,6 +327,31 @@ namespace Configurator.Tests.RemoteConfiguration
         }
 
         [Fact]
+        public void SimParamRead_AnswersThePanelsSimData()
+        {
+            // DoRemoteReadSimParam: "<ip or cpid>:<panel>:X", read by the socket's ReadSimParam, taken apart as ReceiveDataSimParam
+            var panel = new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[16],
+                phoneNumberSim1: "+390612345678", iccIdSim1: "8939104520000012345");
+            using (var centre = new ControlCentre(panel))
+            {
+                var socket = OpenPanel(RemoteConfigurationType.ReadSimParam, DeviceType.Granat2);
+                var command = socket.DeviceIPorCpId.Substring(0, socket.DeviceIPorCpId.Length - 1) + "X";
+                socket.DeviceIPorCpId = "ReadSimParam";
+                string answer = null;
+                var done = new ManualResetEventSlim();
+                socket.BeginReceive((s, e) => { answer = Encoding.ASCII.GetString(e.Buffer); done.Set(); });
+                socket.Send(command);
+
+                Assert.True(done.Wait(10000), string.Join(" ", centre.Server.Commands));
+                Assert.StartsWith("Configurator:NEWPACK:X08", answer);
+                var sim = Enumerable.Range(0, 104).Select(i => Convert.ToByte(answer.Substring(24 + i * 2, 2), 16)).ToArray();
+                var fields = new[] { 0, 32, 52, 84 }.Zip(new[] { 32, 20, 32, 20 }, (at, size) => Encoding.ASCII.GetString(sim, at, size).TrimEnd('\0'));
+                Assert.Equal(new[] { "+390612345678", "8939104520000012345", "", "" }, fields);
+                socket.Close();
+            }
+        }
+
+        [Fact]
         public void BlockRead_OfAnotherDeviceType_IsRefused()
         {
             using (var centre = new ControlCentre(new RemotePanel(PanelId, "CP7", (byte)DeviceType.Granat2, 5, new byte[300])))
