@@ -340,6 +340,27 @@ namespace LfuLibrary
                 new XAttribute("Offset", _baseAddress)
             }));
 
+            XAttribute[] attributes = lfu.Root.Attributes().ToArray();
+            int sum = 0;
+            for (int i = 0; i < 10; i++)
+            {
+                string attributeValue = attributes[i].Value;
+                for (int c = 0; c < attributeValue.Length; c++)
+                    sum += (byte) attributeValue[c];
+            }
+            for (int i = 10; i < 15; i++)
+            {
+                int number;
+                if (int.TryParse(attributes[i].Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out number))
+                    sum += number;
+            }
+            foreach (byte b in _firmware)
+            {
+                sum += b;
+            }
+            _checkSum = (byte) (0 - sum);
+            lfu.Root.Attribute("checksum").Value = _checkSum.ToString(CultureInfo.InvariantCulture);
+
             lfu.Save(fileName);
         }
 
