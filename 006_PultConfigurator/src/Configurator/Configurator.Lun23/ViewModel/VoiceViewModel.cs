@@ -41,7 +41,7 @@ namespace NorbeRex.Lun23.ViewModel
             SelectedOperatorName = OperatorName.FirstOrDefault();
 
             DTMFTypes = new List<string>(_dtmfAndMessagesTypes.Values);
-            DTMFType = Language.DTMFBase;
+            DTMFType = DTMFType ?? Language.DTMFBase;
 
             ChangeImagePath();
 	        _model.CloneVoice();
