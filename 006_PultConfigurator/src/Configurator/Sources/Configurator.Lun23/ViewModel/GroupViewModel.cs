@@ -276,12 +276,15 @@ namespace NorbeRex.Lun23.ViewModel
 
         private String GetStringFromHexValue(int value)
         {
-            return System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(value));
+            return System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(value)).TrimEnd('\0');
         }
 
         private int SetStringFromHexValue(string value)
         {
-            return BitConverter.ToInt32(System.Text.Encoding.ASCII.GetBytes(value), 0);
+            var source = System.Text.Encoding.ASCII.GetBytes(value);
+            var bytes = new byte[4];
+            Array.Copy(source, bytes, Math.Min(source.Length, bytes.Length));
+            return BitConverter.ToInt32(bytes, 0);
         }
 
         private void ReinitalizeGroup()
