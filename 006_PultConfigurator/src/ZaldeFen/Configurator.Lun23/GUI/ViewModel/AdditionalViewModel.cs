@@ -56,12 +56,14 @@ namespace NorbeRex.Lun23.ViewModel
                 SetTimeSinc();
                 return ConfigProxy.Configuration.MasterPassword == 0u
                     ? string.Empty
-                    : System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxy.Configuration.MasterPassword));
+                    : System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxy.Configuration.MasterPassword)).TrimEnd('\0');
             }
             set
             {
-                ConfigProxy.Configuration.MasterPassword = BitConverter.ToUInt32(
-                                                            System.Text.Encoding.ASCII.GetBytes(value), 0);             
+                var passwordBytes = new byte[4];
+                var enteredBytes = System.Text.Encoding.ASCII.GetBytes(value ?? string.Empty);
+                Array.Copy(enteredBytes, passwordBytes, Math.Min(enteredBytes.Length, passwordBytes.Length));
+                ConfigProxy.Configuration.MasterPassword = BitConverter.ToUInt32(passwordBytes, 0);             
                 OnPropertyChanged("IsChangedMasterPassword"); 
             }
         }
@@ -78,7 +80,7 @@ namespace NorbeRex.Lun23.ViewModel
             {
                 return ConfigProxyOrig.Configuration.MasterPassword == 0u
                     ? string.Empty
-                    : System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxyOrig.Configuration.MasterPassword));
+                    : System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxyOrig.Configuration.MasterPassword)).TrimEnd('\0');
             }
         }
 
