@@ -462,7 +462,6 @@ namespace NorbeRex.Granat2.ViewModel
 			byte newBit = ConfigProxy.Configuration.Equipment[num].group, stemp = 0;
 
 			SetGroupValue(oldGroup[num], false);
-			SetOriginalGroupValue(oldGroup[num], false);
 			SetGroupValue(newBit, true);
 			oldGroup[num] = newBit;
 			stemp = 0;
