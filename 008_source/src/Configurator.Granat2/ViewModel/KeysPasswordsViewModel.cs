@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using System.Threading.Tasks;
 using System.Timers;
 using System.Windows.Input;
@@ -160,11 +161,12 @@ namespace NorbeRex.Granat2.ViewModel
             var newIdx = e.Value;
 
             if (newIdx < 0) newIdx = 0;
+            newIdx = Math.Max(0, _lstKeysPass.IndexOf(_lstKeysPass.FirstOrDefault(x => x.Number == newIdx + 1)));
 
             if (_varG.TmpCodeOld > 0 && _lstKeysPass.Count > 0)
             {
-                var p = _lstKeysPass[_varG.TmpCodeOld - 1];
-                if (p.UserCode.Length == 4 || p.ForceUserCode.Length == 4)
+                var p = _lstKeysPass.FirstOrDefault(x => x.Number == _varG.TmpCodeOld);
+                if (p != null && (p.UserCode.Length == 4 || p.ForceUserCode.Length == 4))
                 {
                     if (p.ResultValidationErr == "22222") p.UserCode = string.Empty;
                     if (p.ResultValidationErr == "33333") p.ForceUserCode = string.Empty;
