@@ -26,7 +26,7 @@ namespace NorbeRex.Granat2.Model
         /// <summary>
         /// Фильтр событий для каждого номера телефона
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U4)]
         public UInt32[] FilterSet;
 
         /// <summary>
