@@ -278,6 +278,7 @@ namespace NorbeRex.Lun11.ViewModel
         /// <param name="model">The model.</param>
         /// <param name="count">The count.</param>
         public LindsViewModel(BaseLun11ConfigurationProxy model, int count)
+            : base(model)
         {
             _lindsCount = count;
             for (byte i = 0; i < _lindsCount; i++)
@@ -302,8 +303,10 @@ namespace NorbeRex.Lun11.ViewModel
             set
             {
                 _lindsCount = int.Parse(value);
-                CalculateLindsCount();
                 EnableLinds();
+                for (int i = 0; i < 16; i++)
+                    (_model as Lun11ConfigurationProxy).Configuration.Groups[i].LindsMask &= (_model as Lun11ConfigurationProxy).Configuration.EnableLind;
+                CalculateLindsCount();
                 OnPropertyChanged("IsChangedLindsCount");
             }
         }
