@@ -10,11 +10,11 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (_model as Lun11ConfigurationProxy).Configuration.MasterPassword == 0 ? String.Empty : Encoding.ASCII.GetString(BitConverter.GetBytes((_model as Lun11ConfigurationProxy).Configuration.MasterPassword));
+                return (_model as Lun11ConfigurationProxy).Configuration.MasterPassword == 0 ? String.Empty : Encoding.ASCII.GetString(BitConverter.GetBytes((_model as Lun11ConfigurationProxy).Configuration.MasterPassword)).TrimEnd('\0');
             }
             set
             {
-                (_model as Lun11ConfigurationProxy).Configuration.MasterPassword = string.IsNullOrEmpty(value) ? 0 : BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value), 0);
+                (_model as Lun11ConfigurationProxy).Configuration.MasterPassword = string.IsNullOrEmpty(value) ? 0 : BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.PadRight(4, '\0')), 0);
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }
@@ -44,7 +44,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (_model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy).Configuration.MasterPassword == 0 ? String.Empty : Encoding.ASCII.GetString(BitConverter.GetBytes((_model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy).Configuration.MasterPassword));
+                return (_model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy).Configuration.MasterPassword == 0 ? String.Empty : Encoding.ASCII.GetString(BitConverter.GetBytes((_model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy).Configuration.MasterPassword)).TrimEnd('\0');
             }
             set
             {
