@@ -31,13 +31,15 @@ namespace NorbeRex.Lun11.ViewModel
      private string GetStringFromHexValue(int value)
     {
       byte[] hexBytes = BitConverter.GetBytes(value);
-      String Result =  Encoding.ASCII.GetString(hexBytes);
+      String Result =  Encoding.ASCII.GetString(hexBytes).TrimEnd('\0');
       return Result;
     }
 
     private int SetStringFromHexValue(string value)
     {
       byte[] ascBytes = Encoding.ASCII.GetBytes(value);
+      if (ascBytes.Length < 4)
+        Array.Resize(ref ascBytes, 4);
       int Result = BitConverter.ToInt32(ascBytes, 0);
       return Result;
     }
