@@ -168,16 +168,17 @@ namespace NorbeRex.Lun11.ViewModel
             if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones.Length > number)
             {
                 byte temp = (ConfigProxy.Configuration.WirelessZones[number].ZoneTypeAndSilentAndKeyFob);
-                if ((temp & 0x40) > 0)
+                bool flag40 = (temp & 0x40) > 0;
+                if (flag40)
                 {
                     temp = (byte)(temp & 0xBF);
                 }
                 ZoneType zoneType = ZoneType.Unused;
-                if (temp <= 30)
+                if (!flag40 && temp <= 30)
                     zoneType = (ZoneType)(temp & 0x0F);
                 else
                 {
-                    if ((temp & 64) != 0)
+                    if (flag40)
                     {
                         if ((byte)(temp & 0x0F) == 2)
                             zoneType = ZoneType.DelayedOrAlarm;
@@ -329,7 +330,7 @@ namespace NorbeRex.Lun11.ViewModel
         public override void Update()
         {
             ZoneType t = ZoneTypes.FindKeyByValue(Type);
-            UpdateZoneMask(Group);
+            UpdateZoneMask(t != ZoneType.Unused ? Group : -1);
 
             UpdateBinding(this);
         }
@@ -400,7 +401,8 @@ namespace NorbeRex.Lun11.ViewModel
                 {
                     ZoneType zoneType = ZoneType.Unused;
                     byte temp = ConfigProxyOrig.Configuration.WirelessZones[Number - Configuration._firstWirelessZoneNumber].ZoneTypeAndSilentAndKeyFob;
-                    if ((temp & 0x40) > 0)
+                    bool flag40 = (temp & 0x40) > 0;
+                    if (flag40)
                     {
                         temp = (byte)(temp & 0xBF);
                     }
@@ -408,16 +410,18 @@ namespace NorbeRex.Lun11.ViewModel
                     {
                         temp = (byte)(temp & 0x7F);
                     }
-                    if (temp <= 30)
+                    if (!flag40 && temp <= 30)
                         zoneType = (ZoneType)(temp & 0x0F);
                     else
                     {
-                        if ((temp & 0x40) > 0)
+                        if (flag40)
                         {
                             if ((byte)(temp & 0x0F) == 2)
                                 zoneType = ZoneType.DelayedOrAlarm;
                             if ((byte)(temp & 0x2F) == 32)
                                 zoneType = ZoneType.RC60;
+                            if ((byte)(temp & 0x2F) == 3)
+                                zoneType = ZoneType.ArmingTroughPassage;
                         }
                         else
                         {
