@@ -474,7 +474,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public void SetZoneTypeByKeypress(int number)
         {
-            var value = ZoneTypes.GetValueByIndex(number);
+            var value = ZoneTypes.Where(x => Types.Contains(x.Value)).ToDictionary(x => x.Key, x => x.Value).GetValueByIndex(number);
             if (value == string.Empty) return;
             Type = value;
             OnPropertyChanged("Type");
