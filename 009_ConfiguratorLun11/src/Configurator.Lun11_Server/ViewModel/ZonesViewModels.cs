@@ -17,9 +17,9 @@ namespace NorbeRex.Lun11.ViewModel
         {
             ExtendersNumbers = new List<string>(Enumerable.Range(0, Configuration._maxExtendersCount + 1)
                     .Select(x => x.ToString()));
-            OriginalExtendersCount = _extendersCount;
             _model.CloneZone();
             Update();
+            OriginalExtendersCount = _extendersCount;
         }
         public override void Update()
         {
@@ -31,6 +31,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         private void GetExtendersCountFromModel()
         {
+            _extendersCount = 0;
             while ((((Lun11ConfigurationProxy)_model).Configuration.EnableExtender & (1 << _extendersCount)) > 0)
             {
                 _extendersCount++;
@@ -140,8 +141,8 @@ namespace NorbeRex.Lun11.ViewModel
                     foreach (GroupConfiguration group in ((Lun11ConfigurationProxy)_model).Configuration.Groups)
                     {
                         group.ZonesMask[
-                            (j - 1).zoneOffset32()] &= ~
-                        (uint)(1 << (j - 1).zoneIndex32());
+                            j.zoneOffset32()] &= ~
+                        (uint)(1 << j.zoneIndex32());
                     }
                     _zones.RemoveAt(j);
                 }
