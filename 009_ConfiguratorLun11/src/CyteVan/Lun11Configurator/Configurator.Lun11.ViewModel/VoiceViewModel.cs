@@ -31,7 +31,8 @@ namespace NorbeRex.Lun11.ViewModel
 
 
             DTMFTypes = new List<string>(DTMFAndMessagesTypes.Values);
-            DTMFType = Languages.Language.DTMFBase;
+            if (DTMFType == null)
+                DTMFType = Languages.Language.DTMFBase;
 
             ChangeImagePath();
             _model.CloneVoice();
