@@ -291,13 +291,13 @@ namespace NorbeRex.Lun11.ViewModel
         public virtual void CalculateWirelesZoneCount()
         {
             WirelesZones.Clear();
-            for (int i = 128; i < 176; i++)
+            for (int i = 144; i < 192; i++)
             {
                 if (ConfigProxy != null)
                 {
                     for (int j = 0; j < 16; j++)
                     {
-                        ConfigProxy.Configuration.Groups[j].ZonesMask[i.zoneOffset32()] &= ((uint)1 << i.zoneIndex32());
+                        ConfigProxy.Configuration.Groups[j].ZonesMask[i.zoneOffset32()] &= ~((uint)1 << i.zoneIndex32());
                     }
                 }
             }
