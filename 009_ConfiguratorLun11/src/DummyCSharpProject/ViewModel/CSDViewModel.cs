@@ -171,7 +171,7 @@ namespace NorbeRex.Lun11.ViewModel
                 {
                     ((Lun11ConfigurationProxy)_model).Configuration.Sims[m_SimNumber].CSD.WorkSettings |= 0x01;
                     ((Lun11ConfigurationProxy)_model).Configuration.Sims[m_SimNumber].CSD.WorkSettings |= 0x04; //передача данных по GSM
-                    ((Lun11ConfigurationProxy)_model).Configuration.Sims[m_SimNumber].Voice.WorkSettings &= 0x01;
+                    ((Lun11ConfigurationProxy)_model).Configuration.Sims[m_SimNumber].Voice.WorkSettings &= 0xFE;
                 }
                 else ((Lun11ConfigurationProxy)_model).Configuration.Sims[m_SimNumber].CSD.WorkSettings &= 0xFE;
                 SetNewValueEnabledVoiceorCSDChannel(value, false);
