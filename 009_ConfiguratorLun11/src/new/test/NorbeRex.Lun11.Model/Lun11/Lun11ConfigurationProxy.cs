@@ -564,7 +564,7 @@ namespace NorbeRex.Lun11.Model
             
             model1.Configuration.TestTimeoutWrlsConnect = Configuration.TestTimeoutWrlsConnect;
             model1.Configuration.WirelessZonesRecieverType = Configuration.WirelessZonesRecieverType;
-            model1.Configuration.EnableWirelesZones = Configuration.EnableWirelesZones;
+            model1.Configuration.EnableWirelesZones = Configuration.EnableWirelesZones == null ? null : (ushort[])Configuration.EnableWirelesZones.Clone();
             model1.Configuration.SendInterferenceCode = Configuration.SendInterferenceCode;
         }
 
