@@ -181,7 +181,7 @@ namespace NorbeRex.CommonLib.Infrastucture.Server.Base
             }
             catch (Exception ex)
             {
-                throw ex;
+                Debug.Print(ex.Message);
             }
         }
 
