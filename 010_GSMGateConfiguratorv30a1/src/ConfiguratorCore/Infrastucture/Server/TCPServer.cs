@@ -15,7 +15,7 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
         /// <summary>
         /// Признак сервер або сервер веб конфигурирования
         /// </summary>
-        private static bool webSrvr;
+        private bool webSrvr;
 
         #region CTOR
         /// <summary>
@@ -96,7 +96,13 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
         {
             try
             {
-                var received = socket.Receive(m_buffer, length, SocketFlags.None);
+                var received = 0;
+                while (received < length)
+                {
+                    var n = socket.Receive(m_buffer, received, length - received, SocketFlags.None);
+                    if (n == 0) break;
+                    received += n;
+                }
                 Debug.Print("try to read {0} bytes receive{1} bytes", length, received);
                 var res = new byte[length];
                 Array.Copy(m_buffer, 0, res, 0, received);
@@ -118,7 +124,8 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
                 var socket = (Socket)ar.AsyncState;
                 var clientSocket = socket.EndAccept(ar);
 
-                clientSocket.BeginReceive(m_buffer, 0, 2, SocketFlags.None, ReceiveCallback, clientSocket);
+                var header = new byte[2];
+                clientSocket.BeginReceive(header, 0, 2, SocketFlags.None, ReceiveCallback, new object[] { clientSocket, header });
                 ListenerSocket.BeginAccept(AcceptCallback, ListenerSocket);
             }
             catch (SocketException ex)
@@ -142,10 +149,12 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
             {
                 if (!m_IsRun) return;
                 Debug.Print("Receive TCP");
-                var socket = (Socket)ar.AsyncState;
+                var state = (object[])ar.AsyncState;
+                var socket = (Socket)state[0];
+                var header = (byte[])state[1];
                 var received = socket.EndReceive(ar);
 
-                Array.Copy(m_buffer, 0, packageLength, 0, 2);
+                Array.Copy(header, 0, packageLength, 0, 2);
                 //Делаем все байты в обратном порядке 
                 int length = BitConverter.ToUInt16(packageLength.Reverse().ToArray(), 0);
 
@@ -159,7 +168,7 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
                     Array.Copy(data, 2, data2, 0, data2.Count());
                     ExecutePacket(socket, data2, socket.RemoteEndPoint, webSrvr);
                 }
-                socket.BeginReceive(m_buffer, 0, 2, SocketFlags.None, ReceiveCallback, socket);
+                socket.BeginReceive(header, 0, 2, SocketFlags.None, ReceiveCallback, state);
             }
             catch (SocketException ex)
             {
@@ -176,7 +185,7 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
         /// </summary>
         /// <param name="length">длина из заголовка пакета</param>
         /// <returns>длина, которую надо прочитать</returns>
-        private static int GetActualPacketLength(int length)
+        private int GetActualPacketLength(int length)
         {
             if (length <= 16)
             {
