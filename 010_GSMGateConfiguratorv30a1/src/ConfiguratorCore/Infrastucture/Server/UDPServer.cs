@@ -100,10 +100,17 @@ namespace NorbeRex.CommonLib.Infrastucture.Server
                 Array.Copy(m_buffer, buffer, received);
                 Debug.Print("Bytes : {0}", string.Join(", ", buffer));
 
-                var data = new byte[buffer.Count()-4];
-                Array.Copy(buffer, 4, data, 0, data.Count());
+                try
+                {
+                    var data = new byte[buffer.Count()-4];
+                    Array.Copy(buffer, 4, data, 0, data.Count());
 
-                ExecutePacket(socket, data, sender, webSrvr);
+                    ExecutePacket(socket, data, sender, webSrvr);
+                }
+                catch (Exception ex)
+                {
+                    Debug.Print("Receive(UDP) packet exception : " + ex.Message);
+                }
 
                 EndPoint epSender = ListenerSocket.LocalEndPoint;
 
