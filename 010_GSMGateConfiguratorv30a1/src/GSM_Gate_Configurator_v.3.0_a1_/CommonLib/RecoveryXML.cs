@@ -206,6 +206,9 @@ namespace NorbeRex.CommonLib
                             Debug.Print(sourceXml.CreateElement(tmpStr1[0]).LocalName);
                         }
 
+                        // Тег верхнего уровня без вложенного тега
+                        if (tmpStr1.Length < 2) continue;
+
                         xPath = "e3";
                         //<Port number="1">
                         XmlNode correctFile = sourceXml.SelectSingleNode(tmpStr + tmpStr1[0] + "/" + tmpStr1[1]);
