@@ -18,7 +18,7 @@ namespace NorbeRex.CommonLib.ValidationRules
             try
             {
                 uint getVal = UInt32.Parse((string)value, NumberStyles.AllowHexSpecifier);
-                if (getVal.ToString("X").Length < min || getVal.ToString("X").Length > max)
+                if (((string)value).Length < min || ((string)value).Length > max)
                     if (min == max)
                         return new ValidationResult(false, string.Format(SimpleInvalidLength, min));
                     else
