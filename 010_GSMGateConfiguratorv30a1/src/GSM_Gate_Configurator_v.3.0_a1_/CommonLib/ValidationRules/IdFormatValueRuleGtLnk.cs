@@ -31,7 +31,7 @@ namespace NorbeRex.CommonLib.ValidationRules
 
 			if (idStr.Length > 7)
 			{
-				string subStr = valString.Substring(4, 4);
+				string subStr = valString.Substring(4, 4).ToUpper();
 				switch (subStr)
 				{
 					case "0102":
