@@ -284,6 +284,8 @@ namespace usbdevice
             LunHidDeviceBase hidDevice = null;
             if (connectedDev == null)
                 return hidDevice;
+            if (_stream != null)
+                _stream.Close();
             _stream = connectedDev.Open();
             if (Lun11ProductID == _receivedProductId)
             {
@@ -586,6 +588,8 @@ namespace usbdevice
         protected virtual void OnDispose()
         {
             timer.Dispose();
+            if (_stream != null)
+                _stream.Close();
         }
 
         #endregion
