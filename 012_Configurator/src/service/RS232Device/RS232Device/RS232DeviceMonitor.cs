@@ -406,7 +406,10 @@ namespace RS232Device
 						bufCount = this.Comport.BytesToRead;
 						var buf = new byte[bufCount];
 						this.Comport.Read(buf, 0, bufCount);
-						this._id = (DeviceType)buf[bufCount - 1 & 0x0F];
+						if (bufCount > 0)
+						{
+							this._id = (DeviceType)buf[bufCount - 1];
+						}
 
 						if (this.EventDeviceConnect != null)
 						{
