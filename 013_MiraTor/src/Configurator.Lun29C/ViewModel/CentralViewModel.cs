@@ -4,6 +4,7 @@ using NorbeRex.Lun29C.Model;
 using NorbeRex.Lun29C.Model.LocationOnEeprom;
 using NorbeRex.SharedResources.Converters;
 using NorbeRex.SharedResources.Extensions;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Languages;
@@ -4330,7 +4331,7 @@ namespace NorbeRex.Lun29C.ViewModel
             int num;
             Lun29CConfiguration cfgProxy = ConfigProxy.Configuration;
             
-            if (!int.TryParse(value, out num))
+            if (!int.TryParse(value, out num) || value.Length > 6 || !value.All(c => c >= '0' && c <= '9'))
             {
                 if (string.IsNullOrEmpty(value))
                     cfgProxy.installerCode = UInt32.MaxValue;
