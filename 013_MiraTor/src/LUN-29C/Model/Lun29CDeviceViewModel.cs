@@ -348,7 +348,8 @@ namespace NorbeRex.Lun29C.ViewModel
 
             _confProxy.Clone();
 
-            ProcessingLoadFromConfiguration(configurations);
+            if (operation != LocalOperation.LoadGroupPasswords) ProcessingLoadFromConfiguration(configurations);
+            else LoadFromKeysConfigurationDto(configurations);
 
             UpdateCategory(_currentCategory);
         }
