@@ -97,7 +97,10 @@ namespace NorbeRex.Lun29C.ViewModel
 
             set
             {
-                ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value), 0);
+                var passwordBytes = new byte[4];
+                var sourceBytes = Encoding.ASCII.GetBytes(value);
+                System.Array.Copy(sourceBytes, passwordBytes, System.Math.Min(sourceBytes.Length, passwordBytes.Length));
+                ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(passwordBytes, 0);
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }
