@@ -324,7 +324,7 @@ namespace NorbeRex.Lun29C.ViewModel
             get
             {
                 return
-                    ConfigProxyOrig.Configuration.Wifi.PortPcn1.ToString();
+                    (ConfigProxyOrig.Configuration.Wifi.PortPcn1 == 0) ? string.Empty : ConfigProxyOrig.Configuration.Wifi.PortPcn1.ToString();
             }
         }
 
@@ -342,7 +342,7 @@ namespace NorbeRex.Lun29C.ViewModel
             get
             {
                 return
-                        ConfigProxyOrig.Configuration.Wifi.PortPcn2.ToString();
+                        (ConfigProxyOrig.Configuration.Wifi.PortPcn2 == 0) ? string.Empty : ConfigProxyOrig.Configuration.Wifi.PortPcn2.ToString();
             }
         }
 
