@@ -25,7 +25,7 @@ namespace Configurator.Helpers
             {
                 if (Cultures.TryGetValue(name, out string value))
                 {
-                    return value;
+                    return name;
                 }
             }
 
