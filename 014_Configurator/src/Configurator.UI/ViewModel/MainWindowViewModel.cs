@@ -533,7 +533,7 @@ namespace Configurator.ViewModel
                 string strPatern = @"[A-Fa-f0-9]+";
                 MatchCollection mc = Regex.Matches(str1[1], strPatern);
                 string[] ss = mc.Cast<Match>().Select(m => m.Value).ToArray();
-                string resultString = String.Join(" ", ss);
+                string resultString = String.Join("", ss);
                 return resultString.Where((x, i) => i % 2 == 0)
                     .Select((x, i) => Convert.ToByte(resultString.Substring(i * 2, 2), 16))
                     .ToArray();
