@@ -16,7 +16,7 @@ namespace Configurator.ViewModel
             _socketType = socketType;
         }
 
-        public string IpAddress { get { return _IpAddress.ToString(); } set { IPAddress.TryParse(value, out _IpAddress); } }
+        public string IpAddress { get { return _IpAddress.ToString(); } set { IPAddress parsed; if (IPAddress.TryParse(value, out parsed)) _IpAddress = parsed; } }
         public  int Port { get { return _port; } set { _port = value; } }
         public  SocketType SocketType { get { return _socketType; } set { _socketType = value; } }
     }
