@@ -42,7 +42,7 @@ namespace Configurator.ViewModel
             }
         }
 
-        public ICommand EnterCommand => new RelayCommand(p => AddDevice());
+        public ICommand EnterCommand => new RelayCommand(p => { if (CanAddDevice()) AddDevice(); });
 
         #region GT
 
@@ -86,12 +86,12 @@ namespace Configurator.ViewModel
     
             try
             {
-                string idd = _radioId;
+                string idd = _radioId.Replace(" ", "");
 
-                ushort codecid = Convert.ToUInt16(RadioId.Substring(0, 4), 16);
-                byte type = Convert.ToByte(RadioId.Substring(4, 2), 16);
-                byte io = Convert.ToByte(RadioId.Substring(6, 2), 16);
-                uint number = Convert.ToUInt32(RadioId.Substring(8, 8), 16);
+                ushort codecid = Convert.ToUInt16(idd.Substring(0, 4), 16);
+                byte type = Convert.ToByte(idd.Substring(4, 2), 16);
+                byte io = Convert.ToByte(idd.Substring(6, 2), 16);
+                uint number = Convert.ToUInt32(idd.Substring(8, 8), 16);
 
                 CnfgClon.Equipment[_idexEqp].EquipmentDescr.ext = codecid;
                 CnfgClon.Equipment[_idexEqp].EquipmentDescr.wireless_sensor_type = type;
@@ -819,6 +819,7 @@ namespace Configurator.ViewModel
                 return new RelayCommand(async _ =>
                     {
                         bool errWr = false;
+                        bool errEx = false;
 
                         int iWhile = 0;
                         scale = 50;
@@ -888,6 +889,11 @@ namespace Configurator.ViewModel
                             catch (Exception e)
                             {
                                 Debug.Print("Error WriteMainConfig: " + e.Message);
+                                errEx = true;
+                                Application.Current.Dispatcher.Invoke(new Action(() =>
+                                {
+                                    MessageBox.Show(e.Message, "Error WriteMainConfig", MessageBoxButton.OK, MessageBoxImage.Error);
+                                }));
                             }
 
                             IsUndoAccess = true;
@@ -904,7 +910,7 @@ namespace Configurator.ViewModel
                         {
                             MessageBox.Show("Oops! Something went wrong???", Languages.Language.Attention, MessageBoxButton.OK, MessageBoxImage.Error);
                         }
-                        else if(!errWr) 
+                        else if(!errWr && !errEx) 
                             Step = 6;
                     }
                 );
@@ -954,7 +960,7 @@ namespace Configurator.ViewModel
                         return ss[0];
                     }
 
-                    string idt = _radioId;
+                    string idt = idd;
 
                     ushort codec_id = Convert.ToUInt16(idt.Substring(0, 4), 16);
                     byte type = Convert.ToByte(idt.Substring(4, 2), 16);
