@@ -56,6 +56,11 @@ namespace Configurator.ViewModel
             //секция 'ListServers'
             ServersSection serversSettingsSection =
                           config.GetSection("ListServers") as ServersSection;
+            if (serversSettingsSection == null)
+            {
+                serversSettingsSection = new ServersSection();
+                config.Sections.Add("ListServers", serversSettingsSection);
+            }
             ServerElement serverSetting = null;
             //очистка текущего списка
             for (var i = serversSettingsSection.Servers.Count; i != 0; i--)
