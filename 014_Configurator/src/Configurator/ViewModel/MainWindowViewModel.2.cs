@@ -29,7 +29,7 @@ namespace Configurator.ViewModel
             var loadConfigs = localConfig.ToList();
             var loadConfigs1 = _configurations.ToList();
 
-            for (int i = 0; i < loadConfigs[0].Buffer.Length; i++)
+            for (int i = 0; i < Math.Min(loadConfigs[0].Buffer.Length, loadConfigs1[0].Buffer.Length); i++)
             {
                 if (loadConfigs[0].Buffer[i] != loadConfigs1[0].Buffer[i])
                 {
