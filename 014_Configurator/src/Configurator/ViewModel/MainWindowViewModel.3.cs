@@ -310,12 +310,13 @@ namespace Configurator.ViewModel
             DeviceType DevType = DeviceType.Undefined;
 
             var c = GetCurrentWorkspace() as ConfigurationViewModel;
-            if (c != null)
-                DevType = c.Id;
+            if (c == null)
+                return;
+            DevType = c.Id;
 
             SetActiveWorkSpace((WorkspaceViewModel)ws);
 
-            _currentLength = ((ConfigurationViewModel)ws).Configurations().ToArray()[(int) e.Value2.TypeConfig].Buffer.Count();
+            _currentLength = c.Configurations().ToArray()[(int) e.Value2.TypeConfig].Buffer.Count();
             if (_currentLength > e.Value2.CurrentAddrConfig + Resources.ConfigDataBlockSize)
             {
                 CurrentStep = e.Value2.CurrentAddrConfig / (_currentLength / 100d);
@@ -350,6 +351,8 @@ namespace Configurator.ViewModel
                     if (connecteClientsDictionary.ContainsValue(e.Value))
                         return;
                     var ws = GetCurrentWorkspace();
+                    if (ws == null)
+                        return;
                     if (connecteClientsDictionary.ContainsKey(ws.GetHashCode()))
                         connecteClientsDictionary.Remove(ws.GetHashCode());
                     connecteClientsDictionary.Add(ws.GetHashCode(), e.Value);
