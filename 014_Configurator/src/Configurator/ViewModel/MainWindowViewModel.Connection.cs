@@ -634,7 +634,7 @@ namespace Configurator.ViewModel
                                         // конфигурации view model
                                         var arrCfg = currentCnf.Configurations().ToList();
                                         // копируем данные во view model
-                                        System.Array.Copy(data, 1024, arrCfg[0].Buffer, 0, arrCfg[0].Buffer.Length);
+                                        System.Array.Copy(data, 1024, arrCfg[0].Buffer, 0, Math.Min(data.Length - 1024 - 4, arrCfg[0].Buffer.Length));
                                         currentCnf.LoadFromConfigurationDto(arrCfg);
                                         ReloadCurrentWorkspace(currentCnf);
                                     }
