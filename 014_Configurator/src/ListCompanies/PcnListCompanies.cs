@@ -90,9 +90,12 @@ namespace ListCompanies
 
                 var result = new StringBuilder();
                 var buffer = new byte[16384];
+                var decoder = Encoding.UTF8.GetDecoder();
+                var chars = new char[Encoding.UTF8.GetMaxCharCount(buffer.Length)];
                 int read;
                 while ((read = stream.Read(buffer, 0, buffer.Length)) > 0)
-                    result.Append(Encoding.UTF8.GetString(buffer, 0, read));
+                    result.Append(chars, 0, decoder.GetChars(buffer, 0, read, chars, 0));
+                result.Append(chars, 0, decoder.GetChars(buffer, 0, 0, chars, 0, true));
                 return result.ToString();
             }
         }
