@@ -351,12 +351,12 @@ namespace Configurator.QkStGranat2.Model
     [System.Serializable]
     public struct SmsConfiguration
     {
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public DialNumber[] Phone_numbers;
 
         public byte PhoneEnableBits;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U4)]
         public uint[] FilterSet;
 
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
