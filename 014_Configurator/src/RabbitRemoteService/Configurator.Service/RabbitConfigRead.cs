@@ -111,6 +111,7 @@ namespace Configurator.Infrastructure
                 {
                     cnfgSize = ReadKeysSize;
                 }
+                xSize = Math.Min(xSize, cnfgSize);
 
                 using (Worker worker = new Worker(Config))
                 {
@@ -289,7 +290,7 @@ namespace Configurator.Infrastructure
 
                 int cntTimeout = 0;
                 int xAddr = 0;
-                int xSize = 512;
+                int xSize = Math.Min(512, cnfgBuf.Length);
                 byte[] bufWr = cnfgBuf;
                 byte[] tmp = new byte[xSize];
                 using (Worker worker = new Worker(Config))
