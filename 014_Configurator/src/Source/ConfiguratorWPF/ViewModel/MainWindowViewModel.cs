@@ -137,6 +137,11 @@ namespace Configurator.ViewModel
                             {
                                 _firmware = new FirmwareProxy();
                                 bool load = _firmware.LoadFromFile(bootMaxVer.file);
+                                if (!load)
+                                {
+                                    MessageBox.Show(Current.MainWindow, Language.LfuFileBroken, Language.UpdateError, MessageBoxButton.OK, MessageBoxImage.Error);
+                                    return;
+                                }
                                 WorkspaceViewModel workspace = new FirmwareViewModel(_firmware, _firmware.BaseAddress);
                                 _currentWorkspace = (ConfigurationViewModel)workspace;
                                 PrepareValuesForOperation(LocalOperation.Upgrade, _connectedDevice.ID, false);
@@ -558,6 +563,8 @@ namespace Configurator.ViewModel
                 if (result == true)
                     resultQkStartGranat2Model = true;
             }, Current.MainWindow);
+            if (cvm2 == null)
+                resultQkStartGranat2Model = false;
             var cvm = resultQkStartGranat2Model ? cvm2 : cvm1;
             Workspaces.Add(cvm);
             SetActiveWorkSpace(cvm);
