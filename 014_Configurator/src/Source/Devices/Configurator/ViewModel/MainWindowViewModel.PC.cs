@@ -225,7 +225,7 @@ namespace Configurator.ViewModel
                     if (_connectedDevice.ID == DeviceType.ST3 ||
                         _connectedDevice.ID == DeviceType.RS_485)
                     {
-                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile)
+                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
                             x.Buffer = _deviceMonitor.Read(x.BaseAddress, x.Length, OnUSBDeviceStep, _currentWorkspace.Id, x.TypeConfig);
                         else
                         {
@@ -367,7 +367,7 @@ namespace Configurator.ViewModel
                     if (_connectedDevice.ID == DeviceType.MSIU_KS ||
                         _connectedDevice.ID == DeviceType.MSIU_KS_Polietilen) // read and write Msiu
                     {
-                        if (_currentOperation == LocalOperation.Read)
+                        if (_currentOperation == LocalOperation.Read || _currentOperation == LocalOperation.SaveToFile || _currentOperation == LocalOperation.CompareConfigs)
                         {
                             x.Buffer = _serialPortDeviceMonitor.ReadConfig(OnUSBDeviceStep);
                         }
