@@ -519,7 +519,7 @@ namespace Configurator.ViewModel
             {
                 get
                 {
-                    var pos = _outbuffer.Length*Convert.ToInt32(_group, 2);
+                    var pos = _outbuffer.Length*Convert.ToInt32(_group, 10);
                     var clonelist = _model.Configurations().ToList();
                     Array.Copy(_outbuffer, 0, clonelist[1].Buffer, pos, _outbuffer.Count());
                     return clonelist;
