@@ -537,7 +537,7 @@ namespace NorbeRex.Lun25.Model
             original.Configuration.ArmReadyBypassZoneMask = this.Configuration.ArmReadyBypassZoneMask;
             original.Configuration.TestTimeoutWrlsConnect = this.Configuration.TestTimeoutWrlsConnect;
             original.Configuration.WirelessZonesRecieverType = this.Configuration.WirelessZonesRecieverType;
-            original.Configuration.EnableWirelesZones = this.Configuration.EnableWirelesZones;
+            original.Configuration.EnableWirelesZones = this.Configuration.EnableWirelesZones == null ? null : (ushort[])this.Configuration.EnableWirelesZones.Clone();
             original.Configuration.SendInterferenceCode = this.Configuration.SendInterferenceCode;
             original.Configuration.Rielta_user_conf_on = this.Configuration.Rielta_user_conf_on;
             original.Configuration.Rielta_network = this.Configuration.Rielta_network;
