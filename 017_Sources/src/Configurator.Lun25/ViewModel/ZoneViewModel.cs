@@ -34,7 +34,8 @@ namespace NorbeRex.Lun25.ViewModel
                 { LineType.EOL_2_NC , Languages.Language.LineEOLNormalClose},
                 { LineType.EOL_2_NCplusNO , Languages.Language.LineEOLNormalOpenClose},
                 { LineType.NormalOpen_plus_2EOL, Languages.Language.LineNormalOpen2EOL },
-                { LineType.NormalClose_plus_2EOL, Languages.Language.LineNormalClose2EOL}
+                { LineType.NormalClose_plus_2EOL, Languages.Language.LineNormalClose2EOL},
+                { LineType.NormalClose, Languages.Language.LineNormalClose }
             };
 
         public int Number { get; set; }
