@@ -371,7 +371,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get 
             {
-                string result = ConfigProxyOrig.Configuration.OutsText[Number - 1].txt;
+                string result = (ConfigProxyOrig != null) ? ConfigProxyOrig.Configuration.OutsText[Number - 1].txt : null;
                 return result ?? string.Empty;
             }
         }
