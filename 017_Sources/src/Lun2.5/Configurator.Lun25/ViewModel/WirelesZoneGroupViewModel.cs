@@ -395,7 +395,11 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                return ConfigProxy != null && !ConfigProxy.Configuration.ArmReadyBypassZoneMask.Equals(ConfigProxyOrig.Configuration.ArmReadyBypassZoneMask);
+                if (ConfigProxy == null)
+                    return false;
+                if (Number > 32)
+                    return ((ConfigProxy.Configuration.ArmReadyBypassZoneMaskEx ^ ConfigProxyOrig.Configuration.ArmReadyBypassZoneMaskEx) & (1U << (Number - 33))) != 0;
+                return ((ConfigProxy.Configuration.ArmReadyBypassZoneMask ^ ConfigProxyOrig.Configuration.ArmReadyBypassZoneMask) & (1U << Lun25Extensions.zoneIndex32(Number - 1))) != 0;
             }
         }
 
@@ -1330,7 +1334,8 @@ namespace NorbeRex.Lun25.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
             {
-                string wirelessZoneId = GetZoneId(Number - 18);
+                uint origSensorId = ConfigProxyOrig.Configuration.WirelessZones[Number - 18].SensorId;
+                string wirelessZoneId = origSensorId == UInt32.MaxValue ? string.Empty : origSensorId.ToString("X8");
                 if (wirelessZoneId.Length > 2 && !wirelessZoneId.StartsWith("FF"))
                     return (int.Parse(wirelessZoneId.Substring(0, 2),
                         System.Globalization.NumberStyles.AllowHexSpecifier) + 18).ToString();
