@@ -380,7 +380,7 @@ namespace NorbeRex.Lun25.ViewModel
         }
         public bool IsChangedFrequencyLetter
         {
-            get { return !FrequencyLetter.Equals(OriginalFrequencyLetter); }
+            get { return !string.Equals(FrequencyLetter, OriginalFrequencyLetter); }
         }
 
         private uint FromSecondsToMinutes(uint value)
