@@ -649,7 +649,9 @@ namespace NorbeRex.Lun25.ViewModel
 
         private int SetStringFromHexValue(string value)
         {
-            byte[] inp = Encoding.ASCII.GetBytes(value);
+            byte[] src = Encoding.ASCII.GetBytes(value);
+            byte[] inp = new byte[4];
+            Array.Copy(src, inp, Math.Min(src.Length, inp.Length));
             return BitConverter.ToInt32(inp, 0);
         }
 
