@@ -760,7 +760,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get 
             { 
-                return !PirGain.Equals(OriginalPirGain);
+                return !string.Equals(PirGain, OriginalPirGain);
             }
         }
 
@@ -1778,7 +1778,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                return !FrequencyLetter.Equals(OriginalFrequencyLetter);
+                return !string.Equals(FrequencyLetter, OriginalFrequencyLetter);
             }
         }
 
