@@ -150,7 +150,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         private void SetZoneToUnused(int terminalNo)
         {
-            ConfigProxy.Configuration.Zones[Number - 1].ZoneType = (byte)ZoneType.Unused;
+            ConfigProxy.Configuration.Zones[terminalNo].ZoneType = (byte)ZoneType.Unused;
             OnPropertyChanged("IsChangedType");
         }
 
@@ -228,7 +228,14 @@ namespace NorbeRex.Lun19.ViewModel
                 if (original == null || original.Configuration.WLSSensorConfig == null)
                     return Language.NotUse;
                 if (original.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber == 255)
+                {
+                    for (int i = 0; i < 30; i++)
+                    {
+                        if (original.Configuration.WLSSensorConfig[i].TerminalZoneNumber == Number - 1)
+                            return (i + 1).ToString();
+                    }
                     return Language.NotUse;
+                }
                 return (original.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber + 1).ToString();
             }
         }
