@@ -27,7 +27,7 @@ namespace NorbeRex.Lun19.ViewModel
             Number = number + 1;
             if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.wid == null || 
               ConfigProxy.Configuration.WirelessSirens.wid.Count() == 0))
-                ConfigProxy.Configuration.WirelessSirens.wid = new UInt32[16];
+                ConfigProxy.Configuration.WirelessSirens.wid = Enumerable.Repeat(UInt32.MaxValue, 16).ToArray();
 
             if (string.IsNullOrEmpty(WirelesSirenId))
                 WirelesSirenId = string.Empty;
@@ -79,16 +79,7 @@ namespace NorbeRex.Lun19.ViewModel
                 var wirelessSirenId = config.WirelessSirens.wid[Number - 1];
                 if (wirelessSirenId != UInt32.MaxValue)
                 {
-                  if (config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.RieltaRk)
-                  {
-                    var val = BitConverter.GetBytes(wirelessSirenId);
-                    var senId = new [] {val[3], val[2], val[1], (byte)0 };
-                    res = BitConverter.ToUInt32(senId, 0).ToString();
-                  }
-                  else
-                  {
-                    res = wirelessSirenId.ToString("X8");
-                  }
+                  res = wirelessSirenId.ToString("X8");
                 }
                 return res;
               }
@@ -121,6 +112,10 @@ namespace NorbeRex.Lun19.ViewModel
                 catch (System.FormatException)
                 {
                   return Languages.Language.InvalidCharactersAllowedNum;
+                }
+                catch (System.OverflowException)
+                {
+                  return Languages.Language.EnterNumberRange;
                 }
                 var index = Number - 1;
                 var config = ConfigProxy.Configuration;
@@ -176,6 +171,9 @@ namespace NorbeRex.Lun19.ViewModel
                 catch (System.FormatException)
                 {
                 }
+                catch (System.OverflowException)
+                {
+                }
                 return _tmpId;
             }
             set
@@ -202,6 +200,9 @@ namespace NorbeRex.Lun19.ViewModel
                     catch (System.FormatException)
                     {
                     }
+                    catch (System.OverflowException)
+                    {
+                    }
                 }
                 OnPropertyChanged("IsChangedNewWirelesSirenId");
             }
@@ -218,7 +219,14 @@ namespace NorbeRex.Lun19.ViewModel
                     var wirelessSirenId = ConfigProxyOrig.Configuration.WirelessSirens.wid[Number - 1];
                     if (wirelessSirenId != UInt32.MaxValue)
                     {
-                        res = wirelessSirenId.ToString("X8");
+                        if (ConfigProxyOrig.Configuration.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.RieltaRk)
+                        {
+                            var val = BitConverter.GetBytes(wirelessSirenId);
+                            var senId = new[] { val[3], val[2], val[1], (byte)0 };
+                            res = BitConverter.ToUInt32(senId, 0).ToString();
+                        }
+                        else
+                            res = wirelessSirenId.ToString("X8");
                     }
                     return res;
                 }
