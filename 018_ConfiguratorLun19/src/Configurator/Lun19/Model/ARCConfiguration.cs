@@ -16,10 +16,10 @@ namespace Configurator.Lun19.Model
         [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = 16)]
         public byte[] ritmPass;           //пароль ритм
 
-        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = 2)]
+        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U4, SizeConst = 2)]
         public uint[] GPRS_TestTout;     //время тестов канала GPRS
 
-        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = 2)]
+        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U4, SizeConst = 2)]
         public uint[] VoiceCSD_TestTout;    //время тестов канала Voice/CSD (Внимание! хранится в минутах)
 
         public uint LAN_Wifi_TestTout; //время тестов канала LAN/WIFI
