@@ -32,7 +32,7 @@ namespace Configurator.Lun19.Model
 
         public byte Protocol;     //UDP или TCP
 
-        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.U1, SizeConst = 2)]
+        [MarshalAs(UnmanagedType.ByValArray, ArraySubType = UnmanagedType.Struct, SizeConst = 2)]
         public SocketConfiguration[] SocketConfiguration;
 
     }
