@@ -318,7 +318,7 @@ namespace NorbeRex.Lun19.ViewModel
 
                 if (columnName == "Password" || columnName == "DuressPassword")
                 {
-                    if ((_tempPassword == _tempDuresPassword) && !string.IsNullOrEmpty(_tempPassword) && !string.IsNullOrEmpty(_tempDuresPassword))
+                    if (((_tempPassword ?? Password) == (_tempDuresPassword ?? DuressPassword)) && !string.IsNullOrEmpty(_tempPassword ?? Password) && !string.IsNullOrEmpty(_tempDuresPassword ?? DuressPassword))
                     {
                         ResultValidationErr = "11111";
                         return Language.PasswordIsUse;
