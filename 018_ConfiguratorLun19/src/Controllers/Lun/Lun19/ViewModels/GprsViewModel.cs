@@ -108,7 +108,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                return 2 == (ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.WorkSettings & 2);
+                return ConfigProxyOrig != null && 2 == (ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.WorkSettings & 2);
             }
         }
 
@@ -139,7 +139,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public bool OriginalSendTestWhenSessionStarted
         {
-            get { return ConfigProxyOrig.Configuration.ReturnGPRSTest[m_SimNumber] == 1; }
+            get { return ConfigProxyOrig != null && ConfigProxyOrig.Configuration.ReturnGPRSTest[m_SimNumber] == 1; }
         }
 
         public bool IsChangedSendTestWhenSessionStarted
@@ -267,7 +267,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public string OriginalAPN
         {
-            get { return ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.APN != null ? ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.APN : string.Empty : string.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.APN != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.APN : string.Empty : string.Empty; }
         }
 
         public bool IsChangedAPN
@@ -291,7 +291,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public string OriginalUserName
         {
-            get { return ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.UserName != null ? ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.UserName : string.Empty : string.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.UserName != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.UserName : string.Empty : string.Empty; }
 
         }
 
@@ -312,7 +312,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public string OriginalPassword
         {
-            get { return ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Password != null ? ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Password : string.Empty : string.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Password != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Password : string.Empty : string.Empty; }
         }
 
         public bool IsChangedPassword
