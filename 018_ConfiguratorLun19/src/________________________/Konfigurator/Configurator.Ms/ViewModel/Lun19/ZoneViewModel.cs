@@ -88,6 +88,7 @@ namespace NorbeRex.Lun19.ViewModel
                     case (byte)WirelesRecieverTypeEnum.Gart4:
                     case (byte)WirelesRecieverTypeEnum.R868M_Rielta:
                     case (byte)WirelesRecieverTypeEnum.R433M_Rielta:
+                        if (!_types.Contains(Language.ZoneRepeater)) _types.Add(Language.ZoneRepeater);
                         break;
                     default:
                         _types = _types.Where(x => x != Language.ZoneRepeater).ToList();
@@ -97,6 +98,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     _types = _types.Where(x => x != Language.RepeaterSH_L19).ToList();
                 }
+                else if (!_types.Contains(Language.RepeaterSH_L19)) _types.Add(Language.RepeaterSH_L19);
 
                 return Number <= 30 ? _types : _types.Where(x => x != Language.ZoneFire_5 && x != RemoteKeyOrRepeater && x != Language.Keychain_8 && x != Language.ZoneRepeater && x != Language.RepeaterSH_L19 && x != Language.RC_60_9).ToList();
             }
@@ -262,7 +264,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                if (ConfigProxy.Configuration.Radio.WirelessZonesRecieverType != (byte)WirelesRecieverTypeEnum.R433) return null;
+                if (ConfigProxy.Configuration.Radio.WirelessZonesRecieverType != (byte)WirelesRecieverTypeEnum.R433 && ConfigProxy.Configuration.Radio.WirelessZonesRecieverType != (byte)WirelesRecieverTypeEnum.Crow) return null;
                 #region ZoneInfo
                     if (columnName == "ZoneInfo")
                     {
@@ -302,6 +304,10 @@ namespace NorbeRex.Lun19.ViewModel
                         {
                             return Language.InvalidCharactersAllowedNum;
                         }
+                        catch (OverflowException)
+                        {
+                            return Language.EnterNumberRange;
+                        }
                     }
                 #endregion
                 return null;
@@ -340,6 +346,9 @@ namespace NorbeRex.Lun19.ViewModel
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
                 return _tmpId;
             }
             set
@@ -366,6 +375,9 @@ namespace NorbeRex.Lun19.ViewModel
                     catch (FormatException)
                     {
                     }
+                    catch (OverflowException)
+                    {
+                    }
                 }
                 OnPropertyChanged("IsChangedNewRadioId");
                 if (EventIdCrowChanged != null) EventIdCrowChanged(this, new GenericEventArgs<int>(Number - 1));
@@ -376,7 +388,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                Lun19Configuration cfg = ConfigProxyOrig.Configuration;
+                Lun19Configuration cfg = ConfigProxyOrig != null ? ConfigProxyOrig.Configuration : null;
 
                 if (ConfigProxyOrig != null && cfg.Zones != null && cfg.Zones.Count() != 0)
                 {
