@@ -156,7 +156,7 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 _confProxy.Configuration.Sims = new SimConfiguration[2];
             }
-            for (var num = 0; num < 1; ++num)
+            for (var num = 0; num < 2; ++num)
             {
                 if (_confProxy.Configuration.Sims[num].GprsConfiguration.SocketConfiguration is null)
                 {
