@@ -77,7 +77,7 @@ public class DevicesViewModel : INotifyPropertyChanged
       listener.SendCommand (requestBuf);
     }
     else
-      _timer.Stop ();
+      return; // the timer keeps running so polling resumes once the device is available again
   }
 
   static Stopwatch stopwatch = new();
