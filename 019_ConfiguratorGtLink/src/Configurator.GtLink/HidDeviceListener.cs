@@ -105,7 +105,7 @@ public class HidDeviceListener : IDisposable
     }
     catch
     {
-      Dispose ();
+      CloseStream ();
     }
   }
   public void Stop ()
