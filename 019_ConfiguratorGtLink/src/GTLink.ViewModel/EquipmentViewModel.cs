@@ -185,12 +185,12 @@ namespace NorbeRex.GtLink.ViewModel
 
 				GtLinkConfiguration config = ConfigProxy.Configuration;
 
-                if (_extendedId.Length == 17)
+                if (_extendedId.Length == 17 || _extendedId.Length == 16)
                 {
                     ushort ext = Convert.ToUInt16(_extendedId.Substring(0, 4), 16);
                     byte wType = Convert.ToByte(_extendedId.Substring(4, 2), 16);
                     byte ioType = Convert.ToByte(_extendedId.Substring(6, 2), 16);
-                    uint wId = Convert.ToUInt32(_extendedId.Substring(9, 8), 16);    //Индетификатор устройства
+                    uint wId = Convert.ToUInt32(_extendedId.Substring(_extendedId.Length - 8, 8), 16);    //Индетификатор устройства
 
                     config.Equipment[Number].EquipmentDescr.ext = ext;
                     config.Equipment[Number].EquipmentDescr.wireless_sensor_type = wType;
