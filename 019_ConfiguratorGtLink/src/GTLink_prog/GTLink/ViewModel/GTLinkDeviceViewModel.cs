@@ -263,7 +263,7 @@ namespace NorbeRex.GtLink.ViewModel
         private void ProcessingLoadFromConfiguration(IEnumerable<IConfigurationDto> configurations)
         {
             List<IConfigurationDto> confList = configurations.ToList();
-            if (_cnctDevice.ID == DeviceType.GTLink && _cnctDevice.Status.Value)
+            if (_cnctDevice != null && _cnctDevice.ID == DeviceType.GTLink && _cnctDevice.Status.HasValue && _cnctDevice.Status.Value)
             {
                 string verstr = _cnctDevice.Version;
                 if (verstr != null)
