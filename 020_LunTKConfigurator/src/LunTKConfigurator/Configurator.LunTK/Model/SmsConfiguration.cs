@@ -13,7 +13,7 @@ namespace NorbeRex.LunTK.Model
         /// <summary>
         /// Номера телефонов для sms-сообщений
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public DialNumber[] Phone_numbers;
         /// <summary>
         /// Разрешение двусторонних коммуникаций для номеров телефонов из массива Phone_numbers
