@@ -295,7 +295,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         ConfigProxy.AdditionalConfiguration.GroupPass.strUser[Number - 1].user_phone_numb = ulong.MaxValue;
                 }
 
-                if (mobilePhone == ulong.MaxValue) return string.Empty;
+                if (mobilePhone == ulong.MaxValue || mobilePhone == 0) return string.Empty;
 
                 var phone = Number > 256
                     ? ConfigProxy.UserPassTowConfig.strUser[Number - 257].user_phone_numb.ToString(CultureInfo.InvariantCulture)
