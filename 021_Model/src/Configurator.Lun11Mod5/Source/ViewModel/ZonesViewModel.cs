@@ -126,7 +126,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 int extNum = Lun11m5ConfigurationProxy.GetExtenderNumberByZone(z) + 1;
                 int eTan = (z - 6) / 3 + 1;
-                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) < 0)
+                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) == 0)
                 {
                     for (int i = 0; i < Enumerable.Count(ConfigProxy.Configuration.Groups); i++)
                     {
@@ -141,7 +141,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         .ToArray();
                     ZoneViewModel._UpdateExtendersMask(extNum, groups, ref ConfigProxy.Configuration);
                 }
-                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) < 0
+                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) == 0
                     && (ConfigProxy.Configuration.EnableTAN & (1 << eTan)) > 0
                     && (ConfigProxy.Configuration.EnableLind & (1 << (eTan - 8))) > 0
                     && eTan > 8 && eTan < 32)
