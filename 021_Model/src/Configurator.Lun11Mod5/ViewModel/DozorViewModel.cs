@@ -30,7 +30,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
         protected virtual void ChangeImagePath()
         {
-            ImagePath = Enabled ? "ok-green.png" : "ko-red.png";
+            ImagePath = ConfigProxy != null && Enabled ? "ok-green.png" : "ko-red.png";
             OnPropertyChanged("Enabled");
         }
 
