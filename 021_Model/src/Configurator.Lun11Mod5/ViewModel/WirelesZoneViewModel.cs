@@ -227,7 +227,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones != null && (ConfigProxy.Configuration.WirelessZones.Count() != 0))
                 {
                     var id = ConfigProxy.Configuration.WirelessZones[Number - 145].SensorId;
-                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && id != uint.MaxValue)
                         id &= 0x00FFFFFF;
                     var txt = id == uint.MaxValue ? string.Empty : id.ToString("X8");
                     return txt;
@@ -329,6 +329,10 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                             {
                                 return Language.InvalidCharactersAllowedNum;
                             }
+                            catch (OverflowException)
+                            {
+                                return Language.EnterNumberRange;
+                            }
                             uint deviceId = config.WirelessZones[wirelessNumber].SensorId & 0xFFFFFF00;
                             for (int i = 0; i < 48; i++)
                             {
@@ -418,7 +422,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         return txt;
                     }
                 }
-                catch (FormatException)
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
                 }
                 return _tmpId;
@@ -492,7 +496,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                   
 
                     }
-                    catch (FormatException)
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                     {
                     }
 
@@ -746,8 +750,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 15;
 
                 if (ConfigProxy != null)
                 {
@@ -796,8 +800,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 15;
                 if (ConfigProxyOrig != null)
                     return (byte) (ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group + 1);
                 return 0;
@@ -1100,7 +1104,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         public override void Update()
         {
             Types = new List<string>(ZoneTypes.Values);
-            UpdateZoneMask(Group);
+            UpdateZoneMask(ZoneTypes.KeyByValue(Type) != ZoneType.Unused ? Group : -1);
             UpdateBinding(this);
         }
 
