@@ -97,7 +97,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         {
                             byte[] a = BitConverter.GetBytes(n);
                             byte[] b = { a[3], a[2], a[1], 0 };
-                            id = BitConverter.ToUInt32(b, 0).ToString();
+                            id = n.ToString("X8");
                         }
                         else
                         {
@@ -946,7 +946,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             get
             {
                 byte i = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 12)
+                if (i == 11 || i == 14 || i == 15 || i == 12)
                 {
                     var n = this.Number - 1;
                     byte k = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
@@ -982,8 +982,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         uint id;
                         try
                         {
-                            id = uint.Parse(WirelessOutputId);
-                            if (id < 1 || id > 16777214)
+                            id = uint.Parse(WirelessOutputId, NumberStyles.AllowHexSpecifier);
+                            if ((id >> 8) < 1 || (id >> 8) > 16777214)
                                 return Languages.Language.EnterNumberRange;
                         }
                         catch (FormatException)
@@ -993,15 +993,15 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
                         // Проверка на существование DevId       
                         var x = ConfigProxy;
-                        int index = Number;
-                        uint wirelessSirenMask = x.Configuration.WirelessSirens.wid[index] & 0xffffff00;
-                        for (int i = 0; i < 16; i++)
+                        int index = Number - 1;
+                        uint wirelessSirenMask = x.Configuration.WrlsOuts[index].wid & 0xffffff00;
+                        for (int i = 0; i < x.Configuration.WrlsOuts.Length; i++)
                         {
                             if (i == index)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0x000000ff) == 0xff)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0x000000ff) == 0xff)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0xffffff00) == wirelessSirenMask)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0xffffff00) == wirelessSirenMask)
                             {
                                 return Languages.Language.DevIdExists;
                             }
