@@ -199,7 +199,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 ((LastType != ZoneType.Unused) && (zoneType != ZoneType.Unused)))
             {}
             else
-            if (zoneType == ZoneType.Alarm24)
+            if (zoneType == ZoneType.Unused)
             {
                 Silent = true;
                 OnPropertyChanged("Silent");
