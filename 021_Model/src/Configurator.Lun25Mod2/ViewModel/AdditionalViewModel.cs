@@ -187,7 +187,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
       set
       {
-        this.ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value), 0);
+        var passwordBytes = new byte[4];
+        var sourceBytes = Encoding.ASCII.GetBytes(value);
+        System.Array.Copy(sourceBytes, passwordBytes, System.Math.Min(sourceBytes.Length, 4));
+        this.ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(passwordBytes, 0);
         this.OnPropertyChanged("IsChangedMasterPassword");
       }
     }
