@@ -461,12 +461,15 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         private string GetStringFromHexValue(int value)
         {
-            return Encoding.ASCII.GetString(BitConverter.GetBytes(value));
+            return Encoding.ASCII.GetString(BitConverter.GetBytes(value)).TrimEnd('\0');
         }
 
         private int SetStringFromHexValue(string value)
         {
-            return BitConverter.ToInt32(Encoding.ASCII.GetBytes(value), 0); 
+            byte[] bytes = new byte[4];
+            byte[] source = Encoding.ASCII.GetBytes(value);
+            Array.Copy(source, bytes, Math.Min(source.Length, bytes.Length));
+            return BitConverter.ToInt32(bytes, 0); 
         }
 		
 		private void ReinitalizeGroup()
