@@ -994,7 +994,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         uint id;
                         try
                         {
-                            id = uint.Parse(WirelessOutputId);
+                            id = uint.Parse(WirelessOutputId, NumberStyles.AllowHexSpecifier) >> 8;
                             if (id < 1 || id > 16777214)
                                 return Languages.Language.EnterNumberRange;
                         }
@@ -1005,15 +1005,15 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                         // Проверка на существование DevId       
                         var x = ConfigProxy;
-                        int index = Number;
-                        uint wirelessSirenMask = x.Configuration.WirelessSirens.wid[index] & 0xffffff00;
+                        int index = Number - 1;
+                        uint wirelessSirenMask = x.Configuration.WrlsOuts[index].wid & 0xffffff00;
                         for (int i = 0; i < 16; i++)
                         {
                             if (i == index)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0x000000ff) == 0xff)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0x000000ff) == 0xff)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0xffffff00) == wirelessSirenMask)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0xffffff00) == wirelessSirenMask)
                             {
                                 return Languages.Language.DevIdExists;
                             }
