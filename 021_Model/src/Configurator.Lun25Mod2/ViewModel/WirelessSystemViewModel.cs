@@ -192,7 +192,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 try
                 {
                     var conf = ConfigProxy.Configuration;
-                    conf.Rielta_network = 1;
+                    if (conf.Rielta_network == 0) conf.Rielta_network = 1;
                     var oldReceiverType = ReciverType;
 
                     var newReceiverType = _wrlsRecieverType.KeyByValue(value);
@@ -380,7 +380,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         }
         public bool IsChangedFrequencyLetter
         {
-            get { return !FrequencyLetter.Equals(OriginalFrequencyLetter); }
+            get { return !string.Equals(FrequencyLetter, OriginalFrequencyLetter); }
         }
 
         private uint FromSecondsToMinutes(uint value)
