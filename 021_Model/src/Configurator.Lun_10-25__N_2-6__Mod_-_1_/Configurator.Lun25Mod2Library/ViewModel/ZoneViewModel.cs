@@ -80,7 +80,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 {LineType.NormalClose_2_EOL, Language.LineNormalClose2EOL},
                 {LineType.EOL_3, Language.Line3EOL},
                 {LineType.Doubled_NO, Language.LineNormalOpenDouble},
-                {LineType.Doubled_NC, Language.LineNormalCloseDouble}
+                {LineType.Doubled_NC, Language.LineNormalCloseDouble},
+                {LineType.NormalClose, Language.LineNormalClose}
             };
 
             _ifExtender = IfExtender;
