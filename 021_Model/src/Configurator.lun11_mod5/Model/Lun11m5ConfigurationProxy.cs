@@ -170,7 +170,7 @@ namespace NorbeRex.Lun11Mod5.Model
                 for (int i = 0; i < 2; i++)
                     Configuration.GsmSockets[i].PcnDomainName = new DomainNameConfig[2];
                 Configuration.LanSockets = new SocketsIpConfiguration {PcnDomainName = new DomainNameConfig[2]};
-                Configuration.CrowVideoConfig = new CrowVideoConfiguration[16];
+                Configuration.CrowVideoConfig = Configuration.CrowVideoConfig ?? new CrowVideoConfiguration[16];
                 for (int i = 0; i < 16; i++)
                     Configuration.CrowVideoConfig[i].cameraEventSettings.zone_num = new byte[4];
 
@@ -697,7 +697,7 @@ namespace NorbeRex.Lun11Mod5.Model
             }
             newOne.Configuration.TestTimeoutWrlsConnect = Configuration.TestTimeoutWrlsConnect;
             newOne.Configuration.WirelessZonesRecieverType = Configuration.WirelessZonesRecieverType;
-            newOne.Configuration.EnableWirelesZones = Configuration.EnableWirelesZones;
+            newOne.Configuration.EnableWirelesZones = Configuration.EnableWirelesZones == null ? null : (UInt16[])Configuration.EnableWirelesZones.Clone();
             newOne.Configuration.SendInterferenceCode = Configuration.SendInterferenceCode;
             newOne.Configuration.Rielta_key = Configuration.Rielta_key;
             newOne.Configuration.Rielta_network = Configuration.Rielta_network;
