@@ -164,7 +164,7 @@ namespace NorbeRex.Lun11Mod3.Model
                 for (int i = 0; i < 2; i++)
                     Configuration.GsmSockets[i] = NewSockets();
                 Configuration.LanSockets = NewSockets();
-                Configuration.CrowVideoConfiguration = new Lun11MCrowVideoModel[16];
+                Configuration.CrowVideoConfiguration = Configuration.CrowVideoConfiguration ?? new Lun11MCrowVideoModel[16];
                 for (int i = 0; i < 16; i++)
                     Configuration.CrowVideoConfiguration[i].cameraEventSettings.zone_num = new byte[4];
 
