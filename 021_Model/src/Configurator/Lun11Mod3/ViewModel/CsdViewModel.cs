@@ -216,7 +216,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 {
                     ConfigProxy.Configuration.Sims[m_SimNumber].CSD.WorkSettings |= 0x01;
                     ConfigProxy.Configuration.Sims[m_SimNumber].CSD.WorkSettings |= 0x04;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].Voice.WorkSettings &= 0x01;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Voice.WorkSettings &= 0xFE;
                 }
                 else
                     ConfigProxy.Configuration.Sims[m_SimNumber].CSD.WorkSettings &= 0xFE;
