@@ -108,7 +108,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                     var state3 = cfg.DozorConf[2].CameraSettings;
                     var state4 = cfg.DozorConf[3].CameraSettings;
 
-                    if (state1 == 0 && state2 == 0 && state3 == 0 && state4 == 0)
+                    if ((state1 & 0x01) == 0 && (state2 & 0x01) == 0 && (state3 & 0x01) == 0 && (state4 & 0x01) == 0)
                     {
                         cfg.DozorEnable = 0;
                     }
