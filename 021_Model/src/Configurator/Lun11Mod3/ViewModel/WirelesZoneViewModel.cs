@@ -114,11 +114,13 @@ namespace NorbeRex.Lun11Mod3.ViewModel
             {
                 string answer = Language.Repeater1.Trim(new [] { '1', '4', '-', ' ' }) + "-FW";
                 ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob + "/" + answer;
+                ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard;
                 Rkf_R = Language.RadioKeyFob + "/" + answer;
                 
             }
             else if (conf != null && conf.WirelessZonesRecieverType == 15)
             {
+                ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob;
                 ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard + "/" + Language.ReaderLunAir;
             }
             else
@@ -212,7 +214,9 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             if (ConfigProxy != null)
             {
-                uint num = string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, NumberStyles.AllowHexSpecifier);
+                uint num = uint.MaxValue;
+                if (!string.IsNullOrEmpty(value) && !uint.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out num))
+                    return;
                 ConfigProxy.Configuration.WirelessZones[zoneNumber].SensorId = num;
             }
         }
@@ -227,7 +231,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones != null && (ConfigProxy.Configuration.WirelessZones.Count() != 0))
                 {
                     var id = ConfigProxy.Configuration.WirelessZones[Number - 145].SensorId;
-                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && id != uint.MaxValue)
                         id &= 0x00FFFFFF;
                     var txt = id == uint.MaxValue ? string.Empty : id.ToString("X8");
                     return txt;
@@ -329,6 +333,10 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                             {
                                 return Language.InvalidCharactersAllowedNum;
                             }
+                            catch (OverflowException)
+                            {
+                                return Language.EnterNumberRange;
+                            }
                             uint deviceId = config.WirelessZones[wirelessNumber].SensorId & 0xFFFFFF00;
                             for (int i = 0; i < 48; i++)
                             {
@@ -421,6 +429,9 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
                 return _tmpId;
             }
 
@@ -493,6 +504,9 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
                     }
                     catch (FormatException)
+                    {
+                    }
+                    catch (OverflowException)
                     {
                     }
 
@@ -746,8 +760,8 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             get
             {
-                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 15;
 
                 if (ConfigProxy != null)
                 {
@@ -796,8 +810,8 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             get
             {
-                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 15;
                 if (ConfigProxyOrig != null)
                     return (byte) (ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group + 1);
                 return 0;
@@ -1619,7 +1633,8 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
             {
-                string wirelessZoneId = GetZoneId(Number - 145);
+                var origId = ConfigProxyOrig.Configuration.WirelessZones[Number - 145].SensorId;
+                string wirelessZoneId = origId == uint.MaxValue ? string.Empty : origId.ToString("X8");
                 if (wirelessZoneId.Length > 2 && !wirelessZoneId.StartsWith("FF"))
                     return (Int32.Parse(wirelessZoneId.Substring(0, 2), NumberStyles.AllowHexSpecifier) + 145).ToString();
             }
