@@ -75,7 +75,9 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 if (ConfigProxy != null)
                 {
                     ref var x = ref ConfigProxy.Configuration.WrlsOuts[Number - 1];
-                    x.wid = string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, NumberStyles.AllowHexSpecifier);
+                    uint num = uint.MaxValue;
+                    if (string.IsNullOrEmpty(value) || uint.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out num))
+                        x.wid = num;
                 }
                 OnPropertyChanged("IsChangedWirelessOutputId");
             }
@@ -97,7 +99,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                         {
                             byte[] a = BitConverter.GetBytes(n);
                             byte[] b = { a[3], a[2], a[1], 0 };
-                            id = BitConverter.ToUInt32(b, 0).ToString();
+                            id = n.ToString("X8");
                         }
                         else
                         {
@@ -982,8 +984,8 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                         uint id;
                         try
                         {
-                            id = uint.Parse(WirelessOutputId);
-                            if (id < 1 || id > 16777214)
+                            id = uint.Parse(WirelessOutputId, NumberStyles.AllowHexSpecifier);
+                            if ((id >> 8) < 1 || (id >> 8) > 16777214)
                                 return Languages.Language.EnterNumberRange;
                         }
                         catch (FormatException)
@@ -993,15 +995,15 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
                         // Проверка на существование DevId       
                         var x = ConfigProxy;
-                        int index = Number;
-                        uint wirelessSirenMask = x.Configuration.WirelessSirens.wid[index] & 0xffffff00;
-                        for (int i = 0; i < 16; i++)
+                        int index = Number - 1;
+                        uint wirelessSirenMask = x.Configuration.WrlsOuts[index].wid & 0xffffff00;
+                        for (int i = 0; i < x.Configuration.WrlsOuts.Length; i++)
                         {
                             if (i == index)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0x000000ff) == 0xff)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0x000000ff) == 0xff)
                                 continue;
-                            if ((x.Configuration.WirelessSirens.wid[i] & 0xffffff00) == wirelessSirenMask)
+                            if ((x.Configuration.WrlsOuts[i].wid & 0xffffff00) == wirelessSirenMask)
                             {
                                 return Languages.Language.DevIdExists;
                             }
