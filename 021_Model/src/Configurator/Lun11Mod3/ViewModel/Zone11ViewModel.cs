@@ -530,7 +530,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
             get
             {
                 string type = string.Empty;
-                if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.Zones.Length <= Number || !ZoneTypes.TryGetValue((ZoneType)(ConfigProxyOrig.Configuration.Zones[Number - 1].ZoneType & 0x0F), out type))) ZoneTypes.TryGetValue(ZoneType.Unused, out type);
+                if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.Zones.Length < Number || !ZoneTypes.TryGetValue((ZoneType)(ConfigProxyOrig.Configuration.Zones[Number - 1].ZoneType & 0x0F), out type))) ZoneTypes.TryGetValue(ZoneType.Unused, out type);
 
                 if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.Zones[Number - 1].ZoneType & 0x40) != 0)
                 {
@@ -548,7 +548,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
             get
             {
                 string type = string.Empty;
-                if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.Zones.Length <= Number || !LineTypes.TryGetValue((LineType)ConfigProxyOrig.Configuration.Zones[Number - 1].Line.Type, out type))) LineTypes.TryGetValue(LineType.EOL_2_NO, out type);
+                if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.Zones.Length < Number || !LineTypes.TryGetValue((LineType)ConfigProxyOrig.Configuration.Zones[Number - 1].Line.Type, out type))) LineTypes.TryGetValue(LineType.EOL_2_NO, out type);
                 return type;
             }
         }
