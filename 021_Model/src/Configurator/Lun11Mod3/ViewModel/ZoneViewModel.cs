@@ -86,6 +86,11 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 				{
 					var timeToPush = DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
 					int seconds = timeToPush.Hour * 3600 + timeToPush.Minute * 60 + timeToPush.Second;
+					if (seconds >= ushort.MaxValue)
+					{
+						OnPropertyChanged("TimeToPush");
+						return;
+					}
 					ConfigProxy.Configuration.GrifZoneSettings[Number - 1].TimeToPush = (ushort)seconds;
 
 					OnPropertyChanged("IsChangedTimeToPush");
@@ -241,9 +246,9 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 			{
 				if (ConfigProxy != null)
 				{
-					if (ConfigProxy.Configuration.Zones[Number - 1].Group > 16)
+					if (ConfigProxy.Configuration.Zones[Number - 1].Group > 15)
 					{
-						ConfigProxy.Configuration.Zones[Number - 1].Group = 16;
+						ConfigProxy.Configuration.Zones[Number - 1].Group = 15;
 					}
 				}
 
@@ -658,8 +663,8 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 		{
 			get
 			{
-				if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 16)
-					ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 16;
+				if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 15)
+					ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 15;
 				return (byte)(ConfigProxyOrig.Configuration.Zones[Number - 1].Group + 1);
 			}
 		}
