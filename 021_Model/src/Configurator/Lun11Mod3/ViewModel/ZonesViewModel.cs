@@ -21,6 +21,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         public ZonesViewModel(BaseLun11M3ConfigurationProxy model):base(model)
         {
             ExtendersNumbers = new List<string>(from x in Enumerable.Range(0, 13) select x.ToString());
+            GetExtendersCountFromModel();
             OriginalExtendersCount = _extendersCount;
             _model.CloneZone();
             Update();
@@ -36,6 +37,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
         private void GetExtendersCountFromModel()
         {
+            _extendersCount = 0;
             while ((ConfigProxy.Configuration.EnableExtender & (1 << _extendersCount)) > 0)
             {
                 _extendersCount++;
@@ -126,7 +128,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
             {
                 int extNum = Lun11M3ConfigurationProxy.GetExtenderNumberByZone(z) + 1;
                 int eTan = (z - 6) / 3 + 1;
-                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) < 0)
+                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) == 0)
                 {
                     for (int i = 0; i < Enumerable.Count(ConfigProxy.Configuration.Groups); i++)
                     {
@@ -141,7 +143,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                         .ToArray();
                     ZoneViewModel._UpdateExtendersMask(extNum, groups, ref ConfigProxy.Configuration);
                 }
-                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) < 0
+                if ((ConfigProxy.Configuration.EnableExtender & (1 << (extNum - 1))) == 0
                     && (ConfigProxy.Configuration.EnableTAN & (1 << eTan)) > 0
                     && (ConfigProxy.Configuration.EnableLind & (1 << (eTan - 8))) > 0
                     && eTan > 8 && eTan < 32)
