@@ -814,7 +814,7 @@ namespace NorbeRex.Lun25Mod2.Model
             config.Configuration.ArmReadyBypassZoneMask = this.Configuration.ArmReadyBypassZoneMask;
             config.Configuration.TestTimeoutWrlsConnect = this.Configuration.TestTimeoutWrlsConnect;
             config.Configuration.WirelessZonesRecieverType = this.Configuration.WirelessZonesRecieverType;
-            config.Configuration.EnableWirelesZones = this.Configuration.EnableWirelesZones;
+            config.Configuration.EnableWirelesZones = this.Configuration.EnableWirelesZones == null ? null : (ushort[])this.Configuration.EnableWirelesZones.Clone();
             config.Configuration.SendInterferenceCode = this.Configuration.SendInterferenceCode;
             config.Configuration.Rielta_user_conf_on = this.Configuration.Rielta_user_conf_on;
             config.Configuration.Rielta_network = this.Configuration.Rielta_network;
