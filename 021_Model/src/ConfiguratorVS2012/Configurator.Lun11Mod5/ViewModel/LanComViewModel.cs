@@ -677,7 +677,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     {
                         if (ConfigProxy.Configuration.ChannelPrior[i] != 0x02) continue;
                         ConfigProxy.Configuration.ChannelPrior[i] = 0x04;
-                        return;
+                        break;
                     }
                 }
                 ChangeImagePath();
