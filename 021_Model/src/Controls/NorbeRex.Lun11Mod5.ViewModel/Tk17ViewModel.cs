@@ -141,7 +141,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     if (ConfigProxy.Configuration.ChannelPrior[i] == 3)
                     {
                         ConfigProxy.Configuration.ChannelPrior[i] = 4;
-                        return;
+                        break;
                     }
                 }
 
