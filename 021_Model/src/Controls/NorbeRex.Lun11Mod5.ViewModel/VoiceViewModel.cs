@@ -42,7 +42,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             SelectedOperatorName = OperatorName.FirstOrDefault();
             
             DTMFTypes = new List<string>(DTMFAndMessagesTypes.Values);
-            DTMFType = Language.DTMFBase;
+            DTMFType = DTMFType ?? Language.DTMFBase;
             ChangeImagePath();
             _model.CloneVoice();
         }
