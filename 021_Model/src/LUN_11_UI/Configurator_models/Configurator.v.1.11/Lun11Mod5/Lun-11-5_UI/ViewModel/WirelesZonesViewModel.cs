@@ -880,7 +880,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         configuration.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.AlarmButton;
                     else
                     {
-                        if (WirelesZones[_index].Type == Language.ZoneFire)
+                        if (new WirelesZoneViewModel(ConfigProxy, _index).Type == Language.ZoneFire)
                         {
 
                             configuration.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsSmoke;
@@ -2847,7 +2847,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 if (bLunAir && bWrlZoneCount > 0)
                 {
                     WrlsSensorTypeLunAirList = new List<string>(_wrlsSensorTypeLunAir.Values);
-                    var zoneType = WirelesZones[_index].Type;
+                    var zoneType = new WirelesZoneViewModel(ConfigProxy, _index).Type;
                     if (zoneType == Language.ZoneDelayed ||
                         zoneType == Language.ZonePassage ||
                         zoneType == Language.ThroughPassageOrAlarm ||
@@ -4053,9 +4053,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             WirelesZones.Clear();
 
             // Reset group for disable wirel sensor
-            for (int zoneNum = 128; zoneNum < 128 + 48; zoneNum++)
+            for (int zoneNum = 144; zoneNum < 144 + 48; zoneNum++)
                 for (int groupNum = 0; groupNum < 16; groupNum++)
-                    ConfigProxy.Configuration.Groups[groupNum].ZonesMask[zoneNum.zoneOffset32()] &= 1u << zoneNum.zoneIndex32();
+                    ConfigProxy.Configuration.Groups[groupNum].ZonesMask[zoneNum.zoneOffset32()] &= ~(1u << zoneNum.zoneIndex32());
 
 
             byte numSelectGroup = _selectGroups.KeyByValue(_numberSelectGroup);
