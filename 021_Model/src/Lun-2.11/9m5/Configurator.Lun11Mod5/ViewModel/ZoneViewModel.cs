@@ -241,9 +241,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 			{
 				if (ConfigProxy != null)
 				{
-					if (ConfigProxy.Configuration.Zones[Number - 1].Group > 16)
+					if (ConfigProxy.Configuration.Zones[Number - 1].Group > 15)
 					{
-						ConfigProxy.Configuration.Zones[Number - 1].Group = 16;
+						ConfigProxy.Configuration.Zones[Number - 1].Group = 15;
 					}
 				}
 
@@ -658,8 +658,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 		{
 			get
 			{
-				if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 16)
-					ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 16;
+				if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 15)
+					ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 15;
 				return (byte)(ConfigProxyOrig.Configuration.Zones[Number - 1].Group + 1);
 			}
 		}
