@@ -166,6 +166,10 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     {
                         return Language.InvalidCharactersAllowedNum;
                     }
+                    catch (OverflowException)
+                    {
+                        return Language.EnterNumberRange;
+                    }
 
                     // проверка наличия заводского номера среди остальных датчиков
                     //since full RF address is being used
@@ -238,6 +242,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
                 
                 return _tmpId;
             }
@@ -268,6 +275,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     catch (FormatException)
                     {
                     }
+                    catch (OverflowException)
+                    {
+                    }
                 }
 
                 OnPropertyChanged("IsChangedNewWirelesSirenId");
@@ -287,7 +297,14 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     var wid = ConfigProxyOrig.Configuration.WirelessSirens.wid[Number - 1];
                     if (!wid.Equals(uint.MaxValue))
                     {
-                        result = wid.ToString("X8");
+                        if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 7)
+                        {
+                            byte[] tmp = BitConverter.GetBytes(wid);
+                            byte[] bytes = {tmp[3], tmp[2], tmp[1], 0};
+                            result = BitConverter.ToUInt32(bytes, 0).ToString();
+                        }
+                        else
+                            result = wid.ToString("X8");
                     }
                     return result;
                 }
