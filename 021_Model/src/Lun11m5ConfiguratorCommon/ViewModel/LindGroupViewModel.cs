@@ -357,7 +357,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 			{
 				int zoneExtNumber = Lun11m5ConfigurationProxy.GetExtenderNumberByZone(zoneNumber) + 1;
 				
-				if ((ConfigProxy.Configuration.EnableExtender & (1 << (zoneExtNumber - 1))) < 0)
+				if ((ConfigProxy.Configuration.EnableExtender & (1 << (zoneExtNumber - 1))) == 0)
 				{
 					foreach (var group in ConfigProxy.Configuration.Groups)
 					{
