@@ -235,6 +235,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         {
                             return Language.InvalidCharactersAllowedNum;
                         }
+                        catch (OverflowException)
+                        {
+                            return Language.EnterNumberRange;
+                        }
 
                         uint difZoneId = config.WirelessZones[n].SensorId & 0xffffff00;
                         for (int i = 0; i < 30; i++)
@@ -324,6 +328,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 catch (FormatException)
                 {
                 }
+                catch (OverflowException)
+                {
+                }
                 return _tmpId;
             }
             set
@@ -352,6 +359,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         }
                     }
                     catch (FormatException)
+                    {
+                    }
+                    catch (OverflowException)
                     {
                     }
                 }
@@ -445,9 +455,11 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                return ConfigProxy != null &&
-                       !ConfigProxy.Configuration.ArmReadyBypassZoneMask.Equals(
-                           ConfigProxyOrig.Configuration.ArmReadyBypassZoneMask);
+                if (ConfigProxy == null)
+                    return false;
+                if (Number > 32)
+                    return ((ConfigProxy.Configuration.ArmReadyBypassZoneMaskEx ^ ConfigProxyOrig.Configuration.ArmReadyBypassZoneMaskEx) & (1U << (Number - 33))) != 0;
+                return ((ConfigProxy.Configuration.ArmReadyBypassZoneMask ^ ConfigProxyOrig.Configuration.ArmReadyBypassZoneMask) & (1U << (Number - 1).zoneIndex32())) != 0;
             }
         }
 
@@ -1576,7 +1588,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex)
             {
-                var zoneId = GetZoneId(Number - 23);
+                uint tmp = ConfigProxyOrig.Configuration.WirelessZones[Number - 23].SensorId;
+                var zoneId = tmp == 0xffffffff ? string.Empty : tmp.ToString("X8");
                 if (zoneId.Length > 2 && !zoneId.StartsWith("FF"))
                     return (int.Parse(zoneId.Substring(0, 2), NumberStyles.AllowHexSpecifier) + 23).ToString();
             }
