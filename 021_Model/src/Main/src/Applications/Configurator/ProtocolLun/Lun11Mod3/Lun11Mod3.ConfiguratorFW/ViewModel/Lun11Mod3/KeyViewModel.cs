@@ -218,7 +218,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 			set
 			{
 				_tempPassword = value;
-				if(value.Length == 4 || value.Length == 0)
+				if((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
 				{
 					SetUserCode(Number - 1, value);
 					_varG.CodeFlag = 1;
@@ -251,7 +251,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 			set
 			{
 				_tempDuresPassword = value;
-				if(value.Length == 4 || value.Length == 0)
+				if((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
 				{
 					SetUserCode(Number + 15, value);
 					_varG.CodeFlag = 2;
