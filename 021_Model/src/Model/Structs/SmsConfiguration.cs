@@ -8,7 +8,7 @@ namespace NorbeRex.Lun11Mod5.Model
     public struct SmsConfiguration
     {
         //BYTE Phone_numbers[5][16];//
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public DialNumber[] Phone_numbers;
 
         //BYTE PhoneEnableBits;// (rs485_datatype="generic_bitfield" rs485_strkeys="Enable_disable_calling_on_1_number=Enable_disable_calling_on_2_number=Enable_disable_calling_on_3_number=Enable_disable_calling_on_4_number=Enable_disable_calling_on_5_number=Enable_disable_calling_on_6_number=Enable_disable_calling_on_7_number=Enable_disable_calling_on_8_number" rs485_btstart="0" rs485_btlen="8")
