@@ -46,8 +46,8 @@ namespace NorbeRex.Lun11Mod9.ViewModel
             if (ConfigProxy.Configuration.DozorConfig == null)
                 ConfigProxy.Configuration.DozorConfig = new DozorConfiguration[4];
 
-            if (ConfigProxy.Configuration.DozorConfig[_number].cameraEventSettings.zone_num == null)
-                ConfigProxy.Configuration.DozorConfig[_number].cameraEventSettings.zone_num = new byte[4];
+            if (ConfigProxy.Configuration.DozorConfig[number].cameraEventSettings.zone_num == null)
+                ConfigProxy.Configuration.DozorConfig[number].cameraEventSettings.zone_num = new byte[4];
 
             ZonesNumbers = new List<string>(Enumerable.Range(1, 192).Select(x => x.ToString()));
             ZonesNumbers.Insert(0, Language.NotUse);
@@ -109,7 +109,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
                     var state3 = cfg.DozorConfig[2].CameraSettings;
                     var state4 = cfg.DozorConfig[3].CameraSettings;
 
-                    if (state1 == 0 && state2 == 0 && state3 == 0 && state4 == 0)
+                    if ((state1 & 0x01) == 0 && (state2 & 0x01) == 0 && (state3 & 0x01) == 0 && (state4 & 0x01) == 0)
                     {
                         cfg.DozorEnable = 0;
                     }
