@@ -476,7 +476,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                 if (columnName == "UserCode" || columnName == "ForceUserCode")
                 {
-                    if (_tempPassword == _tempDuresPassword && !String.IsNullOrEmpty(_tempPassword) && !String.IsNullOrEmpty(_tempDuresPassword))
+                    uint storedPass = cnfg.GroupPass.strUser[Number - 1].pass;
+                    if ((_tempPassword == _tempDuresPassword && !String.IsNullOrEmpty(_tempPassword) && !String.IsNullOrEmpty(_tempDuresPassword))
+                        || (storedPass == cnfg.GroupPass.strUser[Number - 1].duress_pass && storedPass != uint.MaxValue && storedPass != 0))
                     {
                         ResultValidationErr = "11111";
                         return Language.PasswordIsUse;
