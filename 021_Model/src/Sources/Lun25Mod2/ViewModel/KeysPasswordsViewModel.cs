@@ -255,7 +255,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 ushort validMask = ConfigProxy.AdditionalConfiguration.GroupPass.strUser[k].group_mask;
                 if ((_varG.UserCopy.Num & 0x00010000) == 0x00010000)
                 {
-                    for (int i = 0; i < 255; i++)
+                    for (int i = 0; i < 256; i++)
                     {
                         if (i == k) continue;
                         ConfigProxy.AdditionalConfiguration.GroupPass.strUser[i].group_mask = validMask;
@@ -263,7 +263,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 }
                 else
                 {
-                    for (int i = 0; i < 255; i++)
+                    for (int i = 0; i < 256; i++)
                     {
                         int valOffset = i.zoneOffset32();
                         int valIndex = i.zoneIndex32();
