@@ -2,6 +2,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
     using System.Threading.Tasks;
     using System.Windows.Input;
     using global::Configurator.CommonViewModel;
@@ -61,12 +62,12 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
 
         private void OnKeyChangedEvent(object sender, GenericEventArgs<int> e)
         {
-            int index = e.Value;
+            int index = _lstKeysPass.IndexOf(sender as KeyPasswordViewModel);
             if( index < 0 ) index = 0;
             if (_varG.TmpCodeOld > 0 && _lstKeysPass.Count > 0)
             {
-                KeyPasswordViewModel data = _lstKeysPass[_varG.TmpCodeOld - 1];
-                if (data.UserCode.Length == 4 || data.ForceUserCode.Length == 4)
+                KeyPasswordViewModel data = _lstKeysPass.FirstOrDefault(k => k.Number == _varG.TmpCodeOld);
+                if (data != null && (data.UserCode.Length == 4 || data.ForceUserCode.Length == 4))
                 {
                     if (data.ResultValidationErr == "22222") data.UserCode = string.Empty;
                     if (data.ResultValidationErr == "33333") data.ForceUserCode = string.Empty;
@@ -85,6 +86,13 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
             if( _lstKeysPass.Count > 0) _selectedListRight = _lstKeysPass[index];
             OnPropertyChanged("ListSelectedIndex");
             OnPropertyChanged("SelectedListRight");
+        }
+
+        private KeyPasswordViewModel CreateKeyPassword(int i)
+        {
+            KeyPasswordViewModel kpvm = new KeyPasswordViewModel(_varG, _model, i);
+            kpvm.OnKeyChanged += OnKeyChangedEvent;
+            return kpvm;
         }
 
         private void OnTimer(object sender, ElapsedEventArgs e)
@@ -166,14 +174,14 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
                 {
                     if (numberByte == 0)
                     {
-                        _lstKeysPass.Add(new KeyPasswordViewModel(_varG, _model, i));
+                        _lstKeysPass.Add(CreateKeyPassword(i));
                     }
                     else
                     {
                         int mask = 0;
                         if(i<256) mask = ConfigProxy.AdditionalConfiguration.GroupPass.strUser[i].group_mask & (ushort) (1 << (numberByte-1));
                         else mask = ConfigProxy.UserPassTowConfig.strUser[i-256].group_mask & (ushort)(1 << (numberByte - 1));
-                        if( mask > 0 ) _lstKeysPass.Add(new KeyPasswordViewModel(_varG, _model, i));
+                        if( mask > 0 ) _lstKeysPass.Add(CreateKeyPassword(i));
                     }
                 }
                 _varG.UserCopy.Num = 0;
