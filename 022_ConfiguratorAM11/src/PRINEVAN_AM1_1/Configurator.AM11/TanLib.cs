@@ -214,6 +214,10 @@ namespace Configurator.AM11 {
                                 {
                                     Debug.Print("Address recorded successfully[" + AddressToWrite + "]");
                                 }
+                                else {
+                                    UStateAvt = 4;
+                                    break;
+                                }
                                 
                                 for (var ix = 0; ix < 8; ix++) {
                                     if (((0xC3 >> ix) & 1) != 0)
