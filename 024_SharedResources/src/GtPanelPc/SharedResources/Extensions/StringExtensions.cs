@@ -14,7 +14,7 @@ namespace NorbeRex.SharedResources.Extensions
 		{
 			var chars = value.ToCharArray();
 			var charOut = new char[sizeArray];
-			for (int i = 0; i < chars.Length; i++)
+			for (int i = 0; i < chars.Length && i < sizeArray; i++)
 			{
 				charOut[i] = chars[i];
 			}
