@@ -491,7 +491,7 @@ namespace NorbeRex.Lun11M.ViewModel
                 var tmp =  value + "\r"; //данное соглашение реализовано в блоке
                 var valueArray = tmp.ToASCIIByteArray();
                 ((Lun11MConfiguration)ConfigProxy.Configuration).ritmPass = new byte[16];
-                Array.Copy(valueArray, 0, ((Lun11MConfiguration)ConfigProxy.Configuration).ritmPass, 0, valueArray.Count()); 
+                Array.Copy(valueArray, 0, ((Lun11MConfiguration)ConfigProxy.Configuration).ritmPass, 0, Math.Min(valueArray.Count(), ((Lun11MConfiguration)ConfigProxy.Configuration).ritmPass.Length)); 
                 OnPropertyChanged("IsChangedRitmPass");
             }
         }
@@ -1009,7 +1009,7 @@ namespace NorbeRex.Lun11M.ViewModel
                             list.Add(ConfigProxy.Configuration.Sims[0].CSD.TestTimeout);
                             list.Add(ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout);
                         }
-                        if ((TestPeriodNotActiveSim != 0) && ((list.Max() > TestPeriodNotActiveSim.FromMinutesToSeconds()) || (list.Max() == TestPeriodNotActiveSim.FromMinutesToSeconds())) )
+                        if ((TestPeriodNotActiveSim != 0) && (list.Count > 0) && ((list.Max() > TestPeriodNotActiveSim.FromMinutesToSeconds()) || (list.Max() == TestPeriodNotActiveSim.FromMinutesToSeconds())) )
                         {
                             returnStr = Language
                                 .PeriodTestingInactiveSimMustBe0;
