@@ -125,9 +125,9 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                if (ConfigProxy != null && ConfigProxy.Configuration.Zones[Number - 1].Group > 16)
+                if (ConfigProxy != null && ConfigProxy.Configuration.Zones[Number - 1].Group > 15)
                 {
-                    ConfigProxy.Configuration.Zones[Number - 1].Group = 16;
+                    ConfigProxy.Configuration.Zones[Number - 1].Group = 15;
                 } //check corrupted bufer
 
                 if (this.Type != Languages.Language.NotUsed)
@@ -443,8 +443,8 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                if (((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Zones[Number - 1].Group > 16)
-                    ((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Zones[Number - 1].Group = 16;
+                if (((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Zones[Number - 1].Group > 15)
+                    ((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Zones[Number - 1].Group = 15;
                 return (byte)(((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Zones[Number - 1].Group + 1);
             }
             set { }
@@ -457,7 +457,7 @@ namespace NorbeRex.Lun11M.ViewModel
                 string zoneType = string.Empty;
                 var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
 
-                if (proxy != null && (proxy.Configuration.Zones.Length <= Number || !ZoneTypes.TryGetValue((ZoneType)(proxy.Configuration.Zones[Number - 1].ZoneType & 0xf), out zoneType)))
+                if (proxy != null && (proxy.Configuration.Zones.Length < Number || !ZoneTypes.TryGetValue((ZoneType)(proxy.Configuration.Zones[Number - 1].ZoneType & 0xf), out zoneType)))
                 {
                     ZoneTypes.TryGetValue(ZoneType.NotUsed, out zoneType);
                 }
@@ -478,7 +478,7 @@ namespace NorbeRex.Lun11M.ViewModel
             {
                 string lineType = string.Empty;
                 var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-                if (proxy != null && (proxy.Configuration.Zones.Length <= Number || !LineTypes.TryGetValue((LineType)proxy.Configuration.Zones[Number - 1].Line.Type, out lineType)))
+                if (proxy != null && (proxy.Configuration.Zones.Length < Number || !LineTypes.TryGetValue((LineType)proxy.Configuration.Zones[Number - 1].Line.Type, out lineType)))
                 {
                     LineTypes.TryGetValue(LineType.EOL, out lineType);
                 }
