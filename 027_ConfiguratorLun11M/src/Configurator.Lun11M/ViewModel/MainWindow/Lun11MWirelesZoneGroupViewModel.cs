@@ -358,7 +358,8 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
             {
-                string tempNum = GetZoneId(Number - 145);
+                uint origId = ConfigProxyOrig.Configuration.WirelessZones[Number - 145].SensorId;
+                string tempNum = origId == uint.MaxValue ? string.Empty : origId.ToString("X8");
                 if (tempNum != null && (tempNum != null && tempNum.Length > 2 && !tempNum.StartsWith("FF")))
                     return (Int32.Parse(tempNum.Substring(0, 2), NumberStyles.AllowHexSpecifier) + 145).ToString();
             }
