@@ -324,9 +324,15 @@ namespace NorbeRex.Lun11M.Model
             }
 
             for (var i = 0; i < 16; i++)
+            {
                 ((Lun11MConfiguration) ((Lun11MConfigurationProxy) OriginalLunConfigurationProxy)
                     .Configuration).CrowVideoConfiguration[i] =
                     ((Lun11MConfiguration) Configuration).CrowVideoConfiguration[i];
+                ((Lun11MConfiguration) ((Lun11MConfigurationProxy) OriginalLunConfigurationProxy)
+                    .Configuration).CrowVideoConfiguration[i].cameraEventSettings.zone_num =
+                    (byte[]) ((Lun11MConfiguration) Configuration).CrowVideoConfiguration[i]
+                        .cameraEventSettings.zone_num?.Clone();
+            }
         }
 
         public override void CloneTK()
