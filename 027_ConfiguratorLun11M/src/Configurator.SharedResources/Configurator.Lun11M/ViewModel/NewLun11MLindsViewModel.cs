@@ -13,6 +13,7 @@ namespace NorbeRex.Lun11M.ViewModel
         #region Constructors
 
         public NewLun11MLindsViewModel(BaseLun11ConfigurationProxy model, int i)
+            : base(model)
         {
             _number = i;
             Types = new List<string>(Lun11MExtendersViewModel.TANDeviceTypes.Values);
