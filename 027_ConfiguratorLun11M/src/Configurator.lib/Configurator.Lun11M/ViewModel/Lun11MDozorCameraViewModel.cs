@@ -37,6 +37,7 @@ namespace NorbeRex.Lun11M.ViewModel
             //Если конфигурация пустая
             if (lun11ConfigurationProxy.Configuration.DozorConf == null)
                 lun11ConfigurationProxy.Configuration.DozorConf = new Lun11MDozorConfig[4];
+            _number = number;
             if (lun11ConfigurationProxy.Configuration.DozorConf[_number].cameraEventSettings.zone_num == null)
                 lun11ConfigurationProxy.Configuration.DozorConf[_number].cameraEventSettings.zone_num = new Byte[4];
 
