@@ -28,7 +28,7 @@ namespace NorbeRex.Lun11M.ViewModel
             {
                 foreach (var group in ((Lun11ConfigurationProxy)_model).Configuration.Groups)
                 {
-                    group.ZonesMask[Lun11Extensions.zoneOffset32(j - 1)] &= ~(1u << Lun11Extensions.zoneIndex32(j - 1));
+                    group.ZonesMask[Lun11Extensions.zoneOffset32(j)] &= ~(1u << Lun11Extensions.zoneIndex32(j));
                 }
                 Zones.RemoveAt(j);
             }
@@ -57,7 +57,7 @@ namespace NorbeRex.Lun11M.ViewModel
             {
                 var extender = Lun11ConfigurationProxy.GetExtenderNumberByZone(i) + 1;
                 var tanI = ((i - 6) / 3) + 1;
-                if ((lun11ConfigurationProxy.Configuration.EnableExtender & (1 << (extender - 1))) < 0)
+                if ((lun11ConfigurationProxy.Configuration.EnableExtender & (1 << (extender - 1))) == 0)
                 {
                     for (var j = 0; j < lun11ConfigurationProxy.Configuration.Groups.Count(); j++)
                     {
@@ -75,7 +75,7 @@ namespace NorbeRex.Lun11M.ViewModel
                     ZoneViewModel._UpdateExtendersMask(extender, groups, ref conf);
                     ((Lun11ConfigurationProxy)_model).Configuration = conf;
                 }
-                if ((lun11ConfigurationProxy.Configuration.EnableExtender & 1 << (extender - 1)) < 0 && ((lun11ConfigurationProxy.Configuration.EnableTAN & (ulong)1 << tanI) > 0 && tanI > 8 && tanI < 32 && (lun11ConfigurationProxy.Configuration.EnableLind & 1 << (tanI - 8)) > 0))
+                if ((lun11ConfigurationProxy.Configuration.EnableExtender & 1 << (extender - 1)) == 0 && ((lun11ConfigurationProxy.Configuration.EnableTAN & (ulong)1 << tanI) > 0 && tanI > 8 && tanI < 32 && (lun11ConfigurationProxy.Configuration.EnableLind & 1 << (tanI - 8)) > 0))
                 {
                     for (var j = 0; j < lun11ConfigurationProxy.Configuration.Groups.Count(); j++)
                     {
