@@ -616,7 +616,8 @@ namespace NorbeRex.Lun11M.ViewModel
 			}
 			set
 			{
-				CameraEventSettingsHelper.setBitfield(_CameraSettings, 13, 1, value);
+				(this.lun11ConfigurationProxy.Configuration as Lun11MConfiguration).CrowVideoConfiguration[_number].CameraSettings =
+					CameraEventSettingsHelper.setBitfield(_CameraSettings, 13, 1, value);
 			}
 		}
 
