@@ -653,7 +653,7 @@ namespace NorbeRex.Lun27C.ViewModel
                         if (ConfigProxy.Configuration.ChannelPrior[i] == 2)
                         {
                             ConfigProxy.Configuration.ChannelPrior[i] = 3;
-                            return;
+                            break;
                         }
                     }
                 }
