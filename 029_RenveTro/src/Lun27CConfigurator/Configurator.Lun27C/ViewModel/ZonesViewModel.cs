@@ -65,7 +65,7 @@ namespace NorbeRex.Lun27C.ViewModel
             {
                                 
                 var newArr = Encoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(newArr).Length < 41)
+                if (newArr.Length < 41)
                 {
                     ConfigProxy.Configuration.DescriptionMyGroup = new byte[40];
                     System.Array.Copy(newArr, 0, ConfigProxy.Configuration.DescriptionMyGroup, 0, newArr.Length);
@@ -114,7 +114,6 @@ namespace NorbeRex.Lun27C.ViewModel
         {
             get
             {
-                ConfigProxy.Configuration.mainZoneGroup = 15;
                 return (ConfigProxy.Configuration.mainZoneGroup + 1).ToString();
             }
             set
