@@ -41,7 +41,8 @@ namespace NorbeRex.Lun27C.ViewModel
             SelectedOperatorName = OperatorName.FirstOrDefault();
 
             DTMFTypes = new List<string>(_dtmfAndMessagesTypes.Values);
-            DTMFType = Language.DTMFBase;
+            if (DTMFType == null)
+                DTMFType = Language.DTMFBase;
 
             ChangeImagePath();
 	        _model.CloneVoice();
