@@ -111,7 +111,7 @@ namespace NorbeRex.SharedResources.Extensions
 
 		public static uint ToASCIIByteUIntNew(this string value)
 		{
-			return BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.ToCharArray()), 0);
+			return BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.PadRight(4, '\0').ToCharArray()), 0);
 		}
 
 		public static byte[] ToASCIIByteArrayNew(this string value)
