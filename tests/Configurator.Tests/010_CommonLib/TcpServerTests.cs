@@ -109,5 +109,48 @@ namespace Configurator.Tests.CommonLib
                 server.StopSocket();
             }
         }
+
+        [Fact]
+        public void BlockArrivingInTwoTcpSegments_IsCollectedWhole()
+        {
+            var server = ServerProviderFactory.GetServerProvider(SockType.TCP, FreePort(), IPAddress.Loopback, false);
+            server.PackageManager = new PackageManager(new AES128CryptService(), false);
+            Client connected = null;
+            var connectedEvent = new ManualResetEventSlim();
+            var blockEvent = new ManualResetEventSlim();
+            server.OnClientConnected += (s, e) => { connected = e.Value; connectedEvent.Set(); };
+            server.OnConfigurationDataBlockRecive += (s, e) => blockEvent.Set();
+            server.StartSocket();
+            try
+            {
+                using (var panel = new TcpClient { NoDelay = true })
+                {
+                    panel.Connect(IPAddress.Loopback, server.Port);
+                    var stream = panel.GetStream();
+                    var info = new byte[12];
+                    Array.Copy(new[] { (byte)'R', (byte)'C', (byte)'H' }, info, 3);
+                    info[3] = (byte)DeviceType.Lun11M;
+                    BitConverter.GetBytes(4096).CopyTo(info, 7);
+                    var hello = PanelPacket(info, 12);
+                    stream.Write(hello, 0, hello.Length);
+                    Assert.True(connectedEvent.Wait(5000), "no OnClientConnected");
+
+                    var data = Enumerable.Range(0, 512).Select(i => (byte)(i ^ 0x3C)).ToArray();
+                    var answer = new byte[] { (byte)'R', (byte)'C', (byte)'R', (byte)TypeConfigEnum.CurrentConfig, 0x00, 0x04 }.Concat(data).ToArray();
+                    var blockPacket = PanelPacket(answer, answer.Length);
+                    stream.Write(blockPacket, 0, 300);
+                    stream.Flush();
+                    Thread.Sleep(300);
+                    stream.Write(blockPacket, 300, blockPacket.Length - 300);
+
+                    Assert.True(blockEvent.Wait(5000), "no OnConfigurationDataBlockRecive");
+                    Assert.Equal(data, connected.ReciveBytes.Skip(0x0400).Take(512));
+                }
+            }
+            finally
+            {
+                server.StopSocket();
+            }
+        }
     }
 }
