@@ -35,5 +35,19 @@ namespace Configurator.Tests.Shared
             new byte[] { 9 }.ByteArrayToStruct(ref padded);
             Assert.Equal(0xFFFFFFFFu, ((PackedBlock)padded).Address);
         }
+
+        [Fact]
+        public void TextLongerThanItsFixedField_IsCutToTheField()
+        {
+            Assert.Equal("pool.ntp".ToCharArray(), "pool.ntp.org".ConvertStringToCharArray(8));
+            Assert.Equal(new[] { 'a', 'b', '\0', '\0' }, "ab".ConvertStringToCharArray(4));
+        }
+
+        [Fact]
+        public void CodeShorterThanFourCharacters_IsPaddedWithZeros()
+        {
+            Assert.Equal(0x3231u, "12".ToASCIIByteUIntNew());
+            Assert.Equal(0x34333231u, "1234".ToASCIIByteUIntNew());
+        }
     }
 }
