@@ -241,7 +241,7 @@ namespace Configurator.Infrastructure {
             var myPattern = "[A-Fa-f0-9]+";
             var coll = Regex.Matches(arrStr[1], myPattern);
             var strArr = coll.Cast<Match>().Select(m => m.Value).ToArray();
-            string result = string.Join(" ", strArr);
+            string result = string.Join("", strArr);
             var arrByte = Enumerable.Range(0, result.Length).
                 Where(x => x % 2 == 0).
                 Select(x => Convert.ToByte(result.Substring(x, 2), 16)).
