@@ -10,6 +10,7 @@ using Configurator.Services.RemoteConfiguration.Enum;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources.Enums;
 using Stubs.ControlCentre;
+using Stubs.RabbitCloud;
 using Xunit;
 
 namespace Configurator.Tests.RemoteConfiguration
@@ -66,6 +67,59 @@ namespace Configurator.Tests.RemoteConfiguration
             Assert.Equal(2, lists.Count);
             Assert.Equal("Охрана-Сервис", Assert.Single(lists[0], c => c.Id == "c42").Name);
             Assert.Empty(lists[1]);
+        }
+
+        [Fact]
+        public void CompanyList_KeepsNonLatinNamesLongerThanOneReadOfTheAnswer()
+        {
+            // the answer is longer than one read (16384 bytes), which ends inside a two-byte letter
+            var name = new string('Ж', 10000);
+            var lists = new List<ListCompanies.SecurityCompany[]>();
+            var pcn = new ListCompanies.PcnListCompanies { TimeoutMs = 2000 };
+            pcn.EventList += (s, e) => lists.Add(e.Value);
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, PanelId, 0, 0, new byte[256])))
+            {
+                centre.Server.Companies["c4"] = name;
+                pcn.RunReadList();
+            }
+
+            Assert.Equal(name, Assert.Single(Assert.Single(lists)).Name);
+        }
+
+        [Fact]
+        public void CloudKeys_ShorterThanOneBlock_AreWrittenAndReadBack()
+        {
+            // LUN-27C's keys block (104 bytes) is shorter than the cloud's first write (512) and read (1024)
+            var keys = Pattern(104, 5);
+            var read = new byte[104];
+            var errors = new List<string>();
+            using (var centre = new ControlCentre(new RemotePanel(PanelId, "00A1B2", (byte)DeviceType.Lun27C, 3, new byte[0])))
+            {
+                var token = centre.Server.CloudToken.Split(';');
+                using (var panel = new CloudPanel("127.0.0.1", token[1], token[2], token[0], "lun_00A1B2") { AppId = "160" })
+                {
+                    Func<RemoteRabbitConfig> remote = () =>
+                    {
+                        var r = new RemoteRabbitConfig { DevId = DeviceType.Lun27C };
+                        r.Config.DeviceId = panel.DeviceId;
+                        r.Config.Host = Settings.Default.CloudServerAddressName;
+                        r.EventWorkerException += (s, e) => errors.Add(e.Value);
+                        return r;
+                    };
+                    var writer = remote();
+                    writer.WriteType = 1;
+                    writer.EndReceiveWrite += (s, e) => { };
+                    Assert.True(writer.RunWrite(keys).Wait(30000));
+                    var reader = remote();
+                    reader.ReadKeysSize = 104;
+                    reader.EndReceiveRead += (s, e) => Array.Copy(e.Buffer, 9, read, BitConverter.ToInt32(e.Buffer, 1), BitConverter.ToInt32(e.Buffer, 5));
+                    Assert.True(reader.RunRead().Wait(30000));
+
+                    Assert.Empty(errors);
+                    Assert.Equal(keys, panel.Users.Take(104));
+                    Assert.Equal(keys, read);
+                }
+            }
         }
 
         /// <summary>
