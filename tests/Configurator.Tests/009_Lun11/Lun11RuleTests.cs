@@ -1,3 +1,4 @@
+using System;
 using System.Collections.ObjectModel;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11.Model;
@@ -181,6 +182,75 @@ namespace Configurator.Tests.Lun11
             Assert.False(output.IsGroupCheckEnabled);
             Assert.Equal(0, Conf.Outs[1].GroupMask);
             Assert.Equal(11, Conf.Outs[1].Zone);
+        }
+    
+
+        [Fact]
+        public void Passwords_ShorterThanFourCharactersAreStoredZeroPaddedAndReadBack()
+        {
+            var group = new GroupsViewModel(_proxy, null).Groups[0];
+            var additional = new AdditionalViewModel(_proxy);
+
+            group.AdminPassword = "12";
+            group.FirePassword = "7";
+            additional.MasterPassword = "345";
+
+            Assert.Equal(BitConverter.ToInt32(new byte[] { (byte)'1', (byte)'2', 0, 0 }, 0),
+                _proxy.AdditionalConfiguration.GroupPasswords[0].AdminPassword);
+            Assert.Equal("12", group.AdminPassword);
+            Assert.Equal("7", group.FirePassword);
+            Assert.Equal(BitConverter.ToUInt32(new byte[] { (byte)'3', (byte)'4', (byte)'5', 0 }, 0), Conf.MasterPassword);
+            Assert.Equal("345", additional.MasterPassword);
+        }
+
+        [Fact]
+        public void Voice_OpeningThePageKeepsTheStoredDtmfModeAndCsdKeepsTheVoiceFlags()
+        {
+            var none = new ObservableCollection<OperatorViewModel>();
+            Conf.Sims[0].Voice.WorkSettings = 0x01 | 0x02 | ((byte)DTMFSendTypeEnum.AutoSend << 3);
+
+            var voice = new VoiceViewModel(_proxy, 0, none);
+            Assert.Equal(L.DTMFAuto, voice.DTMFType);
+
+            new CSDViewModel(_proxy, 0, none).Enabled = true;
+            Assert.Equal(0x02 | ((byte)DTMFSendTypeEnum.AutoSend << 3), Conf.Sims[0].Voice.WorkSettings);
+        }
+
+        [Fact]
+        public void Extenders_CountIsReadAfreshForEachConfiguration()
+        {
+            new ZonesViewModel(new Lun11ConfigurationProxy()).ExtendersCount = "3";
+
+            var page = new ZonesViewModel(_proxy);
+
+            Assert.Equal(8, page.Zones.Count);
+            Assert.False(page.IsChangedExtendersCount);
+        }
+
+        [Fact]
+        public void Linds_LoweringTheCountTakesTheRemovedLindsOutOfTheTanAndTheGroups()
+        {
+            var page = new LindsViewModel(_proxy) { LindsCount = "3" };
+            page.Linds[2].Group = "5";
+
+            page.LindsCount = "1";
+
+            Assert.Equal(1u, Conf.EnableLind);
+            Assert.Equal(1u << 8, Conf.EnableTAN);
+            Assert.Equal(0u, Conf.Groups[4].LindsMask);
+        }
+
+        [Fact]
+        public void RadioZones_AnUnusedZoneStaysOutOfEveryGroupWhenThePageUpdates()
+        {
+            var page = new WirelesZonesViewModel(_proxy) { ReciverType = L.WirelesReciver_ViSonic, WirelesZonesCount = "1" };
+            var zone = page.WirelesZones[0];
+            zone.Group = 3;
+            zone.Type = L.NotUsed;
+
+            zone.Update();
+
+            Assert.Equal(0u, Conf.Groups[2].ZonesMask[144 / 32] & (1u << (144 % 32)));
         }
     }
 }
