@@ -1,4 +1,7 @@
+using System;
+using System.Collections.ObjectModel;
 using System.Linq;
+using Configurator.CommonViewModel;
 using NorbeRex.Lun23.Extensions;
 using NorbeRex.Lun23.Model;
 using NorbeRex.Lun23.Model.Enums;
@@ -145,6 +148,36 @@ namespace Configurator.Tests.Lun23
             Assert.Equal(new byte[] { (byte)ChannelTypesEnum.Dummy, 0, (byte)ChannelTypesEnum.Dummy }, Conf.ChannelPrior);
             Assert.Equal(0, Conf.Sims[1].GPRS.WorkSettings & 1);
             Assert.Equal(L.Pcn_Dummy, pcn.FirstChannelPriority);
+        }
+    
+
+        [Fact]
+        public void Passwords_ShorterThanFourCharactersAreStoredZeroPaddedAndReadBack()
+        {
+            var group = new GroupsViewModel(new VariablesGglobal(), _proxy, null).Groups[1];
+            var additional = new AdditionalViewModel(_proxy);
+
+            group.AdminPassword = "12";
+            group.FirePassword = "7";
+            additional.MasterPassword = "345";
+
+            Assert.Equal(BitConverter.ToInt32(new byte[] { (byte)'1', (byte)'2', 0, 0 }, 0),
+                _proxy.AdditionalConfiguration.KeyboardPass[1].AdminPassword);
+            Assert.Equal("12", group.AdminPassword);
+            Assert.Equal("7", group.FirePassword);
+            Assert.Equal(BitConverter.ToUInt32(new byte[] { (byte)'3', (byte)'4', (byte)'5', 0 }, 0), Conf.MasterPassword);
+            Assert.Equal("345", additional.MasterPassword);
+        }
+
+        [Fact]
+        public void Voice_OpeningThePageKeepsTheStoredDtmfMode()
+        {
+            Conf.Sims[0].Voice.WorkSettings = 0x01 | ((byte)DTMFSendTypeEnum.ModemSend << 3);
+
+            var voice = new VoiceViewModel(_proxy, 0, new ObservableCollection<OperatorViewModel>());
+
+            Assert.Equal(L.DTMFModem, voice.DTMFType);
+            Assert.Equal(0x01 | ((byte)DTMFSendTypeEnum.ModemSend << 3), Conf.Sims[0].Voice.WorkSettings);
         }
     }
 }
