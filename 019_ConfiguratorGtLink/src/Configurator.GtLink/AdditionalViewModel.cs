@@ -50,7 +50,10 @@ public class AdditionalViewModel : GtLinkViewModelBase
     }
     set
     {
-      ConfigProxy.Configuration.masterPassword = BitConverter.ToUInt32 (Encoding.ASCII.GetBytes (value), 0);
+      byte [] passwordBytes = new byte [4];
+      byte [] valueBytes = Encoding.ASCII.GetBytes (value ?? string.Empty);
+      Array.Copy (valueBytes, passwordBytes, Math.Min (valueBytes.Length, passwordBytes.Length));
+      ConfigProxy.Configuration.masterPassword = BitConverter.ToUInt32 (passwordBytes, 0);
       OnPropertyChanged ("IsChangedMasterPassword");
     }
   }
