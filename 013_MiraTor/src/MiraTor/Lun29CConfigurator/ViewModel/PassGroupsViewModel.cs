@@ -210,7 +210,7 @@ namespace NorbeRex.Lun29C.ViewModel
             int value1;
             AdditionalLun29CConfiguration c = ConfigProxy.AdditionalConfiguration;
 
-            if (!int.TryParse(value, out value1))
+            if (!int.TryParse(value, NumberStyles.None, CultureInfo.InvariantCulture, out value1))
             {
                 if (string.IsNullOrEmpty(value))
                     c.KeyboardPass.UserPasswords[Number -1] = 0xffffffff; // 0..9
