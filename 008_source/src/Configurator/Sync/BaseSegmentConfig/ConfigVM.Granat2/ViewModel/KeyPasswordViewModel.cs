@@ -209,7 +209,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 _tempPassword = value;
-                if (value.Length == 4 || value.Length == 0)
+                if ((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
                 {
                     ref User user = ref ConfigProxy.AdditionalConfiguration.GroupPass.strUser[Number - 1];
                     user.pass = string.IsNullOrEmpty(value)
@@ -252,7 +252,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 _tempDuresPassword = value;
-                if (value.Length == 4 || value.Length == 0)
+                if ((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
                 {
                     ref User user = ref ConfigProxy.AdditionalConfiguration.GroupPass.strUser[Number - 1];
                     user.duress_pass = string.IsNullOrEmpty(value)
