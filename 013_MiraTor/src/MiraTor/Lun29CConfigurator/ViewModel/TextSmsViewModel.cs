@@ -82,7 +82,7 @@ namespace NorbeRex.Lun29C.ViewModel
             set
             {
                 var resMsg = Encoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(resMsg).Length < 41)
+                if (resMsg.Length < 41)
                 {
 					ConfigProxy.Configuration.SmsMessage[Number - 1].txt = new byte[40];
 					Array.Copy(resMsg, 0, ConfigProxy.Configuration.SmsMessage[Number - 1].txt, 0, resMsg.Length);
