@@ -867,7 +867,7 @@ namespace NorbeRex.Lun29C.ViewModel
             set
             {
                 var byteArray = UnicodeEncoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(byteArray).Length < 41)
+                if (byteArray.Length < 41)
                 {
                     ConfigProxy.Configuration.SmsMessageOuts[Number - 1].txt = new byte[40];
                     Array.Copy(byteArray, ConfigProxy.Configuration.SmsMessageOuts[Number - 1].txt, byteArray.Length);
