@@ -401,7 +401,7 @@ namespace NorbeRex.Lun29C.ViewModel
             set
             {
                 byte[] txt = Encoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(txt).Length < 41)
+                if (txt.Length < 41)
                 {
                     ConfigProxy.Configuration.panelName = new byte[40];
                     Array.Copy(txt, 0, ConfigProxy.Configuration.panelName, 0, txt.Length);
@@ -902,7 +902,7 @@ namespace NorbeRex.Lun29C.ViewModel
         private void SetGroupSmsTxt(int num, string val)
         {
             byte[] txt = Encoding.BigEndianUnicode.GetBytes(val);
-            if (Encoding.Default.GetString(txt).Length < 41)
+            if (txt.Length < 41)
             {
                 ConfigProxy.Configuration.DescriptionPanelGroup[num - 1].txt = new byte[40];
                 Array.Copy(txt, 0, ConfigProxy.Configuration.DescriptionPanelGroup[num - 1].txt, 0, txt.Length);
@@ -1204,7 +1204,7 @@ namespace NorbeRex.Lun29C.ViewModel
         private void SetSmsTxt(int num, string val)
         {
             byte[] txt = Encoding.BigEndianUnicode.GetBytes(val);
-            if (Encoding.Default.GetString(txt).Length < 41)
+            if (txt.Length < 41)
             {
                 ConfigProxy.Configuration.DescriptionPanelZone[num - 1].txt = new byte[40];
                 Array.Copy(txt, 0, ConfigProxy.Configuration.DescriptionPanelZone[num - 1].txt, 0, txt.Length);
