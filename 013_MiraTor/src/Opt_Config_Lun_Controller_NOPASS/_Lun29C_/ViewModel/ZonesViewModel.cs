@@ -94,7 +94,7 @@ namespace NorbeRex.Lun29C.ViewModel
             set
             {
                 var main = Encoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(main).Length < 41)
+                if (main.Length < 41)
                 {
                     ConfigProxy.Configuration.DescriptionMyGroup = new byte[40];
                     Array.Copy(main, 0, ConfigProxy.Configuration.DescriptionMyGroup, 0,
