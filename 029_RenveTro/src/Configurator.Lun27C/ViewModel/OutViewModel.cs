@@ -90,7 +90,7 @@ namespace NorbeRex.Lun27C.ViewModel
 			set
 			{
 				var arrText = Encoding.BigEndianUnicode.GetBytes(value);
-				if (Encoding.Default.GetString(arrText).Length < 41)
+				if (arrText.Length < 41)
 				{
 					ConfigProxy.Configuration.SmsMessageOuts[Number - 1].txt = new byte[40];
 					Array.Copy(arrText, 0, ConfigProxy.Configuration.SmsMessageOuts[Number - 1].txt, 0, arrText.Length);
