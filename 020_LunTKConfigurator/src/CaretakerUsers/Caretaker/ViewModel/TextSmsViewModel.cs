@@ -80,7 +80,7 @@ namespace NorbeRex.LunTK.ViewModel
             {
                 var  bytes = System.Text.Encoding.BigEndianUnicode.GetBytes(value);
                 var  str = System.Text.Encoding.Default.GetString(bytes);
-                if (str.Length < 41)
+                if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.SmsMessage[Number - 1].txt = new byte[40];
                     System.Array.Copy(bytes, 0, ConfigProxy.Configuration.SmsMessage[Number - 1].txt, 0, bytes.Length);
