@@ -116,7 +116,7 @@ namespace NorbeRex.LunTK.ViewModel
             {
                 var bytes = System.Text.Encoding.BigEndianUnicode.GetBytes(value);
                 var defaultBytes = System.Text.Encoding.Default.GetString(bytes);
-                if (defaultBytes.Length < 41)
+                if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.panelName = new byte[40];
                     Array.Copy(bytes, 0, ConfigProxy.Configuration.panelName, 0, bytes.Length);
