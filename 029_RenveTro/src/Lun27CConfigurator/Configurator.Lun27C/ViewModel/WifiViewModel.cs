@@ -347,7 +347,7 @@ namespace NorbeRex.Lun27C.ViewModel
 
         public string OriginalFirstPort
         {
-            get { return ConfigProxyOrig.Configuration.Wifi.PortPcn1.ToString(); }
+            get { return ConfigProxyOrig.Configuration.Wifi.PortPcn1 == 0 ? string.Empty : ConfigProxyOrig.Configuration.Wifi.PortPcn1.ToString(); }
         }
 
         public string OriginalSecondIP
@@ -369,7 +369,7 @@ namespace NorbeRex.Lun27C.ViewModel
 
         public string OriginalSecondPort
         {
-            get { return ConfigProxyOrig.Configuration.Wifi.PortPcn2.ToString(); }
+            get { return ConfigProxyOrig.Configuration.Wifi.PortPcn2 == 0 ? string.Empty : ConfigProxyOrig.Configuration.Wifi.PortPcn2.ToString(); }
         }
 
         public byte OriginalCountSendAttempts
