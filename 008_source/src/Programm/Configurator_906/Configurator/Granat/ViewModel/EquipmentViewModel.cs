@@ -182,12 +182,12 @@ namespace NorbeRex.Granat2.ViewModel
             {
                 _extendedId = value.ToUpper();
                 Granat2Configuration config = ConfigProxy.Configuration;
-                if (_extendedId.Length == 17)
+                if (_extendedId.Length == 17 || _extendedId.Length == 16)
                 {
                     ushort idUsh = Convert.ToUInt16(_extendedId.Substring(0, 4), 16);
                     byte tsByte = Convert.ToByte(_extendedId.Substring(4, 2), 16);
                     byte ioByte = Convert.ToByte(_extendedId.Substring(6, 2), 16);
-                    UInt32 idInt = Convert.ToUInt32(_extendedId.Substring(9, 8), 16);
+                    UInt32 idInt = Convert.ToUInt32(_extendedId.Substring(_extendedId.Length - 8, 8), 16);
                     config.Equipment[Number].EquipmentDescr.ext = idUsh;
                     config.Equipment[Number].EquipmentDescr.wireless_sensor_type = tsByte;
                     config.Equipment[Number].EquipmentDescr.equipment_io = ioByte;
