@@ -96,6 +96,73 @@ namespace Configurator.Tests.Granat2
         }
 
         [Fact]
+        public void Users_GroupFilterClickingUsersPastTheListLengthSelectsThem()
+        {
+            var users = _proxy.AdditionalConfiguration.GroupPass.strUser;
+            users[1].available_groups_mask = 1u << 2;
+            users[9].available_groups_mask = 1u << 2;
+            var page = new KeysPasswordsViewModel(_varG, _proxy, new RequestService(), null);
+            page.SelectGroup = " 3";
+
+            page.LstKeysPass[1].MouseLftBtnCommandCode.Execute(null);
+            var tenth = page.SelectedListRight;
+            page.LstKeysPass[0].MouseLftBtnCommandCode.Execute(null);
+
+            Assert.Equal(2, page.LstKeysPass.Count);
+            Assert.Equal(10, tenth.Number);
+            Assert.Equal(2, page.SelectedListRight.Number);
+            Assert.Equal(0, page.ListSelectedIndex);
+        }
+
+        [Fact]
+        public void Users_FourCharacterCodeWithLettersIsNotStored()
+        {
+            var page = new KeysPasswordsViewModel(_varG, _proxy, new RequestService(), null);
+            var users = _proxy.AdditionalConfiguration.GroupPass.strUser;
+
+            page.LstKeysPass[0].UserCode = "12ab";
+            page.LstKeysPass[0].ForceUserCode = "x987";
+
+            Assert.Equal(L.InvalidCharactersOnlyNumbers, page.LstKeysPass[0]["UserCode"]);
+            Assert.Equal(0u, users[0].pass);
+            Assert.Equal(0u, users[0].duress_pass);
+        }
+
+        [Fact]
+        public void Additional_MasterPasswordShorterThanFourCharactersOrClearedIsStored()
+        {
+            var page = new AdditionalViewModel(_proxy);
+
+            page.MasterPassword = "12";
+            var shortPassword = Conf.Common.masterPassword;
+            page.MasterPassword = string.Empty;
+
+            Assert.Equal(0x3231u, shortPassword);
+            Assert.Equal(0u, Conf.Common.masterPassword);
+            Assert.Equal(string.Empty, page.MasterPassword);
+        }
+
+        [Fact]
+        public void Equipment_LunAirSensorTypeWritesItsDefaultSettings_AndAPlainSixteenDigitIdIsStored()
+        {
+            var page = new EquipmentsViewModel(_varG, _proxy);
+            page.ListSelectedIndex = 5;
+
+            page.SensorTypeLunAir = "Magnet";
+            var magnet = Conf.Equipment[5].sensor_settings;
+            page.SensorTypeLunAir = "Smoke";
+            var shown = page.SensorTypeLunAir;
+            page.WirelessEquipment[6].ExtendedId = "0000030200ABCDEF";
+
+            Assert.Equal(0xff02u, magnet);
+            Assert.Equal(0x3672u, Conf.Equipment[5].sensor_settings);
+            Assert.Equal(0x0607, (Conf.Equipment[5].EquipmentDescr.wireless_sensor_type << 8) | Conf.Equipment[5].EquipmentDescr.equipment_io);
+            Assert.Equal("Smoke", shown);
+            Assert.Equal(0x00ABCDEFu, Conf.Equipment[6].w_id);
+            Assert.Equal(0x0302, (Conf.Equipment[6].EquipmentDescr.wireless_sensor_type << 8) | Conf.Equipment[6].EquipmentDescr.equipment_io);
+        }
+
+        [Fact]
         public void Equipment_GroupFilterMapsListRowsToSlots_AndRemovingARelayFreesKeyfobButtons()
         {
             Conf.Equipment[9].group = 2;
