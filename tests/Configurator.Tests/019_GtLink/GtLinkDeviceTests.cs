@@ -129,6 +129,22 @@ namespace Configurator.Tests.GtLink
         }
 
         [Fact]
+        public void Loading_WithoutAConnectedDeviceOrWithoutItsStatus_TakesTheImage()
+        {
+            var changed = Device();
+            new AdditionalViewModel(ProxyOf(changed)).EnableRemoteConfigUSB = true;
+            var image = changed.Configurations().ToList();
+
+            var created = new GtLinkDeviceViewModel();
+            created.LoadFromConfigurationDto(image);
+            var noStatus = Device(new LocalConnectedDevice(new DeviceInfo { AppDeviceId = DeviceType.GTLink, AppVersion = "3", BootParameters = new DeviceHeader() }));
+            noStatus.LoadFromConfigurationDto(image);
+
+            Assert.Equal(1, ProxyOf(created).Configuration.USBConfigWithoutPass);
+            Assert.Equal(1, ProxyOf(noStatus).Configuration.USBConfigWithoutPass);
+        }
+
+        [Fact]
         public void AnXlfWithoutItsArrays_IsCompletedByTheDevice_SoItPacksWhole()
         {
             var proxy = new GtLinkConfigurationProxy();

@@ -43,6 +43,21 @@ namespace Configurator.Tests.GtLink
         }
 
         [Fact]
+        public void AdditionalPage_MasterPasswordShorterThanFourCharactersOrClearedIsStored()
+        {
+            var proxy = Proxy();
+            var page = new AdditionalViewModel(proxy);
+
+            page.MasterPassword = "12";
+            var shortPassword = proxy.Configuration.masterPassword;
+            page.MasterPassword = string.Empty;
+
+            Assert.Equal(0x3231u, shortPassword);
+            Assert.Equal(0u, proxy.Configuration.masterPassword);
+            Assert.Equal(string.Empty, page.MasterPassword);
+        }
+
+        [Fact]
         public void OutputsPage_SetsTypeOfEveryOutput_AndArmSettingOfTheEightTerminalsOnly()
         {
             var proxy = Proxy();
