@@ -84,6 +84,21 @@ namespace Configurator.Tests.Lun29C
         }
 
         [Fact]
+        public void CentralRules_InstallerCodeWithASignOrSpacesIsNotWritten()
+        {
+            var proxy = NewProxy();
+            var central = new CentralViewModel(proxy, null);
+            central.InstCode = "1234";
+            Assert.Null(central["InstCode"]);
+
+            central.InstCode = "+123";
+            Assert.Equal(Language.InvalidCharactersAllowedNum, central["InstCode"]);
+            central.InstCode = " 123";
+            Assert.Equal(Language.InvalidCharactersAllowedNum, central["InstCode"]);
+            Assert.Equal(0xFFFF4321u, proxy.Configuration.installerCode);
+        }
+
+        [Fact]
         public void ZonesPage_HasThreeOwnAndThreeFireZones_AndTheFireLineGoesToTheFirstTwo()
         {
             var proxy = NewProxy();
@@ -122,6 +137,36 @@ namespace Configurator.Tests.Lun29C
 
             Assert.Equal(0xFFFF4321u, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[0]);
             Assert.Equal(0xFFFFFFFFu, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[1]);
+        }
+
+        [Fact]
+        public void PasswordsPage_UserCodeWithASignOrSpacesIsRejected()
+        {
+            var proxy = NewProxy();
+            var users = new PasswordsViewModel(proxy).GroupUserPass;
+
+            users[0].UserPass = "+123";
+            users[1].UserPass = "123 ";
+
+            Assert.Equal(Language.InvalidCharactersAllowedNum, users[0]["UserPass"]);
+            Assert.Equal(Language.InvalidCharactersAllowedNum, users[1]["UserPass"]);
+            Assert.Equal(0xFFFFFFFFu, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[0]);
+            Assert.Equal(0xFFFFFFFFu, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[1]);
+        }
+
+        [Fact]
+        public void AdditionalPage_MasterPasswordShorterThanFourCharactersOrClearedIsStored()
+        {
+            var proxy = NewProxy();
+            var additional = new AdditionalViewModel(proxy);
+
+            additional.MasterPassword = "12";
+            var shortPassword = proxy.Configuration.MasterPassword;
+            additional.MasterPassword = string.Empty;
+
+            Assert.Equal(0x3231u, shortPassword);
+            Assert.Equal(0u, proxy.Configuration.MasterPassword);
+            Assert.Equal(string.Empty, additional.MasterPassword);
         }
 
         [Fact]
