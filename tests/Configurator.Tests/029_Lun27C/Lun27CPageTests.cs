@@ -70,6 +70,21 @@ namespace Configurator.Tests.Lun27C
         }
 
         [Fact]
+        public void PasswordsPage_UserCodeWithASignOrSpacesIsRejected()
+        {
+            var proxy = NewProxy();
+            var users = new PasswordsViewModel(proxy).GroupUserPass;
+
+            users[0].UserPass = "+123";
+            users[1].UserPass = "123 ";
+
+            Assert.Equal(Language.InvalidCharactersAllowedNum, users[0]["UserPass"]);
+            Assert.Equal(Language.InvalidCharactersAllowedNum, users[1]["UserPass"]);
+            Assert.Equal(0xFFFFFFFFu, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[0]);
+            Assert.Equal(0xFFFFFFFFu, proxy.AdditionalConfiguration.KeyboardPass.UserPasswords[1]);
+        }
+
+        [Fact]
         public void ZonesPage_FireZoneTakesOnlyTwoEolLines_AndLevelsFollowTheLine()
         {
             var proxy = NewProxy();
@@ -198,6 +213,19 @@ namespace Configurator.Tests.Lun27C
             Assert.Equal(new byte[] { 3, 1, 3 }, c.ChannelPrior);
             wifi.Enabled = false;                                           // no longer in the priorities
             Assert.Equal(0, c.Wifi.Enable);
+        }
+
+        [Fact]
+        public void VoicePage_KeepsTheLoadedDtmfMode()
+        {
+            var proxy = NewProxy();
+            proxy.Configuration.Sims[1].Voice.WorkSettings = (byte)((byte)DtmfSendTypeEnum.ModemSend << 3 | 1);
+
+            var voice = new VoiceViewModel(proxy, 1, new System.Collections.ObjectModel.ObservableCollection<Configurator.CommonViewModel.OperatorViewModel>());
+
+            Assert.Equal(Language.DTMFModem, voice.DTMFType);
+            Assert.Equal((byte)((byte)DtmfSendTypeEnum.ModemSend << 3 | 1), proxy.Configuration.Sims[1].Voice.WorkSettings);
+            Assert.False(voice.IsChangedDTMFType);
         }
 
         [Fact]
