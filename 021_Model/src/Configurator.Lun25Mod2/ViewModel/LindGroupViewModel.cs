@@ -116,14 +116,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
              if (_varG.SelectedIndexLind < 0)
                 _varG.SelectedIndexLind = 0;
-             if (_varG.SelectedIndexLind < 4)
-             {
-                 int zn = (_varG.SelectedIndexLind + 1) * 3 + 8;
-                 for (int i = zn; i < zn + 3; i++)
-                 {
-                     _zones.Add(CreateZone(i));
-                 }
-             }
+             CalculateZonesCount();
             UpdateBinding(this);
         }
 
@@ -668,7 +661,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 int zoneOffset=NorbeRex.SharedResources.Extensions.CommonExtension.zoneOffset32(i-1);
                 int zoneIndex=NorbeRex.SharedResources.Extensions.CommonExtension.zoneIndex32(i-1);
                 if (ConfigProxy is not null)
-                    if (Number < 5)
+                    if (Number < 5 && !Enabled)
                     {
                         for (int gn = 0; gn < 2; gn++)
                             ConfigProxy.Configuration.Groups[gn].ZonesMask[0] &= (uint)(~(1u<<((i-1))));
