@@ -109,7 +109,7 @@ namespace NorbeRex.Lun25.ViewModel
         public string Description
         {
             get => _description;
-            set => _description = "";
+            set => _description = value;
         }
 
         public override void Update()
