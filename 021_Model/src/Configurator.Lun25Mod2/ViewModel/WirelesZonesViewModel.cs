@@ -424,7 +424,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             {
                 try
                 {
-                    ConfigProxy.Configuration.Rielta_network = 0x01;
+                    if (ConfigProxy != null && ConfigProxy.Configuration.Rielta_network == 0x00) ConfigProxy.Configuration.Rielta_network = 0x01;
                     var oldText = ReciverType;
                     var addr = WirelesRecieverType.KeyByValue(value);
                     if (ConfigProxy != null) ConfigProxy.Configuration.WirelessZonesRecieverType = addr;
