@@ -192,7 +192,7 @@ namespace NorbeRex.Lun25.ViewModel
                 try
                 {
                     var conf = ConfigProxy.Configuration;
-                    conf.Rielta_network = 1;
+                    if (conf.Rielta_network == 0) conf.Rielta_network = 1;
                     var oldReceiverType = ReciverType;
 
                     var newReceiverType = _wrlsRecieverType.KeyByValue(value);
