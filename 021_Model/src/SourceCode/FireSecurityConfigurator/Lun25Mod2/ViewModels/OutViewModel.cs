@@ -524,7 +524,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                var bytes = ConfigProxyOrig.Configuration.OutsText[Number - 1].txt;
+                var bytes = (ConfigProxyOrig != null) ? ConfigProxyOrig.Configuration.OutsText[Number - 1].txt : null;
 
                 if (bytes == null)
                     return string.Empty;
