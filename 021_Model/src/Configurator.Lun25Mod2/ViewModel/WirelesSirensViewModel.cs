@@ -254,6 +254,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 {
                     cfg.WirelessOutDisabledMask = 0xFFFF;
                     cfg.WirelessSirens.enabledMask = 0xFFFF;
+                    _wirelessSirenCount = 0;
                 }
                 int newNum = 48 - (countZones + countOut);
                 if (newNum < 0) newNum = 0;
