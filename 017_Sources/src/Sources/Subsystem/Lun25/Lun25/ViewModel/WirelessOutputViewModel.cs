@@ -97,7 +97,7 @@ namespace NorbeRex.Lun25.ViewModel
                         {
                             byte[] a = BitConverter.GetBytes(n);
                             byte[] b = { a[3], a[2], a[1], 0 };
-                            id = BitConverter.ToUInt32(b, 0).ToString();
+                            id = n.ToString("X8");
                         }
                         else
                         {
@@ -953,7 +953,7 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 byte i = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 12)
+                if (i == 11 || i == 14 || i == 15 || i == 12)
                 {
                     var n = this.Number - 1;
                     byte k = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
