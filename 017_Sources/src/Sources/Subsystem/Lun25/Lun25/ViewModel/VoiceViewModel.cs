@@ -42,7 +42,8 @@ namespace NorbeRex.Lun25.ViewModel
             SelectedOperatorName = OperatorName.FirstOrDefault();
             
             DTMFTypes = new List<string>(DTMFAndMessagesTypes.Values);
-            DTMFType = Language.DTMFBase;
+            if (DTMFType == null)
+                DTMFType = Language.DTMFBase;
             ChangeImagePath();
             _model.CloneVoice();
         }
