@@ -523,7 +523,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 }
                 else
                 {
-                    if (ConfigProxyOrig != null && (cfg.Zones.Length <= Number || !LineTypes.TryGetValue((LineType)cfg.Zones[Number - 1].Line.Type, out lineType)))
+                    if (ConfigProxyOrig != null && (cfg.Zones.Length < Number || !LineTypes.TryGetValue((LineType)cfg.Zones[Number - 1].Line.Type, out lineType)))
                     {
                         LineTypes.TryGetValue(LineType.NormalClose, out lineType);
                     }
