@@ -126,12 +126,13 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         private void OnKeyChangedEvent(object sender, GenericEventArgs<int> e)
         {
             var index = e.Value;
+            if (sender is KeyPasswordViewModel key) index = _lstKeysPass.IndexOf(key);
             if (index < 0) index = 0;
 
             if (_varG.TmpCodeOld > 0 && _lstKeysPass.Count > 0)
             {
-                var keysWithError = _lstKeysPass[_varG.TmpCodeOld - 1];
-                if (keysWithError.UserCode.Length == 4 || keysWithError.ForceUserCode.Length == 4)
+                var keysWithError = _lstKeysPass.FirstOrDefault(x => x.Number == _varG.TmpCodeOld);
+                if (keysWithError != null && (keysWithError.UserCode.Length == 4 || keysWithError.ForceUserCode.Length == 4))
                 {
                     if (keysWithError.ResultValidationErr == "22222") keysWithError.UserCode = string.Empty;
                     if (keysWithError.ResultValidationErr == "33333") keysWithError.ForceUserCode = string.Empty;
