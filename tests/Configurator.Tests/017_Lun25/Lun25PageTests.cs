@@ -108,6 +108,18 @@ namespace Configurator.Tests.Lun25
         }
 
         [Fact]
+        public void VoicePage_OpeningKeepsTheStoredDtmfMode()
+        {
+            var proxy = NewProxy();
+            proxy.Configuration.Sims[0].Voice.WorkSettings = (byte)((int)DTMFSendTypeEnum.AutoSend << 3);
+
+            var voice = new VoiceViewModel(proxy, 0, new ObservableCollection<OperatorViewModel>());
+
+            Assert.Equal(Language.DTMFAuto, voice.DTMFType);
+            Assert.Equal((int)DTMFSendTypeEnum.AutoSend << 3, proxy.Configuration.Sims[0].Voice.WorkSettings & 0x18);
+        }
+
+        [Fact]
         public void PcnPage_WritesPrioritiesPanelIdAndTests()
         {
             var proxy = NewProxy();
