@@ -70,6 +70,27 @@ namespace Configurator.Tests.Lun25Mod2
         }
 
         [Fact]
+        public void KeysPasswordsPage_CopiesRightsToTheLastUser_AndAGroupFilterKeepsTheListUsable()
+        {
+            var proxy = NewProxy();
+            var keys = new KeysPasswordsViewModel(new VariablesGglobal(), proxy, () => 0u);
+            proxy.AdditionalConfiguration.GroupPass.strUser[0].group_mask = 0x2;
+
+            keys.Copyrights.Execute(null);   // copy the rights of the selected user 1 ...
+            keys.EnabledAllCopyrights = true;
+            keys.Copyrights.Execute(null);   // ... to all users
+            Assert.Equal(0x2, proxy.AdditionalConfiguration.GroupPass.strUser[255].group_mask);
+
+            proxy.AdditionalConfiguration.GroupPass.strUser[200].group_mask = 0x1;
+            keys.LstKeysPass[199].MouseLftBtnCommandCode.Execute(null);   // the code of user 200, then group 1 only
+            keys.SelectGroup = " 1";
+            keys.LstKeysPass[0].MouseLftBtnCommandCode.Execute(null);
+
+            Assert.Equal(new[] { 201 }, keys.LstKeysPass.Select(k => k.Number));
+            Assert.Same(keys.LstKeysPass[0], keys.SelectedListRight);
+        }
+
+        [Fact]
         public void ZonesPage_WritesTypeGroupAndZoneMask()
         {
             var proxy = NewProxy();
@@ -125,6 +146,18 @@ namespace Configurator.Tests.Lun25Mod2
             Assert.Equal(new[] { 14, 15, 16 }, module.Zones.Select(z => z.Number));   // zones 11..22 sit on the 4 address modules
             module.Enabled = false;
             Assert.Equal(0u, proxy.Configuration.EnableTAN & (1u << 2));
+        }
+
+        [Fact]
+        public void VoicePage_OpeningKeepsTheStoredDtmfMode()
+        {
+            var proxy = NewProxy();
+            proxy.Configuration.Sims[0].Voice.WorkSettings = (byte)((int)DTMFSendTypeEnum.AutoSend << 3);
+
+            var voice = new VoiceViewModel(proxy, 0, new ObservableCollection<OperatorViewModel>());
+
+            Assert.Equal(Language.DTMFAuto, voice.DTMFType);
+            Assert.Equal((int)DTMFSendTypeEnum.AutoSend << 3, proxy.Configuration.Sims[0].Voice.WorkSettings & 0x18);
         }
 
         [Fact]

@@ -154,6 +154,60 @@ namespace Configurator.Tests.Lun25Mod2
         }
 
         [Fact]
+        public void RadioReceiverChange_KeepsTheNetworkNumber_AndAChannelWithoutALetterCompares()
+        {
+            var proxy = NewProxy();
+            var system = new WirelessSystemViewModel(proxy, null);
+            Assert.False(system.IsChangedFrequencyLetter);   // channel 0 of a new configuration has no letter
+            proxy.Configuration.Rielta_network = 3;
+
+            system.ReciverType = Language.WirelesReciver_ViSonic;
+            new WirelesZonesViewModel(proxy).ReciverType = Language.WirelesReciver_Astra;
+
+            Assert.Equal(3, proxy.Configuration.Rielta_network);
+        }
+
+        [Fact]
+        public void RadioIds_ANumberPastTheIdRangeIsARangeError_AndTheLastOutputIsCheckedAgainstTheOutputs()
+        {
+            var proxy = NewProxy();
+            proxy.Configuration.WirelessZonesRecieverType = (byte)RecieverType.LunAir;
+            var zone = new WirelesZoneGroupViewModel(proxy, 0);
+
+            zone.NewWirelesZoneID = "99999999999";
+            Assert.Equal(Language.EnterNumberRange, zone["NewWirelesZoneID"]);
+
+            proxy.Configuration.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.Crow;
+            var siren = new WirelesSirenViewModel(proxy, 0);
+            siren.NewWirelesSirenId = "99999999999";
+            Assert.Equal(Language.EnterNumberRange, siren["NewWirelesSirenId"]);
+
+            var last = new WirelessOutputViewModel(proxy, 15);
+            last.WirelessOutputId = "ABCDEF0F";
+            Assert.Null(last["WirelessOutputId"]);
+            new WirelessOutputViewModel(proxy, 2).WirelessOutputId = "ABCDEF02";
+            Assert.Equal(Language.DevIdExists, last["WirelessOutputId"]);
+        }
+
+        [Fact]
+        public void Passwords_AShortOrEmptyMasterOrGroupPasswordIsStored()
+        {
+            var proxy = NewProxy();
+            var additional = new AdditionalViewModel(proxy);
+            var group = new GroupsViewModel(proxy).Groups[0];
+
+            additional.MasterPassword = "12";
+            group.AdminPassword = "7";
+            group.FirePassword = "123";
+
+            Assert.Equal(0x3231u, proxy.Configuration.MasterPassword);
+            Assert.Equal(0x37u, proxy.AdditionalConfiguration.GroupPass.AdminPassword[0]);
+            Assert.Equal(0x333231u, proxy.AdditionalConfiguration.GroupPass.FirePassword[0]);
+            additional.MasterPassword = string.Empty;
+            Assert.Equal(0u, proxy.Configuration.MasterPassword);
+        }
+
+        [Fact]
         public void Schedule_AnInvalidTimeLeavesTheStoredMinutes()
         {
             var proxy = NewProxy();
