@@ -20,7 +20,7 @@ namespace Configurator.Lun19.Model
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 16)]
         public string SubNetMask;
 
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2, ArraySubType = UnmanagedType.Struct)]
         public SocketConfiguration[] SocketConfiguration;
 
         public byte Ack_Tout;
