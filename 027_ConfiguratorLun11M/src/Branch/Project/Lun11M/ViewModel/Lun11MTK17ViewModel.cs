@@ -202,7 +202,7 @@ namespace NorbeRex.Lun11M.ViewModel
                     {
                         // Одна из Sim-карт отключена — убираем из статуса выключен.
                         ConfigProxy.Configuration.ChannelPrior[i] = 4;
-                        return;
+                        break;
                     }
                 }
 
