@@ -98,5 +98,55 @@ namespace Configurator.Tests.Lun19
             Assert.Equal(uint.MaxValue, Conf.WirelessSirens.wid[0]);
             Assert.Equal(uint.MaxValue, Conf.WirelessSirens.wid[15]);
         }
+
+        [Fact]
+        public void AdditionalPage_APasswordShorterThanFourCharactersOrAClearedOneIsStored()
+        {
+            var page = new CommonConfigViewModel(_proxy);
+            page.MasterPassword = "12";
+            page.AdminPassword = "";
+
+            Assert.Equal(System.BitConverter.ToUInt32(new[] { (byte)'1', (byte)'2', (byte)0, (byte)0 }, 0), Conf.CommonConfiguration.MasterPass);
+            Assert.Equal(0u, Conf.CommonConfiguration.AdminPass);
+        }
+
+        [Fact]
+        public void RadioPage_AnUnsetNetworkAndAGlassSensorsDefaultGainShowNoChange()
+        {
+            Conf.crowWrlsSensors[0].settings = 0x20A5; // a glass sensor's default settings: gain bits 5, no PIR gain
+            _proxy.Clone();
+            var radio = new RadioViewModel(_proxy);
+
+            Assert.False(radio.IsChangedFrequencyLetter); // network 0 of a fresh configuration
+            Assert.False(radio.IsChangedPirGain);
+        }
+
+        [Fact]
+        public void CrowZoneAndRieltaSiren_AnIdBeyondThirtyTwoBitsIsARangeError()
+        {
+            Conf.Radio.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.Crow;
+            var zone = new ZoneViewModel(_proxy, 3) { NewRadioId = "99999999999" };
+            Assert.Equal("99999999999", zone.NewRadioId);
+            Assert.Equal(L.EnterNumberRange, zone["NewRadioId"]);
+
+            Conf.Radio.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.RieltaRk;
+            var siren = new WirelesSirenViewModel(_proxy, 0) { NewWirelesSirenId = "99999999999" };
+            Assert.Equal("99999999999", siren.NewWirelesSirenId);
+            Assert.Equal(L.EnterNumberRange, siren["NewWirelesSirenId"]);
+        }
+
+        [Fact]
+        public void RadioZone_AKeyFobChosenAsTerminalIsSetUnusedNotTheZoneItServes()
+        {
+            Conf.Radio.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.Crow;
+            Conf.Zones[4].ZoneType = (byte)ZoneType.Alarm;
+            Conf.Zones[6].ZoneType = (byte)ZoneType.Keychain;
+
+            new WirelesZoneViewModel(_proxy, 5).TerminalZoneNumber = "7";
+
+            Assert.Equal((byte)ZoneType.Unused, Conf.Zones[6].ZoneType);
+            Assert.Equal((byte)ZoneType.Alarm, Conf.Zones[4].ZoneType);
+            Assert.Equal(6, Conf.WLSSensorConfig[4].TerminalZoneNumber);
+        }
     }
 }
