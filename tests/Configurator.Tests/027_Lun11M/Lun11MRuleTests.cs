@@ -205,5 +205,28 @@ namespace Configurator.Tests.Lun11M
             Assert.Equal((byte)ChannelTypesEnum.None, Conf.ChannelPrior[1]);
             Assert.Equal(0u, Conf.EnableMON & 0x2000);
         }
+
+        [Fact]
+        public void Pcn_ASixteenCharacterRitmPasswordIsCutAndTheInactiveSimCheckWithoutASimFirstPasses()
+        {
+            var pcn = new Lun11MPCNViewModel(_proxy) { RitmPass = "0123456789ABCDEF" };
+            Assert.Equal(System.Text.Encoding.ASCII.GetBytes("0123456789ABCDEF"), Conf.ritmPass);
+
+            Conf.AltTestingModeEnable = 1;
+            Conf.ChannelPrior[0] = (byte)ChannelTypesEnum.LanCom;
+            Conf.InactSimTestTout = 1800;
+            Assert.Null(pcn["TestPeriodNotActiveSim"]);
+        }
+
+        [Fact]
+        public void TanBus_ZonesOfABusDeviceUnderADisabledExtenderLeaveTheGroups_AnEnabledExtendersZonesStay()
+        {
+            Conf.EnableExtender = 1;             // extender 1: zones 9..18, under bus devices 1..3
+            Conf.Groups[0].ZonesMask[0] = (1u << 8) | (1u << 20); // zone 9, and zone 21 under disabled extender 2
+
+            new Lun11MLindsViewModel(_proxy);
+
+            Assert.Equal(1u << 8, Conf.Groups[0].ZonesMask[0]);
+        }
     }
 }
