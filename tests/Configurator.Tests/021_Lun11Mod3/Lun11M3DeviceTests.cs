@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Configurator.Model;
+using NorbeRex.Lun11Mod3.Helpers;
 using NorbeRex.Lun11Mod3.Model;
 using NorbeRex.Lun11Mod3.ViewModel;
 using NorbeRex.SharedResources;
@@ -73,6 +74,14 @@ namespace Configurator.Tests.Lun11Mod3
             Assert.Equal(6, loadedProxy.Configuration.DozorConf[3].timer_do_photo);
             Assert.Equal(new Lun11M3DeviceViewModel(new Lun11M3ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
                 new Lun11M3DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
+        }
+
+        [Fact]
+        public void NewConfiguration_BindsNoCrowCameraToARadioZone()
+        {
+            // StateMode bits 1-6: the radio zone a camera is bound to, 63 = none
+            Assert.All(new Lun11M3ConfigurationProxy().Configuration.CrowVideoConfiguration,
+                c => Assert.Equal(63u, CameraEventSettingsHelper.getBitfield(c.StateMode, 1, 6)));
         }
 
         [Fact]

@@ -222,5 +222,89 @@ namespace Configurator.Tests.Lun11Mod3
             Assert.Equal(0, proxy.Configuration.WirelessOutDisabledMask & 0x0003);
             Assert.NotEqual(0, proxy.Configuration.WirelessOutDisabledMask & 0x0004);
         }
+
+        [Fact]
+        public void RadioZonesPage_ClearsTheGroupsOfTheRadioZonesOnly()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Groups[2].ZonesMask[4] |= 1u;          // keyboard zone 129 in group 3
+            proxy.Configuration.Groups[2].ZonesMask[5] |= 1u << 23;    // radio zone 40 (zone 184) in group 3
+
+            new WirelesZonesViewModel(proxy).WirelesZonesCount = "20";
+
+            Assert.Equal(1u, proxy.Configuration.Groups[2].ZonesMask[4] & 1u);
+            Assert.Equal(0u, proxy.Configuration.Groups[2].ZonesMask[5] & (1u << 23));   // beyond the 20 radio zones in use
+        }
+
+        [Fact]
+        public void CsdPage_SwitchingCsdOn_SwitchesVoiceOff_AndKeepsItsOtherSettings()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Sims[0].Voice.WorkSettings = 0x03;   // voice on, roaming allowed
+
+            new CsdViewModel(proxy, 0).Enabled = true;
+
+            Assert.Equal(0x02, (int)proxy.Configuration.Sims[0].Voice.WorkSettings);
+            Assert.Equal(0x01, proxy.Configuration.Sims[0].CSD.WorkSettings & 0x01);
+        }
+
+        [Fact]
+        public void AdditionalPage_MasterPassword_ShorterThanFourCharacters_OrCleared()
+        {
+            var proxy = Proxy();
+            var page = new AdditionalViewModel(proxy);
+
+            page.MasterPassword = "12";
+            Assert.Equal(0x3231u, proxy.Configuration.MasterPassword);
+            page.MasterPassword = string.Empty;
+            Assert.Equal(0u, proxy.Configuration.MasterPassword);
+            Assert.Equal(string.Empty, page.MasterPassword);
+        }
+
+        [Fact]
+        public void GroupsPage_CodesWithALetter_AreNotStored()
+        {
+            var proxy = Proxy();
+            var user = Group(proxy, 0).Keys[6];
+
+            user.UserCode = "12a4";
+            user.ForceUserCode = "98b6";
+
+            Assert.Equal(Language.InvalidCharactersOnlyNumbers, user["UserCode"]);
+            Assert.Equal(string.Empty, user.UserCode);
+            Assert.Equal(string.Empty, user.ForceUserCode);
+        }
+
+        [Fact]
+        public void RadioIdFields_TextThatIsNoId_IsNotStored()
+        {
+            var proxy = Proxy();
+            var zone = new WirelesZoneViewModel(proxy, 0) { WirelesZoneID = "00A1B2C3" };
+            var siren = new WirelesSirenViewModel(proxy, 0) { WirelesSirenId = "00C3B2A1" };
+
+            zone.WirelesZoneID = "12G4";
+            siren.WirelesSirenId = "XYZ";
+
+            Assert.Equal(0x00A1B2C3u, proxy.Configuration.WirelessZones[0].SensorId);
+            Assert.Equal(0x00C3B2A1u, proxy.Configuration.WirelessSirens.wid[0]);
+        }
+
+        [Fact]
+        public void RadioOutputsPage_CrowReceiver_ShowsTheOriginalIdAsRead_AndChecksTheLastOutput()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.WirelessZonesRecieverType = 7;
+            var output = new WirelessOutputViewModel(proxy, 0);
+            var last = new WirelessOutputViewModel(proxy, 15);
+
+            output.WirelessOutputId = "12345601";
+            last.WirelessOutputId = "65432101";
+            proxy.Clone();
+            output.WirelessOutputId = "12G";   // not a number: nothing stored
+
+            Assert.Equal("12345601", output.WirelessOutputId);
+            Assert.False(output.IsChangedWirelessOutputId);
+            Assert.Null(last["WirelessOutputId"]);
+        }
     }
 }
