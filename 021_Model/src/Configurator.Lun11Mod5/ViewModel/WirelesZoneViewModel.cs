@@ -114,11 +114,13 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 string answer = Language.Repeater1.Trim(new [] { '1', '4', '-', ' ' }) + "-FW";
                 ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob + "/" + answer;
+                ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard;
                 Rkf_R = Language.RadioKeyFob + "/" + answer;
                 
             }
             else if (conf != null && conf.WirelessZonesRecieverType == 15)
             {
+                ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob;
                 ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard + "/" + Language.ReaderLunAir;
             }
             else
@@ -212,7 +214,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             if (ConfigProxy != null)
             {
-                uint num = string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, NumberStyles.AllowHexSpecifier);
+                uint num = uint.MaxValue;
+                if (!string.IsNullOrEmpty(value) && !uint.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out num))
+                    return;
                 ConfigProxy.Configuration.WirelessZones[zoneNumber].SensorId = num;
             }
         }
@@ -1623,7 +1627,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
             {
-                string wirelessZoneId = GetZoneId(Number - 145);
+                var origId = ConfigProxyOrig.Configuration.WirelessZones[Number - 145].SensorId;
+                string wirelessZoneId = origId == uint.MaxValue ? string.Empty : origId.ToString("X8");
                 if (wirelessZoneId.Length > 2 && !wirelessZoneId.StartsWith("FF"))
                     return (Int32.Parse(wirelessZoneId.Substring(0, 2), NumberStyles.AllowHexSpecifier) + 145).ToString();
             }
