@@ -214,7 +214,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     int index = (i - 6) / 3;
                     if ((ConfigProxy.Configuration.EnableTAN & (1 << index)/*LUNTM*/) > 0 && (ConfigProxy.Configuration.EnableAddressSensors & (1 << (index - 1)))>0)
                     {
-                        return;
+                        continue;
                     }
 
                     for (int j = 0; j < 16; j++)
