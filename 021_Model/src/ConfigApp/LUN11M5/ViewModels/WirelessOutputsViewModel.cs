@@ -229,6 +229,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     {
                         cfg.WirelessOutDisabledMask = UInt16.MaxValue;
                         cfg.WirelessSirens.enabledMask = UInt16.MaxValue;
+                        _wirelessOutputCount = 0;
                     }
 
                     var numWireleOut = 48 - (numberOfEnabledWireles + numberOfEnabledSirens);
