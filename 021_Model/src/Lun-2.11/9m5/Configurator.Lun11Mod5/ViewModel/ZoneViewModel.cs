@@ -86,6 +86,11 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 				{
 					var timeToPush = DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal);
 					int seconds = timeToPush.Hour * 3600 + timeToPush.Minute * 60 + timeToPush.Second;
+					if (seconds >= ushort.MaxValue)
+					{
+						OnPropertyChanged("TimeToPush");
+						return;
+					}
 					ConfigProxy.Configuration.GrifZoneSettings[Number - 1].TimeToPush = (ushort)seconds;
 
 					OnPropertyChanged("IsChangedTimeToPush");
