@@ -21,6 +21,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         public ZonesViewModel(BaseLun11m5ConfigurationProxy model):base(model)
         {
             ExtendersNumbers = new List<string>(from x in Enumerable.Range(0, 13) select x.ToString());
+            GetExtendersCountFromModel();
             OriginalExtendersCount = _extendersCount;
             _model.CloneZone();
             Update();
@@ -36,6 +37,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
         private void GetExtendersCountFromModel()
         {
+            _extendersCount = 0;
             while ((ConfigProxy.Configuration.EnableExtender & (1 << _extendersCount)) > 0)
             {
                 _extendersCount++;
