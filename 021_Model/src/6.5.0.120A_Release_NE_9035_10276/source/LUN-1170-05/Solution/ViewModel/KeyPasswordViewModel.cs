@@ -196,7 +196,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             set
             {
                 _tempPassword = value;
-                if (value.Length == 4 || value.Length == 0)
+                if ((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
                 {
                     SetUserCode(Number - 1, value);
                     _varG.CodeFlag = 1;
@@ -243,7 +243,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             set
             {
                 _tempDuresPassword = value;
-                if (value.Length == 4 || value.Length == 0)
+                if ((value.Length == 4 && value.IsDigitValue()) || value.Length == 0)
                 {
                     uint userForceCode = string.IsNullOrEmpty(value) ? uint.MaxValue : value.ToASCIIByteUIntNew();
                     if (Number > 256)
