@@ -50,6 +50,22 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void KeysPage_AfterAGroupIsChosen_AClickOnAKeySelectsThatKey()
+        {
+            var proxy = Proxy();
+            proxy.AdditionalConfiguration.GroupPass.strUser[20].group_mask = 0x0004;   // users 21 and 31 in group 3
+            proxy.AdditionalConfiguration.GroupPass.strUser[30].group_mask = 0x0004;
+            var page = new KeysPasswordsViewModel(new VariablesGglobal(), proxy, () => 0u);
+
+            page.SelectGroup = " 3";
+            page.LstKeysPass[1].MouseLeftButtonUpCommand.Execute(null);
+
+            Assert.Equal(2, page.LstKeysPass.Count);
+            Assert.Same(page.LstKeysPass[1], page.SelectedListRight);
+            Assert.Equal(1, page.ListSelectedIndex);
+        }
+
+        [Fact]
         public void ExtendersAndZonesPages_EnableAnExtender_AndPutAZoneIntoAGroup()
         {
             var proxy = Proxy();
@@ -107,6 +123,20 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void VoicePage_KeepsTheDtmfModeRead()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Sims[1].Voice.WorkSettings = 0x08;   // DTMF sent automatically
+            proxy.Clone();
+
+            var page = new VoiceViewModel(proxy, 1, new System.Collections.ObjectModel.ObservableCollection<global::Configurator.CommonViewModel.OperatorViewModel>());
+
+            Assert.Equal(Languages.Language.DTMFAuto, page.DTMFType);
+            Assert.Equal(0x08, proxy.Configuration.Sims[1].Voice.WorkSettings);
+            Assert.False(page.IsChangedDTMFType);
+        }
+
+        [Fact]
         public void SimPage_SwitchingTheSimOff_StopsItsChannels_AndDropsItFromThePriorities()
         {
             var proxy = Proxy();
@@ -153,6 +183,19 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void DozorCameraPages_SwitchingTheLastCameraOff_SwitchesDozorOff_WhateverItsResolution()
+        {
+            var proxy = Proxy();
+            var camera = new DozorCameraViewModel(proxy, 1) { Enabled = true };
+            camera.Resolution = Languages.Language.Resolution720x576;
+
+            camera.Enabled = false;
+
+            Assert.Equal(0x02, proxy.Configuration.DozorConfig[1].CameraSettings);
+            Assert.Equal(0, proxy.Configuration.DozorEnable);
+        }
+
+        [Fact]
         public void SirensPage_WritesTimeouts_AndTheGroupsOfASiren()
         {
             var proxy = Proxy();
@@ -179,6 +222,20 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(0x0002, proxy.Configuration.Outs[1].GroupMask & 0x0002);
             Assert.Equal("update.example", proxy.Configuration.Ftp.ServerName);
             Assert.Equal("9876", new AdditionalViewModel(proxy).MasterPassword);
+        }
+
+        [Fact]
+        public void AdditionalPage_TakesAMasterPasswordWhileItIsTyped_AndClearsIt()
+        {
+            var proxy = Proxy();
+            var page = new AdditionalViewModel(proxy);
+
+            page.MasterPassword = "9876";
+            page.MasterPassword = "98";
+            page.MasterPassword = string.Empty;
+
+            Assert.Equal(0u, proxy.Configuration.MasterPassword);
+            Assert.Equal(string.Empty, page.MasterPassword);
         }
 
         [Fact]
@@ -219,6 +276,23 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(0xFFFFFFFFu, proxy.Configuration.WirelessSirens.wid[3]);
             Assert.Equal(0, proxy.Configuration.WirelessOutDisabledMask & 0x0003);
             Assert.NotEqual(0, proxy.Configuration.WirelessOutDisabledMask & 0x0004);
+        }
+
+        [Fact]
+        public void RadioOutputsPage_OnCrow_ShowsTheOriginalIdAsRead_AndChecksTheLastOutputAgainstTheOthers()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.WirelessZonesRecieverType = 7;
+            var outputs = Enumerable.Range(0, 16).Select(i => new WirelessOutputViewModel(proxy, i)).ToList();
+            outputs[3].WirelessOutputId = "12345601";
+            proxy.Clone();
+
+            outputs[15].WirelessOutputId = "12345602";   // the radio device of output 4
+
+            Assert.False(outputs[3].IsChangedWirelessOutputId);
+            Assert.Equal(Languages.Language.DevIdExists, outputs[15]["WirelessOutputId"]);
+            outputs[15].WirelessOutputId = "ABCDEF02";
+            Assert.Null(outputs[15]["WirelessOutputId"]);
         }
 
         [Fact]
