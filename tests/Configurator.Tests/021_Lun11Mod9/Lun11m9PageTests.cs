@@ -32,6 +32,21 @@ namespace Configurator.Tests.Lun11Mod9
         }
 
         [Fact]
+        public void DozorCameraPages_GiveACameraWithoutZonesItsZones_AndSwitchDozorOffWithTheLastCamera()
+        {
+            var proxy = new Lun11m9ConfigurationProxy();   // a new configuration, nothing read yet
+            proxy.Configuration.DozorConfig[2].cameraEventSettings.zone_num = null;
+
+            var camera = new DozorCameraPage(proxy, 2) { Enabled = true };
+            camera.Resolution = Languages.Language.Resolution720x576;
+            camera.Enabled = false;
+
+            Assert.Equal(new byte[4], proxy.Configuration.DozorConfig[2].cameraEventSettings.zone_num);
+            Assert.NotNull(camera.Zone1);
+            Assert.Equal(0, proxy.Configuration.DozorEnable);
+        }
+
+        [Fact]
         public void AdditionalPage_TakesOnlyAWholeHexSiaKey_AndCutsTheAccountTo16Chars()
         {
             var proxy = Proxy();
