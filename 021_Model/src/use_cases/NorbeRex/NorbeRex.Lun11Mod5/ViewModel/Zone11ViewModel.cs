@@ -203,9 +203,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxy != null && ConfigProxy.Configuration.Zones[Number - 1].Group > 16)
+                if (ConfigProxy != null && ConfigProxy.Configuration.Zones[Number - 1].Group > 15)
                 {
-                    ConfigProxy.Configuration.Zones[Number - 1].Group = 16;
+                    ConfigProxy.Configuration.Zones[Number - 1].Group = 15;
                 }
 
                 if (Type != Language.NotUsed)
@@ -520,7 +520,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 16) ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 16;
+                if (ConfigProxyOrig.Configuration.Zones[Number - 1].Group > 15) ConfigProxyOrig.Configuration.Zones[Number - 1].Group = 15;
                 return (byte)(ConfigProxyOrig.Configuration.Zones[Number - 1].Group + 1);
             }
         }
