@@ -74,9 +74,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
         void SetWirelesSirenId(string value, int sirenNumber)
         {
-            if (ConfigProxy != null)
-                ConfigProxy.Configuration.WirelessSirens.wid[sirenNumber] =
-                    string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, System.Globalization.NumberStyles.AllowHexSpecifier);
+            uint num = uint.MaxValue;
+            if (ConfigProxy != null && (string.IsNullOrEmpty(value) || uint.TryParse(value, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out num)))
+                ConfigProxy.Configuration.WirelessSirens.wid[sirenNumber] = num;
         }
 
         public string WirelesSirenId
