@@ -75,7 +75,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 if (ConfigProxy != null)
                 {
                     ref var x = ref ConfigProxy.Configuration.WrlsOuts[Number - 1];
-                    x.wid = string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, NumberStyles.AllowHexSpecifier);
+                    uint num = uint.MaxValue;
+                    if (string.IsNullOrEmpty(value) || uint.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out num))
+                        x.wid = num;
                 }
                 OnPropertyChanged("IsChangedWirelessOutputId");
             }
