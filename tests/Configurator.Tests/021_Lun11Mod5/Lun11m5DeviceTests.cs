@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 using Configurator.Model;
+using NorbeRex.Lun11Mod5.Helpers;
 using NorbeRex.Lun11Mod5.Model;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
@@ -68,6 +69,14 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(4242u, loadedProxy.UserPassTowConfig.strUser[10].pass);
             Assert.Equal(new Lun11m5DeviceViewModel(new Lun11m5ConfigurationProxy(), new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer),
                 new Lun11m5DeviceViewModel(shipped, new LocalConnectedDevice(null)).Configurations().Select(i => i.Buffer));
+        }
+
+        [Fact]
+        public void NewConfiguration_BindsNoCrowCameraToARadioZone()
+        {
+            // StateMode bits 1-6: the radio zone a camera is bound to, 63 = none
+            Assert.All(new Lun11m5ConfigurationProxy().Configuration.CrowVideoConfig,
+                c => Assert.Equal(63u, CameraEventSettingsHelper.getBitfield(c.StateMode, 1, 6)));
         }
 
         [Fact]

@@ -66,6 +66,20 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void KeysPage_CodesWithALetter_AreNotStored()
+        {
+            var proxy = Proxy();
+            var user = new KeysPasswordsViewModel(new VariablesGglobal(), proxy, () => 0u).LstKeysPass[6];
+
+            user.UserCode = "12a4";
+            user.ForceUserCode = "98b6";
+
+            Assert.Equal(Languages.Language.InvalidCharactersOnlyNumbers, user["UserCode"]);
+            Assert.Equal(string.Empty, user.UserCode);
+            Assert.Equal(string.Empty, user.ForceUserCode);
+        }
+
+        [Fact]
         public void ExtendersAndZonesPages_EnableAnExtender_AndPutAZoneIntoAGroup()
         {
             var proxy = Proxy();
@@ -76,6 +90,18 @@ namespace Configurator.Tests.Lun11Mod5
 
             Assert.Equal(0x0002, proxy.Configuration.EnableExtender & 0x0002);
             Assert.Equal(4, proxy.Configuration.Zones[3].Group);   // stored zero based
+        }
+
+        [Fact]
+        public void ZonesPage_AGroupByteOfAnErasedPanel_ShowsTheLastGroup()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Zones[2].Group = 0xFF;
+
+            var zone = (OwnZoneViewModel)new ZonesViewModel(proxy).Zones[2];
+
+            Assert.Equal(16, zone.Group);
+            Assert.False(zone.GrifZone);
         }
 
         [Fact]
@@ -293,6 +319,36 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(Languages.Language.DevIdExists, outputs[15]["WirelessOutputId"]);
             outputs[15].WirelessOutputId = "ABCDEF02";
             Assert.Null(outputs[15]["WirelessOutputId"]);
+        }
+
+        [Fact]
+        public void RadioZonesPage_ClearsTheGroupsOfTheRadioZonesOnly()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Groups[2].ZonesMask[4] |= 1u;          // keyboard zone 129 in group 3
+            proxy.Configuration.Groups[2].ZonesMask[5] |= 1u << 23;    // radio zone 40 (zone 184) in group 3
+
+            new WirelesZonesViewModel(proxy).WirelesZonesCount = "20";
+
+            Assert.Equal(1u, proxy.Configuration.Groups[2].ZonesMask[4] & 1u);
+            Assert.Equal(0u, proxy.Configuration.Groups[2].ZonesMask[5] & (1u << 23));   // beyond the 20 radio zones in use
+        }
+
+        [Fact]
+        public void RadioIdFields_TextThatIsNoId_IsNotStored()
+        {
+            var proxy = Proxy();
+            var zone = new WirelesZoneViewModel(proxy, 0) { WirelesZoneID = "00A1B2C3" };
+            var siren = new WirelesSirenViewModel(proxy, 0) { WirelesSirenId = "00C3B2A1" };
+            var output = new WirelessOutputViewModel(proxy, 0) { WirelessOutputId = "00B2C3A1" };
+
+            zone.WirelesZoneID = "12G4";
+            siren.WirelesSirenId = "XYZ";
+            output.WirelessOutputId = "12345678901";
+
+            Assert.Equal(0x00A1B2C3u, proxy.Configuration.WirelessZones[0].SensorId);
+            Assert.Equal(0x00C3B2A1u, proxy.Configuration.WirelessSirens.wid[0]);
+            Assert.Equal(0x00B2C3A1u, proxy.Configuration.WrlsOuts[0].wid);
         }
 
         [Fact]
