@@ -14,7 +14,7 @@ namespace NorbeRex.Granat2.Model
         /// <summary>
         /// Пять номеров телефонов (отчет на телефон). Максимальная длина поля для номера телефона в сообщении SMS - 24 символа
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5)]
         public DialNumber[] Phone_numbers;
 
         /// <summary>
