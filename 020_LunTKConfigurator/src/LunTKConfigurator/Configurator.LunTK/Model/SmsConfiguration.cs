@@ -22,7 +22,7 @@ namespace NorbeRex.LunTK.Model
         /// <summary>
         /// Разрешение прихода sms-сообщений о событиях для номеров телефонов из массива Phone_numbers
         /// </summary>
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U4)]
         public uint[] FilterSet;
         /// <summary>
         /// Номера телефонов, асктивирующие на приём запросов проверки баланса
