@@ -15,7 +15,7 @@ namespace NorbeRex.Lun11Mod5.Model
         public byte PhoneEnableBits;
 
         //ulong PhoneFilterOn1_2_3_4_5NumberSet; // itu_set (rs485_datatype="generic_bitfield" rs485_strkeys="Lun_Monitor_Set_1=Lun_Monitor_Set_2=Lun_Monitor_Set_3=Lun_Monitor_Set_4=Lun_Monitor_Set_5" rs485_btstart="0" rs485_btlen="8")
-        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U1)]
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 5, ArraySubType = UnmanagedType.U4)]
         public uint[] FilterSet;
 
         //BYTE CheckBalansCmd[2][16];
