@@ -398,7 +398,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 {
                     var config = ConfigProxy.Configuration;
 
-                    config.Rielta_network = 1;
+                    if (config.Rielta_network == 0) config.Rielta_network = 1;
 
                     var oldType = ReciverType;
                     var type = WirelesRecieverType.KeyByValue(value);
