@@ -666,7 +666,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 try
                 {
-                    ConfigProxy.Configuration.Rielta_network = 1;
+                    if (ConfigProxy.Configuration.Rielta_network == 0) ConfigProxy.Configuration.Rielta_network = 1;
                     var orgReceiverType = ReciverType;
                     var receiverType = WirelesRecieverType.KeyByValue(value);
                     if (ConfigProxy != null) ConfigProxy.Configuration.WirelessZonesRecieverType = receiverType;
