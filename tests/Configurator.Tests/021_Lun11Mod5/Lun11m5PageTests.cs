@@ -50,6 +50,36 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void KeysPage_AfterAGroupIsChosen_AClickOnAKeySelectsThatKey()
+        {
+            var proxy = Proxy();
+            proxy.AdditionalConfiguration.GroupPass.strUser[20].group_mask = 0x0004;   // users 21 and 31 in group 3
+            proxy.AdditionalConfiguration.GroupPass.strUser[30].group_mask = 0x0004;
+            var page = new KeysPasswordsViewModel(new VariablesGglobal(), proxy, () => 0u);
+
+            page.SelectGroup = " 3";
+            page.LstKeysPass[1].MouseLeftButtonUpCommand.Execute(null);
+
+            Assert.Equal(2, page.LstKeysPass.Count);
+            Assert.Same(page.LstKeysPass[1], page.SelectedListRight);
+            Assert.Equal(1, page.ListSelectedIndex);
+        }
+
+        [Fact]
+        public void KeysPage_CodesWithALetter_AreNotStored()
+        {
+            var proxy = Proxy();
+            var user = new KeysPasswordsViewModel(new VariablesGglobal(), proxy, () => 0u).LstKeysPass[6];
+
+            user.UserCode = "12a4";
+            user.ForceUserCode = "98b6";
+
+            Assert.Equal(Languages.Language.InvalidCharactersOnlyNumbers, user["UserCode"]);
+            Assert.Equal(string.Empty, user.UserCode);
+            Assert.Equal(string.Empty, user.ForceUserCode);
+        }
+
+        [Fact]
         public void ExtendersAndZonesPages_EnableAnExtender_AndPutAZoneIntoAGroup()
         {
             var proxy = Proxy();
@@ -60,6 +90,18 @@ namespace Configurator.Tests.Lun11Mod5
 
             Assert.Equal(0x0002, proxy.Configuration.EnableExtender & 0x0002);
             Assert.Equal(4, proxy.Configuration.Zones[3].Group);   // stored zero based
+        }
+
+        [Fact]
+        public void ZonesPage_AGroupByteOfAnErasedPanel_ShowsTheLastGroup()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Zones[2].Group = 0xFF;
+
+            var zone = (OwnZoneViewModel)new ZonesViewModel(proxy).Zones[2];
+
+            Assert.Equal(16, zone.Group);
+            Assert.False(zone.GrifZone);
         }
 
         [Fact]
@@ -104,6 +146,20 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal("1234;", proxy.Configuration.Sims[1].Voice.FirstPCNOrlan);   // the panel reads numbers up to the ";"
             Assert.Equal(new byte[] { 192, 168, 10, 20 }, proxy.Configuration.Lancom.IPAddres);
             Assert.Equal("84951234567", proxy.Configuration.Tk17Config.PcnConfig.uDialNumb[0].NumberForDial);
+        }
+
+        [Fact]
+        public void VoicePage_KeepsTheDtmfModeRead()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Sims[1].Voice.WorkSettings = 0x08;   // DTMF sent automatically
+            proxy.Clone();
+
+            var page = new VoiceViewModel(proxy, 1, new System.Collections.ObjectModel.ObservableCollection<global::Configurator.CommonViewModel.OperatorViewModel>());
+
+            Assert.Equal(Languages.Language.DTMFAuto, page.DTMFType);
+            Assert.Equal(0x08, proxy.Configuration.Sims[1].Voice.WorkSettings);
+            Assert.False(page.IsChangedDTMFType);
         }
 
         [Fact]
@@ -153,6 +209,19 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void DozorCameraPages_SwitchingTheLastCameraOff_SwitchesDozorOff_WhateverItsResolution()
+        {
+            var proxy = Proxy();
+            var camera = new DozorCameraViewModel(proxy, 1) { Enabled = true };
+            camera.Resolution = Languages.Language.Resolution720x576;
+
+            camera.Enabled = false;
+
+            Assert.Equal(0x02, proxy.Configuration.DozorConfig[1].CameraSettings);
+            Assert.Equal(0, proxy.Configuration.DozorEnable);
+        }
+
+        [Fact]
         public void SirensPage_WritesTimeouts_AndTheGroupsOfASiren()
         {
             var proxy = Proxy();
@@ -179,6 +248,20 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(0x0002, proxy.Configuration.Outs[1].GroupMask & 0x0002);
             Assert.Equal("update.example", proxy.Configuration.Ftp.ServerName);
             Assert.Equal("9876", new AdditionalViewModel(proxy).MasterPassword);
+        }
+
+        [Fact]
+        public void AdditionalPage_TakesAMasterPasswordWhileItIsTyped_AndClearsIt()
+        {
+            var proxy = Proxy();
+            var page = new AdditionalViewModel(proxy);
+
+            page.MasterPassword = "9876";
+            page.MasterPassword = "98";
+            page.MasterPassword = string.Empty;
+
+            Assert.Equal(0u, proxy.Configuration.MasterPassword);
+            Assert.Equal(string.Empty, page.MasterPassword);
         }
 
         [Fact]
@@ -219,6 +302,53 @@ namespace Configurator.Tests.Lun11Mod5
             Assert.Equal(0xFFFFFFFFu, proxy.Configuration.WirelessSirens.wid[3]);
             Assert.Equal(0, proxy.Configuration.WirelessOutDisabledMask & 0x0003);
             Assert.NotEqual(0, proxy.Configuration.WirelessOutDisabledMask & 0x0004);
+        }
+
+        [Fact]
+        public void RadioOutputsPage_OnCrow_ShowsTheOriginalIdAsRead_AndChecksTheLastOutputAgainstTheOthers()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.WirelessZonesRecieverType = 7;
+            var outputs = Enumerable.Range(0, 16).Select(i => new WirelessOutputViewModel(proxy, i)).ToList();
+            outputs[3].WirelessOutputId = "12345601";
+            proxy.Clone();
+
+            outputs[15].WirelessOutputId = "12345602";   // the radio device of output 4
+
+            Assert.False(outputs[3].IsChangedWirelessOutputId);
+            Assert.Equal(Languages.Language.DevIdExists, outputs[15]["WirelessOutputId"]);
+            outputs[15].WirelessOutputId = "ABCDEF02";
+            Assert.Null(outputs[15]["WirelessOutputId"]);
+        }
+
+        [Fact]
+        public void RadioZonesPage_ClearsTheGroupsOfTheRadioZonesOnly()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Groups[2].ZonesMask[4] |= 1u;          // keyboard zone 129 in group 3
+            proxy.Configuration.Groups[2].ZonesMask[5] |= 1u << 23;    // radio zone 40 (zone 184) in group 3
+
+            new WirelesZonesViewModel(proxy).WirelesZonesCount = "20";
+
+            Assert.Equal(1u, proxy.Configuration.Groups[2].ZonesMask[4] & 1u);
+            Assert.Equal(0u, proxy.Configuration.Groups[2].ZonesMask[5] & (1u << 23));   // beyond the 20 radio zones in use
+        }
+
+        [Fact]
+        public void RadioIdFields_TextThatIsNoId_IsNotStored()
+        {
+            var proxy = Proxy();
+            var zone = new WirelesZoneViewModel(proxy, 0) { WirelesZoneID = "00A1B2C3" };
+            var siren = new WirelesSirenViewModel(proxy, 0) { WirelesSirenId = "00C3B2A1" };
+            var output = new WirelessOutputViewModel(proxy, 0) { WirelessOutputId = "00B2C3A1" };
+
+            zone.WirelesZoneID = "12G4";
+            siren.WirelesSirenId = "XYZ";
+            output.WirelessOutputId = "12345678901";
+
+            Assert.Equal(0x00A1B2C3u, proxy.Configuration.WirelessZones[0].SensorId);
+            Assert.Equal(0x00C3B2A1u, proxy.Configuration.WirelessSirens.wid[0]);
+            Assert.Equal(0x00B2C3A1u, proxy.Configuration.WrlsOuts[0].wid);
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using NorbeRex.Lun29C.Model;
 using NorbeRex.Lun29C.Model.LocationOnEeprom;
 using NorbeRex.SharedResources.Converters;
 using NorbeRex.SharedResources.Extensions;
+using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using Languages;
@@ -400,7 +401,7 @@ namespace NorbeRex.Lun29C.ViewModel
             set
             {
                 byte[] txt = Encoding.BigEndianUnicode.GetBytes(value);
-                if (Encoding.Default.GetString(txt).Length < 41)
+                if (txt.Length < 41)
                 {
                     ConfigProxy.Configuration.panelName = new byte[40];
                     Array.Copy(txt, 0, ConfigProxy.Configuration.panelName, 0, txt.Length);
@@ -901,7 +902,7 @@ namespace NorbeRex.Lun29C.ViewModel
         private void SetGroupSmsTxt(int num, string val)
         {
             byte[] txt = Encoding.BigEndianUnicode.GetBytes(val);
-            if (Encoding.Default.GetString(txt).Length < 41)
+            if (txt.Length < 41)
             {
                 ConfigProxy.Configuration.DescriptionPanelGroup[num - 1].txt = new byte[40];
                 Array.Copy(txt, 0, ConfigProxy.Configuration.DescriptionPanelGroup[num - 1].txt, 0, txt.Length);
@@ -1203,7 +1204,7 @@ namespace NorbeRex.Lun29C.ViewModel
         private void SetSmsTxt(int num, string val)
         {
             byte[] txt = Encoding.BigEndianUnicode.GetBytes(val);
-            if (Encoding.Default.GetString(txt).Length < 41)
+            if (txt.Length < 41)
             {
                 ConfigProxy.Configuration.DescriptionPanelZone[num - 1].txt = new byte[40];
                 Array.Copy(txt, 0, ConfigProxy.Configuration.DescriptionPanelZone[num - 1].txt, 0, txt.Length);
@@ -4330,7 +4331,7 @@ namespace NorbeRex.Lun29C.ViewModel
             int num;
             Lun29CConfiguration cfgProxy = ConfigProxy.Configuration;
             
-            if (!int.TryParse(value, out num))
+            if (!int.TryParse(value, out num) || value.Length > 6 || !value.All(c => c >= '0' && c <= '9'))
             {
                 if (string.IsNullOrEmpty(value))
                     cfgProxy.installerCode = UInt32.MaxValue;

@@ -114,11 +114,13 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 string answer = Language.Repeater1.Trim(new [] { '1', '4', '-', ' ' }) + "-FW";
                 ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob + "/" + answer;
+                ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard;
                 Rkf_R = Language.RadioKeyFob + "/" + answer;
                 
             }
             else if (conf != null && conf.WirelessZonesRecieverType == 15)
             {
+                ZoneTypes[ZoneType.RadioKeyFob] = Language.RadioKeyFob;
                 ZoneTypes[ZoneType.Keypad] = Language.ZoneKeyboard + "/" + Language.ReaderLunAir;
             }
             else
@@ -212,7 +214,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             if (ConfigProxy != null)
             {
-                uint num = string.IsNullOrEmpty(value) ? uint.MaxValue : uint.Parse(value, NumberStyles.AllowHexSpecifier);
+                uint num = uint.MaxValue;
+                if (!string.IsNullOrEmpty(value) && !uint.TryParse(value, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out num))
+                    return;
                 ConfigProxy.Configuration.WirelessZones[zoneNumber].SensorId = num;
             }
         }
@@ -227,7 +231,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones != null && (ConfigProxy.Configuration.WirelessZones.Count() != 0))
                 {
                     var id = ConfigProxy.Configuration.WirelessZones[Number - 145].SensorId;
-                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                    if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && id != uint.MaxValue)
                         id &= 0x00FFFFFF;
                     var txt = id == uint.MaxValue ? string.Empty : id.ToString("X8");
                     return txt;
@@ -329,6 +333,10 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                             {
                                 return Language.InvalidCharactersAllowedNum;
                             }
+                            catch (OverflowException)
+                            {
+                                return Language.EnterNumberRange;
+                            }
                             uint deviceId = config.WirelessZones[wirelessNumber].SensorId & 0xFFFFFF00;
                             for (int i = 0; i < 48; i++)
                             {
@@ -418,7 +426,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                         return txt;
                     }
                 }
-                catch (FormatException)
+                catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
                 }
                 return _tmpId;
@@ -492,7 +500,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                   
 
                     }
-                    catch (FormatException)
+                    catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                     {
                     }
 
@@ -746,8 +754,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxy.Configuration.WirelessZones[Number - 145].Group = 15;
 
                 if (ConfigProxy != null)
                 {
@@ -796,8 +804,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             get
             {
-                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 16)
-                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 16;
+                if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group > 15)
+                    ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group = 15;
                 if (ConfigProxyOrig != null)
                     return (byte) (ConfigProxyOrig.Configuration.WirelessZones[Number - 145].Group + 1);
                 return 0;
@@ -1100,7 +1108,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         public override void Update()
         {
             Types = new List<string>(ZoneTypes.Values);
-            UpdateZoneMask(Group);
+            UpdateZoneMask(ZoneTypes.KeyByValue(Type) != ZoneType.Unused ? Group : -1);
             UpdateBinding(this);
         }
 
@@ -1619,7 +1627,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
         {
             if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
             {
-                string wirelessZoneId = GetZoneId(Number - 145);
+                var origId = ConfigProxyOrig.Configuration.WirelessZones[Number - 145].SensorId;
+                string wirelessZoneId = origId == uint.MaxValue ? string.Empty : origId.ToString("X8");
                 if (wirelessZoneId.Length > 2 && !wirelessZoneId.StartsWith("FF"))
                     return (Int32.Parse(wirelessZoneId.Substring(0, 2), NumberStyles.AllowHexSpecifier) + 145).ToString();
             }

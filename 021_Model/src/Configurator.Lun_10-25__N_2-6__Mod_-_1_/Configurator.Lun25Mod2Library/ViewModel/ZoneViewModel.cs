@@ -80,7 +80,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 {LineType.NormalClose_2_EOL, Language.LineNormalClose2EOL},
                 {LineType.EOL_3, Language.Line3EOL},
                 {LineType.Doubled_NO, Language.LineNormalOpenDouble},
-                {LineType.Doubled_NC, Language.LineNormalCloseDouble}
+                {LineType.Doubled_NC, Language.LineNormalCloseDouble},
+                {LineType.NormalClose, Language.LineNormalClose}
             };
 
             _ifExtender = IfExtender;
@@ -522,7 +523,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 }
                 else
                 {
-                    if (ConfigProxyOrig != null && (cfg.Zones.Length <= Number || !LineTypes.TryGetValue((LineType)cfg.Zones[Number - 1].Line.Type, out lineType)))
+                    if (ConfigProxyOrig != null && (cfg.Zones.Length < Number || !LineTypes.TryGetValue((LineType)cfg.Zones[Number - 1].Line.Type, out lineType)))
                     {
                         LineTypes.TryGetValue(LineType.NormalClose, out lineType);
                     }
