@@ -1,4 +1,4 @@
-// Stand-in for an RS-232 panel (LUN-23 / LUN-25 family and the LFU loader) as the device classes of 012 see it
+// Stand-in for an RS-232 panel (LUN-23 / LUN-25 family and the LFU loader) as the device classes of RS232Device see it
 // through LunRs232DeviceBase.Initialize(ProcessRsRead, ProcessRsWrite, DeviceType): the answers that
 // RS232DeviceMonitor.ReadData/WtiteData hand over once the COM-port bytes are unpacked. Every answer is computed
 // from the request and the stand-in's own memory.
