@@ -210,7 +210,7 @@ namespace Configurator.AM11 {
                             byte wCrcHi = CalcCrc(_byteEepromCrc, 1);
                             UCntBytes = 0;
                             if (wCrcHi == _byteEepromCrc[1]) {
-                                if (_byteEepromCrc[0] == (byte)(AddressToWrite))
+                                if (_byteEepromCrc[0] == AddressToWrite)
                                 {
                                     Debug.Print("Address recorded successfully[" + AddressToWrite + "]");
                                 }

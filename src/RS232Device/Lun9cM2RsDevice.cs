@@ -73,7 +73,7 @@ namespace Configurator.RS232Device
             {
                 Debug.Print(">>>+++ GetPasswordInfo()");
                 var data = ProcessRead(0x00, 0);
-                return (uint)1;
+                return 1;
             }
         }
 

@@ -237,7 +237,7 @@ namespace usbdevice
         {
             var deviceInfo = new DeviceInfo
             {
-                AppConfigurator = (int)deviceParameters.AppConfiguratorCompatibility,
+                AppConfigurator = deviceParameters.AppConfiguratorCompatibility,
                 AppDeviceId = (DeviceType)deviceParameters.AppId,
                 AppVersion = deviceParameters.AppVersion.ToString(),
                 BootParameters = new DeviceHeader

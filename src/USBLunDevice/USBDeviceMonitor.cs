@@ -453,7 +453,7 @@ namespace usbdevice
 
             Debug.Print(String.Format("Проверка соответствия конфигурации  rd={0}@{1} < id={2}@{3}",
                                 receivedDevice.AppVersion,
-                                receivedDevice.AppDeviceId, DevicesSupported.Configs[(DeviceType)id],
+                                receivedDevice.AppDeviceId, DevicesSupported.Configs[id],
                                 id));
             bool mismatch = false;
             if (id != DeviceType.NONE && receivedDevice.AppDeviceId != id)
