@@ -75,8 +75,7 @@ namespace NorbeRex.SharedResources
 				var binForm = new BinaryFormatter();
 				memStream.Write(arrBytes, 0, arrBytes.Length);
 				memStream.Seek(0, SeekOrigin.Begin);
-				var obj = binForm.Deserialize(memStream);
-				return obj;
+				return binForm.Deserialize(memStream);
 			}
 		}
 

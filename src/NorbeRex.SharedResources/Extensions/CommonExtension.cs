@@ -34,14 +34,12 @@ namespace NorbeRex.SharedResources.Extensions
 
 		public static string GetPhoneNumber(this string number)
 		{
-			var retVal = number ?? string.Empty;
-			return retVal;
+			return number ?? string.Empty;
 		}
 
 		public static ulong SetPhoneNumber(this string number)
 		{
-			var retVal = ulong.Parse(number, NumberStyles.AllowLeadingSign);
-			return retVal;
+			return ulong.Parse(number, NumberStyles.AllowLeadingSign);
 		}
 
 		public static T KeyByValue<T>(this IDictionary<T, string> dic, string value)
