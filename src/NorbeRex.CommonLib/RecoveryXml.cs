@@ -156,10 +156,6 @@ namespace NorbeRex.CommonLib
                     }
                     else
                     {
-                        XElement tmpEnt;
-
-                        dict.TryGetValue(str + this.elmnt.Name.LocalName, out tmpEnt);
-
                         GetAbsentTags(str, dict, 1);
                     }
                 }

@@ -36,7 +36,7 @@ namespace NorbeRex.CommonLib.Services
         /// </summary>
         public RasComunication()
         {
-            string[] ports = SerialPort.GetPortNames();
+            SerialPort.GetPortNames();
         }
 
         /// <summary>
@@ -50,7 +50,6 @@ namespace NorbeRex.CommonLib.Services
             phoneBook.Open();
             foreach (RasEntry entry in phoneBook.Entries)
             {
-                string name = entry.Name;
                 if (entry.Name.Contains(EntryName))
                     list.Add(entry);
             }
@@ -99,7 +98,7 @@ namespace NorbeRex.CommonLib.Services
                     dc.PhoneBookPath = RasPhoneBook.GetPhoneBookPath(RasPhoneBookType.AllUsers);
                     // irrelevant dummy credentials
                     dc.Credentials = new NetworkCredential("Test", "User");
-                    RasHandle handle = dc.Dial();
+                    dc.Dial();
                 }
             }
             catch (Exception E)
@@ -122,7 +121,7 @@ namespace NorbeRex.CommonLib.Services
                             FILE_FLAG_OVERLAPPED | FILE_ATTRIBUTE_NORMAL, IntPtr.Zero);
                         if (attachedDeviceHandle.ToInt32() == -1)
                             continue;
-                        int result = CP210xRT_WriteLatch(attachedDeviceHandle, stateMask, state);
+                        CP210xRT_WriteLatch(attachedDeviceHandle, stateMask, state);
                         CloseHandle(attachedDeviceHandle);
                     }
 

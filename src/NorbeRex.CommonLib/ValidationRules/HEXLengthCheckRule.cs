@@ -17,7 +17,7 @@ namespace NorbeRex.CommonLib.ValidationRules
         {
             try
             {
-                uint getVal = UInt32.Parse((string)value, NumberStyles.AllowHexSpecifier);
+                UInt32.Parse((string)value, NumberStyles.AllowHexSpecifier);
                 if (((string)value).Length < min || ((string)value).Length > max)
                     if (min == max)
                         return new ValidationResult(false, string.Format(SimpleInvalidLength, min));

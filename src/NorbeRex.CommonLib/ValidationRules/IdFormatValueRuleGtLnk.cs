@@ -9,7 +9,6 @@ namespace NorbeRex.CommonLib.ValidationRules
 	{
 		public override ValidationResult Validate(object value, CultureInfo cultureInfo)
 		{
-			CultureInfo culture = cultureInfo;
 			string valString = (string)value;
 
 			if (valString == string.Empty)

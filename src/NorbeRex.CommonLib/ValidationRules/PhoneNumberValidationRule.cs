@@ -29,8 +29,7 @@ namespace NorbeRex.CommonLib.ValidationRules
                 Int32 i = 0;
                 foreach (char value1 in holder)
                 {
-                    char value2 = holder[i];
-                    if (value2 == '+' && (i != 0 || holder.Length == 1))
+                    if (value1 == '+' && (i != 0 || holder.Length == 1))
                     {
                         flag = false;
                         break;
