@@ -50,8 +50,7 @@ namespace usbdevice
             var hidCommand = InitBuffer(5, ReportToDeviceSmall, ReportSmallSize);
             hidCommand[5] = GetInfo;
             _ProcessWriteToHid(hidCommand);
-            var hidAnswer = _ProcessReadFromHid();
-            return hidAnswer;
+            return _ProcessReadFromHid();
          }
 
         public override byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType id, TypeConfigEnum typeConfig)
@@ -300,9 +299,7 @@ namespace usbdevice
             Array.Copy(passwordBuf, 0, buf, 1, passwordBuf.Length);
             _ProcessWriteToHid(buf);
             var result = _ProcessReadFromHid();
-            var ouBuf = BitConverter.ToUInt32(result, 1);
-
-            return ouBuf;
+            return BitConverter.ToUInt32(result, 1);
         }
 
         /// <summary>
@@ -339,8 +336,7 @@ namespace usbdevice
             Debug.Print("юююююююююююююююююююююююююю");
             var result = _ProcessReadFromHid();
             System.Diagnostics.Debug.Print("addr[{0}]", addr);
-            var buf = BitConverter.ToUInt32(result, 1);
-            return buf;
+            return BitConverter.ToUInt32(result, 1);
         }
 
         protected override void GetZone()

@@ -341,8 +341,7 @@ namespace usbdevice
         {
             int sizeFromDict = 0;
             ReportSizeByCommanDictionary.TryGetValue(command, out sizeFromDict);
-            var result = InitBuffer((byte)sizeFromDict, (byte)command, ReportIn);
-            return result;
+            return InitBuffer((byte)sizeFromDict, (byte)command, ReportIn);
         }
 
         /// <summary>

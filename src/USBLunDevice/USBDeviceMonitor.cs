@@ -165,8 +165,7 @@ namespace usbdevice
             {
                 try
                 {
-                    IDeviceInfo info = GetConcreteHidDevice().GetDeviceInfo();
-                    return info;
+                    return GetConcreteHidDevice().GetDeviceInfo();
                 }
                 catch (Exception e)
                 {
