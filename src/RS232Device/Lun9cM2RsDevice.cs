@@ -72,7 +72,7 @@ namespace Configurator.RS232Device
             lock (_syncObject)
             {
                 Debug.Print(">>>+++ GetPasswordInfo()");
-                var data = ProcessRead(0x00, 0);
+                ProcessRead(0x00, 0);
                 return 1;
             }
         }

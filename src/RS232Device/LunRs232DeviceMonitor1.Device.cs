@@ -43,8 +43,7 @@ namespace RS232Device
 
 				if (this.CheckIsDeviceCorrect(id) && dev != null)
 				{
-					var read = dev.Read(addrFrom, configurationLength, progress, id, typeConfig);
-					return read;
+					return dev.Read(addrFrom, configurationLength, progress, id, typeConfig);
 				}
 
 				System.Diagnostics.Debug.Print("CheckIsDeviceCorrect(ID) = fale || gcd == null");
@@ -212,8 +211,7 @@ namespace RS232Device
 		public string ReadIMEI()
 		{
 			var dc = this.GetConcreteDevice();
-			var imei = dc.GetIMEI();
-			return imei;
+			return dc.GetIMEI();
 		}
 		#endregion
 	}
