@@ -80,9 +80,7 @@ namespace LfuLibrary
             BinaryReader binaryReader = new BinaryReader(fs);
 
             long numBytes = new FileInfo(fileName).Length;
-            byte[] bytes = binaryReader.ReadBytes((int) numBytes);
-
-            return bytes;
+            return binaryReader.ReadBytes((int) numBytes);
         }
 
         public bool LoadFromFile(string fileName)
