@@ -117,7 +117,7 @@ namespace LfuLibrary
             informalDataDictionary = new Dictionary<string, string>();
             string[] file = informalTextData.Split(new[] {"\r\n"}, StringSplitOptions.RemoveEmptyEntries);
             
-            string informalDataBothIsCorrectness;
+            string deviceIdText;
             string versionText;
 
             foreach (string[] pair in
@@ -135,15 +135,15 @@ namespace LfuLibrary
             }
             
             _countBytes = _firmware.Length;
-            informalDataDictionary.TryGetValue("DevID", out informalDataBothIsCorrectness);
-            if (informalDataBothIsCorrectness == null)
+            informalDataDictionary.TryGetValue("DevID", out deviceIdText);
+            if (deviceIdText == null)
             {
                 return 1;
             }
-            _appDeviceId = (DeviceType) int.Parse(informalDataBothIsCorrectness);
+            _appDeviceId = (DeviceType) int.Parse(deviceIdText);
             _deviceHeader.DeviceId = (int) _appDeviceId;
 
-            if (informalDataBothIsCorrectness == "123")
+            if (deviceIdText == "123")
             {
                 var crc32 = new Crc32();
                 byte[] uIntBufSrc = new byte[4];
@@ -200,7 +200,7 @@ namespace LfuLibrary
                 }
                 _deviceHeader.ParAppBoot = int.Parse(paramB);
             }
-            else if (informalDataBothIsCorrectness == "120")
+            else if (deviceIdText == "120")
             {
                 string major;
                 informalDataDictionary.TryGetValue("MajorVer", out major);
@@ -208,7 +208,7 @@ namespace LfuLibrary
                 informalDataDictionary.TryGetValue("MinorVer", out minor);
                 versionText = major + "." + minor;
             }
-            else if (informalDataBothIsCorrectness == "165" || informalDataBothIsCorrectness == "166")
+            else if (deviceIdText == "165" || deviceIdText == "166")
             {
                 return 1;
             }
