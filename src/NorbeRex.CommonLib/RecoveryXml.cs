@@ -174,38 +174,38 @@ namespace NorbeRex.CommonLib
 
             // Составляем путь до корневого элемента
             string tmpStr = "//" + source.Root.Name + "/";
-            Int32 integer = 0;
-            string xPath = string.Empty;
+            Int32 addedTags = 0;
+            string stage = string.Empty;
             object dsrObj;
 
-            foreach (KeyValuePair<string, XElement> xNxd in _schemasDict)
+            foreach (KeyValuePair<string, XElement> schemaEntry in _schemasDict)
             {
                 XElement value;
 
-                if (!_sourceDict.TryGetValue(xNxd.Key, out value))
+                if (!_sourceDict.TryGetValue(schemaEntry.Key, out value))
                 {
                     // исключаем коментарии тега xml (tag0&001)
-                    string[] tmpStr0 = xNxd.Key.Split('&');
+                    string[] tmpStr0 = schemaEntry.Key.Split('&');
 
                     // Пары ключей xsd пути(NumberPbPorts/Port)
                     try
                     {
                         string[] tmpStr1 = tmpStr0[0].Split('>');
-                        xPath = "e1";
+                        stage = "e1";
 
                         // Если в Xml нет тега, то создаем его. НапТегимер: есть "NumberPbPorts/Port", нет тега "NumberPbPorts" или "Port".
                         if (sourceXml.SelectSingleNode(tmpStr + tmpStr1[0]) == null)
                         {
-                            xPath = "e2";
+                            stage = "e2";
                             sourceXml.DocumentElement.AppendChild(sourceXml.CreateElement(tmpStr1[0]));
-                            integer++;
+                            addedTags++;
                             Debug.Print(sourceXml.CreateElement(tmpStr1[0]).LocalName);
                         }
 
                         // Тег верхнего уровня без вложенного тега
                         if (tmpStr1.Length < 2) continue;
 
-                        xPath = "e3";
+                        stage = "e3";
                         //<Port number="1">
                         XmlNode correctFile = sourceXml.SelectSingleNode(tmpStr + tmpStr1[0] + "/" + tmpStr1[1]);
 
@@ -213,24 +213,24 @@ namespace NorbeRex.CommonLib
                         {
                             XmlNode importNode = schemasXml.GetElementsByTagName(tmpStr1[1])[0]; // Вроде работает, но пердпологаем что это не сработает 
                             // если попадется данные типа "<Port number="1"><Port number="2">"
-                            xPath = "e4";
+                            stage = "e4";
                             XmlNode tmpNode = sourceXml.ImportNode(importNode, true);
-                            xPath = "e5";
+                            stage = "e5";
                             correctFile = sourceXml.SelectSingleNode(tmpStr + tmpStr1[0]);
-                            xPath = "e6";
+                            stage = "e6";
                             correctFile.AppendChild(tmpNode);
-                            integer++;
+                            addedTags++;
                             Debug.Print(tmpNode.LocalName);
                         }
                     }
                     catch (Exception e)
                     {
-                        MessageBox.Show(Application.Current.MainWindow, "???[" + xPath + "] " + e.Message, "GetSerialize!!!", MessageBoxButton.OK, MessageBoxImage.Error);
+                        MessageBox.Show(Application.Current.MainWindow, "???[" + stage + "] " + e.Message, "GetSerialize!!!", MessageBoxButton.OK, MessageBoxImage.Error);
                         return null;
                     }
                 }
             }
-            if (integer == 0) return null;
+            if (addedTags == 0) return null;
 
             // Сериализуем восстановленный Xml
             dsrObj = null;
