@@ -345,11 +345,11 @@ namespace usbdevice
         protected override DeviceParameters FillDeviceParametersFromArray(byte[] @params)
         {
             Array.Copy(@params, 1, @params, 0, @params.Length - 1);
-            var id = new DeviceParameters();
-            object obj = id;
+            var parameters = new DeviceParameters();
+            object obj = parameters;
             @params.ByteArrayToStruct(ref obj);
-            id = (DeviceParameters)obj;
-            return id;
+            parameters = (DeviceParameters)obj;
+            return parameters;
         }
 
     }

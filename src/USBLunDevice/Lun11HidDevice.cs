@@ -343,11 +343,11 @@ namespace usbdevice
         protected override DeviceParameters FillDeviceParametersFromArray(byte[] @params)
         { 
             Array.Copy(@params,1,@params, 0,@params.Length - 1);
-            var ID = new DeviceParameters();
-            object obj = ID;
+            var parameters = new DeviceParameters();
+            object obj = parameters;
             @params.ByteArrayToStruct(ref obj);
-            ID = (DeviceParameters)obj;
-            return ID;
+            parameters = (DeviceParameters)obj;
+            return parameters;
         }
         #endregion
     }

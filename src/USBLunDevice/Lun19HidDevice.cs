@@ -120,8 +120,8 @@ namespace usbdevice
             lock (_syncObject)
             {
                 byte[] sendData = InitBufferByCommand(deviceCommand);
-                byte[] command = Read(sendData);
-                AnalyzeResponce(command);
+                byte[] response = Read(sendData);
+                AnalyzeResponce(response);
             }
         }
 
@@ -219,13 +219,13 @@ namespace usbdevice
                 ReportSizeByCommanDictionary.TryGetValue(command, out sizeFromDict);
                 var sendData = InitBuffer((byte)sizeFromDict, (byte)command, ReportIn, start);
                 _ProcessWriteToHid(sendData);
-                var ask = _ProcessReadFromHid();
+                var answer = _ProcessReadFromHid();
                 //Анализ ответа - проверка номера номера пакета и прочее
-                AnalyzeResponce(ask);
+                AnalyzeResponce(answer);
 
                 //Читаем ответ
                 byte[] sourceArray = new byte[currentSizeToAsk];
-                Array.Copy(ask, 7, sourceArray, 0, currentSizeToAsk);
+                Array.Copy(answer, 7, sourceArray, 0, currentSizeToAsk);
                 if (typeConfig != TypeConfigEnum.Passwords &&
                     sourceArray.SequenceEqual(Enumerable.Repeat((byte)0xFF, currentSizeToAsk).ToArray()))
                 {
@@ -237,7 +237,7 @@ namespace usbdevice
                 else
                 {
                     //Запрашиваемый регион не FF - заполняем
-                    Array.Copy(ask, 7, config, start - addrFrom, currentSizeToAsk);
+                    Array.Copy(answer, 7, config, start - addrFrom, currentSizeToAsk);
                     start += FlasPageSize;//смещение относительно страницы
                 }
                 progress(start - addrFrom);
@@ -300,9 +300,9 @@ namespace usbdevice
                 Array.Copy(configuration, start, sendBuf, 0x07, currentSizeToAsk);
                 _ProcessWriteToHid(sendBuf);
                 System.Threading.Thread.Sleep(2);
-                var ask = _ProcessReadFromHid();
+                var answer = _ProcessReadFromHid();
 
-                AnalyzeResponce(ask);
+                AnalyzeResponce(answer);
                 start += FlasPageSize;
                 progress(start);
             }
@@ -406,8 +406,8 @@ namespace usbdevice
             {
                 var sendData = InitBufferByCommand(CommandEnum.ReadKey);
                 _ProcessWriteToHid(sendData);
-                var ask = _ProcessReadFromHid();
-                return BitConverter.ToUInt32(ask, 3);
+                var answer = _ProcessReadFromHid();
+                return BitConverter.ToUInt32(answer, 3);
             }
         }
 
