@@ -27,9 +27,9 @@ namespace NorbeRex.CommonLib.ValidationRules
                 char[] holder = Encoding.UTF8.GetChars(Encoding.ASCII.GetBytes(strValue.ToCharArray()));
                 var reg = new Regex(@"^[a-zA-Z0-9]");
                 
-                foreach (char value1 in holder)
+                foreach (char symbol in holder)
                 {
-                    flag = reg.IsMatch(value1.ToString());
+                    flag = reg.IsMatch(symbol.ToString());
                     if (!flag)
                     {
                         break;

@@ -27,16 +27,16 @@ namespace NorbeRex.CommonLib.ValidationRules
                 char[] holder = Encoding.UTF8.GetChars(Encoding.ASCII.GetBytes(strValue.ToCharArray()));
                 var reg = new Regex(@"^[+0-9]");
                 Int32 i = 0;
-                foreach (char value1 in holder)
+                foreach (char symbol in holder)
                 {
-                    if (value1 == '+' && (i != 0 || holder.Length == 1))
+                    if (symbol == '+' && (i != 0 || holder.Length == 1))
                     {
                         flag = false;
                         break;
                     }
                     i++;
 
-                    flag = reg.IsMatch(value1.ToString());
+                    flag = reg.IsMatch(symbol.ToString());
                     if (!flag)
                     {
                         break;
