@@ -17,11 +17,11 @@ namespace NorbeRex.SharedResources
         public TypeConfigEnum TypeConfig { get; set; }
 
 
-        public ConfigurationDto(byte[] buffer, int baseAddress, TypeConfigEnum usersconfig)
+        public ConfigurationDto(byte[] buffer, int baseAddress, TypeConfigEnum typeConfig)
         {
             Buffer = buffer;
             BaseAddress = baseAddress;
-            TypeConfig = usersconfig;
+            TypeConfig = typeConfig;
         }
     }
 }
