@@ -27,13 +27,13 @@ namespace Configurator.RS232Device
             {
                 int curBlockAddr = addrFrom;
                 var targetConfiguration = new byte[configurationLength];
-                int dataLength = (configurationLength + addrFrom);
+                int endAddr = (configurationLength + addrFrom);
 
-                while (curBlockAddr < dataLength)
+                while (curBlockAddr < endAddr)
                 {
                     try
                     {
-                        var readBytes = curBlockAddr + ReadDataLength < dataLength ? ReadDataLength : dataLength - curBlockAddr;
+                        var readBytes = curBlockAddr + ReadDataLength < endAddr ? ReadDataLength : endAddr - curBlockAddr;
 
                         var data = ProcessRead(0x01, Convert.ToUInt32(curBlockAddr));
                         Array.Copy(data, 0, targetConfiguration, curBlockAddr - addrFrom, readBytes);
