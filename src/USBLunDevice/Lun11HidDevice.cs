@@ -66,7 +66,7 @@ namespace usbdevice
                 {
                     var dataChunkSize = currentAddr + HIDDataLength < (configurationLength + addrFrom) ? HIDDataLength : (configurationLength + addrFrom) - currentAddr;
                     var answer = typeConfig != TypeConfigEnum.Registration ? ReadLong(currentAddr) : ReadJournalRec(currentAddr);
-                    if (4 == answer[0])
+                    if (ReportFromDeviceBig == answer[0])
                         Array.Copy(answer, 5, resultBuffer, currentAddr - addrFrom, dataChunkSize);
                     else
                         throw new DeviceNotConnectedException(String.Format(Language.CantReadAddress, currentAddr));
