@@ -5,6 +5,7 @@ using HidSharp;
 using usbdevice.Properties;
 using NorbeRex.CommonLib.Utils;
 using NorbeRex.SharedResources;
+using NorbeRex.SharedResources.Consts;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Exceptions;
 using NorbeRex.SharedResources.Extensions;
@@ -244,7 +245,7 @@ namespace usbdevice
                     if (id == DeviceType.FALCON)
                         log = "Falcon";
                     if (id == DeviceType.Granat2)
-                        log = "GT Panel";
+                        log = ConstDeviseName.Granat2;
                     EventErrorDeviceType(this, new GenericEventArgs<string>(log));
                     return "";
                 }
@@ -548,7 +549,7 @@ namespace usbdevice
                             int iver = 0;
                             int version = int.Parse(receivedDevice.AppVersion);
                             if (receivedDevice.AppDeviceId == DeviceType.Granat2)
-                                iver = 10;
+                                iver = ConstVerApp.Granat2;
                             if (receivedDevice.AppDeviceId == DeviceType.CF20V2)
                                 iver = 1;
                             if (receivedDevice.AppDeviceId == DeviceType.FALCON)
