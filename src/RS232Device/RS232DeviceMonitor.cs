@@ -144,13 +144,13 @@ namespace RS232Device
 		{
             bool b9c = this._id == DeviceType.BVB || this._id == DeviceType.BVB_M2 ||
                     this._id == DeviceType.BVB_NGLONASS_GPS || this._id == DeviceType.BVB_NGLONASS_GPS_M2 ||
-                    (int)this._id == 155 || (int)this._id == 154 || (int)this._id == 158 || (int)this._id == 157 ||
-                    (int)this._id == 162 || (int)this._id == 161 || (int)this._id == 153 || (int)this._id == 152 ||
-                    (int)this._id == 145 || (int)this._id == 142 || (int)this._id == 103 || (int)this._id == 102 ||
-                    (int)this._id == 123 || (int)this._id == 122 || 
-                    (int)this._id == 115 || (int)this._id == 114 || 
-                    (int)this._id == 113 || (int)this._id == 112 || 
-                    (int)this._id == 101 || (int)this._id == 100;
+                    this._id == DeviceType.Lind25 || this._id == DeviceType.Lind25CleanBoot || this._id == DeviceType.Lind27 || this._id == DeviceType.Lind27CleanBoot ||
+                    this._id == DeviceType.Lind29 || this._id == DeviceType.Lind29CleanBoot || this._id == DeviceType.Lind9M3 || this._id == DeviceType.Lind9M3CleanBoot ||
+                    this._id == DeviceType.Lind120 || this._id == DeviceType.Lind120CleanBoot || this._id == DeviceType.Lun11E || this._id == DeviceType.Lun11ECleanBoot ||
+                    this._id == DeviceType.LanCom || this._id == DeviceType.LanComCleanBoot || 
+                    this._id == DeviceType.LanCom14 || this._id == DeviceType.LanCom14CleanBoot || 
+                    this._id == DeviceType.Tk17 || this._id == DeviceType.Tk17CleanBoot || 
+                    this._id == DeviceType.Lun11H || this._id == DeviceType.Lun11HCleanBoot;
 
             if (b9c == true)
             {
@@ -162,7 +162,7 @@ namespace RS232Device
 			}
 
 			// Прибор LUN-9C
-			if ((int)this._id == 130 || (int)this._id == 129)
+			if (this._id == DeviceType.Lun9cM2 || this._id == DeviceType.Lun9cM2CleanBoot)
 			{
 				if (this._lun9cM2Device == null)
 				{
@@ -171,7 +171,7 @@ namespace RS232Device
 				}
 			}
 
-			if ((int)this._id == 132 || (int)this._id == 131)
+			if (this._id == DeviceType.Lun23 || this._id == DeviceType.Lun23CleanBoot)
 			{
 				if (this._lun23Device == null)
 				{
@@ -181,7 +181,7 @@ namespace RS232Device
 				}
 			}
 
-			if ((int)this._id == 141 || (int)this._id == 140)
+			if (this._id == DeviceType.Lun25 || this._id == DeviceType.Lun25CleanBoot)
 			{
 				if (this._lun25Device == null)
 				{
@@ -194,17 +194,17 @@ namespace RS232Device
 			// Не верный тип девайса
 			LunRs232DeviceBase retDev = null;
 
-			if ((int)this._id == 130 || (int)this._id == 129)
+			if (this._id == DeviceType.Lun9cM2 || this._id == DeviceType.Lun9cM2CleanBoot)
 			{
 				retDev = this._lun9cM2Device;
 			}
 
-			if ((int)this._id == 132 || (int)this._id == 131)
+			if (this._id == DeviceType.Lun23 || this._id == DeviceType.Lun23CleanBoot)
 			{
 				retDev = this._lun23Device;
 			}
 
-			if ((int)this._id == 141 || (int)this._id == 140)
+			if (this._id == DeviceType.Lun25 || this._id == DeviceType.Lun25CleanBoot)
 			{
 				retDev = this._lun25Device;
 			}
@@ -886,16 +886,16 @@ namespace RS232Device
 				switch (d.AppDeviceId)
 				{
 					case DeviceType.LUN_23M2_DEVICE:
-						isBad = (int)id != 0x84 ? true : false;
+						isBad = id != DeviceType.Lun23 ? true : false;
 						break;
 					case DeviceType.LUN_23M2_ST100_DEVICE:
-						isBad = (int)id != 0x83 ? true : false;
+						isBad = id != DeviceType.Lun23CleanBoot ? true : false;
 						break;
 					case DeviceType.LUN_25U_CU_450_DEVICE:
-						isBad = (int)id != 0x8D ? true : false;
+						isBad = id != DeviceType.Lun25 ? true : false;
 						break;
 					case DeviceType.LUN_25U_CU_450_ST100_DEVICE:
-						isBad = (int)id != 0x8C ? true : false;
+						isBad = id != DeviceType.Lun25CleanBoot ? true : false;
 						break;
 				}
 
@@ -911,7 +911,7 @@ namespace RS232Device
 				int appConfLocal;
 				if (cc.GetCapatibility(d.AppDeviceId, out appConfLocal))
 				{
-					if (((int)d.AppDeviceId != 0x83) && ((int)d.AppDeviceId != 0x8C))
+					if ((d.AppDeviceId != DeviceType.Lun23CleanBoot) && (d.AppDeviceId != DeviceType.Lun25CleanBoot))
 					{
 						if (d.AppConfigurator <= appConfLocal)
 						{
