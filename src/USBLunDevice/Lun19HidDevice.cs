@@ -57,14 +57,14 @@ namespace usbdevice
         private static readonly Dictionary<CommandEnum, int> ReportSizeByCommanDictionary =
             new Dictionary<CommandEnum, int>()
             {
-                {CommandEnum.GetParam, GetParams},
+                {CommandEnum.GetParam, 0x01},
                 {CommandEnum.CheckPassword, 0x09},
                 {CommandEnum.SetTime, 0x09},//9
                 {CommandEnum.ReadConfig, 0x05},//0x05
                 {CommandEnum.ReadUsers, 0x05 },//0x05
-                {CommandEnum.WriteConfigFirstCommand, EraseJournal },
-                {CommandEnum.WriteUsersFirstCommand, EraseJournal },
-                {CommandEnum.WriteFirmwareFirstCommand, EraseJournal },
+                {CommandEnum.WriteConfigFirstCommand, 0x0d },
+                {CommandEnum.WriteUsersFirstCommand, 0x0d },
+                {CommandEnum.WriteFirmwareFirstCommand, 0x0d },
                 {CommandEnum.ReadJournal, 0x05},
                 {CommandEnum.DeviceReset, 0x01},
                 {CommandEnum.ClearJournal, 0x01},
