@@ -28,10 +28,10 @@ namespace NorbeRex.SharedResources
 		public static T ByteArrayToStruct<T>(this byte[] arr) where T : class
 		{
 			int size = Marshal.SizeOf(typeof(T));
-			var Struct = Marshal.AllocHGlobal(size);
-			Marshal.Copy(arr, 0, Struct, size);
-			var ret = (T)Marshal.PtrToStructure(Struct, typeof(T));
-			Marshal.FreeHGlobal(Struct);
+			var ptr = Marshal.AllocHGlobal(size);
+			Marshal.Copy(arr, 0, ptr, size);
+			var ret = (T)Marshal.PtrToStructure(ptr, typeof(T));
+			Marshal.FreeHGlobal(ptr);
 			return ret;
 		}
 
@@ -86,20 +86,20 @@ namespace NorbeRex.SharedResources
 		public static void ByteArrayToStruct(this byte[] arr, ref object obj)
 		{
 			int size = Marshal.SizeOf(obj);
-			var Struct = Marshal.AllocHGlobal(size);
+			var ptr = Marshal.AllocHGlobal(size);
 
 			if (arr != null && size > arr.Length)
 			{
 				byte[] temp = Enumerable.Range(1, size).Select(v => (byte)255).ToArray();
 				System.Buffer.BlockCopy(arr, 0, temp, 0, arr.Length);
-				Marshal.Copy(temp, 0, Struct, size);
+				Marshal.Copy(temp, 0, ptr, size);
 			}
 			else
 			{
-				Marshal.Copy(arr, 0, Struct, size);
+				Marshal.Copy(arr, 0, ptr, size);
 			}
-			obj = Marshal.PtrToStructure(Struct, obj.GetType());
-			Marshal.FreeHGlobal(Struct);
+			obj = Marshal.PtrToStructure(ptr, obj.GetType());
+			Marshal.FreeHGlobal(ptr);
 		}
 
 		public static string ToHexString(this System.Collections.Generic.IEnumerable<byte> arr)
