@@ -72,8 +72,8 @@ namespace Configurator.RS232Device
             lock (_syncObject)
             {
                 Debug.Print(">>>+++ GetPasswordInfo()");
-                var data = ProcessRead(0x00, 0);
-                return (uint)1;
+                ProcessRead(0x00, 0);
+                return 1;
             }
         }
 

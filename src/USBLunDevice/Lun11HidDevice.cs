@@ -51,8 +51,7 @@ namespace usbdevice
             var hidCommand = InitBuffer(5, ReportToDeviceSmall, ReportSmallSize);
             hidCommand[5] = GetInfo;
             _ProcessWriteToHid(hidCommand);
-            var hidAnswer = _ProcessReadFromHid();
-            return hidAnswer;
+            return _ProcessReadFromHid();
         }
 
         public override byte[] Read(int addrFrom, int configurationLength, Action<int> progress, DeviceType id, TypeConfigEnum typeConfig)
@@ -67,7 +66,7 @@ namespace usbdevice
                 {
                     var dataChunkSize = currentAddr + HIDDataLength < (configurationLength + addrFrom) ? HIDDataLength : (configurationLength + addrFrom) - currentAddr;
                     var answer = typeConfig != TypeConfigEnum.Registration ? ReadLong(currentAddr) : ReadJournalRec(currentAddr);
-                    if (4 == answer[0])
+                    if (ReportFromDeviceBig == answer[0])
                         Array.Copy(answer, 5, resultBuffer, currentAddr - addrFrom, dataChunkSize);
                     else
                         throw new DeviceNotConnectedException(String.Format(Language.CantReadAddress, currentAddr));
@@ -244,7 +243,7 @@ namespace usbdevice
         {
             var deviceInfo = new DeviceInfo
             {
-                AppConfigurator = (int)deviceParameters.AppConfiguratorCompatibility,
+                AppConfigurator = deviceParameters.AppConfiguratorCompatibility,
                 AppDeviceId = (DeviceType)deviceParameters.AppId,
                 AppVersion = deviceParameters.AppVersion.ToString(),
                 BootParameters = new DeviceHeader
@@ -303,9 +302,7 @@ namespace usbdevice
             Array.Copy(passwordBuf,0,buf,1,passwordBuf.Length);
             _ProcessWriteToHid(buf);
             var result = _ProcessReadFromHid();
-            var ouBuf = BitConverter.ToUInt32(result, 1);
-
-            return ouBuf;
+            return BitConverter.ToUInt32(result, 1);
         }
 
         /// <summary>
@@ -337,8 +334,7 @@ namespace usbdevice
             Debug.Print("юююююююююююююююююююююююююю");
             var result = _ProcessReadFromHid();
             System.Diagnostics.Debug.Print("addr[{0}]", addr);
-            var buf = BitConverter.ToUInt32(result, 1);
-            return buf;
+            return BitConverter.ToUInt32(result, 1);
         }
 
         protected override void GetZone()
@@ -347,11 +343,11 @@ namespace usbdevice
         protected override DeviceParameters FillDeviceParametersFromArray(byte[] @params)
         { 
             Array.Copy(@params,1,@params, 0,@params.Length - 1);
-            var ID = new DeviceParameters();
-            object obj = ID;
+            var parameters = new DeviceParameters();
+            object obj = parameters;
             @params.ByteArrayToStruct(ref obj);
-            ID = (DeviceParameters)obj;
-            return ID;
+            parameters = (DeviceParameters)obj;
+            return parameters;
         }
         #endregion
     }

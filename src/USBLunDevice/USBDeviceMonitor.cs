@@ -5,6 +5,7 @@ using HidSharp;
 using usbdevice.Properties;
 using NorbeRex.CommonLib.Utils;
 using NorbeRex.SharedResources;
+using NorbeRex.SharedResources.Consts;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Exceptions;
 using NorbeRex.SharedResources.Extensions;
@@ -165,8 +166,7 @@ namespace usbdevice
             {
                 try
                 {
-                    IDeviceInfo info = GetConcreteHidDevice().GetDeviceInfo();
-                    return info;
+                    return GetConcreteHidDevice().GetDeviceInfo();
                 }
                 catch (Exception e)
                 {
@@ -245,7 +245,7 @@ namespace usbdevice
                     if (id == DeviceType.FALCON)
                         log = "Falcon";
                     if (id == DeviceType.Granat2)
-                        log = "GT Panel";
+                        log = ConstDeviseName.Granat2;
                     EventErrorDeviceType(this, new GenericEventArgs<string>(log));
                     return "";
                 }
@@ -453,7 +453,7 @@ namespace usbdevice
 
             Debug.Print(String.Format("Проверка соответствия конфигурации  rd={0}@{1} < id={2}@{3}",
                                 receivedDevice.AppVersion,
-                                receivedDevice.AppDeviceId, DevicesSupported.Configs[(DeviceType)id],
+                                receivedDevice.AppDeviceId, DevicesSupported.Configs[id],
                                 id));
             bool mismatch = false;
             if (id != DeviceType.NONE && receivedDevice.AppDeviceId != id)
@@ -549,7 +549,7 @@ namespace usbdevice
                             int iver = 0;
                             int version = int.Parse(receivedDevice.AppVersion);
                             if (receivedDevice.AppDeviceId == DeviceType.Granat2)
-                                iver = 10;
+                                iver = ConstVerApp.Granat2;
                             if (receivedDevice.AppDeviceId == DeviceType.CF20V2)
                                 iver = 1;
                             if (receivedDevice.AppDeviceId == DeviceType.FALCON)
