@@ -309,7 +309,7 @@ namespace Configurator.ViewModel
 
                                     if (md5HashFromContent != calculatedMd5HashFromContent)
                                     {
-                                        var messageResult = MessageBox.Show(
+                                        MessageBox.Show(
                                             Application.Current.MainWindow,
                                             Languages.Language.WndConfigFileErrors,
                                             Languages.Language.WndConfigError,
@@ -328,7 +328,7 @@ namespace Configurator.ViewModel
 
                                         if (md5SchemaFile != md5Schema)
                                         {
-                                            var messageResult = MessageBox.Show(
+                                            MessageBox.Show(
                                                 Application.Current.MainWindow,
                                                 Languages.Language.WndMissingSchemaFile,
                                                 Languages.Language.WndInternalError,
@@ -345,7 +345,7 @@ namespace Configurator.ViewModel
                                             {
                                                 //сохраняем исправленную копию
                                                 settings = test;
-                                                var messageResult = MessageBox.Show(
+                                                MessageBox.Show(
                                                     Application.Current.MainWindow,
                                                     Languages.Language.WndMissingConfigParam,
                                                     Languages.Language.WndFixed,
@@ -357,7 +357,7 @@ namespace Configurator.ViewModel
                                 }
                                 else
                                 {
-                                    var messageResult = MessageBox.Show(
+                                    MessageBox.Show(
                                         Application.Current.MainWindow,
                                         Languages.Language.WndOldVerConfig,
                                         Languages.Language.WndOutdatedVersion,
@@ -692,7 +692,7 @@ namespace Configurator.ViewModel
 
                     if (message != string.Empty)
                     {
-                        var messageResult = MessageBox.Show(
+                        MessageBox.Show(
                             Application.Current.MainWindow,
                             message,
                             Languages.Language.LoadConfigBin,

@@ -151,7 +151,7 @@ namespace Configurator.ViewModel
                                     if (GetDeviceWriteLfu())
                                     {
                                         wndWarningWriteLfu = new WarningMsgBox(Language.WarningText);
-                                        bool? dResult = wndWarningWriteLfu.ShowDialog();
+                                        wndWarningWriteLfu.ShowDialog();
                                     }
                                 }
                             }
@@ -368,7 +368,7 @@ namespace Configurator.ViewModel
                                         if (GetDeviceWriteLfu())
                                         {
                                             wndWarningWriteLfu = new WarningMsgBox(Language.WarningText);
-                                            bool? dResult = wndWarningWriteLfu.ShowDialog();
+                                            wndWarningWriteLfu.ShowDialog();
                                         }
                                     }
 

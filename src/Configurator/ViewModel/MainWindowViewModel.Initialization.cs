@@ -137,7 +137,6 @@ namespace Configurator.ViewModel
 
         private void OnEventErrorDeviceType(object sender, GenericEventArgs<string> e)
         {
-            var msgError = e.Value;
         }
     }
 }

@@ -643,7 +643,6 @@ namespace Configurator.ViewModel
             get => _radioId;
             set
             {
-                var ss = value;
                 _radioId = value?.ToUpper();
                 OnPropertyChanged(nameof(CanGoNext));
             }

@@ -10,7 +10,6 @@ namespace Configurator.Core.Extensions
         public static string ToMD5Hash(this string input)
         {
             MD5 md5Hasher = MD5.Create();
-            SHA256 sha256Hasher = SHA256.Create();
             byte[] data = md5Hasher.ComputeHash(Encoding.ASCII.GetBytes(input));
             StringBuilder sBuilder = new StringBuilder();
             for (int i = 0; i < data.Length; i++)
