@@ -242,11 +242,10 @@ namespace Configurator.Infrastructure {
             var coll = Regex.Matches(arrStr[1], myPattern);
             var strArr = coll.Cast<Match>().Select(m => m.Value).ToArray();
             string result = string.Join("", strArr);
-            var arrByte = Enumerable.Range(0, result.Length).
+            return Enumerable.Range(0, result.Length).
                 Where(x => x % 2 == 0).
                 Select(x => Convert.ToByte(result.Substring(x, 2), 16)).
                 ToArray();
-                return arrByte;
             } catch (Exception) {
                 Debug.Print("??? Exception remout ConversionReceivedData[{0}]", input);
                 return new byte[] {type, 0, 0, 0, 0, 0, 0, 3};

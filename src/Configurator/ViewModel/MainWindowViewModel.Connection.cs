@@ -245,9 +245,8 @@ namespace Configurator.ViewModel
         // каталог с настройками default
         private static string GetDirectoryToDefaults()
         {
-            var dirToDefaults = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
-                                "\\Defaults";
-            return dirToDefaults;
+            return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
+                   "\\Defaults";
         }
 
         // открываем последнюю конфигурацию

@@ -35,7 +35,7 @@ namespace Configurator.ViewModel
     /// </summary>
     public partial class MainWindowViewModel : WorkspaceViewModel
     {
-        private void FunVersionCheck(object sender, IDeviceInfo deviceInfo2)
+        private void FunVersionCheck(object sender, IDeviceInfo deviceInfo)
         {
             if (OperationInProgress)
             {
@@ -47,7 +47,6 @@ namespace Configurator.ViewModel
                 Debug.Print("<<<<<<< quickStartAlreadyUse >>>>>>>>>>>");
                 return;
             }
-            var deviceInfo = deviceInfo2;
             if (OnVersionCheckEvent != null)
             {
                 ushort appVer = 0;

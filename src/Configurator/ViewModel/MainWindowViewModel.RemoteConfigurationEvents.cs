@@ -397,9 +397,8 @@ namespace Configurator.ViewModel
             var temp = new byte[outBuffer.Length + inBuffer.Length];
             Array.Copy(outBuffer, temp, outBuffer.Length);
             Array.Copy(inBuffer, 0, temp, outBuffer.Length, inBuffer.Length);
-            outBuffer = temp;
 
-            return outBuffer;
+            return temp;
         }
 
         private byte[] GetKeysConfigurationFromCurrentWorkspace(byte[] outBuffer, string groupID)

@@ -679,8 +679,7 @@ namespace Configurator.ViewModel
         {
             try
             {
-                string ss = Workspace.Monitor.ReadIMEI();
-                return ss;
+                return Workspace.Monitor.ReadIMEI();
             }
             catch (Exception e)
             {
@@ -959,12 +958,10 @@ namespace Configurator.ViewModel
                         return ss[0];
                     }
 
-                    string idt = idd;
-
-                    ushort codec_id = Convert.ToUInt16(idt.Substring(0, 4), 16);
-                    byte type = Convert.ToByte(idt.Substring(4, 2), 16);
-                    byte io = Convert.ToByte(idt.Substring(6, 2), 16);
-                    uint number = Convert.ToUInt32(idt.Substring(8, 8), 16);
+                    ushort codec_id = Convert.ToUInt16(idd.Substring(0, 4), 16);
+                    byte type = Convert.ToByte(idd.Substring(4, 2), 16);
+                    byte io = Convert.ToByte(idd.Substring(6, 2), 16);
+                    uint number = Convert.ToUInt32(idd.Substring(8, 8), 16);
 
                     ushort comms_type = (ushort)((type << 8) | io);
 
