@@ -447,7 +447,7 @@ namespace Configurator.ViewModel
                 if (i >= 200)
                 {
                     CloseRemoteRabbitConfigWindow();
-                    if (i >= Convert.ToDouble(777))
+                    if (i >= 777)
                     {
                         OnRemoteConfigurationError(this, new GenericEventArgs<RemoteConfigurationError>(RemoteConfigurationError.DeviceArmed));
                     }

@@ -377,7 +377,7 @@ namespace Configurator.ViewModel
                 if (workplace == null)
                     return;
 
-                _connectedDevice.ID = (DeviceType)_connectedClient.TypeDevice;
+                _connectedDevice.ID = _connectedClient.TypeDevice;
                 _connectedDevice.RemoteDeviceStatus = true;
                 _connectedDevice.WrongDevice = false;
                 _connectedDevice.Locked = 1;

@@ -134,7 +134,7 @@ namespace Configurator.ViewModel
                     if ((pcd.DeviceId == DeviceType.CrLink3Gt) || (pcd.DeviceId == DeviceType.CrLink3GtCleanBoot))
                         _connectedDevice.ID = pcd.DeviceId;
                     else
-                        _connectedDevice.ID = (DeviceType)key;
+                        _connectedDevice.ID = key;
                 }
                 _connectedDevice.Status = pcd.Status;
                 _connectedDevice.Version = pcd.AppVersion;

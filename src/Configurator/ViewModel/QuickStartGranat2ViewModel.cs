@@ -126,7 +126,7 @@ namespace Configurator.ViewModel
                 
                 if (bSirVoiceNotify || bButton)
                 {
-                    CnfgClon.Equipment[_idexEqp].boolProp |= (byte)0x01;
+                    CnfgClon.Equipment[_idexEqp].boolProp |= 0x01;
                     if (bSirVoiceNotify || bAlarmButton)
                     {
                         CnfgClon.Equipment[_idexEqp].sensor_settings = 0x0000FFF0;
@@ -166,7 +166,7 @@ namespace Configurator.ViewModel
                         break;
 
                     case "GT AlarmButton":
-                        CnfgClon.Equipment[_idexEqp].boolProp |= (byte)0x01;
+                        CnfgClon.Equipment[_idexEqp].boolProp |= 0x01;
                         break;
                 }
 
