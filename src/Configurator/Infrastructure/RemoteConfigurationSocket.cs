@@ -1369,7 +1369,7 @@ namespace Configurator.Infrastructure {
         }
 
         public byte[] Receive() {
-            var buffer = new byte[1024*16];
+            var buffer = new byte[SocketState.BufferSize];
             var dataRead = _tcpClient.Client.Receive(buffer);
             var rBuf = new byte[dataRead];
             Array.Copy(buffer, rBuf, dataRead);

@@ -490,7 +490,7 @@ namespace Configurator.ViewModel
                             {
                                 if (data[0] == 1)
                                 {
-                                    if ((int)_remoteRabbitConfig.DevId == 197)
+                                    if (_remoteRabbitConfig.DevId == DeviceType.Granat2)
                                     {
                                         if (blockSize < mainConfigBuf.Length)
                                         {

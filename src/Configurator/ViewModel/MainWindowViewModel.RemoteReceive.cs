@@ -61,7 +61,7 @@ namespace Configurator.ViewModel
                 }
                 else if (str.Contains("Configurator:NEWPACK:M"))
                 {
-                    var bufInt = StrHexToByteArray(str.Substring(24, 60));
+                    var bufInt = StrHexToByteArray(str.Substring(Services.RemoteConfiguration.RemoteConfigurationService.ParametersDataIndex, 60));
                     _getM.id = (SharedResources.Enums.DeviceType)bufInt[0];
                     _getM.verApp = bufInt[1].ToString();
                     _getM.verBoot = bufInt[25];
@@ -290,7 +290,7 @@ namespace Configurator.ViewModel
                 (_remoteConfiguration.Type == Services.RemoteConfiguration.Enum.RemoteConfigurationType.Synchronization ||
                 _remoteConfiguration.Type == Services.RemoteConfiguration.Enum.RemoteConfigurationType.Write))
             {
-                var bufInt = StrHexToByteArray(str.Substring(24, 60));
+                var bufInt = StrHexToByteArray(str.Substring(Services.RemoteConfiguration.RemoteConfigurationService.ParametersDataIndex, 60));
                 var devType = (SharedResources.Enums.DeviceType)bufInt[0];
                 if (devType == _connectedDevice.ID)
                 {

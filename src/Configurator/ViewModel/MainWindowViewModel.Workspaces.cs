@@ -721,11 +721,11 @@ namespace Configurator.ViewModel
                         var str4 = "Id:" + configuration.Id + "\r\n";
                         var strbyte = Encoding.ASCII.GetBytes(str1 + str2 + str3 + str4);
                         var crc32 = new Crc32();
-                        int cnt = writeBuf.Count() - 4;
+                        int cnt = writeBuf.Count() - Resources.CrcLength;
                         Array.Copy(strbyte, 0, writeBuf, 0, strbyte.Count());
                         Array.Copy(buffWrite, 0, writeBuf, 4 * 256, buffWrite.Count());
                         uint cc = crc32.fast_crc32(writeBuf, 0, cnt);
-                        Array.Copy(BitConverter.GetBytes(cc), 0, writeBuf, cnt, 4);
+                        Array.Copy(BitConverter.GetBytes(cc), 0, writeBuf, cnt, Resources.CrcLength);
                         bw.Write(writeBuf);
                     }
                 }

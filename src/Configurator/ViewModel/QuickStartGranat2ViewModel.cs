@@ -170,7 +170,7 @@ namespace Configurator.ViewModel
                         break;
                 }
 
-                for (int j = 0; j < 128; j++)
+                for (int j = 0; j < Granat2Configuration.EquipmentCount; j++)
                 {
                     if (j == _idexEqp) continue;
                     if (CnfgClon.Equipment[j].w_id == 0xffffffff) continue;
@@ -1031,7 +1031,7 @@ namespace Configurator.ViewModel
                             return Languages.Language.WirelessDeviceTypeNotRecognized;
                     }
 
-                    for (int j = 0; j < 128; j++)
+                    for (int j = 0; j < Granat2Configuration.EquipmentCount; j++)
                     {
                         if (CnfgClon.Equipment[j].w_id == 0xffffffff) continue;
                         if (CnfgClon.Equipment[j].w_id == number)
