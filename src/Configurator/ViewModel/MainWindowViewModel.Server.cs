@@ -462,7 +462,7 @@ namespace Configurator.ViewModel
 
         private void CheckPassword(string enteredPassword)
         {
-            string fullPass = enteredPassword + "<password-salt>";
+            string fullPass = enteredPassword + SettingsViewModel.PasswordSalt;
             string md5HashPass = fullPass.ToMD5Hash();
             if (md5HashPass != Configurator.Properties.Settings.Default.RemoteConfigurationPassword)
             {

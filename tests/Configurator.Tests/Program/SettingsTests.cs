@@ -25,8 +25,8 @@ namespace Configurator.Tests.Program
             vm.RemoteConfigurationPassword = "1234";
             vm.SaveToSettings();
 
-            // as MainWindowViewModel.CheckPassword ("<password-salt>") and its cloud check (DoRemoteRabbitRead/Write,
-            // SettingsViewModel.PasswordSalt): MD5(entered + salt) == Settings.RemoteConfigurationPassword
+            // as MainWindowViewModel.CheckPassword and its cloud check (DoRemoteRabbitRead/Write) with
+            // SettingsViewModel.PasswordSalt ("<password-salt>"): MD5(entered + salt) == Settings.RemoteConfigurationPassword
             foreach (var salt in new[] { "<password-salt>", SettingsViewModel.PasswordSalt })
             {
                 Assert.Equal(("1234" + salt).ToMD5Hash(), settings.RemoteConfigurationPassword);
