@@ -533,11 +533,11 @@ namespace Configurator.ViewModel
             (_connectedDevice.ID != DeviceType.Gst)
             )
         {
-            int Capat;
-            ConfigCapatibility cconfCapat = new ConfigCapatibility();
-            if (cconfCapat.GetCapatibility(_connectedDevice.ID, out Capat))
+            int compatibility;
+            ConfigCapatibility configCompatibility = new ConfigCapatibility();
+            if (configCompatibility.GetCapatibility(_connectedDevice.ID, out compatibility))
             {
-                if (_connectedDevice.AppConfigurator > Capat)
+                if (_connectedDevice.AppConfigurator > compatibility)
                 {
                     Action action0 = (() =>
                     {

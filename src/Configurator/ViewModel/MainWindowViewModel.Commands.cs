@@ -475,14 +475,14 @@ namespace Configurator.ViewModel
 
         private void ShowAbout()
         {
-            var settingsView = new AboutView();
-            var settingsViewModel = new AboutViewModel();
+            var aboutView = new AboutView();
+            var aboutViewModel = new AboutViewModel();
 
-            settingsView.EventKeyPress += OnEventKeyPress;
+            aboutView.EventKeyPress += OnEventKeyPress;
 
-            _modalDialogHelper.ShowDialog(settingsView, settingsViewModel, returnedViewModel =>
+            _modalDialogHelper.ShowDialog(aboutView, aboutViewModel, returnedViewModel =>
             {
-                if (settingsView.DialogResult == true)
+                if (aboutView.DialogResult == true)
                 {
 
                 }
@@ -700,8 +700,8 @@ namespace Configurator.ViewModel
                 try
                 {
                     UpdProcess.Start();
-                    Process UpdProcessz = Process.GetCurrentProcess();
-                    UpdProcessz.Kill();
+                    Process currentProcess = Process.GetCurrentProcess();
+                    currentProcess.Kill();
 
                 }
                 catch (Exception)

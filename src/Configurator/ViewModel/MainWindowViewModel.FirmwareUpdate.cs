@@ -501,11 +501,11 @@ namespace Configurator.ViewModel
                     {
                         newConfigInStruct = serializer.Deserialize(xmlStream);
                         SignatureVerification(file, workspace);
-                        var newWorkspace = new LocalConnectedDevice(null);
+                        var device = new LocalConnectedDevice(null);
                         Type modelVM = typeViewModel.GetType();
                         Type modelM = newConfigInStruct?.GetType() ?? typeof(object);
                         var myCons = modelVM.GetConstructor(new Type[] { modelM, typeof(LocalConnectedDevice), typeof(IRequestService) });
-                        workspaceReturn = (WorkspaceViewModel)myCons.Invoke(new object[] { newConfigInStruct, newWorkspace, _requestService });
+                        workspaceReturn = (WorkspaceViewModel)myCons.Invoke(new object[] { newConfigInStruct, device, _requestService });
                         returnVM = workspaceReturn as ConfigurationViewModel;
                         returnVM.DisplayName = Path.GetFileName(file);
                         List<IConfigurationDto> configurationsReturn = returnVM.Configurations().ToList();
@@ -585,9 +585,9 @@ namespace Configurator.ViewModel
 
         public static string GetNameAdd()
         {
-            string[] nasTResult = FileConfig.Split(new string[] { "Configurator", "11_" }, 2, StringSplitOptions.RemoveEmptyEntries);
-            if(nasTResult.Length > 0)
-                return nasTResult[0].Insert(0, " ");
+            string[] parts = FileConfig.Split(new string[] { "Configurator", "11_" }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if(parts.Length > 0)
+                return parts[0].Insert(0, " ");
             return "";
         }
 

@@ -65,11 +65,11 @@ namespace Configurator.ViewModel
                 if ((pFrom>0)&&(pTo>pFrom)&&(pTo>lastForm))
                 {
                     string strFtp = nameDevice.Substring(lastForm, pTo - lastForm);
-                    string _nverConf = Assembly.GetExecutingAssembly().GetName().Version.ToString();
+                    string currentVersion = Assembly.GetExecutingAssembly().GetName().Version.ToString();
                     string[] ftpver = strFtp.Split('.');
-                    string[] iconf = _nverConf.Split('.');
+                    string[] currentVer = currentVersion.Split('.');
                     //проверим на правильность
-                    if (ftpver.Length != iconf.Length)
+                    if (ftpver.Length != currentVer.Length)
                     {
                         MainDispatcher(DispatcherPriority.Normal, () =>
                         {
@@ -82,12 +82,12 @@ namespace Configurator.ViewModel
                     bool isUpdate = false;
                     for (int i = 0; i < 4; i++)
                     {
-                        if (int.Parse(ftpver[i]) > int.Parse(iconf[i]))
+                        if (int.Parse(ftpver[i]) > int.Parse(currentVer[i]))
                         {
                             isUpdate = true;
                             break;
                         }
-                        if (int.Parse(ftpver[i]) < int.Parse(iconf[i]))
+                        if (int.Parse(ftpver[i]) < int.Parse(currentVer[i]))
                         {
                             isUpdate = false;
                             break;
@@ -437,8 +437,8 @@ namespace Configurator.ViewModel
 
             private byte[] AdditionalConfigurationToBuffer()
             {
-                var adText = _model.Configurations().ToArray();
-                var buffer = adText[0].Buffer;
+                var configurationDtos = _model.Configurations().ToArray();
+                var buffer = configurationDtos[0].Buffer;
                 var outbuffer = new byte[Resources.Lun15KeysConfigurationSize*2];
                 Array.Copy(buffer, 1904, outbuffer, 0, outbuffer.Count());
                 return outbuffer;
@@ -487,11 +487,11 @@ namespace Configurator.ViewModel
             private readonly ConfigurationViewModel _model;
             private byte[] _outbuffer;
 
-            public Lun23KeysConfigFactory(ConfigurationViewModel model, byte[] outBuffer, string param)
+            public Lun23KeysConfigFactory(ConfigurationViewModel model, byte[] outBuffer, string groupId)
             {
                 _model = model;
                 _outbuffer = outBuffer;
-                _group = param;
+                _group = groupId;
             }
 
             public byte[] bufferWithConfiguration

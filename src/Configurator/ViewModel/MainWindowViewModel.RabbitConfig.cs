@@ -167,8 +167,8 @@ namespace Configurator.ViewModel
             {
                 DictionarySingleton dictionary = DictionarySingleton.Instance;
                 Crypto crypto = new Crypto("CRYPTO_KEY_PLACEHOLDER");
-                string fName = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);//корневая папка откуда запускается программа
-                String path = fName + @"\DevicesLfu\CompanyList.txt";
+                string exeFolder = Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location);//корневая папка откуда запускается программа
+                String path = exeFolder + @"\DevicesLfu\CompanyList.txt";
                 if ((e.Value.Length) == 0)
                 {
                     if (path != null && File.Exists(path))
@@ -176,11 +176,11 @@ namespace Configurator.ViewModel
                         string st = "";
                         using (FileStream fs = new FileStream(path, FileMode.Open))
                         {
-                            using (StreamReader wt = new StreamReader(fs))
+                            using (StreamReader reader = new StreamReader(fs))
                             {
                                 try
                                 {
-                                    byte[] encrypted = Convert.FromBase64String(wt.ReadToEnd());
+                                    byte[] encrypted = Convert.FromBase64String(reader.ReadToEnd());
                                     st = crypto.Decrypt(encrypted);
                                 }
                                 catch (Exception ex)
@@ -214,9 +214,9 @@ namespace Configurator.ViewModel
                     string st = JsonConvert.SerializeObject(dictionary);
                     using (FileStream fs = new FileStream(path, FileMode.Create))
                     {
-                        using (StreamWriter wt = new StreamWriter(fs))
+                        using (StreamWriter writer = new StreamWriter(fs))
                         {
-                            wt.Write(crypto.Encrypt(st));
+                            writer.Write(crypto.Encrypt(st));
                         }
                     }
                 }

@@ -359,8 +359,8 @@ namespace Configurator.ViewModel
                     _remoteConfigurationSocket.Connect(strRemoteIp, Settings.Default.ControlCenterPort);
                 }
                 var id = _remoteConfigurationUserArgs.PanelId;
-                var xx1 = "GetDeviceIPorCpId:" + id;
-                _remoteConfigurationSocket.Send(xx1);
+                var command = "GetDeviceIPorCpId:" + id;
+                _remoteConfigurationSocket.Send(command);
                 var iprabbit = _remoteConfigurationSocket.Receive();
                 var strRabbitIp = Encoding.ASCII.GetString(iprabbit);
                 var strIpRabbitnum = strRabbitIp.Replace("DeviceIPorCpId|", "") + ":" + id + ":X";

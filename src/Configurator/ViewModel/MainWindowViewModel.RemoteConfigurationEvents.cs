@@ -364,8 +364,8 @@ namespace Configurator.ViewModel
                     _remoteConfigurationSocket.BeginReceive(ReceiveData);
                 }
 
-                var json = e.Value2;
-                var nextCommand = _remoteConfiguration.GetNextCommand(json, _remoteConfiguration.Type,
+                var answer = e.Value2;
+                var nextCommand = _remoteConfiguration.GetNextCommand(answer, _remoteConfiguration.Type,
                     _remoteConfigurationUserArgs.DeviceIp,
                     _remoteConfigurationUserArgs.PanelId,
                     _remoteConfigurationUserArgs.GroupId,

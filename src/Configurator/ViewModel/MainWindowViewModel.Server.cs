@@ -369,15 +369,15 @@ namespace Configurator.ViewModel
         }
 
 
-        private Action LoadDefaultConfig(Client _connectedClient)
+        private Action LoadDefaultConfig(Client connectedClient)
         {
             return () =>
             {
-                var workplace = _devices.FirstOrDefault(d => d.Id == _connectedClient.TypeDevice);
+                var workplace = _devices.FirstOrDefault(d => d.Id == connectedClient.TypeDevice);
                 if (workplace == null)
                     return;
 
-                _connectedDevice.ID = _connectedClient.TypeDevice;
+                _connectedDevice.ID = connectedClient.TypeDevice;
                 _connectedDevice.RemoteDeviceStatus = true;
                 _connectedDevice.WrongDevice = false;
                 _connectedDevice.Locked = 1;
@@ -398,11 +398,11 @@ namespace Configurator.ViewModel
                 Debug.Print("OnRemoteClientDisconnected " );
                 _timerRemoteConf.Stop();
                 _connectedDevice.RemoteDeviceStatus = false;
-                var connectedClient = GetWorkSpaceByConnecntedClient(e.Value);
-                if (connectedClient != null)
+                var workspace = GetWorkSpaceByConnecntedClient(e.Value);
+                if (workspace != null)
                 {
                     Client clientRes = null;
-                    connecteClientsDictionary.TryGetValue(connectedClient.GetHashCode(), out clientRes);
+                    connecteClientsDictionary.TryGetValue(workspace.GetHashCode(), out clientRes);
 
                     if (clientRes != null && clientRes.ClientSocket != null)
                     {
@@ -419,7 +419,7 @@ namespace Configurator.ViewModel
                         }// nothing to do
                         
                     }
-                    connecteClientsDictionary.Remove(connectedClient.GetHashCode());
+                    connecteClientsDictionary.Remove(workspace.GetHashCode());
                 }
                 OnPropertyChanged("ConnectedDevice");
             };
@@ -482,11 +482,11 @@ namespace Configurator.ViewModel
                         {
                             
                             if (wnd.DialogResult != true) return;
-                            var l_char_PasswordLun11MModalViewModel = new char[4];
+                            var password = new char[4];
                             if (returnedViewModel.PasswordLun11M != null)
-                                l_char_PasswordLun11MModalViewModel = returnedViewModel.PasswordLun11M.ToCharArray();
+                                password = returnedViewModel.PasswordLun11M.ToCharArray();
                             var packageManager = new PackageManager(new AES128CryptService(), Configurator.Properties.Settings.Default.WebPcnModeEnable);
-                            var remoteConfBuffer = packageManager.CreatePacketForSend(client.CpIdbytes, SendPackageType.RequestPassword, l_char_PasswordLun11MModalViewModel);
+                            var remoteConfBuffer = packageManager.CreatePacketForSend(client.CpIdbytes, SendPackageType.RequestPassword, password);
                             Debug.Print("trying send Password package");
                              client.Server.OnSendAsynchron(remoteConfBuffer, client);
                         }, Application.Current.MainWindow);

@@ -519,9 +519,9 @@ namespace Configurator.ViewModel
         /// </summary>
         private void UpdateMode()
         {
-            DeviceType updateMode = _connectedDevice.ID;
+            DeviceType deviceId = _connectedDevice.ID;
 
-            _deviceMonitor.SendEraseJournalCommand(updateMode);
+            _deviceMonitor.SendEraseJournalCommand(deviceId);
         }
 
         /// <summary>

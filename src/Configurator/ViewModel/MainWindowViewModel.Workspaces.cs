@@ -743,25 +743,25 @@ namespace Configurator.ViewModel
                                                                                         ConfigurationGroupPasswords.
                                                                                         GetType()
                                                                                 });
-                    using (Stream rtu = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
+                    using (Stream stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
-                        xmlSerializer.Serialize(rtu, configuration.Configuration);
+                        xmlSerializer.Serialize(stream, configuration.Configuration);
                     }
 
-                    XmlDocument md5 = new XmlDocument();
-                    md5.Load(filename);
-                    var str = md5.OuterXml.ToSHA256Hash().ToMD5Hash();
-                    var md5Hash = md5.SelectSingleNode("//md5Hash");
+                    XmlDocument document = new XmlDocument();
+                    document.Load(filename);
+                    var str = document.OuterXml.ToSHA256Hash().ToMD5Hash();
+                    var md5Hash = document.SelectSingleNode("//md5Hash");
                     if (md5Hash != null)
                     {
-                        var nodeBuff = md5.SelectSingleNode("//md5Hash");
+                        var nodeBuff = document.SelectSingleNode("//md5Hash");
                         nodeBuff.ParentNode.RemoveChild(nodeBuff);
                     }
-                    var nodeElement = md5.CreateElement("md5Hash");
+                    var nodeElement = document.CreateElement("md5Hash");
                     nodeElement.InnerText = str;
 
-                    md5.DocumentElement.AppendChild(nodeElement);
-                    md5.Save(filename);
+                    document.DocumentElement.AppendChild(nodeElement);
+                    document.Save(filename);
                 }
         }
 
