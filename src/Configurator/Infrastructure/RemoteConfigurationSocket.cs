@@ -596,11 +596,11 @@ namespace Configurator.Infrastructure {
                     } else {
                         if ((_endReceive != null) && (bytesRead > 250)) {
                             state.Data.Write(state.Buffer, 0, bytesRead);
-                            var aa = state.Data.ToArray();
-                            aa[0] = (byte)_getM.id;
-                            aa[1] = _getM.ver;
+                            var received = state.Data.ToArray();
+                            received[0] = (byte)_getM.id;
+                            received[1] = _getM.ver;
                             _endReceive((this),
-                                        new RemoteConfigurationArgs(aa));
+                                        new RemoteConfigurationArgs(received));
                             state.Data.SetLength(0);
                             state.Data.Position = 0;
                             state.DataSizeReceived = false;

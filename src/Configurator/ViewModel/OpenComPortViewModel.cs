@@ -41,8 +41,8 @@ namespace Configurator.ViewModel
         {
             openPort = true;
 
-            var Rs = _deviceMonitor.OpenPort(_portName);
-            if (Rs == 1)
+            var result = _deviceMonitor.OpenPort(_portName);
+            if (result == 1)
                 EventCloseComPortWindow?.Invoke(this, new GenericEventArgs<string>(_portName));
             else
             {

@@ -9,7 +9,7 @@ namespace Configurator.ViewModel
         private readonly CommandViewModel _command;
         private Visibility _readwriteKeys;
         private string _Caption;
-        private ConfigWorker _id;
+        private ConfigWorker _userArgs;
         private string _status;
         private int _heightRemoteRequest;
         private string _waitTimer;
@@ -27,8 +27,8 @@ namespace Configurator.ViewModel
         public CommandViewModel Command { get { return _command; } }
         public ConfigWorker UserArgs
         {
-            get { return _id; }
-            set { _id = value; }
+            get { return _userArgs; }
+            set { _userArgs = value; }
         }
 
         public string Status
