@@ -574,8 +574,7 @@ namespace Configurator.ViewModel
             _modalDialogHelper.ShowDialog(window, new DevicesDialogViewModel(Language.SpecifyDevice, _devices.ToArray<ConfigurationViewModel>()),
                 (vm) =>
                 {
-                    // the chosen device's view model, fresh, with its factory defaults (body rewritten: the original below
-                    // uses members that exist nowhere: SelectedDevice, GT511CConfigurationViewModel, DeviceTypeDictionary, _patchUserFiles)
+                    // the chosen device's view model, fresh, with its factory defaults
                     if (window.DialogResult != true || vm.SelectedItem == null)
                         return;
                     var deviceType = vm.SelectedItem.GetType();
@@ -588,7 +587,7 @@ namespace Configurator.ViewModel
                         OpenConfiguration(defaults);
                     else
                         ReloadCurrentWorkspace(device);
-#if false // scrambled original body
+#if false // former body
                     GT511CConfigurationViewModel cfgvm;
                     if (vm.SelectedDevice.Device.DisplayName == DeviceTypeDictionary.LUN11_TKDevice)
                     {
