@@ -242,11 +242,10 @@ namespace Configurator.Infrastructure {
             var coll = Regex.Matches(arrStr[1], myPattern);
             var strArr = coll.Cast<Match>().Select(m => m.Value).ToArray();
             string result = string.Join("", strArr);
-            var arrByte = Enumerable.Range(0, result.Length).
+            return Enumerable.Range(0, result.Length).
                 Where(x => x % 2 == 0).
                 Select(x => Convert.ToByte(result.Substring(x, 2), 16)).
                 ToArray();
-                return arrByte;
             } catch (Exception) {
                 Debug.Print("??? Exception remout ConversionReceivedData[{0}]", input);
                 return new byte[] {type, 0, 0, 0, 0, 0, 0, 3};
@@ -597,11 +596,11 @@ namespace Configurator.Infrastructure {
                     } else {
                         if ((_endReceive != null) && (bytesRead > 250)) {
                             state.Data.Write(state.Buffer, 0, bytesRead);
-                            var aa = state.Data.ToArray();
-                            aa[0] = (byte)_getM.id;
-                            aa[1] = _getM.ver;
+                            var received = state.Data.ToArray();
+                            received[0] = (byte)_getM.id;
+                            received[1] = _getM.ver;
                             _endReceive((this),
-                                        new RemoteConfigurationArgs(aa));
+                                        new RemoteConfigurationArgs(received));
                             state.Data.SetLength(0);
                             state.Data.Position = 0;
                             state.DataSizeReceived = false;
@@ -1370,7 +1369,7 @@ namespace Configurator.Infrastructure {
         }
 
         public byte[] Receive() {
-            var buffer = new byte[1024*16];
+            var buffer = new byte[SocketState.BufferSize];
             var dataRead = _tcpClient.Client.Receive(buffer);
             var rBuf = new byte[dataRead];
             Array.Copy(buffer, rBuf, dataRead);

@@ -245,9 +245,8 @@ namespace Configurator.ViewModel
         // каталог с настройками default
         private static string GetDirectoryToDefaults()
         {
-            var dirToDefaults = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
-                                "\\Defaults";
-            return dirToDefaults;
+            return System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().Location) +
+                   "\\Defaults";
         }
 
         // открываем последнюю конфигурацию
@@ -309,7 +308,7 @@ namespace Configurator.ViewModel
 
                                     if (md5HashFromContent != calculatedMd5HashFromContent)
                                     {
-                                        var messageResult = MessageBox.Show(
+                                        MessageBox.Show(
                                             Application.Current.MainWindow,
                                             Languages.Language.WndConfigFileErrors,
                                             Languages.Language.WndConfigError,
@@ -328,7 +327,7 @@ namespace Configurator.ViewModel
 
                                         if (md5SchemaFile != md5Schema)
                                         {
-                                            var messageResult = MessageBox.Show(
+                                            MessageBox.Show(
                                                 Application.Current.MainWindow,
                                                 Languages.Language.WndMissingSchemaFile,
                                                 Languages.Language.WndInternalError,
@@ -345,7 +344,7 @@ namespace Configurator.ViewModel
                                             {
                                                 //сохраняем исправленную копию
                                                 settings = test;
-                                                var messageResult = MessageBox.Show(
+                                                MessageBox.Show(
                                                     Application.Current.MainWindow,
                                                     Languages.Language.WndMissingConfigParam,
                                                     Languages.Language.WndFixed,
@@ -357,7 +356,7 @@ namespace Configurator.ViewModel
                                 }
                                 else
                                 {
-                                    var messageResult = MessageBox.Show(
+                                    MessageBox.Show(
                                         Application.Current.MainWindow,
                                         Languages.Language.WndOldVerConfig,
                                         Languages.Language.WndOutdatedVersion,
@@ -692,7 +691,7 @@ namespace Configurator.ViewModel
 
                     if (message != string.Empty)
                     {
-                        var messageResult = MessageBox.Show(
+                        MessageBox.Show(
                             Application.Current.MainWindow,
                             message,
                             Languages.Language.LoadConfigBin,

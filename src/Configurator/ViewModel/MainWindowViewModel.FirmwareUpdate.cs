@@ -35,7 +35,7 @@ namespace Configurator.ViewModel
     /// </summary>
     public partial class MainWindowViewModel : WorkspaceViewModel
     {
-        private void FunVersionCheck(object sender, IDeviceInfo deviceInfo2)
+        private void FunVersionCheck(object sender, IDeviceInfo deviceInfo)
         {
             if (OperationInProgress)
             {
@@ -47,7 +47,6 @@ namespace Configurator.ViewModel
                 Debug.Print("<<<<<<< quickStartAlreadyUse >>>>>>>>>>>");
                 return;
             }
-            var deviceInfo = deviceInfo2;
             if (OnVersionCheckEvent != null)
             {
                 ushort appVer = 0;
@@ -151,7 +150,7 @@ namespace Configurator.ViewModel
                                     if (GetDeviceWriteLfu())
                                     {
                                         wndWarningWriteLfu = new WarningMsgBox(Language.WarningText);
-                                        bool? dResult = wndWarningWriteLfu.ShowDialog();
+                                        wndWarningWriteLfu.ShowDialog();
                                     }
                                 }
                             }
@@ -368,7 +367,7 @@ namespace Configurator.ViewModel
                                         if (GetDeviceWriteLfu())
                                         {
                                             wndWarningWriteLfu = new WarningMsgBox(Language.WarningText);
-                                            bool? dResult = wndWarningWriteLfu.ShowDialog();
+                                            wndWarningWriteLfu.ShowDialog();
                                         }
                                     }
 
@@ -502,11 +501,11 @@ namespace Configurator.ViewModel
                     {
                         newConfigInStruct = serializer.Deserialize(xmlStream);
                         SignatureVerification(file, workspace);
-                        var newWorkspace = new LocalConnectedDevice(null);
+                        var device = new LocalConnectedDevice(null);
                         Type modelVM = typeViewModel.GetType();
                         Type modelM = newConfigInStruct?.GetType() ?? typeof(object);
                         var myCons = modelVM.GetConstructor(new Type[] { modelM, typeof(LocalConnectedDevice), typeof(IRequestService) });
-                        workspaceReturn = (WorkspaceViewModel)myCons.Invoke(new object[] { newConfigInStruct, newWorkspace, _requestService });
+                        workspaceReturn = (WorkspaceViewModel)myCons.Invoke(new object[] { newConfigInStruct, device, _requestService });
                         returnVM = workspaceReturn as ConfigurationViewModel;
                         returnVM.DisplayName = Path.GetFileName(file);
                         List<IConfigurationDto> configurationsReturn = returnVM.Configurations().ToList();
@@ -586,9 +585,9 @@ namespace Configurator.ViewModel
 
         public static string GetNameAdd()
         {
-            string[] nasTResult = FileConfig.Split(new string[] { "Configurator", "11_" }, 2, StringSplitOptions.RemoveEmptyEntries);
-            if(nasTResult.Length > 0)
-                return nasTResult[0].Insert(0, " ");
+            string[] parts = FileConfig.Split(new string[] { "Configurator", "11_" }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if(parts.Length > 0)
+                return parts[0].Insert(0, " ");
             return "";
         }
 

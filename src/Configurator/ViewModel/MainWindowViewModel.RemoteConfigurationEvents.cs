@@ -364,8 +364,8 @@ namespace Configurator.ViewModel
                     _remoteConfigurationSocket.BeginReceive(ReceiveData);
                 }
 
-                var json = e.Value2;
-                var nextCommand = _remoteConfiguration.GetNextCommand(json, _remoteConfiguration.Type,
+                var answer = e.Value2;
+                var nextCommand = _remoteConfiguration.GetNextCommand(answer, _remoteConfiguration.Type,
                     _remoteConfigurationUserArgs.DeviceIp,
                     _remoteConfigurationUserArgs.PanelId,
                     _remoteConfigurationUserArgs.GroupId,
@@ -397,9 +397,8 @@ namespace Configurator.ViewModel
             var temp = new byte[outBuffer.Length + inBuffer.Length];
             Array.Copy(outBuffer, temp, outBuffer.Length);
             Array.Copy(inBuffer, 0, temp, outBuffer.Length, inBuffer.Length);
-            outBuffer = temp;
 
-            return outBuffer;
+            return temp;
         }
 
         private byte[] GetKeysConfigurationFromCurrentWorkspace(byte[] outBuffer, string groupID)

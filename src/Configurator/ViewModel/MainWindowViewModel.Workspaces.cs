@@ -134,7 +134,7 @@ namespace Configurator.ViewModel
                     if ((pcd.DeviceId == DeviceType.CrLink3Gt) || (pcd.DeviceId == DeviceType.CrLink3GtCleanBoot))
                         _connectedDevice.ID = pcd.DeviceId;
                     else
-                        _connectedDevice.ID = (DeviceType)key;
+                        _connectedDevice.ID = key;
                 }
                 _connectedDevice.Status = pcd.Status;
                 _connectedDevice.Version = pcd.AppVersion;
@@ -574,8 +574,7 @@ namespace Configurator.ViewModel
             _modalDialogHelper.ShowDialog(window, new DevicesDialogViewModel(Language.SpecifyDevice, _devices.ToArray<ConfigurationViewModel>()),
                 (vm) =>
                 {
-                    // the chosen device's view model, fresh, with its factory defaults (body rewritten: the original below
-                    // uses members that exist nowhere: SelectedDevice, GT511CConfigurationViewModel, DeviceTypeDictionary, _patchUserFiles)
+                    // the chosen device's view model, fresh, with its factory defaults
                     if (window.DialogResult != true || vm.SelectedItem == null)
                         return;
                     var deviceType = vm.SelectedItem.GetType();
@@ -588,7 +587,7 @@ namespace Configurator.ViewModel
                         OpenConfiguration(defaults);
                     else
                         ReloadCurrentWorkspace(device);
-#if false // scrambled original body
+#if false // former body
                     GT511CConfigurationViewModel cfgvm;
                     if (vm.SelectedDevice.Device.DisplayName == DeviceTypeDictionary.LUN11_TKDevice)
                     {
@@ -721,11 +720,11 @@ namespace Configurator.ViewModel
                         var str4 = "Id:" + configuration.Id + "\r\n";
                         var strbyte = Encoding.ASCII.GetBytes(str1 + str2 + str3 + str4);
                         var crc32 = new Crc32();
-                        int cnt = writeBuf.Count() - 4;
+                        int cnt = writeBuf.Count() - Resources.CrcLength;
                         Array.Copy(strbyte, 0, writeBuf, 0, strbyte.Count());
                         Array.Copy(buffWrite, 0, writeBuf, 4 * 256, buffWrite.Count());
                         uint cc = crc32.fast_crc32(writeBuf, 0, cnt);
-                        Array.Copy(BitConverter.GetBytes(cc), 0, writeBuf, cnt, 4);
+                        Array.Copy(BitConverter.GetBytes(cc), 0, writeBuf, cnt, Resources.CrcLength);
                         bw.Write(writeBuf);
                     }
                 }
@@ -743,25 +742,25 @@ namespace Configurator.ViewModel
                                                                                         ConfigurationGroupPasswords.
                                                                                         GetType()
                                                                                 });
-                    using (Stream rtu = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
+                    using (Stream stream = new FileStream(filename, FileMode.Create, FileAccess.Write, FileShare.None))
                     {
-                        xmlSerializer.Serialize(rtu, configuration.Configuration);
+                        xmlSerializer.Serialize(stream, configuration.Configuration);
                     }
 
-                    XmlDocument md5 = new XmlDocument();
-                    md5.Load(filename);
-                    var str = md5.OuterXml.ToSHA256Hash().ToMD5Hash();
-                    var md5Hash = md5.SelectSingleNode("//md5Hash");
+                    XmlDocument document = new XmlDocument();
+                    document.Load(filename);
+                    var str = document.OuterXml.ToSHA256Hash().ToMD5Hash();
+                    var md5Hash = document.SelectSingleNode("//md5Hash");
                     if (md5Hash != null)
                     {
-                        var nodeBuff = md5.SelectSingleNode("//md5Hash");
+                        var nodeBuff = document.SelectSingleNode("//md5Hash");
                         nodeBuff.ParentNode.RemoveChild(nodeBuff);
                     }
-                    var nodeElement = md5.CreateElement("md5Hash");
+                    var nodeElement = document.CreateElement("md5Hash");
                     nodeElement.InnerText = str;
 
-                    md5.DocumentElement.AppendChild(nodeElement);
-                    md5.Save(filename);
+                    document.DocumentElement.AppendChild(nodeElement);
+                    document.Save(filename);
                 }
         }
 

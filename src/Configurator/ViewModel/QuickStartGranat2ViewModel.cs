@@ -126,7 +126,7 @@ namespace Configurator.ViewModel
                 
                 if (bSirVoiceNotify || bButton)
                 {
-                    CnfgClon.Equipment[_idexEqp].boolProp |= (byte)0x01;
+                    CnfgClon.Equipment[_idexEqp].boolProp |= 0x01;
                     if (bSirVoiceNotify || bAlarmButton)
                     {
                         CnfgClon.Equipment[_idexEqp].sensor_settings = 0x0000FFF0;
@@ -166,11 +166,11 @@ namespace Configurator.ViewModel
                         break;
 
                     case "GT AlarmButton":
-                        CnfgClon.Equipment[_idexEqp].boolProp |= (byte)0x01;
+                        CnfgClon.Equipment[_idexEqp].boolProp |= 0x01;
                         break;
                 }
 
-                for (int j = 0; j < 128; j++)
+                for (int j = 0; j < Granat2Configuration.EquipmentCount; j++)
                 {
                     if (j == _idexEqp) continue;
                     if (CnfgClon.Equipment[j].w_id == 0xffffffff) continue;
@@ -643,7 +643,6 @@ namespace Configurator.ViewModel
             get => _radioId;
             set
             {
-                var ss = value;
                 _radioId = value?.ToUpper();
                 OnPropertyChanged(nameof(CanGoNext));
             }
@@ -680,8 +679,7 @@ namespace Configurator.ViewModel
         {
             try
             {
-                string ss = Workspace.Monitor.ReadIMEI();
-                return ss;
+                return Workspace.Monitor.ReadIMEI();
             }
             catch (Exception e)
             {
@@ -960,12 +958,10 @@ namespace Configurator.ViewModel
                         return ss[0];
                     }
 
-                    string idt = idd;
-
-                    ushort codec_id = Convert.ToUInt16(idt.Substring(0, 4), 16);
-                    byte type = Convert.ToByte(idt.Substring(4, 2), 16);
-                    byte io = Convert.ToByte(idt.Substring(6, 2), 16);
-                    uint number = Convert.ToUInt32(idt.Substring(8, 8), 16);
+                    ushort codec_id = Convert.ToUInt16(idd.Substring(0, 4), 16);
+                    byte type = Convert.ToByte(idd.Substring(4, 2), 16);
+                    byte io = Convert.ToByte(idd.Substring(6, 2), 16);
+                    uint number = Convert.ToUInt32(idd.Substring(8, 8), 16);
 
                     ushort comms_type = (ushort)((type << 8) | io);
 
@@ -1035,7 +1031,7 @@ namespace Configurator.ViewModel
                             return Languages.Language.WirelessDeviceTypeNotRecognized;
                     }
 
-                    for (int j = 0; j < 128; j++)
+                    for (int j = 0; j < Granat2Configuration.EquipmentCount; j++)
                     {
                         if (CnfgClon.Equipment[j].w_id == 0xffffffff) continue;
                         if (CnfgClon.Equipment[j].w_id == number)
