@@ -12,8 +12,8 @@ using L = Languages.Language;
 namespace Configurator.Tests.Lun23
 {
     /// <summary>
-    /// Rules the LUN-23 pages rest on, including the slips mended in the first commit's code
-    /// (reversed FindKeyByValue in ZonesViewModel, LineType/GroupType member names, ChannelPrior length).
+    /// Rules the LUN-23 pages rest on: zone type and line lookup in ZonesViewModel, LineType/GroupType member names,
+    /// channel priorities (ChannelPrior length), passwords and the voice DTMF mode.
     /// </summary>
     [Collection("Lun23 pages")]
     public class Lun23RuleTests
