@@ -180,13 +180,11 @@ namespace NorbeRex.Lun23.Model
             model.Configuration.disableMainSimReturn = Configuration.disableMainSimReturn;
             model.Configuration.Rs232ConfigWithoutPass = Configuration.Rs232ConfigWithoutPass;
             
-            //CV42578
             //Extended lines configurations
             Configuration.ExtendedFireLineLevels_EOL2NC = new ushort[] { 1570, 2429, 2554, 2764 };
             Configuration.ExtendedFireLineLevels_EOL2NO = new ushort[] { 840, 1870, 2264, 2638 };
             model.Configuration.appconfig_par = 2;
             model.Configuration.DisableSurGardTime = Configuration.DisableSurGardTime;
-            //КВ60014
             model.Configuration.SntpDisable = Configuration.SntpDisable;
             if (Configuration.SntpServer != null)
             {
@@ -196,7 +194,7 @@ namespace NorbeRex.Lun23.Model
                 }
             }
             model.Configuration.SntpPort = Configuration.SntpPort;
-            //CV59238 - Возможность включения тампера от нескольких шлейфов
+            //Возможность включения тампера от нескольких шлейфов
             model.Configuration.tamperEnable = Configuration.tamperEnable;
         }
 
@@ -248,7 +246,7 @@ namespace NorbeRex.Lun23.Model
                 model.Configuration.Sims[i].GPRS.ConfirmationTimeout = Configuration.Sims[i].GPRS.ConfirmationTimeout;
                 model.Configuration.SendTestWhenSessionStarted[i] = Configuration.SendTestWhenSessionStarted[i];
 
-                //CV63919 -  панель захватывающая номера, примененные в др. устройствах
+                //панель захватывающая номера, примененные в др. устройствах
                 model.Configuration.GsmSockets[i].PCNDomainName[0].IP = Configuration.GsmSockets[i].PCNDomainName[0].IP;
                 model.Configuration.GsmSockets[i].PCNDomainName[1].IP = Configuration.GsmSockets[i].PCNDomainName[1].IP;
             }
@@ -308,7 +306,6 @@ namespace NorbeRex.Lun23.Model
             {
                 model.Configuration.TanDevice[i] = Configuration.TanDevice[i];
             }
-            //CV 38446
             model.Configuration.TroublesSoundLind9MEnabled = Configuration.TroublesSoundLind9MEnabled;
         }
 
@@ -316,7 +313,7 @@ namespace NorbeRex.Lun23.Model
         {
             var model = OriginalLunConfigurationProxy as Lun23ConfigurationProxy;
             if (model == null) return;
-            if (Configuration.WorkMode == 255) Configuration.WorkMode = 0;//"CV45945 - Панель принимает неопределённые режимы работы ПЦН.
+            if (Configuration.WorkMode == 255) Configuration.WorkMode = 0;//Панель принимает неопределённые режимы работы ПЦН.
             model.Configuration.WorkMode = Configuration.WorkMode;
             if (Configuration.PCN_Type == 255) Configuration.PCN_Type = 0;//0xFF
             model.Configuration.PCN_Type = Configuration.PCN_Type;
