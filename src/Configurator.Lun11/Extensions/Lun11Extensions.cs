@@ -28,14 +28,11 @@ namespace NorbeRex.Lun11.Extensions
         }
         public static string GetPhoneNumber(this string number)
         {
-            string tmpnumber = number ?? string.Empty;
-            
-            return tmpnumber;
+            return number ?? string.Empty;
         }
         public static System.UInt64 SetPhoneNumber(this string number)
         {
-            UInt64 result = UInt64.Parse(number, System.Globalization.NumberStyles.AllowLeadingSign);
-            return result;
+            return UInt64.Parse(number, System.Globalization.NumberStyles.AllowLeadingSign);
         }
         
         #region IDictionary 

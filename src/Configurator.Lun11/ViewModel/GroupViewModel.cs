@@ -31,8 +31,7 @@ namespace NorbeRex.Lun11.ViewModel
      private string GetStringFromHexValue(int value)
     {
       byte[] hexBytes = BitConverter.GetBytes(value);
-      String Result =  Encoding.ASCII.GetString(hexBytes).TrimEnd('\0');
-      return Result;
+      return Encoding.ASCII.GetString(hexBytes).TrimEnd('\0');
     }
 
     private int SetStringFromHexValue(string value)
@@ -40,8 +39,7 @@ namespace NorbeRex.Lun11.ViewModel
       byte[] ascBytes = Encoding.ASCII.GetBytes(value);
       if (ascBytes.Length < 4)
         Array.Resize(ref ascBytes, 4);
-      int Result = BitConverter.ToInt32(ascBytes, 0);
-      return Result;
+      return BitConverter.ToInt32(ascBytes, 0);
     }
     #endregion
 
@@ -270,10 +268,9 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        var value = proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != -1)
+        return proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != -1)
                      ? GetStringFromHexValue(((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword)
                       : string.Empty;
-        return value;
       }
 
       set
@@ -293,10 +290,9 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        var value = proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != -1)
+        return proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != -1)
                       ? GetStringFromHexValue(((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword)
                        : string.Empty;
-        return value;
       }
 
       set

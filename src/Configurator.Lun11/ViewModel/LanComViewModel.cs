@@ -644,8 +644,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                bool dhcp = ConfigProxyOrig.Configuration.Lancom.IPAddres.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.GW.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.SubNetMask.GetIPString() == string.Empty;
-                return dhcp;
+                return ConfigProxyOrig.Configuration.Lancom.IPAddres.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.GW.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.SubNetMask.GetIPString() == string.Empty;
             }
         }
 
@@ -814,8 +813,7 @@ namespace NorbeRex.Lun11.ViewModel
         { 
             get
             {
-                bool dhcp = ConfigProxy.Configuration.Lancom.IPAddres.GetIPString() == "" && ConfigProxy.Configuration.Lancom.GW.GetIPString() == "" && ConfigProxy.Configuration.Lancom.SubNetMask.GetIPString() == "";
-                return dhcp;
+                return ConfigProxy.Configuration.Lancom.IPAddres.GetIPString() == "" && ConfigProxy.Configuration.Lancom.GW.GetIPString() == "" && ConfigProxy.Configuration.Lancom.SubNetMask.GetIPString() == "";
             }
             set
             {

@@ -195,12 +195,11 @@ namespace NorbeRex.Lun11.ViewModel
         }
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var ret = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 134338560, TypeConfigEnum.Lun11),
                 new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 134344704,  TypeConfigEnum.Lun11Additional)
             };
-            return ret;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)

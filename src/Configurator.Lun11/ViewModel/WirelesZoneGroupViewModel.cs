@@ -74,8 +74,7 @@ namespace NorbeRex.Lun11.ViewModel
                 if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZones != null && ConfigProxy.Configuration.WirelessZones.Count() != 0)
                 {
                     uint id = ConfigProxy.Configuration.WirelessZones[Number - Configuration._firstWirelessZoneNumber].SensorId;
-                    string res = id == uint.MaxValue ? string.Empty : id.ToString("X8");
-                    return res;
+                    return id == uint.MaxValue ? string.Empty : id.ToString("X8");
                 }
                 else return string.Empty;
             }
@@ -101,10 +100,9 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                var list = ConfigProxy.Configuration.WirelessZonesRecieverType == Language.Jablotron
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == Language.Jablotron
                     ? _types
                     : _types.Where(x => x != Language.RC_60).ToList();
-                return list;
             }
             set
             {
@@ -371,8 +369,7 @@ namespace NorbeRex.Lun11.ViewModel
                 {
                     uint id = ConfigProxyOrig.Configuration.WirelessZones[Number - Configuration._firstWirelessZoneNumber].SensorId;
 
-                    string res = (id == uint.MaxValue || id == 0) ? string.Empty : id.ToString("X8");
-                    return res;
+                    return (id == uint.MaxValue || id == 0) ? string.Empty : id.ToString("X8");
                 }
                 else return string.Empty;
             }
