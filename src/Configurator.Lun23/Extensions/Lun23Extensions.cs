@@ -24,13 +24,11 @@ namespace NorbeRex.Lun23.Extensions
         }
         public static string GetPhoneNumber(this string number)
         {
-            string jetString = number ?? String.Empty;
-            return jetString;
+            return number ?? String.Empty;
         }
         public static ulong SetPhoneNumber(this string number)
         {
-            ulong parsed = ulong.Parse(number, NumberStyles.AllowLeadingSign);
-            return parsed;
+            return ulong.Parse(number, NumberStyles.AllowLeadingSign);
         }
         public static T FindKeyByValue<T>(this IDictionary<T, string> dic, string value)
         {

@@ -68,13 +68,12 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                var result = (ConfigProxy != null) &&
+                return (ConfigProxy != null) &&
                              ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != ushort.MaxValue) &&
                              (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != 0) &&
                              (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != -1))
                                  ? GetStringFromHexValue(((Lun23ConfigurationProxy)_model).AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword)
                                  : string.Empty;
-                return result;
             }
             set
             {
@@ -89,12 +88,11 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                var result = (ConfigProxy != null) && ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != ushort.MaxValue)
+                return (ConfigProxy != null) && ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != ushort.MaxValue)
                                  && (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != 0)
                                  && (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != -1))
                                  ? GetStringFromHexValue(((Lun23ConfigurationProxy)_model).AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword)
                                  : string.Empty;
-                return result;
             }
             set
             {
@@ -258,8 +256,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                string result = string.Empty;
-                return result;
+                return string.Empty;
             }
         }
         #endregion
@@ -311,8 +308,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                string result = string.Empty;
-                return result;
+                return string.Empty;
             }
             set
             {

@@ -298,8 +298,7 @@ namespace NorbeRex.Lun23.ViewModel
                     }
                     else
                     {
-                        Lun23ConfigurationProxy cnf = ConfigProxy;
-                        AdditionalLun23Configuration cw = cnf.AdditionalConfiguration; 
+                        AdditionalLun23Configuration cw = ConfigProxy.AdditionalConfiguration; 
                         UInt32 vl = 0;
                         if (columnName == "UserCode")
                         {

@@ -161,12 +161,11 @@ namespace NorbeRex.Lun23.ViewModel
         }
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var confDto = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(ConfigurationProxy.StructToByteArray(), 0x00,TypeConfigEnum.Configuration),
                 new ConfigurationDto(ConfigurationAdditional.StructToByteArray(), 0x800,TypeConfigEnum.Additional),
             };
-            return confDto;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)

@@ -62,12 +62,8 @@ namespace NorbeRex.Lun23.ViewModel
         {
             Debug.Print("+++++++++++++++++++++ CreateZone[{0}]", _zones.Count + 1);
 
-            ZoneViewModel zone = new ZoneViewModel(
-                _model as Lun23ConfigurationProxy, _zones.Count + 1, false)
-            {
-            };
-
-            return zone;
+            return new ZoneViewModel(
+                _model as Lun23ConfigurationProxy, _zones.Count + 1, false);
         }
 
         protected void FillNotUsedZonesByDefault()
@@ -669,7 +665,6 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                Lun23ConfigurationProxy proxy = _model.GetOriginalLunConfigurationProxy() as Lun23ConfigurationProxy;
                 return false;
             }
             set
@@ -686,7 +681,6 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                Lun23ConfigurationProxy proxy = _model as Lun23ConfigurationProxy;
                 return false;
             }
             set
