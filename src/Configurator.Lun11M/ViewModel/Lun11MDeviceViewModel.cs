@@ -160,8 +160,7 @@ namespace NorbeRex.Lun11M.ViewModel
             //Если неуказанны, то ставим все устройства в 255
             if (((Lun11MConfiguration)_confProxy.Configuration).QuickZoneDisable == null)
             {
-                byte[] empty = new byte[16];
-                ((Lun11MConfiguration)_confProxy.Configuration).QuickZoneDisable = empty;
+                ((Lun11MConfiguration)_confProxy.Configuration).QuickZoneDisable = new byte[16];
                 for (int i = 0; i < 16; i++)
                 {
                     ((Lun11MConfiguration)_confProxy.Configuration).QuickZoneDisable[i] = ((byte)255);
@@ -177,7 +176,7 @@ namespace NorbeRex.Lun11M.ViewModel
         public override IEnumerable<IConfigurationDto> Configurations()
         {            
 
-            List<ConfigurationDto> configuration = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),
                     0x0803C000,
@@ -186,7 +185,6 @@ namespace NorbeRex.Lun11M.ViewModel
                     0x0803F000,
                     SharedResources.Enums.TypeConfigEnum.Additional)
             };
-            return configuration;
         }
 
         /// <inheritdoc/>

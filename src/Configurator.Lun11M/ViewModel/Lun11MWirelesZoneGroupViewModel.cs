@@ -282,8 +282,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                string id = base.OriginalWirelesZoneID;
-                return id;
+                return base.OriginalWirelesZoneID;
             }
         }
 
