@@ -42,11 +42,11 @@ namespace NorbeRex.Lun11.ViewModel
         #region GPRS Roaming
         public bool GPRSRoaming
         {
-            get { return (2 == (ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.WorkSettings & 0x02)); }
+            get { return (2 == (ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings & 0x02)); }
             set
             {
-                if (value) ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.WorkSettings |= 0x02;
-                else ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.WorkSettings &= 0xFD;
+                if (value) ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings |= 0x02;
+                else ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings &= 0xFD;
                 OnPropertyChanged("IsChangedGPRSRoaming");
             }
         }
@@ -58,7 +58,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public Boolean OriginalGPRSRoaming
         {
-            get { return (2 == (ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].GPRS.WorkSettings & 2)); }
+            get { return (2 == (ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.WorkSettings & 2)); }
         }
         #endregion
         /// <summary>
@@ -68,10 +68,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region First IP
         public virtual string FirstIP
         {
-            get { return ConfigProxy != null ? ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].IP : String.Empty; }
+            get { return ConfigProxy != null ? ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].IP : String.Empty; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].IP = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].IP = value;
                 OnPropertyChanged("IsChangedFirstIP");
             }
         }
@@ -83,7 +83,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public virtual string OriginalFirstIP
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].IP : String.Empty;; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[0].IP : String.Empty;; }
         }
 
         #endregion
@@ -94,17 +94,17 @@ namespace NorbeRex.Lun11.ViewModel
         #region Second IP
         public virtual string SecondIP
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].IP; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].IP; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].IP = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].IP = value;
                 OnPropertyChanged("IsChangedSecondIP");
             }
         }
 
         public virtual string OriginalSecondIP
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].IP : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[1].IP : String.Empty; }
         }
 
         public Boolean IsChangedSecondIP
@@ -118,10 +118,10 @@ namespace NorbeRex.Lun11.ViewModel
         /// <returns> Повертає true, якщо властивість було змінено , або false - якщо данні не було змінено.</returns>
         public virtual string ThirdIP
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].IP; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].IP; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].IP = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].IP = value;
                 OnPropertyChanged("IsChangedThirdIP");
             }
         }
@@ -133,7 +133,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public virtual string OriginalThirdIP
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].IP : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[2].IP : String.Empty; }
         }
 
         #endregion
@@ -144,18 +144,18 @@ namespace NorbeRex.Lun11.ViewModel
         #region Enable Video
         public bool EnabledVideo
         {
-            get { return (1 == (ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].SocketSettings & 1)); }
+            get { return (1 == (ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].SocketSettings & 1)); }
             set
             {
                 if (value)
                 {
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].SocketSettings |= 1;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].SocketSettings |= 1;
                 }
                 else
                 {
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].SocketSettings &= 254;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].SocketSettings &= 254;
                 }
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].Protocol = "UDP";
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].Protocol = "UDP";
                 OnPropertyChanged("IsChangedEnabledVideo");
             }
         }
@@ -164,7 +164,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public Boolean OriginalEnabledVideo
         {
-            get { return ConfigProxyOrig != null && (1 == (ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].SocketSettings & 1)); }
+            get { return ConfigProxyOrig != null && (1 == (ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[2].SocketSettings & 1)); }
         }
 
 
@@ -181,10 +181,10 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string FirstPort
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].Port; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].Port; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].Port = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].Port = value;
                 OnPropertyChanged("IsChangedFirstPort");
             }
         }
@@ -196,7 +196,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalFirstPort
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].Port : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[0].Port : String.Empty; }
         }
 
         #endregion
@@ -207,10 +207,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region SecondPort
         public string SecondPort
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].Port; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].Port; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].Port = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].Port = value;
                 OnPropertyChanged("IsChangedSecondPort");
             }
         }
@@ -222,7 +222,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalSecondPort
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].Port : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[1].Port : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -237,17 +237,17 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string ThirdPort
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].Port; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].Port; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].Port = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[2].Port = value;
                 OnPropertyChanged("IsChangedThirdPort");
             }
         }
 
         public String OriginalThirdPort
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[2].Port : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[2].Port : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -257,10 +257,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region APN
         public string APN
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Name; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.Name; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Name = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.Name = value;
                 OnPropertyChanged("IsChangedAPN");
             }
         }
@@ -272,7 +272,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalAPN
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Name : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.Apn.Name : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -282,10 +282,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region User Name
         public string UserName
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.UserName; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.UserName; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.UserName = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.UserName = value;
                 OnPropertyChanged("IsChangedUserName");
             }
         }
@@ -297,7 +297,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalUserName
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.UserName : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.Apn.UserName : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -307,10 +307,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region Password
         public string Password
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Password; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.Password; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Password = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.Apn.Password = value;
                 OnPropertyChanged("IsChangedPassword");
             }
         }
@@ -322,7 +322,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalPassword
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].GPRS.Apn.Password : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.Apn.Password : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -332,10 +332,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region Count Attempts
         public byte CountAttempts
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.AttemptCount; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.AttemptCount; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.AttemptCount = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.AttemptCount = value;
                 OnPropertyChanged("IsChangedCountAttempts");
             }
         }
@@ -347,7 +347,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public byte OriginalCountAttempts
         {
-            get { return (byte) (ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].GPRS.AttemptCount : 0); }
+            get { return (byte) (ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.AttemptCount : 0); }
         }
 
         #endregion
@@ -358,10 +358,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region Confirmation Timeout
         public byte ConfirmationTimeout
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.ConfirmationTimeout; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.ConfirmationTimeout; }
             set
             {
-                ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].GPRS.ConfirmationTimeout = value;
+                ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.ConfirmationTimeout = value;
                 OnPropertyChanged("IsChangedConfirmationTimeout");
             }
         }
@@ -373,7 +373,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public byte OriginalConfirmationTimeout
         {
-            get { return (byte) (ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[(Int32) m_SimNumber].GPRS.ConfirmationTimeout : 0); }
+            get { return (byte) (ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.ConfirmationTimeout : 0); }
         }
         #endregion
         /// <summary>
@@ -383,10 +383,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region Update APN
         public string UpdateApn
         {
-            get { return ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.Name; }
+            get { return ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.Name; }
             set
             {
-                ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.Name = value;
+                ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.Name = value;
                 OnPropertyChanged("IsChangedUpdateApn");
             }
         }
@@ -398,7 +398,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalUpdateApn
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.Name : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[m_SimNumber].Apn.Name : String.Empty; }
         }
         #endregion
         /// <summary>
@@ -408,10 +408,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region User Name 2
         public string UpdateUserName
         {
-            get { return ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.UserName; }
+            get { return ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.UserName; }
             set
             {
-                ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.UserName = value;
+                ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.UserName = value;
                 OnPropertyChanged("IsChangedUpdateUserName");
             }
         }
@@ -423,7 +423,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalUpdateUserName
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.UserName : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[m_SimNumber].Apn.UserName : String.Empty; }
         }
 
         #endregion
@@ -434,10 +434,10 @@ namespace NorbeRex.Lun11.ViewModel
         #region Password 2
         public string UpdatePassword
         {
-            get { return ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.Password; }
+            get { return ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.Password; }
             set
             {
-                ConfigProxy.Configuration.GprsUpdates[(Int32)m_SimNumber].Apn.Password = value;
+                ConfigProxy.Configuration.GprsUpdates[m_SimNumber].Apn.Password = value;
                 OnPropertyChanged("IsChangedUpdatePassword");
             }
         }
@@ -449,7 +449,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public string OriginalUpdatePassword
         {
-            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[(Int32) m_SimNumber].Apn.Password : String.Empty; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.GprsUpdates[m_SimNumber].Apn.Password : String.Empty; }
         }
 
         #endregion
@@ -460,7 +460,7 @@ namespace NorbeRex.Lun11.ViewModel
         #region Enabled
         public bool OriginalEnabled
         {
-            get { return ConfigProxyOrig != null && (1== (ConfigProxyOrig.Configuration.Sims[(Int32) m_SimNumber].GPRS.WorkSettings & 1))  ; }
+            get { return ConfigProxyOrig != null && (1== (ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.WorkSettings & 1))  ; }
         }
 
         public bool IsChangedEnabled
@@ -604,20 +604,20 @@ namespace NorbeRex.Lun11.ViewModel
 
         public virtual Boolean Enabled
         {
-            get { return 1 ==(ConfigProxy.Configuration.Sims[(Int32) m_SimNumber].GPRS.WorkSettings & 1) ; }
+            get { return 1 ==(ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings & 1) ; }
             set
             {
                 if (value)
                 {
-                    ConfigProxy.Configuration.Sims[(Int32) m_SimNumber].GPRS.WorkSettings |= 0x01;
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].SocketSettings |= 1;
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].SocketSettings |= 1;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings |= 0x01;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings |= 1;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings |= 1;
                 }
                 else
                 {
-                    ConfigProxy.Configuration.Sims[(Int32) m_SimNumber].GPRS.WorkSettings &= 0xFE; 
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].SocketSettings &= 254;
-                    ConfigProxy.Configuration.Sims[(Int32)m_SimNumber].Sockets[1].SocketSettings &= 254;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings &= 0xFE; 
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings &= 254;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings &= 254;
                 }
                 ChangeImagePath();
                 RaiseUpdated();
@@ -633,7 +633,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public bool NetworkType
         {
-            get { return ConfigProxy.Configuration.Sims[(Int32) m_SimNumber].Sockets[0].Protocol == "UDP"; }
+            get { return ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].Protocol == "UDP"; }
             set
             {
                 if (value)
@@ -650,7 +650,7 @@ namespace NorbeRex.Lun11.ViewModel
         }
         public bool OriginalNetworkType
         {
-            get { return ConfigProxyOrig != null && ConfigProxyOrig.Configuration.Sims[(Int32)m_SimNumber].Sockets[0].Protocol == "UDP"; }
+            get { return ConfigProxyOrig != null && ConfigProxyOrig.Configuration.Sims[m_SimNumber].Sockets[0].Protocol == "UDP"; }
         }
 
         public bool NetworkType2

@@ -93,7 +93,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : 0;
       }
 
       set
@@ -109,7 +109,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : 0;
       }
 
       set
@@ -125,7 +125,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : 0;
       }
 
       set
@@ -142,7 +142,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : 0;
       }
 
       set

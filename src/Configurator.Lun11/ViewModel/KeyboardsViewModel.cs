@@ -84,7 +84,7 @@ namespace NorbeRex.Lun11.ViewModel
              i < Lun11ConfigurationProxy.KeyboardZoneNumberStart + m_KeyboardsCount;
              i++, iz++)
         {
-          Zones.Add(new KeyBoardsZoneViewModel((BaseLun11ConfigurationProxy) (_model as Lun11ConfigurationProxy), i){KeyboardNumber = iz});
+          Zones.Add(new KeyBoardsZoneViewModel(_model as Lun11ConfigurationProxy, i){KeyboardNumber = iz});
             Zones[i - 129].Group = Zones[i - 129].Group;
         }
       }

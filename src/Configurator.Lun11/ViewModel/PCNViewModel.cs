@@ -322,7 +322,7 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 var prevValue = GetChannelPriority((ChannelTypesEnum)ConfigProxy.Configuration.ChannelPrior[0]);
                 if (prevValue == value) return;
-                if ((object)value == null) return;
+                if (value == null) return;
                 if (!String.IsNullOrEmpty(value))
                 {
                     var channelType = ChannelTypes.FindKeyByValue(value);
@@ -359,7 +359,7 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 var prevValue = GetChannelPriority((ChannelTypesEnum)ConfigProxy.Configuration.ChannelPrior[1]);
                 if (prevValue == value) return;
-                if ((object)value == null) return;
+                if (value == null) return;
                 if (!String.IsNullOrEmpty(value))
                 {
                     var channelType = ChannelTypes.FindKeyByValue(value);
@@ -396,7 +396,7 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 var prevValue = GetChannelPriority((ChannelTypesEnum)ConfigProxy.Configuration.ChannelPrior[2]);
                 if (prevValue == value) return;
-                if ((object)value == null) return;
+                if (value == null) return;
                 if (!String.IsNullOrEmpty(value))
                 {
                     var channelType = ChannelTypes.FindKeyByValue(value);
@@ -432,7 +432,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (ConfigProxy != null ?  ConfigProxy.Configuration.PanelId.ToNumericString() : string.Empty) as string;
+                return ConfigProxy != null ?  ConfigProxy.Configuration.PanelId.ToNumericString() : string.Empty;
             }
             set 
             { 
@@ -447,7 +447,7 @@ namespace NorbeRex.Lun11.ViewModel
         /// </summary>
         public virtual uint VoiceTestPeriod
         {
-            get { return (uint)(ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].Voice.TestTimeout) : 0); }
+            get { return ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].Voice.TestTimeout) : 0; }
             set
             {
                 if (ConfigProxy != null) ConfigProxy.Configuration.Sims[0].Voice.TestTimeout = ConfigProxy.Configuration.Sims[1].Voice.TestTimeout = TimeConverting.FromMinutesToSeconds(value);
@@ -463,7 +463,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (uint)(ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.ChannelTout[0]) : 0);
+                return ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.ChannelTout[0]) : 0;
             }
             set
             {
@@ -483,7 +483,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (uint)(ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.ChannelTout[2]) : 0);
+                return ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.ChannelTout[2]) : 0;
             }
             set
             {
@@ -500,7 +500,7 @@ namespace NorbeRex.Lun11.ViewModel
         /// </summary>
         public virtual uint GprsTestPeriod
         {
-            get { return (uint)(ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout) : 0); }
+            get { return ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout) : 0; }
             set
             {
                 if (ConfigProxy != null) ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout = ConfigProxy.Configuration.Sims[1].GPRS.TestTimeout = TimeConverting.FromMinutesToSeconds(value);
@@ -515,7 +515,7 @@ namespace NorbeRex.Lun11.ViewModel
         /// </summary>
         public virtual uint CsdTestPeriod
         {
-            get { return (uint)(ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].CSD.TestTimeout) : 0); }
+            get { return ConfigProxy != null ? TimeConverting.FromSecondsToMinutes(ConfigProxy.Configuration.Sims[0].CSD.TestTimeout) : 0; }
             set
             {
                 if (ConfigProxy != null) ConfigProxy.Configuration.Sims[0].CSD.TestTimeout = ConfigProxy.Configuration.Sims[1].CSD.TestTimeout = TimeConverting.FromMinutesToSeconds(value);
@@ -551,7 +551,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                return (ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.PanelId.ToNumericString() : string.Empty) as string;
+                return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.PanelId.ToNumericString() : string.Empty;
             }
         }
 
@@ -560,7 +560,7 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 return
-                    (uint)(ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].GPRS.TestTimeout) : 0);
+                    ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].GPRS.TestTimeout) : 0;
             }
         }
 
@@ -569,7 +569,7 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 return
-                    (uint)(ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].Voice.TestTimeout) : 0);
+                    ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].Voice.TestTimeout) : 0;
             }
         }
 
@@ -578,18 +578,18 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 return
-                    (uint)(ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].CSD.TestTimeout) : 0);
+                    ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.Sims[0].CSD.TestTimeout) : 0;
             }
         }
 
         public uint OriginalLanComTestPeriod
         {
-            get { return (uint)(ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.ChannelTout[2]) : 0); }
+            get { return ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.ChannelTout[2]) : 0; }
         }
 
         public uint OriginalTestPeriodNotActiveSim
         {
-            get { return (uint)(ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.ChannelTout[0]) : 0); }
+            get { return ConfigProxyOrig != null ? TimeConverting.FromSecondsToMinutes(ConfigProxyOrig.Configuration.ChannelTout[0]) : 0; }
         }
 
         #endregion
@@ -682,12 +682,12 @@ namespace NorbeRex.Lun11.ViewModel
                 string label = null;
                 if (columnName == "VoiceTestPeriod" || columnName == "GprsTestPeriod")
                 {
-                    if (ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout > (uint)ConfigProxy.Configuration.Sims[0].Voice.TestTimeout)
+                    if (ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout > ConfigProxy.Configuration.Sims[0].Voice.TestTimeout)
                         label = Languages.Language.PeriodTestingVoiceGreaterGPRS;
                 }
                 if (columnName == "CsdTestPeriod" || columnName == "GprsTestPeriod")
                 {
-                    if (ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout > (uint)ConfigProxy.Configuration.Sims[0].CSD.TestTimeout)
+                    if (ConfigProxy.Configuration.Sims[0].GPRS.TestTimeout > ConfigProxy.Configuration.Sims[0].CSD.TestTimeout)
                         label = Languages.Language.PeriodTestingCSDGreaterGPRS;
                 }
                 return label;
