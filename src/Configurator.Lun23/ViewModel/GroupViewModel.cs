@@ -42,7 +42,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                return ConfigProxy != null ? (uint)ConfigProxy.Configuration.Groups[this.Number - 1].EntryTimeout : 0;
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[this.Number - 1].EntryTimeout : 0;
             }
             set
             {
@@ -55,7 +55,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                return ConfigProxy != null ? (uint)ConfigProxy.Configuration.Groups[this.Number - 1].ExitTimeout : 0;
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[this.Number - 1].ExitTimeout : 0;
             }
             set
             {

@@ -87,7 +87,7 @@ namespace NorbeRex.Lun23.ViewModel
             {
                 var model = new GroupViewModel(_model as Lun23ConfigurationProxy, (byte) (_groups.Count + 1))
                 {
-                    Types = new List<string>((ICollection<string>) GroupTypes.Values),
+                    Types = new List<string>(GroupTypes.Values),
                     Keys = new List<KeyViewModel>(),
                     UserMobilePhone = new List<UserMobilePhoneViewModel>()
                 };
