@@ -19,14 +19,14 @@ namespace NorbeRex.Lun11M.ViewModel
                 ((Lun11MConfiguration)lun11ConfigurationProxy.Configuration).CrowVideoConfiguration = new Lun11MCrowVideoModel[16];
                 for (int s = 0; s < 16; s++)
                 {
-                    ((Lun11MConfiguration)((Lun11MConfigurationProxy)this._model).Configuration).CrowVideoConfiguration[s] = new Lun11MCrowVideoModel()
+                    ((Lun11MConfigurationProxy)this._model).Configuration.CrowVideoConfiguration[s] = new Lun11MCrowVideoModel()
                     {
                         cameraEventSettings = new CameraEventSettings()
                         {
                             zone_num = new byte[4]
                         },
                     };
-                    ((Lun11MConfiguration)((Lun11MConfigurationProxy)this._model).Configuration).CrowVideoConfiguration[s].StateMode = (byte)CameraEventSettingsHelper.setBitfield(((Lun11MConfiguration)((Lun11MConfigurationProxy)this._model).Configuration).CrowVideoConfiguration[s].StateMode, 1, 6, 0x3F);
+                    ((Lun11MConfigurationProxy)this._model).Configuration.CrowVideoConfiguration[s].StateMode = (byte)CameraEventSettingsHelper.setBitfield(((Lun11MConfigurationProxy)this._model).Configuration.CrowVideoConfiguration[s].StateMode, 1, 6, 0x3F);
                 }
             }
         }
@@ -41,7 +41,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                foreach (var value in ((Lun11MConfiguration)((Lun11MConfigurationProxy)this._model).Configuration).CrowVideoConfiguration)
+                foreach (var value in ((Lun11MConfigurationProxy)this._model).Configuration.CrowVideoConfiguration)
                 {
                     if ((value.StateMode & 1) == 1)
                         return true;

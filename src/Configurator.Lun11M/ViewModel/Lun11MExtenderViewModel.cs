@@ -284,16 +284,16 @@ namespace NorbeRex.Lun11M.ViewModel
 
         public bool ExtenderAKBControlEnable
         {
-            get { return (((Lun11MConfiguration) ((Lun11MConfigurationProxy) _model).Configuration).ExtenderAKBControlEnable &
+            get { return (((Lun11MConfigurationProxy) _model).Configuration.ExtenderAKBControlEnable &
                           (1 << Number)) > 0; }
             set
             {
                 if (value)
-                    ((Lun11MConfiguration) ((Lun11MConfigurationProxy) _model).Configuration).ExtenderAKBControlEnable |=
+                    ((Lun11MConfigurationProxy) _model).Configuration.ExtenderAKBControlEnable |=
                         (ushort) (1 << (Number));
                 else
                 {
-                    ((Lun11MConfiguration) ((Lun11MConfigurationProxy) _model).Configuration).ExtenderAKBControlEnable &=
+                    ((Lun11MConfigurationProxy) _model).Configuration.ExtenderAKBControlEnable &=
                         (ushort) ~(1 << Number);
 
                 }
@@ -316,7 +316,7 @@ namespace NorbeRex.Lun11M.ViewModel
             get
             {
                 
-                return (((Lun11MConfiguration) ((Lun11MConfigurationProxy) (_model.GetOriginalLunConfigurationProxy())).Configuration).ExtenderAKBControlEnable &
+                return (((Lun11MConfigurationProxy) (_model.GetOriginalLunConfigurationProxy())).Configuration.ExtenderAKBControlEnable &
                           (1 << Number)) > 0;
             }
         }

@@ -147,7 +147,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return 1 == (((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Lancom.Enable & 1) ? "LanCom" : 1 == (((Lun11MConfiguration)((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration).WifiConfig.Enable & 1) ? "WiFi" : Language.WirelesZones_Unused;
+                return 1 == (((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.Lancom.Enable & 1) ? "LanCom" : 1 == (((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.WifiConfig.Enable & 1) ? "WiFi" : Language.WirelesZones_Unused;
             }
 
         }
@@ -209,7 +209,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return ((Lun11MConfiguration)((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration).WifiConfig.Uart == 0 ? Language.X3_Out : Language.X6_Out;
+                return ((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.WifiConfig.Uart == 0 ? Language.X3_Out : Language.X6_Out;
             }
 
         }
@@ -236,7 +236,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                string ret = ((Lun11MConfiguration)((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration).WifiConfig.Password;
+                string ret = ((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.WifiConfig.Password;
                 return ret ?? string.Empty;
             }
         }
@@ -263,7 +263,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                string ret = ((Lun11MConfiguration)((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration).WifiConfig.APN;
+                string ret = ((Lun11MConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.WifiConfig.APN;
                 return ret ?? string.Empty;
             }
         }

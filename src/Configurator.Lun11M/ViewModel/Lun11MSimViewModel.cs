@@ -24,7 +24,7 @@ namespace NorbeRex.Lun11M.ViewModel
             get { return base.Enabled; }
             set
             {
-                ((Lun11MConfiguration)((Lun11MConfigurationProxy)_model).Configuration).AltTestingModeEnable = 0;
+                ((Lun11MConfigurationProxy)_model).Configuration.AltTestingModeEnable = 0;
                 base.Enabled = value;
                 DisableDozorIfSimsDisabled();
                 RaiseUpdated();

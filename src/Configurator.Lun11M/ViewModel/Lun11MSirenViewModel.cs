@@ -18,17 +18,17 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return (((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck & (ushort)(1 << (int)(this.Number - 1))) > (ushort)0;
+                return (((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck & (ushort)(1 << (this.Number - 1))) > (ushort)0;
             }
             set
             {
                 if (value)
                 {
-                    ((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck |= (ushort)((uint)(ushort)1 << (int)(this.Number - 1));
+                    ((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck |= (ushort)((uint)(ushort)1 << (this.Number - 1));
                 }
                 else
                 {
-                    ((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck &= (ushort)~((uint)(ushort)1 << (int)(this.Number - 1));
+                    ((Lun11MConfiguration)this.Lun11ConfigurationProxy.Configuration).SirenKeyFobAck &= (ushort)~((uint)(ushort)1 << (this.Number - 1));
                 }
                 this.OnPropertyChanged("IsChangedSirenKeyFobAck");
             }
@@ -43,7 +43,7 @@ namespace NorbeRex.Lun11M.ViewModel
             get
             {
                 var configuration = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-                return configuration != null && (((Lun11MConfiguration)configuration.Configuration).SirenKeyFobAck & (1 << (int)(this.Number - 1))) > 0;
+                return configuration != null && (((Lun11MConfiguration)configuration.Configuration).SirenKeyFobAck & (1 << (this.Number - 1))) > 0;
             }
         }
     }

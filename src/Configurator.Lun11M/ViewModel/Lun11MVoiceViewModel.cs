@@ -34,7 +34,7 @@ namespace NorbeRex.Lun11M.ViewModel
                 base.Enabled = value;
                 if (!value)
                 {
-                    ((Lun11MConfiguration)((Lun11MConfigurationProxy)this._model).Configuration).AltTestingModeEnable = (byte)0;
+                    ((Lun11MConfigurationProxy)this._model).Configuration.AltTestingModeEnable = 0;
                 }
             }
         }

@@ -47,7 +47,7 @@ namespace NorbeRex.Lun11M.ViewModel
         public static void CalculateMon(ref Lun11Configuration conf)
         {
             var alarm = (conf.EnableMON & 16384) != 0;
-            conf.EnableMON = (uint)conf.EnableExtender << 1 & 8190 | (uint)conf.EnableKeyboard << 16 | (uint)conf.Lancom.Enable << 15 | (uint)((Model.Lun11MConfiguration)(object)conf).Tk17Configuration.enabled << 13;
+            conf.EnableMON = (uint)conf.EnableExtender << 1 & 8190 | (uint)conf.EnableKeyboard << 16 | (uint)conf.Lancom.Enable << 15 | (uint)((Model.Lun11MConfiguration)conf).Tk17Configuration.enabled << 13;
             if (alarm)
                 conf.EnableMON |= 16384;
         }
