@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Documents;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.Model.Enums;
 
 namespace NorbeRex.Lun11.ViewModel
@@ -16,7 +17,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public ExtendersViewModel(BaseLun11ConfigurationProxy model) : base(model)
         {
-            Extenders = Enumerable.Range(0, 12).Select(i => new ExtenderViewModel(model, i)).ToList();
+            Extenders = Enumerable.Range(0, Lun11Consts.MaxExtenders).Select(i => new ExtenderViewModel(model, i)).ToList();
         }
 
         public List<ExtenderViewModel> Extenders { get; set; }

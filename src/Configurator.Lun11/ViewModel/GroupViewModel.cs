@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Text;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.Model.Enums;
 using NorbeRex.Lun11.ViewModel;
 
@@ -59,7 +60,7 @@ namespace NorbeRex.Lun11.ViewModel
     public void ReinitializeMasterGoup()
     {
       _masterGroups.Clear();
-      for (byte i = 0; i < 16; i++)
+      for (byte i = 0; i < Lun11Consts.MaxGroups; i++)
       {
         _masterGroups.Add(new MasterGroupViewModel(_model, Number){Number = (byte) (i + 1)});
       }
@@ -75,7 +76,7 @@ namespace NorbeRex.Lun11.ViewModel
       if (proxy.Configuration.Groups[num].GroupType == (byte)GroupType.And || proxy.Configuration.Groups[num].GroupType == (byte)GroupType.Or)
         return;
 
-      for (int j = 0; j < 16; j++)
+      for (int j = 0; j < Lun11Consts.MaxGroups; j++)
       {
         if ((proxy.Configuration.Groups[num].MasterGroupMask & (1 << j)) > 0)
         {

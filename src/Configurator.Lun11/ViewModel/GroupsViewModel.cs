@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.Model.Enums;
 using Configurator.CommonViewModel;
 using Languages;
@@ -207,7 +208,7 @@ namespace NorbeRex.Lun11.ViewModel
         /// </summary>
         protected virtual void CreateGroupViewModelList()
         {
-            for (var i = 0; i < 16; i++)
+            for (var i = 0; i < Lun11Consts.MaxGroups; i++)
             {
                 var newGroup = new GroupViewModel(_model as Lun11ConfigurationProxy, (byte)(_groups.Count + 1))
                 {
@@ -219,7 +220,7 @@ namespace NorbeRex.Lun11.ViewModel
                 _groups.Add(newGroup);
 
                 // create 16 keys, add to group
-                for (byte j = 0; j < 16; j++)
+                for (byte j = 0; j < Lun11Consts.IButtonKeysPerGroup; j++)
                 {
                     var newKey = new KeyViewModel(_model as Lun11ConfigurationProxy, _groups[_groups.Count - 1], OnReadKey)
                     {
@@ -230,7 +231,7 @@ namespace NorbeRex.Lun11.ViewModel
                 }
 
                 // create 7 phones, add to group
-                for (byte j = 0; j < 7; j++)
+                for (byte j = 0; j < Lun11Consts.UserPhoneNumbersCountPerGroup; j++)
                 {
                     var newPhone = new UserMobilePhoneViewModel(_model as Lun11ConfigurationProxy, _groups[_groups.Count - 1])
                     {

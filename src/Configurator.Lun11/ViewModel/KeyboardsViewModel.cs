@@ -85,7 +85,7 @@ namespace NorbeRex.Lun11.ViewModel
              i++, iz++)
         {
           Zones.Add(new KeyBoardsZoneViewModel(_model as Lun11ConfigurationProxy, i){KeyboardNumber = iz});
-            Zones[i - 129].Group = Zones[i - 129].Group;
+            Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group = Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group;
         }
       }
       else

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -52,7 +53,7 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 var index = ((Lun11ConfigurationProxy)_model.GetOriginalLunConfigurationProxy()).Configuration.LindGroups[_number] + 1;
-                if (index >= 1 && index <= 16)
+                if (index >= 1 && index <= Lun11Consts.MaxGroups)
                     return index.ToString();
                 return 1.ToString();
             }
@@ -85,7 +86,7 @@ namespace NorbeRex.Lun11.ViewModel
             : base(model)
         {
             _number = number;
-            Groups = new List<string>(Enumerable.Range(1, 16).Select(x => x.ToString()));
+            Groups = new List<string>(Enumerable.Range(1, Lun11Consts.MaxGroups).Select(x => x.ToString()));
         }
 
         /// <summary>
@@ -99,7 +100,7 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 var index = ConfigProxy.Configuration.LindGroups[_number] + 1;               
-                if (index >= 1 && index <= 16)
+                if (index >= 1 && index <= Lun11Consts.MaxGroups)
                     return index.ToString();
                 return 1.ToString();
             }
@@ -241,7 +242,7 @@ namespace NorbeRex.Lun11.ViewModel
         public void GetLindsCountFromModel()
         {
             _lindsCount = 0;
-            for (int i = 0; i < 24; i++)
+            for (int i = 0; i < Lun11Consts.MaxLinds; i++)
             {
                 if ((((Lun11ConfigurationProxy)_model).Configuration.EnableLind & (1 << i)) > 0)
                     _lindsCount++;
@@ -304,7 +305,7 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 _lindsCount = int.Parse(value);
                 EnableLinds();
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Lun11Consts.MaxGroups; i++)
                     (_model as Lun11ConfigurationProxy).Configuration.Groups[i].LindsMask &= (_model as Lun11ConfigurationProxy).Configuration.EnableLind;
                 CalculateLindsCount();
                 OnPropertyChanged("IsChangedLindsCount");
@@ -336,9 +337,9 @@ namespace NorbeRex.Lun11.ViewModel
             }
 
             if (_lindsCount != 0) return;
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Lun11Consts.MaxGroups; i++)
             (_model as Lun11ConfigurationProxy).Configuration.Groups[i].LindsMask = 0x00000000;
-            for (int ln = 0; ln < 24; ln++)
+            for (int ln = 0; ln < Lun11Consts.MaxLinds; ln++)
                 (_model as Lun11ConfigurationProxy).Configuration.LindGroups[ln] = 0xFF;
             (_model as Lun11ConfigurationProxy).Configuration.EnableTAN = 0x00000000;
         }

@@ -8,6 +8,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.View;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
@@ -121,17 +122,17 @@ namespace NorbeRex.Lun11.ViewModel
             _confProxy = configuration;
             //procssing panel configuration
             if (_confProxy.Configuration.Outs == null)
-                _confProxy.Configuration.Outs = new OutConfiguration[28];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun11Consts.MaxOuts];
             if (_confProxy.Configuration.GprsUpdates == null)
                 _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
             for (int i = 0; i < _confProxy.Configuration.Zones.Length; i++)
             {
-                _confProxy.Configuration.Zones[i].Line.DebounceValue = 350;
+                _confProxy.Configuration.Zones[i].Line.DebounceValue = Lun11Consts.Debounce;
                 _confProxy.Configuration.Zones[i].Line.ReturnToNormaDebounce = 350u;
             }
             if (_confProxy.Configuration.WirelessZones == null || _confProxy.Configuration.WirelessZones.Length == 0)
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZones[48];
+                _confProxy.Configuration.WirelessZones = new WirelesZones[Lun11Consts.MaxWirelessZones];
             }
             if (_confProxy.Configuration.EnableWirelesZones == null ||
                 _confProxy.Configuration.EnableWirelesZones.Count() == 0)
@@ -197,8 +198,8 @@ namespace NorbeRex.Lun11.ViewModel
         {
             return new List<ConfigurationDto>
             {
-                new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 134338560, TypeConfigEnum.Lun11),
-                new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 134344704,  TypeConfigEnum.Lun11Additional)
+                new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), Lun11Consts.MainBaseAddress, TypeConfigEnum.Lun11),
+                new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), Lun11Consts.AdditionalBaseAddress,  TypeConfigEnum.Lun11Additional)
             };
         }
 

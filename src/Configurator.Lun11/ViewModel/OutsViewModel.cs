@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -28,7 +29,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         protected virtual void CalculateOutsCount()
         {
-            int count = int.Parse(new ZonesViewModel(_model).ExtendersCount) * 2 + 4;
+            int count = int.Parse(new ZonesViewModel(_model).ExtendersCount) * Lun11Consts.OutsPerExtender + Lun11Consts.OutsPerLun;
             CreateDefaultListOutViewModel(count);
         }
 

@@ -3,6 +3,7 @@ using System.Globalization;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.SharedResources;
 
 namespace NorbeRex.Lun11.ViewModel
@@ -32,7 +33,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             _group = group;
             if (((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[_group.Number -1].GroupPhoneNumbers == null)
-                ((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[_group.Number - 1].GroupPhoneNumbers = new ulong[7];
+                ((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[_group.Number - 1].GroupPhoneNumbers = new ulong[Lun11Consts.UserPhoneNumbersCountPerGroup];
         }
 
         public string MobilePhone

@@ -87,7 +87,7 @@ namespace NorbeRex.Lun11.ViewModel
             get
             {
                 OriginalWirelessZoneCount = 0;
-                for (int i = 0; i < 48; i++)
+                for (int i = 0; i < Configuration._maxNumberOfWirelessZones; i++)
                 {
                     var originModel = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
                     if (originModel != null && originModel.Configuration.EnableWirelesZones != null && originModel.Configuration.EnableWirelesZones.Count() != 0 &&
@@ -180,7 +180,7 @@ namespace NorbeRex.Lun11.ViewModel
         public void GetWirelessZoneCountFromModel()
         {
             _wirelessZonecount = 0;
-            for (int i = 0; i < 48; i++)
+            for (int i = 0; i < Configuration._maxNumberOfWirelessZones; i++)
             {
                 if (ConfigProxy != null && ConfigProxy.Configuration.EnableWirelesZones != null && ConfigProxy.Configuration.EnableWirelesZones.Count() != 0 &&
                     (ConfigProxy.Configuration.EnableWirelesZones[i.zoneOffset16()] & (1 << i.zoneIndex16())) > 0)
@@ -295,7 +295,7 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 if (ConfigProxy != null)
                 {
-                    for (int j = 0; j < 16; j++)
+                    for (int j = 0; j < Configuration._maxGroupsCount; j++)
                     {
                         ConfigProxy.Configuration.Groups[j].ZonesMask[i.zoneOffset32()] &= ~((uint)1 << i.zoneIndex32());
                     }
@@ -312,7 +312,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         protected virtual void setDefaults()
         {
-            for (int i = _wirelessZonecount; i < 48; i++)
+            for (int i = _wirelessZonecount; i < Configuration._maxNumberOfWirelessZones; i++)
             {
                 if (ConfigProxy != null)
                 {

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using System.Linq;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.Model.Enums;
 using NorbeRex.Lun11.Extensions;
 
@@ -96,10 +97,10 @@ namespace NorbeRex.Lun11.ViewModel
 
         protected virtual void FillNotUsedZonesByDefault()
         {
-            int nZ = 8 + 10 * _extendersCount; // number of Zone 
-            if (nZ > 8)
+            int nZ = Lun11Consts.ZonesPerLun + Lun11Consts.ZonesPerExtender * _extendersCount; // number of Zone 
+            if (nZ > Lun11Consts.ZonesPerLun)
             {
-                for (int j = nZ + 1; j < 128; j++)
+                for (int j = nZ + 1; j < Lun11Consts.MaxZones; j++)
                 {
                     foreach (GroupConfiguration group in ((Lun11ConfigurationProxy)_model).Configuration.Groups)
                     {
@@ -109,11 +110,11 @@ namespace NorbeRex.Lun11.ViewModel
                     }
                 }
             }
-            for (int line = 8; line < 128; line++)
+            for (int line = Lun11Consts.ZonesPerLun; line < Lun11Consts.MaxZones; line++)
             {
                 int mod = Lun11ConfigurationProxy.GetExtenderNumberByZone(line) + 1;
-                byte[] groups = Enumerable.Range((mod - 1) * 10 + 8,
-                    10)
+                byte[] groups = Enumerable.Range((mod - 1) * Lun11Consts.ZonesPerExtender + Lun11Consts.ZonesPerLun,
+                    Lun11Consts.ZonesPerExtender)
                     .Select(j => ((Lun11ConfigurationProxy)_model).Configuration.Zones[j].Group)
                     .Distinct()
                     .ToArray();
@@ -124,7 +125,7 @@ namespace NorbeRex.Lun11.ViewModel
         protected virtual void CalculateZonesCount(int value)
         {
             if (value > Configuration._maxExtendersCount) return;
-            int nZ = 8 + 10 * value; // number of Zone 
+            int nZ = Lun11Consts.ZonesPerLun + Lun11Consts.ZonesPerExtender * value; // number of Zone 
             if (nZ > _zones.Count)
             {
                 for (int j = _zones.Count; j < nZ; j++)
@@ -149,14 +150,14 @@ namespace NorbeRex.Lun11.ViewModel
             }
             if (_extendersCount != 0)
             {
-                for (int i = 8; i < nZ; i++)
+                for (int i = Lun11Consts.ZonesPerLun; i < nZ; i++)
                 {
                     _zones[i].UpdateZoneMask(Zones[i].Group);
                 }
             }
             else
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < Lun11Consts.ZonesPerLun; i++)
                 {
                     _zones[i].UpdateZoneMask(Zones[i].Group);
                 }
