@@ -1,6 +1,7 @@
 using Configurator.CommonViewModel;
 
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.Lun11.ViewModel
@@ -287,7 +288,7 @@ namespace NorbeRex.Lun11.ViewModel
 
         public bool GetGroupEnable(int groupNumber)
         {
-            if (((Lun11ConfigurationProxy)_model).Configuration.Groups[groupNumber].GroupType == 0)
+            if (((Lun11ConfigurationProxy)_model).Configuration.Groups[groupNumber].GroupType == (byte)GroupType.NotUsed)
             {
                 return false;
             }

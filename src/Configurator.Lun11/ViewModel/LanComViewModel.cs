@@ -7,6 +7,7 @@ using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -864,9 +865,9 @@ namespace NorbeRex.Lun11.ViewModel
                     ConfigProxy.Configuration.EnableMON &= 0xFFFF7FFF;
                     for (var i = 0; i < 4; i++)
                     {
-                        if (ConfigProxy.Configuration.ChannelPrior[i] != 0x02) continue;
+                        if (ConfigProxy.Configuration.ChannelPrior[i] != (byte)ChannelTypesEnum.LanCom) continue;
                         {
-                            ConfigProxy.Configuration.ChannelPrior[i] = 4;
+                            ConfigProxy.Configuration.ChannelPrior[i] = (byte)ChannelTypesEnum.Dummy;
                             break;
                         }
                     }

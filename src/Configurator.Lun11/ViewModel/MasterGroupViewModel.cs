@@ -1,5 +1,6 @@
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -59,7 +60,7 @@ namespace NorbeRex.Lun11.ViewModel
                     if (lun != null)
                     {
                         lun.Configuration.Groups[_group - 1].MasterGroupMask &= (ushort)(~(1 << (Number - 1)));
-                        lun.Configuration.Groups[Number - 1].GroupDepended = 255;
+                        lun.Configuration.Groups[Number - 1].GroupDepended = (byte)GroupDependedValue.None;
                     }
 
                 }
@@ -81,12 +82,12 @@ namespace NorbeRex.Lun11.ViewModel
                     }
                    
                     if (i != _group - 1 && (lun.Configuration.Groups[i].MasterGroupMask & (1 << (Number - 1))) > 0 ||
-                        lun.Configuration.Groups[Number - 1].GroupType != 1)
+                        lun.Configuration.Groups[Number - 1].GroupType != (byte)GroupType.Usual)
                     {
                         return false;
                     }
                 }
-                return lun.Configuration.Groups[Number - 1].GroupType == 1;
+                return lun.Configuration.Groups[Number - 1].GroupType == (byte)GroupType.Usual;
             }
         }
 

@@ -1,4 +1,5 @@
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -29,7 +30,7 @@ namespace NorbeRex.Lun11.ViewModel
             for (var i = 0; i < 4; i++)
                 if (((Lun11ConfigurationProxy)_model).Configuration.ChannelPrior[i] == m_SimNumber)
                 {
-                    ((Lun11ConfigurationProxy)_model).Configuration.ChannelPrior[i] = 4;
+                    ((Lun11ConfigurationProxy)_model).Configuration.ChannelPrior[i] = (byte)ChannelTypesEnum.Dummy;
                     break;
                 }
         }

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 using Configurator.CommonViewModel;
 using System.Windows;
 using Languages;
@@ -229,7 +230,7 @@ namespace NorbeRex.Lun11.ViewModel
 
                 if (ConfigProxy != null) ConfigProxy.Configuration.WirelessZonesRecieverType = reciverType;
 
-                if (reciverType == (byte)3)
+                if (reciverType == (byte)WirelesRecieverTypeEnum.Astra)
                 {
                     TestTimeoutWrlsConnect = 70;
                     OnPropertyChanged("TestTimeoutWrlsConnect");
