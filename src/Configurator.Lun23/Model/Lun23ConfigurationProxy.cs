@@ -66,9 +66,9 @@ namespace NorbeRex.Lun23.Model
             Configuration.SmsConfig.CheckBalansCmd = new DialNumber[2];
             Configuration.zone_name = new ZoneName[17];
             Configuration.Groups = new GroupConfiguration[Lun23Consts.MaxGroups];
-            Configuration.LindGroups = new byte[2];
+            Configuration.LindGroups = new byte[Lun23Consts.MaxLinds];
             Configuration.TanDevice = new byte[2];
-            Configuration.PanelId = new byte[6];
+            Configuration.PanelId = new byte[Lun23Consts.MaxPanelLength];
             Configuration.Zones = new ZoneConfiguration[Lun23Consts.MaxZones];
             Configuration.Outs = new OutConfiguration[Lun23Consts.MaxOuts];
             Configuration.GprsUpdates = new GprsUpdate[2];
@@ -82,15 +82,15 @@ namespace NorbeRex.Lun23.Model
             Configuration.ExtendedFireLineLevels_EOL2NC = new ushort[] { 1570, 2429, 2554, 2764 };
             Configuration.ExtendedFireLineLevels_EOL2NO = new ushort[] { 840, 1870, 2264, 2638 };
             AdditionalConfiguration = new AdditionalLun23Configuration();
-            AdditionalConfiguration.GroupPass = new GroupPasswords[2];
-            AdditionalConfiguration.KeyboardPass = new KeyboardPasswords[2];
+            AdditionalConfiguration.GroupPass = new GroupPasswords[Lun23Consts.MaxGroups];
+            AdditionalConfiguration.KeyboardPass = new KeyboardPasswords[Lun23Consts.MaxGroups];
             for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {
                 AdditionalConfiguration.GroupPass[i] = new GroupPasswords();
                 AdditionalConfiguration.GroupPass[i].IButtonKeys = new uint[Lun23Consts.IButtonKeysPerGroup];
-                AdditionalConfiguration.GroupPass[i].GroupPhoneNumbers = new ulong[7];
+                AdditionalConfiguration.GroupPass[i].GroupPhoneNumbers = new ulong[Lun23Consts.UserPhoneNumbersCountPerGroup];
                 AdditionalConfiguration.KeyboardPass[i] = new KeyboardPasswords();
-                AdditionalConfiguration.KeyboardPass[i].UserPasswords = new uint[32];
+                AdditionalConfiguration.KeyboardPass[i].UserPasswords = new uint[Lun23Consts.UserPasswordsPerGroup];
             }
             Configuration.GsmSockets = new SocketsIPConfig[2];
             for (int i = 0; i < 2; i++)
@@ -113,7 +113,7 @@ namespace NorbeRex.Lun23.Model
 
         public static int GetExtenderNumberByOut(int outNumber)
         {
-            return (outNumber - 4) / 2;
+            return (outNumber - Lun23Consts.OutsPerLun) / Lun23Consts.OutsPerExtender;
         }
 
         public static bool IsLunOut(int outNumber)

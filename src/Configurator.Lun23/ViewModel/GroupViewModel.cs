@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.Model.Enums;
 using NorbeRex.Lun23.Extensions;
 using Languages;
@@ -292,7 +293,7 @@ namespace NorbeRex.Lun23.ViewModel
         public void ReinitializeMasterGoup()
         {
             _masterGroups.Clear();
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {
                 _masterGroups.Add(new MasterGroupViewModel(_model, this.Number) { Number = i + 1 });
             }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Languages;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.Model.Enums;
 using NorbeRex.SharedResources;
 using System;
@@ -83,7 +84,7 @@ namespace NorbeRex.Lun23.ViewModel
             _groups.Clear();
 
             //Setup groups
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {
                 var model = new GroupViewModel(_model as Lun23ConfigurationProxy, (byte) (_groups.Count + 1))
                 {
@@ -95,7 +96,7 @@ namespace NorbeRex.Lun23.ViewModel
                 _groups.Add(model);
 
                 //Setup keys
-                for (byte j = 0; j < 16; j++)
+                for (byte j = 0; j < Lun23Consts.IButtonKeysPerGroup; j++)
                 {
                     var key = new KeyViewModel(_varG, _model as Lun23ConfigurationProxy, _groups[_groups.Count - 1], OnReadKey)
                     {
@@ -106,7 +107,7 @@ namespace NorbeRex.Lun23.ViewModel
                 }
 
                 //setup phone
-                for (byte j = 0; j < 7; j++)
+                for (byte j = 0; j < Lun23Consts.UserPhoneNumbersCountPerGroup; j++)
                 {
                     var phone = new UserMobilePhoneViewModel(_model as Lun23ConfigurationProxy, _groups[_groups.Count - 1])
                     {

@@ -5,6 +5,7 @@ using Configurator.CommonViewModel;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Extensions;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.Extensions;
 using Languages;
 
@@ -70,7 +71,7 @@ namespace NorbeRex.Lun23.ViewModel
             if (pswd == 0) return false;
             if (pswd == UInt32.MaxValue) return false;
             int j = this._group.Number - 1;
-            for (int i = 0; i < 32; i++)
+            for (int i = 0; i < Lun23Consts.UserPasswordsPerGroup; i++)
             {
                 if (i == this.Number + nN) { continue; } //this Key
                 if (cnfg.KeyboardPass[j].UserPasswords[i] == pswd) return true;

@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.View;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
@@ -74,21 +75,21 @@ namespace NorbeRex.Lun23.ViewModel
             _confProxy = configuration;
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun23Consts.MaxOuts];
             }
             if (_confProxy.Configuration.GprsUpdates == null)
                 _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
 
             for (int i = 0; i < _confProxy.Configuration.Zones.Length; i++)
             {
-                _confProxy.Configuration.Zones[i].Line.DebounceValue = 350;
+                _confProxy.Configuration.Zones[i].Line.DebounceValue = Lun23Consts.Debounce;
                 _confProxy.Configuration.Zones[i].Line.ReturnToNormaDebounce = 350;
             }
 
             if (_confProxy.Configuration.ChannelPrior == null ||
                 _confProxy.Configuration.ChannelPrior.Count() == 0)
             {
-                _confProxy.Configuration.ChannelPrior = new byte[3];
+                _confProxy.Configuration.ChannelPrior = new byte[PCNViewModel.PrioritiesCount];
             }
 
             if (_confProxy.Configuration.SmsConfig.Phone_numbers == null)
@@ -163,8 +164,8 @@ namespace NorbeRex.Lun23.ViewModel
         {
             return new List<ConfigurationDto>
             {
-                new ConfigurationDto(ConfigurationProxy.StructToByteArray(), 0x00,TypeConfigEnum.Configuration),
-                new ConfigurationDto(ConfigurationAdditional.StructToByteArray(), 0x800,TypeConfigEnum.Additional),
+                new ConfigurationDto(ConfigurationProxy.StructToByteArray(), Lun23Consts.MainBaseAddress,TypeConfigEnum.Configuration),
+                new ConfigurationDto(ConfigurationAdditional.StructToByteArray(), Lun23Consts.AdditionalBaseAddress,TypeConfigEnum.Additional),
             };
         }
 

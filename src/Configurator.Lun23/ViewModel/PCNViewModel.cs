@@ -82,7 +82,7 @@ namespace NorbeRex.Lun23.ViewModel
             PcnTypeList = new List<string>(_pcnTypes.Values);
 
             if (ConfigProxy != null && (ConfigProxy.Configuration.ChannelPrior == null || !ConfigProxy.Configuration.ChannelPrior.Any()))
-                ConfigProxy.Configuration.ChannelPrior = new byte[3];
+                ConfigProxy.Configuration.ChannelPrior = new byte[PrioritiesCount];
 
             ChangeImagePath();
             _model.ClonePCN();

@@ -42,7 +42,7 @@ namespace NorbeRex.Lun23.ViewModel
 		{
 			ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings &= 254;
 			ConfigProxy.Configuration.Sims[m_SimNumber].Voice.WorkSettings &= 254;
-			for (int i = 0; i < 3; i++)
+			for (int i = 0; i < PCNViewModel.PrioritiesCount; i++)
 			{
 				if (ConfigProxy.Configuration.ChannelPrior[i] != m_SimNumber) continue;
 				ConfigProxy.Configuration.ChannelPrior[i] = (byte)ChannelTypesEnum.Dummy;

@@ -3,6 +3,7 @@ using System.Globalization;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun23.Extensions;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.SharedResources;
 
 namespace NorbeRex.Lun23.ViewModel
@@ -32,7 +33,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             _group = group;
             if (((Lun23ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number -1].GroupPhoneNumbers == null)
-                ((Lun23ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers = new ulong[7];
+                ((Lun23ConfigurationProxy)_model).AdditionalConfiguration.GroupPass[_group.Number - 1].GroupPhoneNumbers = new ulong[Lun23Consts.UserPhoneNumbersCountPerGroup];
         }
 
         public string MobilePhone

@@ -7,6 +7,7 @@ using System.Windows;
 using System.Windows.Input;
 using NorbeRex.Lun23.Extensions;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.Model.Enums;
 using NorbeRex.SharedResources;
 using Languages;
@@ -74,7 +75,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             if (value > 0) return;
 
-            int count = 5;
+            int count = Lun23Consts.ZonesPerLun;
 
             if (count > _zones.Count)
             {
@@ -99,12 +100,12 @@ namespace NorbeRex.Lun23.ViewModel
             if (_extendersCount != 0)
             {
                 // extensions are present
-                for (int i = 5; i < count; i++)
+                for (int i = Lun23Consts.ZonesPerLun; i < count; i++)
                     _zones[i].UpdateZoneMask(Zones[i].Group);
             }
             else
             {
-                for (int i = 0; i < 5; i++)
+                for (int i = 0; i < Lun23Consts.ZonesPerLun; i++)
                     _zones[i].UpdateZoneMask(Zones[i].Group);
             }
         }
@@ -203,16 +204,16 @@ namespace NorbeRex.Lun23.ViewModel
             {
                 case LineType.NormalOpen:
                 case LineType.NormalClose:
-                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { 0, 1846, 64694 };
+                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { Lun23Consts.MinGuardLevel, Lun23Consts.NoNcMiddleLevel, Lun23Consts.NoNcHighLevel };
                     break;
                 case LineType.EOL_2_NO:
-                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { 1392, 2369, 2631 };
+                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { Lun23Consts.MinFireLevel, Lun23Consts.MiddleLevel, Lun23Consts.HighLevel };
                     break;
                 case LineType.EOL_2_NC:
-                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { 1846, 2443, 2690 };
+                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { Lun23Consts.Eol2NcMinLevel, Lun23Consts.Eol2NcMiddleLevel, Lun23Consts.Eol2NcHighLevel };
                     break;
                 default:
-                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { 0, 2369, 2631 };
+                    ConfigProxy.Configuration.Zones[Number - 1].Line.Level = new ushort[3] { Lun23Consts.MinGuardLevel, Lun23Consts.MiddleLevel, Lun23Consts.HighLevel };
                     break;
             }
 
@@ -486,11 +487,11 @@ namespace NorbeRex.Lun23.ViewModel
         {
             //remove it from all groups
             if (ConfigProxy != null)
-                for (int i = 0; i < 2; i++)
+                for (int i = 0; i < Lun23Consts.MaxGroups; i++)
                     ConfigProxy.Configuration.Groups[i].ZonesMask[Extensions.Lun23Extensions.zoneOffset32(Number - 1)] &= ~(uint)(1 << Extensions.Lun23Extensions.zoneIndex32(Number - 1));
 
             if (!(value > 0)) return;
-            if (ConfigProxy != null && value <= 2)
+            if (ConfigProxy != null && value <= Lun23Consts.MaxGroups)
                 ConfigProxy.Configuration.Groups[value - 1].ZonesMask[Extensions.Lun23Extensions.zoneOffset32(Number - 1)] |= (uint)(1 << Extensions.Lun23Extensions.zoneIndex32(Number - 1));
         }
 
@@ -756,7 +757,7 @@ namespace NorbeRex.Lun23.ViewModel
 
         protected void CalculateOutsCount()
         {
-            int defaultOutCount = 2;
+            int defaultOutCount = Lun23Consts.MaxOuts;
             CreateDefaultListOutViewModel(defaultOutCount);
         }
 
