@@ -3,6 +3,7 @@
 using System;
 using System.Runtime.InteropServices;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11M.Model.ConstantsLun11M;
 
 #endregion
 
@@ -116,7 +117,7 @@ namespace NorbeRex.Lun11M.Model
                 ((Lun11MConfiguration) ((Lun11MConfigurationProxy) OriginalLunConfigurationProxy).Configuration)
                     .GSMJammingDetEnable = ((Lun11MConfiguration) Configuration).GSMJammingDetEnable;
                 if (((Lun11MConfiguration) Configuration).WLSSensorConfig != null)
-                    for (var i = 0; i < 48; i++)
+                    for (var i = 0; i < Lun11MConstants.MaxWirelessZones; i++)
                     {
                         ((Lun11MConfiguration) ((Lun11MConfigurationProxy) OriginalLunConfigurationProxy)
                             .Configuration).WLSSensorConfig[i] =

@@ -278,7 +278,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return (this.ConfigProxy.Configuration.WirelessZonesRecieverType == 0x0A);
+                return (this.ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101);
             }
         }
 
@@ -286,7 +286,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return (this.ConfigProxy.Configuration.WirelessZonesRecieverType == 0x07);
+                return (this.ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow);
             }
         }
 

@@ -1522,7 +1522,7 @@ namespace NorbeRex.Lun11M.ViewModel
 		/// <summary>
 		/// Condition для proxy
 		/// </summary>
-		public bool CanConfigureCrowVideo => this.lun11ConfigurationProxy.Configuration.WirelessZonesRecieverType == 7 && !((this.lun11ConfigurationProxy.Configuration as Lun11MConfiguration).DozorEnable == 1);
+		public bool CanConfigureCrowVideo => this.lun11ConfigurationProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow && !((this.lun11ConfigurationProxy.Configuration as Lun11MConfiguration).DozorEnable == 1);
 
 		#region Конструкторы
 		public Lun11MCrowVideoViewModel(BaseLun11ConfigurationProxy model, int number)

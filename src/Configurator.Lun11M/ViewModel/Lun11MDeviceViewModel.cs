@@ -12,6 +12,7 @@ namespace NorbeRex.Lun11M.ViewModel
     using Lun11.Model;
     using Lun11.ViewModel;
     using Model;
+    using Model.ConstantsLun11M;
 
     public class Lun11MDeviceViewModel : ConfigurationViewModel
     {
@@ -67,13 +68,13 @@ namespace NorbeRex.Lun11M.ViewModel
             // Корректировка задержки перед выполнением команды на дребезг для переделки зон
             for (int i = 0; i < _confProxy.Configuration.Zones.Length; i++)
             {
-                _confProxy.Configuration.Zones[i].Line.DebounceValue = 350;
+                _confProxy.Configuration.Zones[i].Line.DebounceValue = Lun11MConstants.Debounce;
                 _confProxy.Configuration.Zones[i].Line.ReturnToNormaDebounce = 350;
             }
 
             if (_confProxy.Configuration.WirelessZones == null || _confProxy.Configuration.WirelessZones.Length == 0)
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZones[48];
+                _confProxy.Configuration.WirelessZones = new WirelesZones[Lun11MConstants.MaxWirelessZones];
             }
 
             if (_confProxy.Configuration.EnableWirelesZones == null || _confProxy.Configuration.EnableWirelesZones.Count() == 0)
@@ -179,10 +180,10 @@ namespace NorbeRex.Lun11M.ViewModel
             return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),
-                    0x0803C000,
+                    Lun11MConstants.MainBaseAddress,
                     SharedResources.Enums.TypeConfigEnum.User),
                 new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(),
-                    0x0803F000,
+                    Lun11MConstants.AdditionalBaseAddress,
                     SharedResources.Enums.TypeConfigEnum.Additional)
             };
         }

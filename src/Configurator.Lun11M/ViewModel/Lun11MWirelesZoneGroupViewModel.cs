@@ -12,6 +12,7 @@ using NorbeRex.Lun11M.Model;
 using NorbeRex.SharedResources;
 
 using Languages;
+using WirelesRecieverTypeEnum = NorbeRex.Lun11M.Model.Enums.WirelesRecieverTypeEnum;
 
 namespace NorbeRex.Lun11M.ViewModel
 {
@@ -227,7 +228,7 @@ namespace NorbeRex.Lun11M.ViewModel
         {
             get
             {
-                return ConfigProxy.Configuration.WirelessZonesRecieverType == 7 && (ConfigProxy.Configuration as Lun11MConfiguration).DozorEnable != 1;
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow && (ConfigProxy.Configuration as Lun11MConfiguration).DozorEnable != 1;
             }
         }
 
@@ -263,7 +264,7 @@ namespace NorbeRex.Lun11M.ViewModel
             get
             {
                 string id = base.WirelesZoneID;
-                if (id != String.Empty && ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                if (id != String.Empty && ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
                 {
                     id = id.Remove(0, 2);
                     id = id.Insert(0, "00");
@@ -301,7 +302,7 @@ namespace NorbeRex.Lun11M.ViewModel
                     else break;
                 }
 
-                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                if (ConfigProxy != null && ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
                 {
                     string identifier = GetZoneId(Number - 145);
                     if (string.IsNullOrEmpty(identifier) || identifier.StartsWith("FF"))
@@ -355,7 +356,7 @@ namespace NorbeRex.Lun11M.ViewModel
 
         protected virtual string GetOriginalTerminalZoneNumber()
         {
-            if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
+            if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
             {
                 uint origId = ConfigProxyOrig.Configuration.WirelessZones[Number - 145].SensorId;
                 string tempNum = origId == uint.MaxValue ? string.Empty : origId.ToString("X8");
@@ -532,7 +533,7 @@ namespace NorbeRex.Lun11M.ViewModel
 
         private string GetTerminalZoneNumber()
         {
-            if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+            if (ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
             {
                 string tempNum = GetZoneId(Number - 145);
                 if (tempNum != null && (tempNum != null && tempNum.Length > 2 && !tempNum.StartsWith("FF")))
@@ -572,11 +573,11 @@ namespace NorbeRex.Lun11M.ViewModel
             {
                 string identifier = GetZoneId(Number - 145);
                 List<string> list = _types;
-                if (TerminalZoneNumber != Language.NotUse && ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                if (TerminalZoneNumber != Language.NotUse && ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
                 {
                     list = list.Where(x => x != Language.RadioKeyFob).ToList();
                 }
-                if (IsInverseEnabled && ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                if (IsInverseEnabled && ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101)
                 {
                     list = list.Where(x => x != Language.RadioKeyFob).ToList();
                     Int32 number = Int32.Parse(identifier.Substring(0, 2), NumberStyles.AllowHexSpecifier);
@@ -621,7 +622,7 @@ namespace NorbeRex.Lun11M.ViewModel
                 if (currentTerminalNumber == Language.RadioKeyFob)
                     return false;
                 else
-                    return ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && (string.IsNullOrEmpty(currentIdentifier) || currentIdentifier.Length > 2 && !currentIdentifier.EndsWith("000000"));
+                    return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101 && (string.IsNullOrEmpty(currentIdentifier) || currentIdentifier.Length > 2 && !currentIdentifier.EndsWith("000000"));
             }
         }
 
@@ -638,7 +639,7 @@ namespace NorbeRex.Lun11M.ViewModel
             get
             {
                 string tempNum = GetZoneId(Number - 145);
-                return ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && tempNum.Length > 2 && tempNum.EndsWith("000000");
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Ajax_MRR101 && tempNum.Length > 2 && tempNum.EndsWith("000000");
             }
         }
 

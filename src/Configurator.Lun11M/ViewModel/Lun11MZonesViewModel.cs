@@ -2,6 +2,7 @@ using System.Linq;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
+using NorbeRex.Lun11M.Model.ConstantsLun11M;
 
 namespace NorbeRex.Lun11M.ViewModel
 {
@@ -13,7 +14,7 @@ namespace NorbeRex.Lun11M.ViewModel
 
         protected override void CalculateZonesCount(int value)
         {
-            var count = 8;
+            var count = Lun11MConstants.ZonesPerLun;
 
             if (count > Zones.Count)
             {
@@ -53,7 +54,7 @@ namespace NorbeRex.Lun11M.ViewModel
         }
         protected override void FillNotUsedZonesByDefault()
         {
-            for (var i = 8; i < 128; i++)
+            for (var i = Lun11MConstants.ZonesPerLun; i < Lun11MConstants.MaxZones; i++)
             {
                 var extender = Lun11ConfigurationProxy.GetExtenderNumberByZone(i) + 1;
                 var tanI = ((i - 6) / 3) + 1;
@@ -67,7 +68,7 @@ namespace NorbeRex.Lun11M.ViewModel
                 else
                 {
                     if ((lun11ConfigurationProxy.Configuration.EnableExtender & (1 << (extender - 1))) <= 0) continue;
-                    var groups = Enumerable.Range((extender - 1) * 10 + 8, 10)
+                    var groups = Enumerable.Range((extender - 1) * Lun11MConstants.ZonesPerExtender + Lun11MConstants.ZonesPerLun, Lun11MConstants.ZonesPerExtender)
                         .Select(j => ((Lun11ConfigurationProxy) _model).Configuration.Zones[j].Group)
                         .Distinct()
                         .ToArray();
