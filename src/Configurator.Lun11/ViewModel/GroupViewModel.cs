@@ -241,10 +241,10 @@ namespace NorbeRex.Lun11.ViewModel
         
         if (Type == Languages.Language.NotUsed || Type == Languages.Language.GroupLogicAnd || Type == Languages.Language.GroupLogicOR)
         {
-          byte tmp = proxy.Configuration.Groups[Number - 1].GroupDepended;
+          byte masterGroupIndex = proxy.Configuration.Groups[Number - 1].GroupDepended;
           proxy.Configuration.Groups[Number - 1].GroupDepended = (byte) GroupDependedValue.None; //255;
-          if (tmp <= 16) //значит была связь 
-            proxy.Configuration.Groups[tmp].MasterGroupMask &= (ushort) ~(1 << (Number - 1));
+          if (masterGroupIndex <= 16) //значит была связь 
+            proxy.Configuration.Groups[masterGroupIndex].MasterGroupMask &= (ushort) ~(1 << (Number - 1));
 
         }
         OnPropertyChanged("Type");   

@@ -79,12 +79,12 @@ namespace NorbeRex.Lun11.ViewModel
     {
       if (m_KeyboardsCount > Zones.Count)
       {
-        var iz = Zones.Count+1;
+        var keyboardNumber = Zones.Count+1;
         for (var i = Lun11ConfigurationProxy.KeyboardZoneNumberStart + Zones.Count;
              i < Lun11ConfigurationProxy.KeyboardZoneNumberStart + m_KeyboardsCount;
-             i++, iz++)
+             i++, keyboardNumber++)
         {
-          Zones.Add(new KeyBoardsZoneViewModel(_model as Lun11ConfigurationProxy, i){KeyboardNumber = iz});
+          Zones.Add(new KeyBoardsZoneViewModel(_model as Lun11ConfigurationProxy, i){KeyboardNumber = keyboardNumber});
             Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group = Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group;
         }
       }

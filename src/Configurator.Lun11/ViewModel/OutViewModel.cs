@@ -876,9 +876,9 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 string type = string.Empty;
                 m_OutTypes.TryGetValue(ConfigProxy[_number].Type, out type);
-                byte t = m_OutTypes.FindKeyByValue<byte>(type);
-                GetZoneCkeckEnabled(t);
-                GetGroupCkeckEnabled(t);
+                byte keyOutType = m_OutTypes.FindKeyByValue<byte>(type);
+                GetZoneCkeckEnabled(keyOutType);
+                GetGroupCkeckEnabled(keyOutType);
 
                 OnPropertyChanged("IsZoneRepeater");
                 OnPropertyChanged("IsGroupCheckEnabled");
@@ -888,10 +888,10 @@ namespace NorbeRex.Lun11.ViewModel
             {
                 string type = string.Empty;
                 m_OutTypes.TryGetValue(ConfigProxy[_number].Type, out type);
-                byte t = m_OutTypes.FindKeyByValue<byte>(value);
-                ConfigProxy[_number].Type = t;
-                GetZoneCkeckEnabled(t);
-                GetGroupCkeckEnabled(t);
+                byte keyOutType = m_OutTypes.FindKeyByValue<byte>(value);
+                ConfigProxy[_number].Type = keyOutType;
+                GetZoneCkeckEnabled(keyOutType);
+                GetGroupCkeckEnabled(keyOutType);
                 if (!IsGroupCheckEnabled || type != value)
                 {
                     ResetGroups();

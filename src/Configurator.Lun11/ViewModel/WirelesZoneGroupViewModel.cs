@@ -327,8 +327,8 @@ namespace NorbeRex.Lun11.ViewModel
         }
         public override void Update()
         {
-            ZoneType t = ZoneTypes.FindKeyByValue(Type);
-            UpdateZoneMask(t != ZoneType.Unused ? Group : -1);
+            ZoneType zoneType = ZoneTypes.FindKeyByValue(Type);
+            UpdateZoneMask(zoneType != ZoneType.Unused ? Group : -1);
 
             UpdateBinding(this);
         }
