@@ -82,8 +82,8 @@ namespace NorbeRex.Lun23.ViewModel
 			set
 			{
 				ConfigProxy.Configuration.GsmSockets[m_SimNumber].PCNDomainName[0].IP = value.ConvertStringToCharArray(32u);
-				var valid = new IPv4ValidationRule();
-				var validationResult = valid.Validate(value, CultureInfo.CurrentCulture);
+				var ipRule = new IPv4ValidationRule();
+				var validationResult = ipRule.Validate(value, CultureInfo.CurrentCulture);
 				if (validationResult.IsValid) ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].IP = value;
 
 
@@ -119,8 +119,8 @@ namespace NorbeRex.Lun23.ViewModel
 			set
 			{
 				ConfigProxy.Configuration.GsmSockets[m_SimNumber].PCNDomainName[1].IP = value.ConvertStringToCharArray(32u);
-				var valid = new IPv4ValidationRule();
-				var validationResult = valid.Validate(value, CultureInfo.CurrentCulture);
+				var ipRule = new IPv4ValidationRule();
+				var validationResult = ipRule.Validate(value, CultureInfo.CurrentCulture);
 				if (validationResult.IsValid) ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].IP = value;
 
 				OnPropertyChanged("IsChangedSecondIP");

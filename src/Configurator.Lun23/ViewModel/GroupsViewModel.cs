@@ -86,14 +86,14 @@ namespace NorbeRex.Lun23.ViewModel
             //Setup groups
             for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {
-                var model = new GroupViewModel(_model as Lun23ConfigurationProxy, (byte) (_groups.Count + 1))
+                var group = new GroupViewModel(_model as Lun23ConfigurationProxy, (byte) (_groups.Count + 1))
                 {
                     Types = new List<string>(GroupTypes.Values),
                     Keys = new List<KeyViewModel>(),
                     UserMobilePhone = new List<UserMobilePhoneViewModel>()
                 };
-                model.OnGroupTypeChanged += OnGroupTypeChangedEvent;
-                _groups.Add(model);
+                group.OnGroupTypeChanged += OnGroupTypeChangedEvent;
+                _groups.Add(group);
 
                 //Setup keys
                 for (byte j = 0; j < Lun23Consts.IButtonKeysPerGroup; j++)

@@ -66,19 +66,19 @@ namespace NorbeRex.Lun23.ViewModel
 
         }
 
-        private bool IfPswdUse(AdditionalLun23Configuration cnfg, UInt32 pswd, Int32 nN)
+        private bool IfPswdUse(AdditionalLun23Configuration passwords, UInt32 password, Int32 indexOffset)
         {
-            if (pswd == 0) return false;
-            if (pswd == UInt32.MaxValue) return false;
+            if (password == 0) return false;
+            if (password == UInt32.MaxValue) return false;
             int j = this._group.Number - 1;
             for (int i = 0; i < Lun23Consts.UserPasswordsPerGroup; i++)
             {
-                if (i == this.Number + nN) { continue; } //this Key
-                if (cnfg.KeyboardPass[j].UserPasswords[i] == pswd) return true;
+                if (i == this.Number + indexOffset) { continue; } //this Key
+                if (passwords.KeyboardPass[j].UserPasswords[i] == password) return true;
 
             }
-            if (cnfg.KeyboardPass[j].AdminPassword == pswd) return true;
-            if (cnfg.KeyboardPass[j].FirePassword == pswd) return true;
+            if (passwords.KeyboardPass[j].AdminPassword == password) return true;
+            if (passwords.KeyboardPass[j].FirePassword == password) return true;
             
             return false;
         }
@@ -299,23 +299,23 @@ namespace NorbeRex.Lun23.ViewModel
                     }
                     else
                     {
-                        AdditionalLun23Configuration cw = ConfigProxy.AdditionalConfiguration; 
-                        UInt32 vl = 0;
+                        AdditionalLun23Configuration passwords = ConfigProxy.AdditionalConfiguration; 
+                        UInt32 password = 0;
                         if (columnName == "UserCode")
                         {
-                            vl = cw.KeyboardPass[_group.Number - 1].UserPasswords[Number - 1];
-                            if (IfPswdUse(cw, vl, -1)) { ResultValidationErr = "22222"; return Languages.Language.PasswordIsUse; }
+                            password = passwords.KeyboardPass[_group.Number - 1].UserPasswords[Number - 1];
+                            if (IfPswdUse(passwords, password, -1)) { ResultValidationErr = "22222"; return Languages.Language.PasswordIsUse; }
 
                         }
                         if (columnName == "ForceUserCode")
                         {
-                            vl = cw.KeyboardPass[_group.Number - 1].UserPasswords[Number + 15];
-                            if (IfPswdUse(cw, vl, 15)) { ResultValidationErr = "33333"; return Languages.Language.PasswordIsUse; }
+                            password = passwords.KeyboardPass[_group.Number - 1].UserPasswords[Number + 15];
+                            if (IfPswdUse(passwords, password, 15)) { ResultValidationErr = "33333"; return Languages.Language.PasswordIsUse; }
                         }
 
-                        UInt32 upl = cw.KeyboardPass[_group.Number - 1].UserPasswords[Number - 1];
-                        UInt32 dpl = cw.KeyboardPass[_group.Number - 1].UserPasswords[Number + 15];
-                        if ((upl == UInt32.MaxValue || upl == 0) && (dpl < UInt32.MaxValue && dpl != 0)) { ResultValidationErr = "33333"; return Languages.Language.MustBeRegularPasswordOrPair; }
+                        UInt32 userPassword = passwords.KeyboardPass[_group.Number - 1].UserPasswords[Number - 1];
+                        UInt32 duressPassword = passwords.KeyboardPass[_group.Number - 1].UserPasswords[Number + 15];
+                        if ((userPassword == UInt32.MaxValue || userPassword == 0) && (duressPassword < UInt32.MaxValue && duressPassword != 0)) { ResultValidationErr = "33333"; return Languages.Language.MustBeRegularPasswordOrPair; }
                     }
 
                 }

@@ -281,9 +281,9 @@ namespace NorbeRex.Lun23.ViewModel
             if (configsProxy.Res01 != 0xff)
                 configsProxy.Res01 = 0xff;
             
-            object t = _confProxy.AdditionalConfiguration;
-            configurations.ToList()[1].Buffer.ByteArrayToStruct(ref t);
-            _confProxy.AdditionalConfiguration = (AdditionalLun23Configuration)t;
+            object configAdditional = _confProxy.AdditionalConfiguration;
+            configurations.ToList()[1].Buffer.ByteArrayToStruct(ref configAdditional);
+            _confProxy.AdditionalConfiguration = (AdditionalLun23Configuration)configAdditional;
             _varG.update = 1;
         }
 
@@ -299,9 +299,9 @@ namespace NorbeRex.Lun23.ViewModel
         public override void LoadFromKeysConfigurationDto(IEnumerable<IConfigurationDto> configurations)
         {
             var configs = configurations.ToList();
-            object t = _confProxy.Lun23GroupPasswords;
-            configs[1].Buffer.ByteArrayToStruct(ref t);
-            _confProxy.Lun23GroupPasswords = (AdditionalLun23Configuration)t;
+            object groupPasswords = _confProxy.Lun23GroupPasswords;
+            configs[1].Buffer.ByteArrayToStruct(ref groupPasswords);
+            _confProxy.Lun23GroupPasswords = (AdditionalLun23Configuration)groupPasswords;
 
             UpdateCategory(_currentCategory);
         }

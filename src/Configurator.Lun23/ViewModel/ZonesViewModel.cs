@@ -741,18 +741,18 @@ namespace NorbeRex.Lun23.ViewModel
                 ImagePath = "ko-red.png";
                 return;
             }
-            var OutType = false;
+            var anyOutUsed = false;
 
             foreach (OutConfiguration outit in proxy.Configuration.Outs)
             {
                 if (outit.Type != 0)
                 {
-                    OutType = true;
+                    anyOutUsed = true;
                     break;
                 }
             }
 
-            ImagePath = OutType ? "ok-green.png" : "ko-red.png";
+            ImagePath = anyOutUsed ? "ok-green.png" : "ko-red.png";
         }
 
         protected void CalculateOutsCount()
