@@ -307,8 +307,8 @@ namespace NorbeRex.Lun11M.ViewModel
 
             for (int i = firstZone; i < firstZone + 3; i++)
             {
-                int z = Lun11ConfigurationProxy.GetExtenderNumberByZone(i) + 1;
-                if ((ConfigProxy.Configuration.EnableExtender & (1 << z - 1)) == 0)
+                int extender = Lun11ConfigurationProxy.GetExtenderNumberByZone(i) + 1;
+                if ((ConfigProxy.Configuration.EnableExtender & (1 << extender - 1)) == 0)
                 {
                     foreach (GroupConfiguration group in ConfigProxy.Configuration.Groups)
                     {

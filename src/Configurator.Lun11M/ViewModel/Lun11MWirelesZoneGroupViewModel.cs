@@ -509,23 +509,23 @@ namespace NorbeRex.Lun11M.ViewModel
                 {
                     num &= 0x7F;
                 }
-                ZoneType t = ZoneType.InfraredSensor;
+                ZoneType zoneType = ZoneType.InfraredSensor;
                 if (num <= 0x1E)
-                    t = (ZoneType)(num & 0x0F);
+                    zoneType = (ZoneType)(num & 0x0F);
                 else
                 {
                     if ((num & 0x40) != 0)
                     {
-                        if ((byte)(num & 0x0F) == (byte)ZoneType.FireAlarm) t = ZoneType.FireDifferential;
-                        if ((byte)(num & 0x2F) == (byte)ZoneType.MedicalAlarm) t = ZoneType.ActivitySensor;
+                        if ((byte)(num & 0x0F) == (byte)ZoneType.FireAlarm) zoneType = ZoneType.FireDifferential;
+                        if ((byte)(num & 0x2F) == (byte)ZoneType.MedicalAlarm) zoneType = ZoneType.ActivitySensor;
                         
                     }
                     else
                     {
-                        t = (ZoneType)(num & 0xE0);
+                        zoneType = (ZoneType)(num & 0xE0);
                     }
                 }
-                ZoneTypes.TryGetValue(t, out s);
+                ZoneTypes.TryGetValue(zoneType, out s);
                
             }
             return s;
