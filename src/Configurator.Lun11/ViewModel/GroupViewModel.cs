@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Text;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Consts;
 using NorbeRex.Lun11.Model.Enums;
 using NorbeRex.Lun11.ViewModel;
 
@@ -31,8 +32,7 @@ namespace NorbeRex.Lun11.ViewModel
      private string GetStringFromHexValue(int value)
     {
       byte[] hexBytes = BitConverter.GetBytes(value);
-      String Result =  Encoding.ASCII.GetString(hexBytes).TrimEnd('\0');
-      return Result;
+      return Encoding.ASCII.GetString(hexBytes).TrimEnd('\0');
     }
 
     private int SetStringFromHexValue(string value)
@@ -40,8 +40,7 @@ namespace NorbeRex.Lun11.ViewModel
       byte[] ascBytes = Encoding.ASCII.GetBytes(value);
       if (ascBytes.Length < 4)
         Array.Resize(ref ascBytes, 4);
-      int Result = BitConverter.ToInt32(ascBytes, 0);
-      return Result;
+      return BitConverter.ToInt32(ascBytes, 0);
     }
     #endregion
 
@@ -61,7 +60,7 @@ namespace NorbeRex.Lun11.ViewModel
     public void ReinitializeMasterGoup()
     {
       _masterGroups.Clear();
-      for (byte i = 0; i < 16; i++)
+      for (byte i = 0; i < Lun11Consts.MaxGroups; i++)
       {
         _masterGroups.Add(new MasterGroupViewModel(_model, Number){Number = (byte) (i + 1)});
       }
@@ -77,7 +76,7 @@ namespace NorbeRex.Lun11.ViewModel
       if (proxy.Configuration.Groups[num].GroupType == (byte)GroupType.And || proxy.Configuration.Groups[num].GroupType == (byte)GroupType.Or)
         return;
 
-      for (int j = 0; j < 16; j++)
+      for (int j = 0; j < Lun11Consts.MaxGroups; j++)
       {
         if ((proxy.Configuration.Groups[num].MasterGroupMask & (1 << j)) > 0)
         {
@@ -95,7 +94,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : 0;
       }
 
       set
@@ -111,7 +110,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : 0;
       }
 
       set
@@ -127,7 +126,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].EntryTimeout : 0;
       }
 
       set
@@ -144,7 +143,7 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model.GetOriginalLunConfigurationProxy() as Lun11ConfigurationProxy;
-        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : (uint)0;
+        return proxy != null ? proxy.Configuration.Groups[Number - 1].ExitTimeout : 0;
       }
 
       set
@@ -242,10 +241,10 @@ namespace NorbeRex.Lun11.ViewModel
         
         if (Type == Languages.Language.NotUsed || Type == Languages.Language.GroupLogicAnd || Type == Languages.Language.GroupLogicOR)
         {
-          byte tmp = proxy.Configuration.Groups[Number - 1].GroupDepended;
+          byte masterGroupIndex = proxy.Configuration.Groups[Number - 1].GroupDepended;
           proxy.Configuration.Groups[Number - 1].GroupDepended = (byte) GroupDependedValue.None; //255;
-          if (tmp <= 16) //значит была связь 
-            proxy.Configuration.Groups[tmp].MasterGroupMask &= (ushort) ~(1 << (Number - 1));
+          if (masterGroupIndex <= 16) //значит была связь 
+            proxy.Configuration.Groups[masterGroupIndex].MasterGroupMask &= (ushort) ~(1 << (Number - 1));
 
         }
         OnPropertyChanged("Type");   
@@ -270,10 +269,9 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        var value = proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != -1)
+        return proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword != -1)
                      ? GetStringFromHexValue(((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[Number - 1].AdminPassword)
                       : string.Empty;
-        return value;
       }
 
       set
@@ -293,10 +291,9 @@ namespace NorbeRex.Lun11.ViewModel
       get
       {
         var proxy = _model as Lun11ConfigurationProxy;
-        var value = proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != -1)
+        return proxy != null && (proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 65535 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != 0 && proxy.AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword != -1)
                       ? GetStringFromHexValue(((Lun11ConfigurationProxy)_model).AdditionalConfiguration.GroupPasswords[Number - 1].FirePassword)
                        : string.Empty;
-        return value;
       }
 
       set

@@ -79,13 +79,13 @@ namespace NorbeRex.Lun11.ViewModel
     {
       if (m_KeyboardsCount > Zones.Count)
       {
-        var iz = Zones.Count+1;
+        var keyboardNumber = Zones.Count+1;
         for (var i = Lun11ConfigurationProxy.KeyboardZoneNumberStart + Zones.Count;
              i < Lun11ConfigurationProxy.KeyboardZoneNumberStart + m_KeyboardsCount;
-             i++, iz++)
+             i++, keyboardNumber++)
         {
-          Zones.Add(new KeyBoardsZoneViewModel((BaseLun11ConfigurationProxy) (_model as Lun11ConfigurationProxy), i){KeyboardNumber = iz});
-            Zones[i - 129].Group = Zones[i - 129].Group;
+          Zones.Add(new KeyBoardsZoneViewModel(_model as Lun11ConfigurationProxy, i){KeyboardNumber = keyboardNumber});
+            Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group = Zones[i - Lun11ConfigurationProxy.KeyboardZoneNumberStart].Group;
         }
       }
       else

@@ -7,6 +7,7 @@ using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
+using NorbeRex.Lun11.Model.Enums;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -644,8 +645,7 @@ namespace NorbeRex.Lun11.ViewModel
         {
             get
             {
-                bool dhcp = ConfigProxyOrig.Configuration.Lancom.IPAddres.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.GW.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.SubNetMask.GetIPString() == string.Empty;
-                return dhcp;
+                return ConfigProxyOrig.Configuration.Lancom.IPAddres.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.GW.GetIPString() == string.Empty && ConfigProxyOrig.Configuration.Lancom.SubNetMask.GetIPString() == string.Empty;
             }
         }
 
@@ -814,8 +814,7 @@ namespace NorbeRex.Lun11.ViewModel
         { 
             get
             {
-                bool dhcp = ConfigProxy.Configuration.Lancom.IPAddres.GetIPString() == "" && ConfigProxy.Configuration.Lancom.GW.GetIPString() == "" && ConfigProxy.Configuration.Lancom.SubNetMask.GetIPString() == "";
-                return dhcp;
+                return ConfigProxy.Configuration.Lancom.IPAddres.GetIPString() == "" && ConfigProxy.Configuration.Lancom.GW.GetIPString() == "" && ConfigProxy.Configuration.Lancom.SubNetMask.GetIPString() == "";
             }
             set
             {
@@ -866,9 +865,9 @@ namespace NorbeRex.Lun11.ViewModel
                     ConfigProxy.Configuration.EnableMON &= 0xFFFF7FFF;
                     for (var i = 0; i < 4; i++)
                     {
-                        if (ConfigProxy.Configuration.ChannelPrior[i] != 0x02) continue;
+                        if (ConfigProxy.Configuration.ChannelPrior[i] != (byte)ChannelTypesEnum.LanCom) continue;
                         {
-                            ConfigProxy.Configuration.ChannelPrior[i] = 4;
+                            ConfigProxy.Configuration.ChannelPrior[i] = (byte)ChannelTypesEnum.Dummy;
                             break;
                         }
                     }

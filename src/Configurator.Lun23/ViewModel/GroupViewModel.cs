@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Text;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.Model.Enums;
 using NorbeRex.Lun23.Extensions;
 using Languages;
@@ -42,7 +43,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                return ConfigProxy != null ? (uint)ConfigProxy.Configuration.Groups[this.Number - 1].EntryTimeout : 0;
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[this.Number - 1].EntryTimeout : 0;
             }
             set
             {
@@ -55,7 +56,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                return ConfigProxy != null ? (uint)ConfigProxy.Configuration.Groups[this.Number - 1].ExitTimeout : 0;
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[this.Number - 1].ExitTimeout : 0;
             }
             set
             {
@@ -68,13 +69,12 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                var result = (ConfigProxy != null) &&
+                return (ConfigProxy != null) &&
                              ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != ushort.MaxValue) &&
                              (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != 0) &&
                              (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword != -1))
                                  ? GetStringFromHexValue(((Lun23ConfigurationProxy)_model).AdditionalConfiguration.KeyboardPass[this.Number - 1].AdminPassword)
                                  : string.Empty;
-                return result;
             }
             set
             {
@@ -89,12 +89,11 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                var result = (ConfigProxy != null) && ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != ushort.MaxValue)
+                return (ConfigProxy != null) && ((ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != ushort.MaxValue)
                                  && (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != 0)
                                  && (ConfigProxy.AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword != -1))
                                  ? GetStringFromHexValue(((Lun23ConfigurationProxy)_model).AdditionalConfiguration.KeyboardPass[this.Number - 1].FirePassword)
                                  : string.Empty;
-                return result;
             }
             set
             {
@@ -258,8 +257,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                string result = string.Empty;
-                return result;
+                return string.Empty;
             }
         }
         #endregion
@@ -295,7 +293,7 @@ namespace NorbeRex.Lun23.ViewModel
         public void ReinitializeMasterGoup()
         {
             _masterGroups.Clear();
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Lun23Consts.MaxGroups; i++)
             {
                 _masterGroups.Add(new MasterGroupViewModel(_model, this.Number) { Number = i + 1 });
             }
@@ -311,8 +309,7 @@ namespace NorbeRex.Lun23.ViewModel
         {
             get
             {
-                string result = string.Empty;
-                return result;
+                return string.Empty;
             }
             set
             {

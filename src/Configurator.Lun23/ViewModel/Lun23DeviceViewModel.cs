@@ -9,6 +9,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using Languages;
 using NorbeRex.Lun23.Model;
+using NorbeRex.Lun23.Model.Consts;
 using NorbeRex.Lun23.View;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
@@ -74,21 +75,21 @@ namespace NorbeRex.Lun23.ViewModel
             _confProxy = configuration;
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun23Consts.MaxOuts];
             }
             if (_confProxy.Configuration.GprsUpdates == null)
                 _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
 
             for (int i = 0; i < _confProxy.Configuration.Zones.Length; i++)
             {
-                _confProxy.Configuration.Zones[i].Line.DebounceValue = 350;
+                _confProxy.Configuration.Zones[i].Line.DebounceValue = Lun23Consts.Debounce;
                 _confProxy.Configuration.Zones[i].Line.ReturnToNormaDebounce = 350;
             }
 
             if (_confProxy.Configuration.ChannelPrior == null ||
                 _confProxy.Configuration.ChannelPrior.Count() == 0)
             {
-                _confProxy.Configuration.ChannelPrior = new byte[3];
+                _confProxy.Configuration.ChannelPrior = new byte[PCNViewModel.PrioritiesCount];
             }
 
             if (_confProxy.Configuration.SmsConfig.Phone_numbers == null)
@@ -161,12 +162,11 @@ namespace NorbeRex.Lun23.ViewModel
         }
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var confDto = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
-                new ConfigurationDto(ConfigurationProxy.StructToByteArray(), 0x00,TypeConfigEnum.Configuration),
-                new ConfigurationDto(ConfigurationAdditional.StructToByteArray(), 0x800,TypeConfigEnum.Additional),
+                new ConfigurationDto(ConfigurationProxy.StructToByteArray(), Lun23Consts.MainBaseAddress,TypeConfigEnum.Configuration),
+                new ConfigurationDto(ConfigurationAdditional.StructToByteArray(), Lun23Consts.AdditionalBaseAddress,TypeConfigEnum.Additional),
             };
-            return confDto;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)
@@ -281,9 +281,9 @@ namespace NorbeRex.Lun23.ViewModel
             if (configsProxy.Res01 != 0xff)
                 configsProxy.Res01 = 0xff;
             
-            object t = _confProxy.AdditionalConfiguration;
-            configurations.ToList()[1].Buffer.ByteArrayToStruct(ref t);
-            _confProxy.AdditionalConfiguration = (AdditionalLun23Configuration)t;
+            object configAdditional = _confProxy.AdditionalConfiguration;
+            configurations.ToList()[1].Buffer.ByteArrayToStruct(ref configAdditional);
+            _confProxy.AdditionalConfiguration = (AdditionalLun23Configuration)configAdditional;
             _varG.update = 1;
         }
 
@@ -299,9 +299,9 @@ namespace NorbeRex.Lun23.ViewModel
         public override void LoadFromKeysConfigurationDto(IEnumerable<IConfigurationDto> configurations)
         {
             var configs = configurations.ToList();
-            object t = _confProxy.Lun23GroupPasswords;
-            configs[1].Buffer.ByteArrayToStruct(ref t);
-            _confProxy.Lun23GroupPasswords = (AdditionalLun23Configuration)t;
+            object groupPasswords = _confProxy.Lun23GroupPasswords;
+            configs[1].Buffer.ByteArrayToStruct(ref groupPasswords);
+            _confProxy.Lun23GroupPasswords = (AdditionalLun23Configuration)groupPasswords;
 
             UpdateCategory(_currentCategory);
         }
