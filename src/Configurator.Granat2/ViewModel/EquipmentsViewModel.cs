@@ -866,9 +866,9 @@ namespace NorbeRex.Granat2.ViewModel
                 bool isNoType = cfg.Equipment[_index].pm_type == 0;
                 if (isGtKeyControl && isNoType)
                     return "0";
-                bool isMunara = cfg.Equipment[_index].pm_type == 13;
-                bool isMadera = cfg.Equipment[_index].pm_type == 14;
-                return isGtKeyControl && (isMunara || isMadera) ? "65" : "0";
+                bool isZoneRepeat = cfg.Equipment[_index].pm_type == 13;
+                bool isZoneRepeatBlink = cfg.Equipment[_index].pm_type == 14;
+                return isGtKeyControl && (isZoneRepeat || isZoneRepeatBlink) ? "65" : "0";
             }
         }
         public string IsWidthOutputType
@@ -972,9 +972,9 @@ namespace NorbeRex.Granat2.ViewModel
                 }
                 if (isGtKeyControl)
                 {
-                    var isNoType = cfg.Equipment[_index].pm_type == 17;
+                    var isSiren = cfg.Equipment[_index].pm_type == 17;
                     const string width = "Auto";
-                    return isNoType ? width : "0";
+                    return isSiren ? width : "0";
                 }
                 return "0";
             }
