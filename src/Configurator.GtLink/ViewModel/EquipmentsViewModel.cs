@@ -851,8 +851,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
+                return value;
             }
 
             set
@@ -880,8 +880,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
+                return value;
             }
 
             set
@@ -909,8 +909,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
+                return value;
             }
 
             set
@@ -938,8 +938,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
+                return value;
             }
 
             set
@@ -1037,14 +1037,14 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (7 << 5)) >> 5;
-                    _tiltSensitivityLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltSensitivityLunAir.TryGetValue(value, out typeName);
                 }
-                valPirAudioGainLunAir ??= string.Empty;
-                return valPirAudioGainLunAir;
+                typeName ??= string.Empty;
+                return typeName;
             }
         }
         public bool IsChangedTiltSensitivityLunAir => !TiltSensitivityLunAir.Equals(OriginalTiltSensitivityLunAir);
@@ -1086,14 +1086,14 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (0x7F << 8)) >> 8;
-                    _tiltAngleLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltAngleLunAir.TryGetValue(value, out typeName);
                 }
-                valPirAudioGainLunAir ??= string.Empty;
-                return valPirAudioGainLunAir;
+                typeName ??= string.Empty;
+                return typeName;
             }
         }
         public bool IsChangedTiltAngleLunAir => !TiltAngleLunAir.Equals(OriginalTiltAngleLunAir);
@@ -1163,13 +1163,13 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (7 << 5)) >> 5;
-                    _tiltPlusSensitivityLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltPlusSensitivityLunAir.TryGetValue(value, out typeName);
                 }
-                return valPirAudioGainLunAir;
+                return typeName;
             }
         }
         public bool IsChangedTiltPlusSensitivityLunAir => !TiltPlusSensitivityLunAir.Equals(OriginalTiltPlusSensitivityLunAir);
@@ -1210,13 +1210,13 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (0x7F << 8)) >> 8;
-                    _tiltPlusAngleLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltPlusAngleLunAir.TryGetValue(value, out typeName);
                 }
-                return valPirAudioGainLunAir;
+                return typeName;
             }
         }
         public bool IsChangedTiltPlusAngleLunAir
