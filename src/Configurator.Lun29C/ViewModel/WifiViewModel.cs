@@ -426,10 +426,10 @@ namespace NorbeRex.Lun29C.ViewModel
         {
             get
             {
-                var dchp = (ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty) 
+                var dhcp = (ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty) 
                     && (ConfigProxyOrig.Configuration.Wifi.GW.GetIpStringNew() == string.Empty) 
                     && (ConfigProxyOrig.Configuration.Wifi.SubNetMask.GetIpStringNew() == string.Empty);
-                 return dchp;
+                 return dhcp;
             }
         }
         public bool IsChangedDHCP
@@ -554,12 +554,12 @@ namespace NorbeRex.Lun29C.ViewModel
         public byte[] GetIPByteArray(string ip)
         {
             IPAddress.TryParse(ip, out var address);
-            var empty = new byte[4];
+            var result = new byte[4];
             if (address != null || ip == "0.0.0.0")
-                empty = address.GetAddressBytes();
-            else FlushByteArray(out empty); 
+                result = address.GetAddressBytes();
+            else FlushByteArray(out result); 
 
-            return empty;
+            return result;
         }
 
         public bool IsNotAlternativeTesting
@@ -574,8 +574,8 @@ namespace NorbeRex.Lun29C.ViewModel
         {
             get
             {
-                var dchp = (ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "") && (ConfigProxy.Configuration.Wifi.GW.GetIpStringNew() == "") && (ConfigProxy.Configuration.Wifi.SubNetMask.GetIpStringNew() == "");
-                return dchp;
+                var dhcp = (ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "") && (ConfigProxy.Configuration.Wifi.GW.GetIpStringNew() == "") && (ConfigProxy.Configuration.Wifi.SubNetMask.GetIpStringNew() == "");
+                return dhcp;
             }
             set
             {
