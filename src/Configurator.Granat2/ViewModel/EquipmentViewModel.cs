@@ -594,7 +594,7 @@ namespace NorbeRex.Granat2.ViewModel
                 DeviceTypeList = strList;
                 _errCrcBuf[Number] = GetCompareCrc(Number);
             }
-            base.UpdateBinding((object)this);
+            base.UpdateBinding(this);
         }
 
     }

@@ -485,8 +485,8 @@ namespace NorbeRex.Granat2.ViewModel
                 cfgOrig.Equipment[_index].boolProp = (byte)(cfgOrig.Equipment[_index].boolProp | 1);
                 if (isGtKeyControl || isTripleTap)
                 {
-                    cfg.Equipment[_index].sensor_settings = (uint)65520;
-                    cfgOrig.Equipment[_index].sensor_settings = (uint)65520;
+                    cfg.Equipment[_index].sensor_settings = 65520;
+                    cfgOrig.Equipment[_index].sensor_settings = 65520;
                 }
             }
             else if (isButton)
@@ -537,7 +537,7 @@ namespace NorbeRex.Granat2.ViewModel
                 OnPropertyChanged("Silent");
 
                 if (ConfigProxy != null)
-                    ConfigProxy.Configuration.Equipment[_index].zone_type = (byte)i;
+                    ConfigProxy.Configuration.Equipment[_index].zone_type = i;
                 OnPropertyChanged("IsChangedZoneType");
             }
         }
@@ -1305,7 +1305,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedPirGainLunAir");
@@ -1351,7 +1351,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFCFF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedPirAudioGainLunAir");
@@ -1475,7 +1475,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF00FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedSmokeSelectLunAir");
@@ -1521,7 +1521,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltSensitivityLunAir");
@@ -1569,7 +1569,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF80FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltAngleLunAir");
@@ -1637,7 +1637,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltPlusSensitivityLunAir");
@@ -1683,7 +1683,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF80FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltPlusAngleLunAir");
@@ -1794,7 +1794,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction0");
             }
         }
@@ -1840,7 +1840,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction1");
             }
         }
@@ -1886,7 +1886,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction2");
             }
         }
@@ -1932,7 +1932,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction3");
             }
         }
@@ -1996,7 +1996,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum0");
             }
         }
@@ -2035,7 +2035,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum1");
             }
         }
@@ -2074,7 +2074,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum2");
             }
         }
@@ -2113,7 +2113,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum3");
             }
         }
@@ -2164,7 +2164,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction0");
             }
         }
@@ -2206,7 +2206,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction1");
             }
         }
@@ -2248,7 +2248,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction2");
             }
         }
@@ -2290,7 +2290,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction3");
             }
         }

@@ -49,14 +49,14 @@ namespace NorbeRex.Granat2.ViewModel {
         public Brush TabColor {
             get {
                 var confLogic = ConfigProxy.Configuration;
-                var color = (SolidColorBrush)Brushes.White;
+                var color = Brushes.White;
                 var num = Number - 1;
-                if ((confLogic.GroupSchedule[num].armDisable > 0)) color = (SolidColorBrush)Brushes.LightGreen;
+                if ((confLogic.GroupSchedule[num].armDisable > 0)) color = Brushes.LightGreen;
                 else
-                    if ((confLogic.GroupSchedule[num].disarmDisable > 0)) color = (SolidColorBrush)Brushes.LightGreen;
+                    if ((confLogic.GroupSchedule[num].disarmDisable > 0)) color = Brushes.LightGreen;
                 if (_varG.NumGroup == num) {
                     if (color == Brushes.LightGreen) return Brushes.Green;
-                    color = (SolidColorBrush)Brushes.LightSkyBlue;
+                    color = Brushes.LightSkyBlue;
                 }
                 return color;
             }

@@ -220,7 +220,7 @@ namespace NorbeRex.Granat2.ViewModel
                     else
                     {
                         var res = ConfigProxy.AdditionalConfiguration.GroupPass.strUser[i].available_groups_mask &
-                          (1u << ((int)numValue - 1));
+                          (1u << (numValue - 1));
 
                         if (res != 0)
                         {

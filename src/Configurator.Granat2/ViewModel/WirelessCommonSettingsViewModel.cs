@@ -1340,7 +1340,7 @@ namespace NorbeRex.Granat2.ViewModel
 				if (ConfigProxy == null)
 					return false;
 
-				return (ConfigProxy.Configuration.Equipment[index].sensor_settings & (uint)0x10) != 0;
+				return (ConfigProxy.Configuration.Equipment[index].sensor_settings & 0x10) != 0;
 			}
 			set
 			{

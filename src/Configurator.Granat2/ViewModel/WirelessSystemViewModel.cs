@@ -59,7 +59,7 @@ namespace NorbeRex.Granat2.ViewModel
         
         public bool SendInterferenceCode
         {
-            get { return (((int) ConfigProxy.Configuration.Common.SendOutsSensors & 0x1) > 0); }
+            get { return ((ConfigProxy.Configuration.Common.SendOutsSensors & 0x1) > 0); }
             set
             {
                 if(value)
@@ -71,7 +71,7 @@ namespace NorbeRex.Granat2.ViewModel
         }
         public bool OriginalSendInterferenceCode
         {
-            get { return (((int)ConfigProxyOrig.Configuration.Common.SendOutsSensors & 0x1) > 0); }
+            get { return ((ConfigProxyOrig.Configuration.Common.SendOutsSensors & 0x1) > 0); }
         }
         public bool IsChangedSendInterferenceCode
         {

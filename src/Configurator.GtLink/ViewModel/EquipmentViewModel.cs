@@ -508,7 +508,7 @@ namespace NorbeRex.GtLink.ViewModel
 					byte out1Number = _out1Number.KeyByValue(value);
 					if (ConfigProxy != null)
 					{
-					    var oOut1Number = (int) (out1Number < 255 ? out1Number - 1 : out1Number);
+					    var oOut1Number = out1Number < 255 ? out1Number - 1 : out1Number;
 						ConfigProxy.Configuration.Equipment[Number].out1_number = (byte)oOut1Number;
 					}
 					OnPropertyChanged(nameof(IsChangedOut1Numbers));

@@ -516,16 +516,16 @@ namespace NorbeRex.Lun29C.ViewModel
             {
                 if (value == true)
                 {
-                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings |= (byte)0x01;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings |= (byte)0x01;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings |= (byte)0x01;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings |= 0x01;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings |= 0x01;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings |= 0x01;
                 }
                 else
                 {
                     ConfigProxy.Configuration.AltTestingModeEnable = 0;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings &= (byte)0xFE;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings &= (byte)0xFE;
-                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings &= (byte)0xFE;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].GPRS.WorkSettings &= 0xFE;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[0].SocketSettings &= 0xFE;
+                    ConfigProxy.Configuration.Sims[m_SimNumber].Sockets[1].SocketSettings &= 0xFE;
                 }
                 ChangeImagePath();
                 RaiseUpdated();
