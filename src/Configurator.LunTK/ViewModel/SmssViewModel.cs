@@ -115,7 +115,6 @@ namespace NorbeRex.LunTK.ViewModel
             set
             {
                 var bytes = System.Text.Encoding.BigEndianUnicode.GetBytes(value);
-                var defaultBytes = System.Text.Encoding.Default.GetString(bytes);
                 if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.panelName = new byte[40];

@@ -79,7 +79,6 @@ namespace NorbeRex.LunTK.ViewModel
             set
             {
                 var  bytes = System.Text.Encoding.BigEndianUnicode.GetBytes(value);
-                var  str = System.Text.Encoding.Default.GetString(bytes);
                 if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.SmsMessage[Number - 1].txt = new byte[40];
