@@ -281,7 +281,6 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                int n = Number;
                 _repeaterNumbers = new List<string>()
                 {
                     Language.NotUse
@@ -571,7 +570,6 @@ namespace NorbeRex.Granat2.ViewModel
         /// </summary>
         public override void Update()
         {
-            int i = Number;
             if ((_varG.update & 2) > 0)
             {
                 _varG.update &= ~2;

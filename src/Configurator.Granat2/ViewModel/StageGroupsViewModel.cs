@@ -75,7 +75,6 @@ namespace NorbeRex.Granat2.ViewModel
 
         private void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
         {
-            int pGroupIndex = e.Value;
             OnPropertyChanged("EnableScheduleModeGroup");
         }
 
@@ -114,7 +113,6 @@ namespace NorbeRex.Granat2.ViewModel
 
         private void OnCheckedChangedEvent(object sender, GenericEventArgs<int> e)
         {
-            int pGroupIndex = e.Value;
             Update();
         }
 

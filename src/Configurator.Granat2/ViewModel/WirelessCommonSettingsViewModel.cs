@@ -364,8 +364,6 @@ namespace NorbeRex.Granat2.ViewModel
 				var retVal = string.Empty;
 				_outTypes.TryGetValue(ConfigProxy.Configuration.Equipment[_varG.SelecteDevTypeInd].pm_type, out retVal);
 
-				var k = _outTypes.KeyByValue(retVal);
-
 				return retVal;
 			}
 			set
