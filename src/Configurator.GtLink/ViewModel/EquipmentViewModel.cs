@@ -90,7 +90,7 @@ namespace NorbeRex.GtLink.ViewModel
 					byte devType = config.Equipment[Number].EquipmentDescr.wireless_sensor_type;
 					byte ioNumber = config.Equipment[Number].EquipmentDescr.equipment_io;
 					ushort dt = (ushort)((devType << 8) | ioNumber);
-					var s = _devType.TryGetValue(dt, out result);
+					_devType.TryGetValue(dt, out result);
 				}
 				return result;
 			}
@@ -132,7 +132,7 @@ namespace NorbeRex.GtLink.ViewModel
 					byte devType = ConfigProxyOrig.Configuration.Equipment[Number].EquipmentDescr.wireless_sensor_type;
 					byte ioNumber = ConfigProxyOrig.Configuration.Equipment[Number].EquipmentDescr.equipment_io;
 					ushort dt = (ushort)((devType << 8) | ioNumber);
-					var s = _devType.TryGetValue(dt, out result);
+					_devType.TryGetValue(dt, out result);
 				}
 				return result;
 			}
@@ -200,7 +200,7 @@ namespace NorbeRex.GtLink.ViewModel
 
 					string s = string.Empty;
                     ushort devType = (ushort)((wType << 8) | ioType);
-                    var t = _devType.TryGetValue(devType, out s);
+                    _devType.TryGetValue(devType, out s);
 					DeviceType = s;
 				}
 				else if (_extendedId == string.Empty)
@@ -278,7 +278,7 @@ namespace NorbeRex.GtLink.ViewModel
 				config.Equipment[number].EquipmentDescr.equipment_io = 0xFF;
 				key = 0xFFFF;
 			}
-			var s = _devType.TryGetValue(key, out result);
+			_devType.TryGetValue(key, out result);
 
             return result;
 		}
@@ -315,7 +315,6 @@ namespace NorbeRex.GtLink.ViewModel
 		{
 			get
 			{
-				int iEquip = Number;
 				_repeaterNumbers = new List<string> { Language.NotUse };
 				for (int i = 0; i < 32; i++)
 				{
@@ -497,7 +496,7 @@ namespace NorbeRex.GtLink.ViewModel
 				{
 					byte number = ConfigProxy.Configuration.Equipment[Number].out1_number;
 					if (number < 255) number++;	//Если выход устройства не равен 255, то увеличиваем значения на 1
-					bool b = _out1Number.TryGetValue(number, out result);
+					_out1Number.TryGetValue(number, out result);
 				}
 				return result;
 			}
@@ -529,7 +528,7 @@ namespace NorbeRex.GtLink.ViewModel
 				{
 					byte number = ConfigProxyOrig.Configuration.Equipment[Number].out1_number;
 					if (number < 255) number++;	//Если выход устройства не равен 255, то увеличиваем значения на 1
-					var outc = _out1Number.TryGetValue(number, out result);
+					_out1Number.TryGetValue(number, out result);
 				}
 				return result;
 			}
@@ -732,7 +731,6 @@ namespace NorbeRex.GtLink.ViewModel
 
 		public override void Update()
 		{
-			int iEquip = Number;
 			if ((_varG.update & 0x02) > 0)
 			{
 				_varG.update &= (~0x02);
@@ -746,7 +744,7 @@ namespace NorbeRex.GtLink.ViewModel
 				byte ioDev = config.Equipment[Number].EquipmentDescr.equipment_io;
 				ushort dt = (ushort)((wTypeDev << 8) | ioDev);
                 var devType = string.Empty;
-				var b = _devType.TryGetValue(dt, out devType);
+				_devType.TryGetValue(dt, out devType);
 				var devTypeList = DeviceTypeList;
 				devTypeList.Clear();
 				devTypeList.Add(Language.WirelesZones_Unused);
