@@ -90,8 +90,6 @@ namespace NorbeRex.Lun29C.ViewModel
 
             set
             {
-                int indFt = _fireType.KeyByValue(value);
- 
                 OnPropertyChanged("IsChangedFireType");
             }
         }

@@ -730,8 +730,6 @@ namespace NorbeRex.Lun29C.ViewModel
             }
             set
             {
-                string oldValue = string.Empty;
-                _outTypes.TryGetValue(_outsConfigurations[_number].Type, out oldValue);
                 byte key = _outTypes.KeyByValue(value);
                 _outsConfigurations[_number].Type = key;
                 OnPropertyChanged("IsChangedType");
