@@ -592,8 +592,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                bool bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 1) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 1) != 0;
             }
             set
             {
@@ -1376,8 +1375,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1397,8 +1395,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1418,8 +1415,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
             }
             set
             {
@@ -1439,8 +1435,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
             }
             set
             {
@@ -1595,8 +1590,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1717,8 +1711,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1738,8 +1731,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x00008000) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x00008000) != 0;
             }
             set
             {

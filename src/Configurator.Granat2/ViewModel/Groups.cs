@@ -93,8 +93,7 @@ namespace NorbeRex.Granat2.ViewModel {
             var schedule = arm == ArmDis.Arm ? confLogic.Configuration.GroupSchedule[_varG.NumGroup].timeArm[dayWeek] : confLogic.Configuration.GroupSchedule[_varG.NumGroup].timeDisarm[dayWeek];
             var hour = schedule / 60;
             var min = schedule % 60;
-            var dispatcher = hour.ToString("D2") + ":" + min.ToString("D2");
-            return dispatcher;
+            return hour.ToString("D2") + ":" + min.ToString("D2");
         }
 
         #endregion //Methods
