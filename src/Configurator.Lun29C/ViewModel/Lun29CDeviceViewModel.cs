@@ -457,8 +457,8 @@ namespace NorbeRex.Lun29C.ViewModel
 
             _currentCategory = model;
 
-            DecoratorViewModelBase hierarchicalModel2 = model.CategoryViewModel as DecoratorViewModelBase;
-            if (hierarchicalModel2 != null) hierarchicalModel2.Update();
+            DecoratorViewModelBase decorVm = model.CategoryViewModel as DecoratorViewModelBase;
+            if (decorVm != null) decorVm.Update();
 
             UpdateHierarchicalCategories(Categories);
         }

@@ -233,8 +233,8 @@ namespace NorbeRex.LunTK.ViewModel
             var main = _confProxy.Configuration;
             for (var i = 0; i < 22; i++)
             {
-                var ahc = Encoding.BigEndianUnicode.GetChars(main.SmsMessage[i].txt);
-                if (ahc[0] == 0 && ahc[1] == 0)
+                var chars = Encoding.BigEndianUnicode.GetChars(main.SmsMessage[i].txt);
+                if (chars[0] == 0 && chars[1] == 0)
                 {
                     Array.Copy(texts[i].txt, 0,
                                main.SmsMessage[i].txt, 0, 40);
