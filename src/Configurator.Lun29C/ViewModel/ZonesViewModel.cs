@@ -93,12 +93,12 @@ namespace NorbeRex.Lun29C.ViewModel
             }
             set
             {
-                var main = Encoding.BigEndianUnicode.GetBytes(value);
-                if (main.Length < 41)
+                var bytes = Encoding.BigEndianUnicode.GetBytes(value);
+                if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.DescriptionMyGroup = new byte[40];
-                    Array.Copy(main, 0, ConfigProxy.Configuration.DescriptionMyGroup, 0,
-                        main.Length);
+                    Array.Copy(bytes, 0, ConfigProxy.Configuration.DescriptionMyGroup, 0,
+                        bytes.Length);
                 }
                 OnPropertyChanged("IsChangedMyGroupSmsTxt");
             }
