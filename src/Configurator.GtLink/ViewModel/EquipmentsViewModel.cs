@@ -477,9 +477,9 @@ namespace NorbeRex.GtLink.ViewModel
                 byte wrls_type = conf.Equipment[_index].EquipmentDescr.wireless_sensor_type;
                 byte wrls_io = conf.Equipment[_index].EquipmentDescr.equipment_io;
                 ushort wrls_dev = (ushort)((wrls_type << 8) | wrls_io);
-                bool isMotionDetector = wrls_dev == 0x0402;
-                bool isIndoorSiren = wrls_dev == 0x0B02;
-                return isMotionDetector || isIndoorSiren;
+                bool isKeyControl = wrls_dev == 0x0402;
+                bool isButton = wrls_dev == 0x0B02;
+                return isKeyControl || isButton;
             }
         }
 
@@ -492,8 +492,8 @@ namespace NorbeRex.GtLink.ViewModel
                 byte wrls_type = conf.Equipment[_index].EquipmentDescr.wireless_sensor_type;
                 byte wrls_io = conf.Equipment[_index].EquipmentDescr.equipment_io;
                 ushort wrls_dev = (ushort)((wrls_type << 8) | wrls_io);
-                bool isMotionDetector = wrls_dev == 0x0402;
-                return isMotionDetector;
+                bool isKeyControl = wrls_dev == 0x0402;
+                return isKeyControl;
             }
         }
 
