@@ -175,9 +175,9 @@ namespace NorbeRex.LunTK.ViewModel
         }
         protected override void ChangeImagePath()
         {
-            var ener = ConfigProxy.Configuration.SmsConfig.PhoneEnableBits;
+            var phoneOption = ConfigProxy.Configuration.SmsConfig.PhoneEnableBits;
             var call = ConfigProxy.Configuration.SmsConfig.CallToOwnerBits;
-            ImagePath = (ener | call) > 0 ? "ok-green.png" : "ko-red.png";
+            ImagePath = (phoneOption | call) > 0 ? "ok-green.png" : "ko-red.png";
         }
 
         public override void Update()
