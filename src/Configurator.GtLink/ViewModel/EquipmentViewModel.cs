@@ -392,10 +392,10 @@ namespace NorbeRex.GtLink.ViewModel
 			{
 				int iEquip = Number;
 
-				byte us = ConfigProxy.Configuration.Equipment[iEquip].retranslator_id;//Выбрали "-" размер == 255.
-				if (us < 255)
+				byte retr = ConfigProxy.Configuration.Equipment[iEquip].retranslator_id;//Выбрали "-" размер == 255.
+				if (retr < 255)
 				{
-					string str = $"{us + 1}";
+					string str = $"{retr + 1}";
 
 					//Проверяем на существование в списке
 					if (_repeaterNumbers.Exists(x => x == str)) return str;
@@ -442,10 +442,10 @@ namespace NorbeRex.GtLink.ViewModel
 
 				int iEquip = Number;
 
-				byte us = ConfigProxyOrig.Configuration.Equipment[iEquip].retranslator_id;//Выбрали "-" размер == 255.
-				if (us < 255)
+				byte retr = ConfigProxyOrig.Configuration.Equipment[iEquip].retranslator_id;//Выбрали "-" размер == 255.
+				if (retr < 255)
 				{
-					string str = $"{us + 1}";
+					string str = $"{retr + 1}";
 
 					return str;
 				}
