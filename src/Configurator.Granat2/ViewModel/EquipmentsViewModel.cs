@@ -485,8 +485,8 @@ namespace NorbeRex.Granat2.ViewModel
                 cfgOrig.Equipment[_index].boolProp = (byte)(cfgOrig.Equipment[_index].boolProp | 1);
                 if (isGtKeyControl || isTripleTap)
                 {
-                    cfg.Equipment[_index].sensor_settings = (uint)65520;
-                    cfgOrig.Equipment[_index].sensor_settings = (uint)65520;
+                    cfg.Equipment[_index].sensor_settings = 65520;
+                    cfgOrig.Equipment[_index].sensor_settings = 65520;
                 }
             }
             else if (isButton)
@@ -537,7 +537,7 @@ namespace NorbeRex.Granat2.ViewModel
                 OnPropertyChanged("Silent");
 
                 if (ConfigProxy != null)
-                    ConfigProxy.Configuration.Equipment[_index].zone_type = (byte)i;
+                    ConfigProxy.Configuration.Equipment[_index].zone_type = i;
                 OnPropertyChanged("IsChangedZoneType");
             }
         }
@@ -592,8 +592,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                bool bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 1) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 1) != 0;
             }
             set
             {
@@ -866,9 +865,9 @@ namespace NorbeRex.Granat2.ViewModel
                 bool isNoType = cfg.Equipment[_index].pm_type == 0;
                 if (isGtKeyControl && isNoType)
                     return "0";
-                bool isMunara = cfg.Equipment[_index].pm_type == 13;
-                bool isMadera = cfg.Equipment[_index].pm_type == 14;
-                return isGtKeyControl && (isMunara || isMadera) ? "65" : "0";
+                bool isZoneRepeat = cfg.Equipment[_index].pm_type == 13;
+                bool isZoneRepeatBlink = cfg.Equipment[_index].pm_type == 14;
+                return isGtKeyControl && (isZoneRepeat || isZoneRepeatBlink) ? "65" : "0";
             }
         }
         public string IsWidthOutputType
@@ -972,9 +971,9 @@ namespace NorbeRex.Granat2.ViewModel
                 }
                 if (isGtKeyControl)
                 {
-                    var isNoType = cfg.Equipment[_index].pm_type == 17;
+                    var isSiren = cfg.Equipment[_index].pm_type == 17;
                     const string width = "Auto";
-                    return isNoType ? width : "0";
+                    return isSiren ? width : "0";
                 }
                 return "0";
             }
@@ -1305,7 +1304,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedPirGainLunAir");
@@ -1351,7 +1350,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFCFF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedPirAudioGainLunAir");
@@ -1376,8 +1375,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1397,8 +1395,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1418,8 +1415,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
             }
             set
             {
@@ -1439,8 +1435,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
             }
             set
             {
@@ -1475,7 +1470,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF00FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedSmokeSelectLunAir");
@@ -1521,7 +1516,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltSensitivityLunAir");
@@ -1569,7 +1564,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF80FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltAngleLunAir");
@@ -1595,8 +1590,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1637,7 +1631,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFFFF1F) | (s << 5);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltPlusSensitivityLunAir");
@@ -1683,7 +1677,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var k = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0xFFFF80FF) | (s << 8);
-                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = (uint)k;
+                    ConfigProxy.Configuration.Equipment[_index].sensor_settings = k;
                 }
 
                 OnPropertyChanged("IsChangedTiltPlusAngleLunAir");
@@ -1717,8 +1711,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
             }
             set
             {
@@ -1738,8 +1731,7 @@ namespace NorbeRex.Granat2.ViewModel
         {
             get
             {
-                var bcres = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x00008000) != 0;
-                return bcres;
+                return (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x00008000) != 0;
             }
             set
             {
@@ -1794,7 +1786,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction0");
             }
         }
@@ -1840,7 +1832,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction1");
             }
         }
@@ -1886,7 +1878,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction2");
             }
         }
@@ -1932,7 +1924,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _buttonFunctionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].but_func = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].but_func = function;
                 OnPropertyChanged("IsChangedButtonFunction3");
             }
         }
@@ -1996,7 +1988,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum0");
             }
         }
@@ -2035,7 +2027,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum1");
             }
         }
@@ -2074,7 +2066,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum2");
             }
         }
@@ -2113,7 +2105,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var outNum = _outsNumber.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_num = (byte)outNum;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_num = outNum;
                 OnPropertyChanged("IsChangedOutNum3");
             }
         }
@@ -2164,7 +2156,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[0].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction0");
             }
         }
@@ -2206,7 +2198,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[1].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction1");
             }
         }
@@ -2248,7 +2240,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[2].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction2");
             }
         }
@@ -2290,7 +2282,7 @@ namespace NorbeRex.Granat2.ViewModel
             set
             {
                 var function = _actionTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_ctrl_type = (byte)function;
+                ConfigProxy.Configuration.EquipmentExtra[_index].KeyfobButons[3].out_ctrl_type = function;
                 OnPropertyChanged("IsChangedAction3");
             }
         }

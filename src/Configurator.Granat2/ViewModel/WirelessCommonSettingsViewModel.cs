@@ -364,8 +364,6 @@ namespace NorbeRex.Granat2.ViewModel
 				var retVal = string.Empty;
 				_outTypes.TryGetValue(ConfigProxy.Configuration.Equipment[_varG.SelecteDevTypeInd].pm_type, out retVal);
 
-				var k = _outTypes.KeyByValue(retVal);
-
 				return retVal;
 			}
 			set
@@ -1340,7 +1338,7 @@ namespace NorbeRex.Granat2.ViewModel
 				if (ConfigProxy == null)
 					return false;
 
-				return (ConfigProxy.Configuration.Equipment[index].sensor_settings & (uint)0x10) != 0;
+				return (ConfigProxy.Configuration.Equipment[index].sensor_settings & 0x10) != 0;
 			}
 			set
 			{

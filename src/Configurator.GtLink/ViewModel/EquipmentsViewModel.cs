@@ -477,9 +477,9 @@ namespace NorbeRex.GtLink.ViewModel
                 byte wrls_type = conf.Equipment[_index].EquipmentDescr.wireless_sensor_type;
                 byte wrls_io = conf.Equipment[_index].EquipmentDescr.equipment_io;
                 ushort wrls_dev = (ushort)((wrls_type << 8) | wrls_io);
-                bool isMotionDetector = wrls_dev == 0x0402;
-                bool isIndoorSiren = wrls_dev == 0x0B02;
-                return isMotionDetector || isIndoorSiren;
+                bool isKeyControl = wrls_dev == 0x0402;
+                bool isButton = wrls_dev == 0x0B02;
+                return isKeyControl || isButton;
             }
         }
 
@@ -492,8 +492,8 @@ namespace NorbeRex.GtLink.ViewModel
                 byte wrls_type = conf.Equipment[_index].EquipmentDescr.wireless_sensor_type;
                 byte wrls_io = conf.Equipment[_index].EquipmentDescr.equipment_io;
                 ushort wrls_dev = (ushort)((wrls_type << 8) | wrls_io);
-                bool isMotionDetector = wrls_dev == 0x0402;
-                return isMotionDetector;
+                bool isKeyControl = wrls_dev == 0x0402;
+                return isKeyControl;
             }
         }
 
@@ -851,8 +851,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
+                return value;
             }
 
             set
@@ -880,8 +880,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x10) != 0;
+                return value;
             }
 
             set
@@ -909,8 +909,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x20) != 0;
+                return value;
             }
 
             set
@@ -938,8 +938,8 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                bool valOut2Numbers = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
-                return valOut2Numbers;
+                bool value = (ConfigProxy.Configuration.Equipment[_index].sensor_settings & 0x40) != 0;
+                return value;
             }
 
             set
@@ -1037,14 +1037,14 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (7 << 5)) >> 5;
-                    _tiltSensitivityLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltSensitivityLunAir.TryGetValue(value, out typeName);
                 }
-                valPirAudioGainLunAir ??= string.Empty;
-                return valPirAudioGainLunAir;
+                typeName ??= string.Empty;
+                return typeName;
             }
         }
         public bool IsChangedTiltSensitivityLunAir => !TiltSensitivityLunAir.Equals(OriginalTiltSensitivityLunAir);
@@ -1086,14 +1086,14 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (0x7F << 8)) >> 8;
-                    _tiltAngleLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltAngleLunAir.TryGetValue(value, out typeName);
                 }
-                valPirAudioGainLunAir ??= string.Empty;
-                return valPirAudioGainLunAir;
+                typeName ??= string.Empty;
+                return typeName;
             }
         }
         public bool IsChangedTiltAngleLunAir => !TiltAngleLunAir.Equals(OriginalTiltAngleLunAir);
@@ -1163,13 +1163,13 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (7 << 5)) >> 5;
-                    _tiltPlusSensitivityLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltPlusSensitivityLunAir.TryGetValue(value, out typeName);
                 }
-                return valPirAudioGainLunAir;
+                return typeName;
             }
         }
         public bool IsChangedTiltPlusSensitivityLunAir => !TiltPlusSensitivityLunAir.Equals(OriginalTiltPlusSensitivityLunAir);
@@ -1210,13 +1210,13 @@ namespace NorbeRex.GtLink.ViewModel
         {
             get
             {
-                string valPirAudioGainLunAir = string.Empty;
+                string typeName = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
                     uint value = (ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings & (0x7F << 8)) >> 8;
-                    _tiltPlusAngleLunAir.TryGetValue(value, out valPirAudioGainLunAir);
+                    _tiltPlusAngleLunAir.TryGetValue(value, out typeName);
                 }
-                return valPirAudioGainLunAir;
+                return typeName;
             }
         }
         public bool IsChangedTiltPlusAngleLunAir

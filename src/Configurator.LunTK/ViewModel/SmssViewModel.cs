@@ -115,7 +115,6 @@ namespace NorbeRex.LunTK.ViewModel
             set
             {
                 var bytes = System.Text.Encoding.BigEndianUnicode.GetBytes(value);
-                var defaultBytes = System.Text.Encoding.Default.GetString(bytes);
                 if (bytes.Length < 41)
                 {
                     ConfigProxy.Configuration.panelName = new byte[40];
@@ -176,9 +175,9 @@ namespace NorbeRex.LunTK.ViewModel
         }
         protected override void ChangeImagePath()
         {
-            var ener = ConfigProxy.Configuration.SmsConfig.PhoneEnableBits;
+            var phoneOption = ConfigProxy.Configuration.SmsConfig.PhoneEnableBits;
             var call = ConfigProxy.Configuration.SmsConfig.CallToOwnerBits;
-            ImagePath = (ener | call) > 0 ? "ok-green.png" : "ko-red.png";
+            ImagePath = (phoneOption | call) > 0 ? "ok-green.png" : "ko-red.png";
         }
 
         public override void Update()
