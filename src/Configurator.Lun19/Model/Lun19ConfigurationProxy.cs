@@ -49,8 +49,8 @@ namespace Configurator.Lun19.Model
             CreateLun19Configuration();
             if (Configuration == null)
                 return;
-            Configuration.Groups = new GroupConfiguration[2];
-            Configuration.Zones = new ZoneConfiguration[32];
+            Configuration.Groups = new GroupConfiguration[Lun19Consts.MaxGroups];
+            Configuration.Zones = new ZoneConfiguration[Lun19Consts.MaxZones];
             Configuration.ArcConfiguration = new ARCConfiguration
                                              {
                                                  PanelId = new byte[4]
@@ -102,7 +102,7 @@ namespace Configurator.Lun19.Model
                                     {
                                         SocketConfiguration = new SocketConfiguration[2]
                                     };
-            Configuration.Outs = new OutsConfiguration[2];
+            Configuration.Outs = new OutsConfiguration[Lun19Consts.MaxOuts];
             Configuration.RemoteConfigurations = new RemoteConfiguration[2];
 
             Configuration.RemoteDisarmingEnable = new byte[2];
@@ -133,7 +133,7 @@ namespace Configurator.Lun19.Model
             Configuration.GsmSockets[0].PCNDomainName = new DomainNameConfig[2];
             Configuration.GsmSockets[1].PCNDomainName = new DomainNameConfig[2];
             Configuration.LanSockets = new SocketsIPConfig { PCNDomainName = new DomainNameConfig[2] };
-            Configuration.WirelessSirens = new WirelessSirenConf {wid = new uint[16]};
+            Configuration.WirelessSirens = new WirelessSirenConf {wid = new uint[Lun19Consts.MaxWirelessSirens]};
             Configuration.WirelessZoneRetranslatorId = new byte[30];
             Configuration.WirelessSirenRetranslatorId = new byte[0x10];
             Configuration.crowWrlsSensors =
@@ -152,7 +152,7 @@ namespace Configurator.Lun19.Model
                                                     , timeArm = new ushort[7]
                                                 }
                                           };
-            Configuration.WrlsOuts = new WirelessOutConfig[0x10];
+            Configuration.WrlsOuts = new WirelessOutConfig[Lun19Consts.MaxWirelessOutputs];
             Configuration.keyfobAlarmBtnEnabled = new byte[2];
         }
 
@@ -408,7 +408,7 @@ namespace Configurator.Lun19.Model
             if (target == null)
                 return;
             if (Configuration.WirelessSirens.wid == null)
-                Configuration.WirelessSirens = new WirelessSirenConf { wid = new uint[0x10] };
+                Configuration.WirelessSirens = new WirelessSirenConf { wid = new uint[Lun19Consts.MaxWirelessSirens] };
             if (Configuration.WirelessSirens.wid != null)
             {
                 for (var i = 0; i < Configuration.WirelessSirens.wid.Length; i++)
@@ -459,7 +459,7 @@ namespace Configurator.Lun19.Model
             target.Configuration.WirelessOutDisabledMask = Configuration.WirelessOutDisabledMask;
             if (Configuration.WrlsOuts == null)
             {
-                Configuration.WrlsOuts = new WirelessOutConfig[0x10];
+                Configuration.WrlsOuts = new WirelessOutConfig[Lun19Consts.MaxWirelessOutputs];
             }
             for (var i = 0; i < Configuration.WrlsOuts.Length; i++)
             {

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
 
@@ -32,7 +33,7 @@ namespace NorbeRex.Lun19.ViewModel
         #region methods
         protected virtual void CreateGroupViewModelList()
         {
-            for (var i = 0; i < 2; i++)
+            for (var i = 0; i < Lun19Consts.MaxGroups; i++)
             {
                 _groups.Add(new GroupViewModel(_model as Lun19ConfigurationProxy, (byte)_groups.Count));
             }

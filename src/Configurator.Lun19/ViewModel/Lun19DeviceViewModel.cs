@@ -5,6 +5,7 @@ namespace NorbeRex.Lun19.ViewModel
     using NorbeRex.Lun19.Model;
     using Configurator.Lun19.Model;
     using global::Configurator.Lun19.Model;
+    using global::Configurator.Lun19.Model.Consts;
     using NorbeRex.Lun11.Model;
     using SharedResources;
     using SharedResources.Enums;
@@ -112,11 +113,11 @@ namespace NorbeRex.Lun19.ViewModel
             //Для нового устройства
             if (_confProxy.Configuration.Groups is null)
             {
-                _confProxy.Configuration.Groups = new GroupConfiguration[2];
+                _confProxy.Configuration.Groups = new GroupConfiguration[Lun19Consts.MaxGroups];
             }
             if (_confProxy.Configuration.Zones is null)
             {
-                _confProxy.Configuration.Zones = new ZoneConfiguration[32];
+                _confProxy.Configuration.Zones = new ZoneConfiguration[Lun19Consts.MaxZones];
             }
             if (_confProxy.Configuration.ArcConfiguration.PanelId is null)
             {
@@ -190,7 +191,7 @@ namespace NorbeRex.Lun19.ViewModel
 
             if (_confProxy.Configuration.Outs is null)
             {
-                _confProxy.Configuration.Outs = new OutsConfiguration[2];
+                _confProxy.Configuration.Outs = new OutsConfiguration[Lun19Consts.MaxOuts];
             }
 
             if (_confProxy.Configuration.RemoteConfigurations is null)
@@ -225,7 +226,7 @@ namespace NorbeRex.Lun19.ViewModel
                 _confProxy.Version = _connectedDevice.Version;
             }
 
-            if (_confProxy.Configuration.WrlsOuts is null) _confProxy.Configuration.WrlsOuts = new NorbeRex.Lun19.Model.WirelessOutConfig[16];
+            if (_confProxy.Configuration.WrlsOuts is null) _confProxy.Configuration.WrlsOuts = new NorbeRex.Lun19.Model.WirelessOutConfig[Lun19Consts.MaxWirelessOutputs];
         }     
 
 

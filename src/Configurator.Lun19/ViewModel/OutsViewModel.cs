@@ -5,6 +5,7 @@ namespace NorbeRex.Lun19.ViewModel
 	using System.Collections.ObjectModel;
 	using NorbeRex.Lun11.Extensions;
 	using global::Configurator.Lun19.Model;
+	using global::Configurator.Lun19.Model.Consts;
 	using global::Configurator.Lun19.Model.Enum;
 	using Languages;
 
@@ -26,7 +27,7 @@ namespace NorbeRex.Lun19.ViewModel
             : base(model)
         {
             _Outs = new ObservableCollection<OutViewModel>();
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < Lun19Consts.MaxOuts; i++)
             {
                 _Outs.Add(new OutViewModel(model, i));
             }

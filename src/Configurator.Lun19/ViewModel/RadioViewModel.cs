@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
@@ -1510,7 +1511,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                         {
                             ConfigProxy.Configuration.WirelessSirens.wid[i] = uint.MaxValue;
                         }

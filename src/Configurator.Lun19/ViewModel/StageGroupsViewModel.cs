@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Media;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Languages;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
@@ -48,7 +49,7 @@ namespace NorbeRex.Lun19.ViewModel
             }
 
             //Создаем таб. с группами графика
-            for (byte i = 0; i < 2; i++)
+            for (byte i = 0; i < Lun19Consts.MaxGroups; i++)
             {
 
                 StageGroupViewModel stageGroup = new StageGroupViewModel(_varG, model, i);

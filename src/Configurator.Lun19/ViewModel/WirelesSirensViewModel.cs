@@ -4,6 +4,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using NorbeRex.Lun19.Model;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using Languages;
 using NorbeRex.Lun11.ViewModel;
@@ -90,7 +91,7 @@ namespace NorbeRex.Lun19.ViewModel
             //Сбросить неиспользуемые ключи
             if (ConfigProxy != null)
             {
-                for (int i = _wirelessSirenCount; i < 16; i++)
+                for (int i = _wirelessSirenCount; i < Lun19Consts.MaxWirelessSirens; i++)
                 {
                     ConfigProxy.Configuration.WirelessSirens.wid[i] = UInt32.MaxValue;
 
@@ -162,7 +163,7 @@ namespace NorbeRex.Lun19.ViewModel
             get
             {
                 _originalWirelessSirenCount = 0;
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                 {
                     if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.WirelessSirens.enabledMask & (1 << i)) == 0)
                         _originalWirelessSirenCount++;
@@ -192,7 +193,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             _wirelessSirenCount = 0;
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
             {
                 if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.enabledMask & (UInt16)((UInt16)1 << i)) == 0)
                     _wirelessSirenCount++;

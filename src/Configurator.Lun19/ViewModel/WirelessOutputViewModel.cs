@@ -1,4 +1,5 @@
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
@@ -317,7 +318,7 @@ namespace NorbeRex.Lun19.ViewModel
               var index = Number - 1;
               var config = ConfigProxy.Configuration;
               var id1 = config.WirelessSirens.wid[index] & 0xffffff00;
-              for (int i = 0; i < 16; ++i)
+              for (int i = 0; i < Lun19Consts.MaxWirelessSirens; ++i)
               {
                 if (i == index)
                   continue;

@@ -1,4 +1,5 @@
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
@@ -104,7 +105,7 @@ namespace NorbeRex.Lun19.ViewModel
         public void GetWirelessOutputCountFromModel()
         {
             _wirelessOutputCount = 0;
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Lun19Consts.MaxWirelessOutputs; i++)
             {
                   if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessOutDisabledMask & (1 << i)) == 0)
                     _wirelessOutputCount++;
@@ -123,7 +124,7 @@ namespace NorbeRex.Lun19.ViewModel
             }
             if (ConfigProxy != null)
             {
-                for (int i = _wirelessOutputCount; i < 16; i++)
+                for (int i = _wirelessOutputCount; i < Lun19Consts.MaxWirelessOutputs; i++)
                 {
                     ConfigProxy.Configuration.WrlsOuts[i].wid = UInt32.MaxValue;
                     ConfigProxy.Configuration.WirelessOutDisabledMask |= (ushort)(1 << i);
@@ -153,7 +154,7 @@ namespace NorbeRex.Lun19.ViewModel
             get
             {
                 _originalWirelessOutputCount = 0;
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Lun19Consts.MaxWirelessOutputs; i++)
                 {
                     if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.WirelessOutDisabledMask & (1 << i)) == 0)
                         _originalWirelessOutputCount++;

@@ -9,6 +9,7 @@ using NorbeRex.Lun11.Model;
 using NorbeRex.Lun19.Resources;
 
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 
 using Languages;
@@ -159,7 +160,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                         {
                             ConfigProxy.Configuration.WirelessSirens.wid[i] = UInt32.MaxValue;
                         }
@@ -173,7 +174,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessOutputs; i++)
                         {
                             ConfigProxy.Configuration.WrlsOuts[i].wid = UInt32.MaxValue;
                         }

@@ -4,6 +4,7 @@ using NorbeRex.Lun11.ViewModel;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun19.Resources;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 
 namespace NorbeRex.Lun19.ViewModel
 {
@@ -16,7 +17,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             _zones = new ObservableCollection<ZoneViewModel>();
 
-            for (int i = Lun19Strings.WrlsZoneCount; i < 32; i++)
+            for (int i = Lun19Strings.WrlsZoneCount; i < Lun19Consts.MaxZones; i++)
             {
                 _zones.Add(CreateZone(i));
             }
