@@ -246,7 +246,7 @@ namespace NorbeRex.Lun19.ViewModel
             _wirelessZoneUse = false;
             for (var i = 0; i < 30; i++)
             {
-                if (ConfigProxy.Configuration.Zones[i].ZoneType != 13)
+                if (ConfigProxy.Configuration.Zones[i].ZoneType != (byte)ZoneType.Unused)
                 {
                     _wirelessZoneUse = true;
                     break;
@@ -480,10 +480,10 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 var config = ConfigProxy.Configuration;
                 var isCrow = config.crowWirelessSensorsExtSettingsEnable == 1; // Радиоканал -> Крау -> Внешний крау
-                var isRs232 = config.Radio.WirelessZonesRecieverType == 1; // Тип приемника
-                var zone24 = config.Zones[_index].ZoneType != 53;
-                var notUnused = config.Zones[_index].ZoneType != 13;
-                var b = config.Zones[_index].ZoneType != 6;
+                var isRs232 = config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow; // Тип приемника
+                var zone24 = config.Zones[_index].ZoneType != (byte)ZoneType.Keychain;
+                var notUnused = config.Zones[_index].ZoneType != (byte)ZoneType.Unused;
+                var b = config.Zones[_index].ZoneType != (byte)ZoneType.Repeater;
 
                 return notUnused && zone24 && isRs232 && b && isCrow;
             }
@@ -1608,8 +1608,8 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 for (var i = 0; i < 30; i++)
                 {
-                    if (ConfigProxy.Configuration.Zones[i].ZoneType == 54)
-                        ConfigProxy.Configuration.Zones[i].ZoneType = 13;
+                    if (ConfigProxy.Configuration.Zones[i].ZoneType == (byte)ZoneType.RC60)
+                        ConfigProxy.Configuration.Zones[i].ZoneType = (byte)ZoneType.Unused;
                 }
             }
 

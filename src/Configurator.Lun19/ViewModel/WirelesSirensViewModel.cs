@@ -181,7 +181,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public bool IsCrowReciver
         {
-            get { return ConfigProxy.Configuration.Radio.WirelessZonesRecieverType == 1;}
+            get { return ConfigProxy.Configuration.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow;}
         }
 
         public bool IsNotCrowReciver
@@ -209,9 +209,9 @@ namespace NorbeRex.Lun19.ViewModel
             get
             {
                 var receiverType = ConfigProxy.Configuration.Radio.WirelessZonesRecieverType;
-                return (receiverType == 8 ||
-                    receiverType == 9 ||
-                    receiverType == 10);
+                return (receiverType == (byte)WirelesRecieverTypeEnum.RieltaRk ||
+                    receiverType == (byte)WirelesRecieverTypeEnum.RieltaRkAxsem ||
+                    receiverType == (byte)WirelesRecieverTypeEnum.ProtectionAndSecurity);
             }
         }
 

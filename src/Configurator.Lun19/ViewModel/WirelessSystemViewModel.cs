@@ -93,8 +93,8 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 for (var i = 0; i < 30; i++)
                 {
-                    if (ConfigProxy.Configuration.Zones[i].ZoneType == 54)
-                        ConfigProxy.Configuration.Zones[i].ZoneType = 13;
+                    if (ConfigProxy.Configuration.Zones[i].ZoneType == (byte)ZoneType.RC60)
+                        ConfigProxy.Configuration.Zones[i].ZoneType = (byte)ZoneType.Unused;
                 }
             }
         }
