@@ -523,7 +523,7 @@ namespace NorbeRex.Lun19.ViewModel
 					{
 						BtPcn = false;
 						BtSntp = false;
-						ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = (byte) 0;
+						ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = 0;
 					}
 				}
 			}
@@ -538,7 +538,7 @@ namespace NorbeRex.Lun19.ViewModel
 				{
 					BtNotUse = false;
 					BtSntp = false;
-					ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = (byte) 1;
+					ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = 1;
 				}
 				
 			}
@@ -554,7 +554,7 @@ namespace NorbeRex.Lun19.ViewModel
 				{
 					BtNotUse = false; 
 					BtPcn = false;
-					ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = (byte) 2;
+					ConfigProxy.Configuration.CommonConfiguration.ARC_tymesync_enable = 2;
 				}
 			}
 		}

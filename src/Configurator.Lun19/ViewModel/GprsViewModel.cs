@@ -227,7 +227,7 @@ namespace NorbeRex.Lun19.ViewModel
       
         public UInt16 OriginalFirstPort
         {
-            get { return ConfigProxyOrig != null ? (UInt16)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.SocketConfiguration[0].Port : (UInt16)0; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.SocketConfiguration[0].Port : (UInt16)0; }
         }
       
         public bool IsChangedFirstPort
@@ -247,7 +247,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public UInt16 OriginalSecondPort
         {
-            get { return ConfigProxyOrig != null ? (UInt16)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.SocketConfiguration[1].Port : (UInt16)0; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.SocketConfiguration[1].Port : (UInt16)0; }
         }
 
         public bool IsChangedSecondPort
@@ -332,7 +332,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public byte OriginalCountAttempts
         {
-            get { return ConfigProxyOrig != null ? (byte)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Attempt_Count : (byte)0; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Attempt_Count : (byte)0; }
         }
 
         public bool IsChangedCountAttempts
@@ -352,7 +352,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public byte OriginalConfirmationTimeout
         {
-            get { return ConfigProxyOrig != null ? (byte)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Ack_Tout : (byte)0; }
+            get { return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GprsConfiguration.Ack_Tout : (byte)0; }
         }
 
         public bool IsChangedConfirmationTimeout

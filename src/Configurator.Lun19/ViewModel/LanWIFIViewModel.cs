@@ -719,7 +719,7 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 return m_Operators != null
                     ? _operatorName = new List<string>(m_Operators.Select(n => n.Name))
-                    : null as List<string>;
+                    : null;
             }
 
             set

@@ -121,7 +121,7 @@ namespace NorbeRex.Lun19.ViewModel
                         ChannelTypesEnum channelNum = (ChannelTypesEnum)(config.ArcConfiguration.ChannelPriority[j]);
                         if (channelNum == ChannelTypesEnum.Sim1 || channelNum == ChannelTypesEnum.Sim2)
                         {
-                            if (((config.Sims[(int)(byte)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
+                            if (((config.Sims[(int)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
                             {
                                 return "";
                             }
@@ -140,7 +140,7 @@ namespace NorbeRex.Lun19.ViewModel
                         ChannelTypesEnum channelNum = (ChannelTypesEnum)(config.ArcConfiguration.ChannelPriority[j]);
                         if (channelNum == ChannelTypesEnum.Sim1 || channelNum == ChannelTypesEnum.Sim2)
                         {
-                            if (((config.Sims[(int)(byte)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
+                            if (((config.Sims[(int)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
                             {
                                 return "";
                             }

@@ -95,9 +95,9 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     ConfigProxy.Configuration.WirelessSirens.wid[i] = UInt32.MaxValue;
 
-                    ConfigProxy.Configuration.WirelessSirens.enabledMask |= (UInt16)((UInt16)1 << i);
+                    ConfigProxy.Configuration.WirelessSirens.enabledMask |= (UInt16)(1 << i);
 
-                    ConfigProxy.Configuration.WirelessSirens.armAckEnabled |= (UInt16)((UInt16)1 << i);
+                    ConfigProxy.Configuration.WirelessSirens.armAckEnabled |= (UInt16)(1 << i);
                 }
             }
 
@@ -195,7 +195,7 @@ namespace NorbeRex.Lun19.ViewModel
 
             for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
             {
-                if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.enabledMask & (UInt16)((UInt16)1 << i)) == 0)
+                if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.enabledMask & (UInt16)(1 << i)) == 0)
                     _wirelessSirenCount++;
                 else
                     break;

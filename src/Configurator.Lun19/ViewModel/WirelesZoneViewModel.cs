@@ -130,7 +130,7 @@ namespace NorbeRex.Lun19.ViewModel
                     {
                     string zoneType = string.Empty;
                     if (ConfigProxy != null && !ZoneTypes.TryGetValue((ZoneType)ConfigProxy.Configuration.Zones[i - 1].ZoneType, out zoneType))
-                        ZoneTypes.TryGetValue((ZoneType)ZoneType.Unused, out zoneType);
+                        ZoneTypes.TryGetValue(ZoneType.Unused, out zoneType);
                     
                     if (zoneType == RemoteKeyOrRepeater ||
                         i == Number)
@@ -202,7 +202,7 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 if (string.IsNullOrEmpty(value) || value == Language.NotUse)
                 {
-                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber = (byte)255;
+                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber = 255;
                 }
                 else
                 {
@@ -363,8 +363,8 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 if (Type == RemoteKeyOrRepeater)
                 {
-                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber = (byte)255;
-                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].WlsConfig = (byte)255;
+                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].TerminalZoneNumber = 255;
+                    ConfigProxy.Configuration.WLSSensorConfig[Number - 1].WlsConfig = 255;
                     return false;
                 }
                 return !TerminalDescription;
