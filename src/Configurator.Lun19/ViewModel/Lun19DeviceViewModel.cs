@@ -232,15 +232,12 @@ namespace NorbeRex.Lun19.ViewModel
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var lst = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0, TypeConfigEnum.MainConfig),
 
                 new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 0, TypeConfigEnum.AddictConfig)
             };
-
-
-            return lst;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)
@@ -373,8 +370,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         private string DoReadIMEI()
         {
-            string imeiStr = Monitor.ReadIMEI(DeviceType.Lun19);
-            return imeiStr;
+            return Monitor.ReadIMEI(DeviceType.Lun19);
         }
 
         private List<HierarchicalCommandViewModel> CreateCategories()

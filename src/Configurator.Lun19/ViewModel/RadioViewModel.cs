@@ -1481,8 +1481,7 @@ namespace NorbeRex.Lun19.ViewModel
         public string Type
         {
             get {
-                var type = GetWrlsReceiverType();
-                return type;
+                return GetWrlsReceiverType();
             }
             set
             {

@@ -71,7 +71,6 @@ namespace NorbeRex.Lun19.ViewModel
         
         private void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
         {
-            int i = e.Value;
             OnPropertyChanged("EnableScheduleModeGroup");
         }
         private int _selectInd;
@@ -253,8 +252,7 @@ namespace NorbeRex.Lun19.ViewModel
                 : cnfg.Configuration.GroupSchedule[_varG.NumGroup].timeDisarm[dayWeek];
             int hour = intArm / 60;
             int min = intArm % 60;
-            string result = hour.ToString("D2") + ":" + min.ToString("D2");
-            return result;
+            return hour.ToString("D2") + ":" + min.ToString("D2");
         }
         public StageViewModel(VariablesGglobal varG, BaseLun11ConfigurationProxy model, int numDays)
             : base(model)

@@ -406,8 +406,7 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 _zoneNumbers = new List<string> { Language.NotUse };
 
-                int zoneCount = 0;
-                zoneCount = 30;
+                int zoneCount = 30;
                 byte receiverType = ConfigProxy.Configuration.Radio.WirelessZonesRecieverType;
                 if (receiverType == (byte)WirelesRecieverTypeEnum.Astra ||
                     receiverType == (byte)WirelesRecieverTypeEnum.AstraRimNew ||

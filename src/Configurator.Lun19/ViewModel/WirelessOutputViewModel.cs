@@ -279,8 +279,7 @@ namespace NorbeRex.Lun19.ViewModel
                   var retranslatorId = ConfigProxyOrig.Configuration.WrlsOuts[number].RetranslatorId;
                   if (retranslatorId < 255)
                   {
-                    var res = string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 23);
-                    return res;
+                    return string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 23);
                   }
                 }
                 return Languages.Language.NotUse;

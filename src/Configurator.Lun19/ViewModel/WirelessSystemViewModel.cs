@@ -132,8 +132,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                string prevType = GetWrlsReceiverType();
-                return prevType;
+                return GetWrlsReceiverType();
             }
 
             set

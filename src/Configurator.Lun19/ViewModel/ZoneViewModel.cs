@@ -223,8 +223,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     uint configId = ConfigProxy.Configuration.Zones[Number - 1].RadioID;
 
-                    string radioId = (configId == uint.MaxValue || configId == 0) ? string.Empty : configId.ToString("X8");
-                    return radioId;
+                    return (configId == uint.MaxValue || configId == 0) ? string.Empty : configId.ToString("X8");
                 }
                 else
                     return string.Empty;
@@ -248,8 +247,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     uint configId = ConfigProxyOrig.Configuration.Zones[Number - 1].RadioID;
 
-                    string radioId = (configId == uint.MaxValue || configId == 0) ? string.Empty : configId.ToString("X8");
-                    return radioId;
+                    return (configId == uint.MaxValue || configId == 0) ? string.Empty : configId.ToString("X8");
                 }
                 else
                     return string.Empty;
@@ -423,8 +421,7 @@ namespace NorbeRex.Lun19.ViewModel
                 if (info != null)
                 {
                     byte[] ByteInfo = Encoding.Default.GetBytes(info);
-                    string StrInfo = Encoding.UTF8.GetString(ByteInfo);
-                    return StrInfo;
+                    return Encoding.UTF8.GetString(ByteInfo);
                 }
                 else return String.Empty;
             }
@@ -444,8 +441,7 @@ namespace NorbeRex.Lun19.ViewModel
                 if (info != null)
                 {
                     byte[] ByteInfo = Encoding.Default.GetBytes(info);
-                    string StrInfo = Encoding.UTF8.GetString(ByteInfo);
-                    return StrInfo;
+                    return Encoding.UTF8.GetString(ByteInfo);
                 }
                 else return String.Empty;
             }
