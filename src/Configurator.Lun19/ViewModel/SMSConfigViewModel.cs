@@ -1,9 +1,6 @@
 using System;
-using System.Collections.Generic;
 using System.Windows;
 using Configurator.Lun19.Model;
-using Configurator.Lun19.Model.Enum;
-using Languages;
 using NorbeRex.Lun11.Model;
 using NorbeRex.SharedResources;
 
@@ -12,31 +9,6 @@ namespace NorbeRex.Lun19.ViewModel
     public class SMSConfigViewModel : SimBaseViewModel
     {
         private int _number;
-
-        static SMSConfigViewModel()
-        {
-            Dictionary<SMSEventsEnum, string> smsSendingEventsInfo = new Dictionary<SMSEventsEnum, string>
-                {
-                    { SMSEventsEnum.Zone_restore,  Language.NormSensor },
-                    {SMSEventsEnum.Zone_alarm, Language.AlarmSensor},                   
-                    {SMSEventsEnum.Zone_trouble, Language.TroubleSensor},
-                    { SMSEventsEnum.RestoreAKB, Language.NormaAKB },
-                    { SMSEventsEnum.TroubleAKB, Language.AlarmAKB },
-                    { SMSEventsEnum.Restore220, Language.NormaPow },
-                    { SMSEventsEnum.Trouble220, Language.AlarmPow },
-                    { SMSEventsEnum.TamperRestore, Language.NormTamper },
-                    { SMSEventsEnum.TamperAlarm, Language.AlarmTamper },
-                    { SMSEventsEnum.Arming, Language.SendArmed },
-                    { SMSEventsEnum.Disarming, Language.SendDisarmed },
-                    { SMSEventsEnum.StayAtHome, Language.SendStayAtHome },
-                    { SMSEventsEnum.ArminfFast, Language.SendArmingFast },
-                    { SMSEventsEnum.DisarmFall, Language.SendDisarmingFall },
-                    { SMSEventsEnum.Test, Language.PeriodTest},
-                    { SMSEventsEnum.PowerOn, Language.SendPowerOn },
-                    { SMSEventsEnum.PowerOff, Language.SendPowerOff },
-                    { SMSEventsEnum.Alarm, Language.Alarm }
-                };
-        }
 
         public SMSConfigViewModel(BaseLun11ConfigurationProxy model, int number)
             : base(model)
