@@ -470,25 +470,25 @@ namespace NorbeRex.Lun19.ViewModel
 
 		private Boolean GetTimeSynchronization(Int32 value)
 		{
-			var picUnt = ConfigProxy.Configuration;
+			var config = ConfigProxy.Configuration;
 			switch (value)
 			{
 				case 0:
-					if (picUnt.CommonConfiguration.ARC_tymesync_enable == 0)
+					if (config.CommonConfiguration.ARC_tymesync_enable == 0)
 						return true;
 
 					break;
 
 				case 1:
-					if ((picUnt.ArcConfiguration.WorkMode == 0) && (picUnt.ArcConfiguration.PCN_Type == 0))
-						if (picUnt.CommonConfiguration.ARC_tymesync_enable == 1)
+					if ((config.ArcConfiguration.WorkMode == 0) && (config.ArcConfiguration.PCN_Type == 0))
+						if (config.CommonConfiguration.ARC_tymesync_enable == 1)
 							return true;
 
 					break;
 
 				case 2:
-					if ((picUnt.ArcConfiguration.WorkMode != 0) || (picUnt.ArcConfiguration.PCN_Type != 0))
-						if (picUnt.CommonConfiguration.ARC_tymesync_enable == 2)
+					if ((config.ArcConfiguration.WorkMode != 0) || (config.ArcConfiguration.PCN_Type != 0))
+						if (config.CommonConfiguration.ARC_tymesync_enable == 2)
 							return true;
 
 					break;
@@ -561,8 +561,8 @@ namespace NorbeRex.Lun19.ViewModel
 
 		private void SetTimeSinc()
 		{
-			var comConfig = ConfigProxy.Configuration.ArcConfiguration;
-			if ((comConfig.WorkMode == 0) && (comConfig.PCN_Type == 0))
+			var arcConfig = ConfigProxy.Configuration.ArcConfiguration;
+			if ((arcConfig.WorkMode == 0) && (arcConfig.PCN_Type == 0))
 			{
 				_enableBtPcn = true;
 				_enableBtSntp = false;

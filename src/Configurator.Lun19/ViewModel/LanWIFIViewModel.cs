@@ -767,9 +767,9 @@ namespace NorbeRex.Lun19.ViewModel
         /// </summary>
         protected void DoReadOperatorSettings()
         {
-            OperatorViewModel alarm = m_Operators.FirstOrDefault(n => n.Name.Equals(SelectedOperatorName));
+            OperatorViewModel selectedOperator = m_Operators.FirstOrDefault(n => n.Name.Equals(SelectedOperatorName));
 
-            if (alarm == null)
+            if (selectedOperator == null)
             {
                 return;
             }
@@ -777,18 +777,18 @@ namespace NorbeRex.Lun19.ViewModel
             try
             {
                 //LAN-WIFI
-                FirstIP = alarm.LanComFirstIP;
-                SecondIP = alarm.LanComSecondIP;
-                FirstPort = alarm.LanComFirstPort;
-                SecondPort = alarm.LanComSecondPort;
-                DHCP = alarm.DHCP;
+                FirstIP = selectedOperator.LanComFirstIP;
+                SecondIP = selectedOperator.LanComSecondIP;
+                FirstPort = selectedOperator.LanComFirstPort;
+                SecondPort = selectedOperator.LanComSecondPort;
+                DHCP = selectedOperator.DHCP;
                 if (!DHCP)
                 {
-                    SelfIP = alarm.LanComIP;
-                    GateWay = alarm.LanComGateWay;
-                    SubNetMask = alarm.LanComSubNetMask;
-                    PrimaryDNS = alarm.PrimaryDNS;
-                    SecondaryDNS = alarm.SecondaryDNS;
+                    SelfIP = selectedOperator.LanComIP;
+                    GateWay = selectedOperator.LanComGateWay;
+                    SubNetMask = selectedOperator.LanComSubNetMask;
+                    PrimaryDNS = selectedOperator.PrimaryDNS;
+                    SecondaryDNS = selectedOperator.SecondaryDNS;
 
                     OnPropertyChanged("SelfIP");
                     OnPropertyChanged("GateWay");

@@ -259,49 +259,49 @@ namespace NorbeRex.Lun19.ViewModel
 
             _confProxy.Configuration = (Lun19Configuration)newLun19Configuration;
 
-            var bufH = _confProxy.Configuration;
+            var config = _confProxy.Configuration;
             var bufConf = configurationDtos.First().Buffer;
             if (bufConf[3669] == 0xFF && bufConf[3701] == 0xFF && bufConf[3733] == 0xFF && bufConf[3765] == 0xFF)
             {
-                bufH.LanSockets.PCNDomainName[0].IP = null;
-                bufH.LanSockets.PCNDomainName[1].IP = null;
-                for (var i = 0; i < bufH.GsmSockets.Length; i++)
+                config.LanSockets.PCNDomainName[0].IP = null;
+                config.LanSockets.PCNDomainName[1].IP = null;
+                for (var i = 0; i < config.GsmSockets.Length; i++)
                 {
-                    bufH.GsmSockets[i].PCNDomainName[0].IP = null;
-                    bufH.GsmSockets[i].PCNDomainName[1].IP = null;
+                    config.GsmSockets[i].PCNDomainName[0].IP = null;
+                    config.GsmSockets[i].PCNDomainName[1].IP = null;
                 }
             }
-            for (var i = 0; i < bufH.crowWrlsSensors.Length; i++)
+            for (var i = 0; i < config.crowWrlsSensors.Length; i++)
             {
-                bufH.crowWrlsSensors[i].settings |= 8192;
-                switch (bufH.crowWrlsSensors[i].type)
+                config.crowWrlsSensors[i].settings |= 8192;
+                switch (config.crowWrlsSensors[i].type)
                 {
                     case 0:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0020u | 0x0010u | 0x0008u | 0x0004u | 0x0002u | 0x0001u;
-                        if ((bufH.crowWrlsSensors[i].settings & 0x0007) > 0x000004u)
-                            bufH.crowWrlsSensors[i].settings = 8192u | 16u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0020u | 0x0010u | 0x0008u | 0x0004u | 0x0002u | 0x0001u;
+                        if ((config.crowWrlsSensors[i].settings & 0x0007) > 0x000004u)
+                            config.crowWrlsSensors[i].settings = 8192u | 16u;
                         break;
                     }
                     case 1:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u | 0x0001u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u | 0x0001u;
                         break;
                     }
                     case 2:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u;
                         break;
                     }
                     case 3:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x100u | 0x0080u | 0x0040u | 0x0020u | 0x0004u | 0x0002u | 0x0001u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x100u | 0x0080u | 0x0040u | 0x0020u | 0x0004u | 0x0002u | 0x0001u;
                         break;
                     }
                     default:
                     {
-                        bufH.crowWrlsSensors[i].type = 0;
-                        bufH.crowWrlsSensors[i].settings = 8192u | 16u;
+                        config.crowWrlsSensors[i].type = 0;
+                        config.crowWrlsSensors[i].settings = 8192u | 16u;
                         break;
                     }
                 }

@@ -283,13 +283,13 @@ namespace NorbeRex.Lun19.ViewModel
         private void OnCurrentWrlsZoneOnOnTerminalChanged(object sender, SharedResources.GenericEventArgs<int> e)
         {
             AddZones();
-            var server = 0;
+            var zoneIndex = 0;
             foreach (var zone in Zones)
             {
-                _selectedIndex = server;
+                _selectedIndex = zoneIndex;
                 _lstSelectedItem = (WirelesZoneViewModel)zone;
                 OnPropertyChanged("lstSelectedItem");
-                ++server;
+                ++zoneIndex;
             }
 
             OnPropertyChanged("ShowAjaxColumns");
@@ -483,9 +483,9 @@ namespace NorbeRex.Lun19.ViewModel
                 var isRs232 = config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow; // Тип приемника
                 var zone24 = config.Zones[_index].ZoneType != (byte)ZoneType.Keychain;
                 var notUnused = config.Zones[_index].ZoneType != (byte)ZoneType.Unused;
-                var b = config.Zones[_index].ZoneType != (byte)ZoneType.Repeater;
+                var notRepeater = config.Zones[_index].ZoneType != (byte)ZoneType.Repeater;
 
-                return notUnused && zone24 && isRs232 && b && isCrow;
+                return notUnused && zone24 && isRs232 && notRepeater && isCrow;
             }
         }
 

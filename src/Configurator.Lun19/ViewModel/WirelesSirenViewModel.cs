@@ -181,20 +181,20 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 _tmpId = value;
                 var index = Number - 1;
-                var model = ConfigProxy.Configuration;
-                if (model.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.RieltaRk)
+                var config = ConfigProxy.Configuration;
+                if (config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.RieltaRk)
                 {
                     try
                     {
                       if (string.IsNullOrEmpty(value))
-                        model.WirelessSirens.wid[index] = uint.MaxValue;
+                        config.WirelessSirens.wid[index] = uint.MaxValue;
                       else
                       {
                         if (UInt32.Parse(value) <= 16777214)
                         {
                           var val = BitConverter.GetBytes(UInt32.Parse(value));
                           var senId = new[] { (byte)index, val[2], val[1], val[0] };
-                          model.WirelessSirens.wid[index] = BitConverter.ToUInt32(senId, 0);
+                          config.WirelessSirens.wid[index] = BitConverter.ToUInt32(senId, 0);
                         }
                       }
                     }

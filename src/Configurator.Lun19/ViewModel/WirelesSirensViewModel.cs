@@ -75,8 +75,8 @@ namespace NorbeRex.Lun19.ViewModel
 
         private void AddToWirelesSirensList(byte number)
         {
-            var wirelessKey = new WirelesSirenViewModel(_model, number);
-            WirelesSirens.Add(wirelessKey);
+            var wirelessSiren = new WirelesSirenViewModel(_model, number);
+            WirelesSirens.Add(wirelessSiren);
         }
 
         private void CalculateWirelessSirenCount()

@@ -58,8 +58,8 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                var tmp = (WirelesRecieverTypeEnum)ConfigProxy.Configuration.Radio.WirelessZonesRecieverType;
-                return (tmp == WirelesRecieverTypeEnum.ProtectionAndSecurity || tmp == WirelesRecieverTypeEnum.RieltaRk || tmp == WirelesRecieverTypeEnum.RieltaRkAxsem);
+                var receiverType = (WirelesRecieverTypeEnum)ConfigProxy.Configuration.Radio.WirelessZonesRecieverType;
+                return (receiverType == WirelesRecieverTypeEnum.ProtectionAndSecurity || receiverType == WirelesRecieverTypeEnum.RieltaRk || receiverType == WirelesRecieverTypeEnum.RieltaRkAxsem);
             }
         }
         public string SetTextOutputs { get; set; }
