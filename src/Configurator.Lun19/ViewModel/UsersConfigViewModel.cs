@@ -36,10 +36,6 @@ namespace NorbeRex.Lun19.ViewModel
         }
         private void OnKeyChangedEvent(object sender, GenericEventArgs<int> e)
         {
-            int number = e.Value;
-            if (number < 0)
-                number = 0;
-
             // Выбрали новый пользователя, обнуляем пароли у пользователя, с которым работали, в случае если пароли с ошибками!
             if (_varG.TmpCodeOld > 0 && _users.Count > 0)
             {
