@@ -5,6 +5,7 @@ namespace NorbeRex.Lun19.ViewModel
     using NorbeRex.Lun19.Model;
     using Configurator.Lun19.Model;
     using global::Configurator.Lun19.Model;
+    using global::Configurator.Lun19.Model.Consts;
     using NorbeRex.Lun11.Model;
     using SharedResources;
     using SharedResources.Enums;
@@ -112,11 +113,11 @@ namespace NorbeRex.Lun19.ViewModel
             //Для нового устройства
             if (_confProxy.Configuration.Groups is null)
             {
-                _confProxy.Configuration.Groups = new GroupConfiguration[2];
+                _confProxy.Configuration.Groups = new GroupConfiguration[Lun19Consts.MaxGroups];
             }
             if (_confProxy.Configuration.Zones is null)
             {
-                _confProxy.Configuration.Zones = new ZoneConfiguration[32];
+                _confProxy.Configuration.Zones = new ZoneConfiguration[Lun19Consts.MaxZones];
             }
             if (_confProxy.Configuration.ArcConfiguration.PanelId is null)
             {
@@ -190,7 +191,7 @@ namespace NorbeRex.Lun19.ViewModel
 
             if (_confProxy.Configuration.Outs is null)
             {
-                _confProxy.Configuration.Outs = new OutsConfiguration[2];
+                _confProxy.Configuration.Outs = new OutsConfiguration[Lun19Consts.MaxOuts];
             }
 
             if (_confProxy.Configuration.RemoteConfigurations is null)
@@ -225,21 +226,18 @@ namespace NorbeRex.Lun19.ViewModel
                 _confProxy.Version = _connectedDevice.Version;
             }
 
-            if (_confProxy.Configuration.WrlsOuts is null) _confProxy.Configuration.WrlsOuts = new NorbeRex.Lun19.Model.WirelessOutConfig[16];
+            if (_confProxy.Configuration.WrlsOuts is null) _confProxy.Configuration.WrlsOuts = new NorbeRex.Lun19.Model.WirelessOutConfig[Lun19Consts.MaxWirelessOutputs];
         }     
 
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var lst = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0, TypeConfigEnum.MainConfig),
 
                 new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 0, TypeConfigEnum.AddictConfig)
             };
-
-
-            return lst;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)
@@ -261,49 +259,49 @@ namespace NorbeRex.Lun19.ViewModel
 
             _confProxy.Configuration = (Lun19Configuration)newLun19Configuration;
 
-            var bufH = _confProxy.Configuration;
+            var config = _confProxy.Configuration;
             var bufConf = configurationDtos.First().Buffer;
             if (bufConf[3669] == 0xFF && bufConf[3701] == 0xFF && bufConf[3733] == 0xFF && bufConf[3765] == 0xFF)
             {
-                bufH.LanSockets.PCNDomainName[0].IP = null;
-                bufH.LanSockets.PCNDomainName[1].IP = null;
-                for (var i = 0; i < bufH.GsmSockets.Length; i++)
+                config.LanSockets.PCNDomainName[0].IP = null;
+                config.LanSockets.PCNDomainName[1].IP = null;
+                for (var i = 0; i < config.GsmSockets.Length; i++)
                 {
-                    bufH.GsmSockets[i].PCNDomainName[0].IP = null;
-                    bufH.GsmSockets[i].PCNDomainName[1].IP = null;
+                    config.GsmSockets[i].PCNDomainName[0].IP = null;
+                    config.GsmSockets[i].PCNDomainName[1].IP = null;
                 }
             }
-            for (var i = 0; i < bufH.crowWrlsSensors.Length; i++)
+            for (var i = 0; i < config.crowWrlsSensors.Length; i++)
             {
-                bufH.crowWrlsSensors[i].settings |= 8192;
-                switch (bufH.crowWrlsSensors[i].type)
+                config.crowWrlsSensors[i].settings |= 8192;
+                switch (config.crowWrlsSensors[i].type)
                 {
                     case 0:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0020u | 0x0010u | 0x0008u | 0x0004u | 0x0002u | 0x0001u;
-                        if ((bufH.crowWrlsSensors[i].settings & 0x0007) > 0x000004u)
-                            bufH.crowWrlsSensors[i].settings = 8192u | 16u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0020u | 0x0010u | 0x0008u | 0x0004u | 0x0002u | 0x0001u;
+                        if ((config.crowWrlsSensors[i].settings & 0x0007) > 0x000004u)
+                            config.crowWrlsSensors[i].settings = 8192u | 16u;
                         break;
                     }
                     case 1:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u | 0x0001u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u | 0x0001u;
                         break;
                     }
                     case 2:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x0004u | 0x0002u;
                         break;
                     }
                     case 3:
                     {
-                        bufH.crowWrlsSensors[i].settings &= 8192u | 0x100u | 0x0080u | 0x0040u | 0x0020u | 0x0004u | 0x0002u | 0x0001u;
+                        config.crowWrlsSensors[i].settings &= 8192u | 0x100u | 0x0080u | 0x0040u | 0x0020u | 0x0004u | 0x0002u | 0x0001u;
                         break;
                     }
                     default:
                     {
-                        bufH.crowWrlsSensors[i].type = 0;
-                        bufH.crowWrlsSensors[i].settings = 8192u | 16u;
+                        config.crowWrlsSensors[i].type = 0;
+                        config.crowWrlsSensors[i].settings = 8192u | 16u;
                         break;
                     }
                 }
@@ -372,8 +370,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         private string DoReadIMEI()
         {
-            string imeiStr = Monitor.ReadIMEI(DeviceType.Lun19);
-            return imeiStr;
+            return Monitor.ReadIMEI(DeviceType.Lun19);
         }
 
         private List<HierarchicalCommandViewModel> CreateCategories()

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using NorbeRex.Lun11.Extensions;
 using NorbeRex.Lun11.Model;
@@ -245,7 +246,7 @@ namespace NorbeRex.Lun19.ViewModel
             _wirelessZoneUse = false;
             for (var i = 0; i < 30; i++)
             {
-                if (ConfigProxy.Configuration.Zones[i].ZoneType != 13)
+                if (ConfigProxy.Configuration.Zones[i].ZoneType != (byte)ZoneType.Unused)
                 {
                     _wirelessZoneUse = true;
                     break;
@@ -282,13 +283,13 @@ namespace NorbeRex.Lun19.ViewModel
         private void OnCurrentWrlsZoneOnOnTerminalChanged(object sender, SharedResources.GenericEventArgs<int> e)
         {
             AddZones();
-            var server = 0;
+            var zoneIndex = 0;
             foreach (var zone in Zones)
             {
-                _selectedIndex = server;
+                _selectedIndex = zoneIndex;
                 _lstSelectedItem = (WirelesZoneViewModel)zone;
                 OnPropertyChanged("lstSelectedItem");
-                ++server;
+                ++zoneIndex;
             }
 
             OnPropertyChanged("ShowAjaxColumns");
@@ -479,12 +480,12 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 var config = ConfigProxy.Configuration;
                 var isCrow = config.crowWirelessSensorsExtSettingsEnable == 1; // Радиоканал -> Крау -> Внешний крау
-                var isRs232 = config.Radio.WirelessZonesRecieverType == 1; // Тип приемника
-                var zone24 = config.Zones[_index].ZoneType != 53;
-                var notUnused = config.Zones[_index].ZoneType != 13;
-                var b = config.Zones[_index].ZoneType != 6;
+                var isRs232 = config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow; // Тип приемника
+                var zone24 = config.Zones[_index].ZoneType != (byte)ZoneType.Keychain;
+                var notUnused = config.Zones[_index].ZoneType != (byte)ZoneType.Unused;
+                var notRepeater = config.Zones[_index].ZoneType != (byte)ZoneType.Repeater;
 
-                return notUnused && zone24 && isRs232 && b && isCrow;
+                return notUnused && zone24 && isRs232 && notRepeater && isCrow;
             }
         }
 
@@ -1480,8 +1481,7 @@ namespace NorbeRex.Lun19.ViewModel
         public string Type
         {
             get {
-                var type = GetWrlsReceiverType();
-                return type;
+                return GetWrlsReceiverType();
             }
             set
             {
@@ -1510,7 +1510,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                         {
                             ConfigProxy.Configuration.WirelessSirens.wid[i] = uint.MaxValue;
                         }
@@ -1607,8 +1607,8 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 for (var i = 0; i < 30; i++)
                 {
-                    if (ConfigProxy.Configuration.Zones[i].ZoneType == 54)
-                        ConfigProxy.Configuration.Zones[i].ZoneType = 13;
+                    if (ConfigProxy.Configuration.Zones[i].ZoneType == (byte)ZoneType.RC60)
+                        ConfigProxy.Configuration.Zones[i].ZoneType = (byte)ZoneType.Unused;
                 }
             }
 

@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Media;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Languages;
 using NorbeRex.Lun11.Model;
 using NorbeRex.Lun11.ViewModel;
@@ -48,7 +49,7 @@ namespace NorbeRex.Lun19.ViewModel
             }
 
             //Создаем таб. с группами графика
-            for (byte i = 0; i < 2; i++)
+            for (byte i = 0; i < Lun19Consts.MaxGroups; i++)
             {
 
                 StageGroupViewModel stageGroup = new StageGroupViewModel(_varG, model, i);
@@ -70,7 +71,6 @@ namespace NorbeRex.Lun19.ViewModel
         
         private void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
         {
-            int i = e.Value;
             OnPropertyChanged("EnableScheduleModeGroup");
         }
         private int _selectInd;
@@ -120,7 +120,7 @@ namespace NorbeRex.Lun19.ViewModel
                         ChannelTypesEnum channelNum = (ChannelTypesEnum)(config.ArcConfiguration.ChannelPriority[j]);
                         if (channelNum == ChannelTypesEnum.Sim1 || channelNum == ChannelTypesEnum.Sim2)
                         {
-                            if (((config.Sims[(int)(byte)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
+                            if (((config.Sims[(int)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
                             {
                                 return "";
                             }
@@ -139,7 +139,7 @@ namespace NorbeRex.Lun19.ViewModel
                         ChannelTypesEnum channelNum = (ChannelTypesEnum)(config.ArcConfiguration.ChannelPriority[j]);
                         if (channelNum == ChannelTypesEnum.Sim1 || channelNum == ChannelTypesEnum.Sim2)
                         {
-                            if (((config.Sims[(int)(byte)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
+                            if (((config.Sims[(int)channelNum].GprsConfiguration.WorkSettings & 0x01) > 0) & (EnableGPRS))
                             {
                                 return "";
                             }
@@ -252,8 +252,7 @@ namespace NorbeRex.Lun19.ViewModel
                 : cnfg.Configuration.GroupSchedule[_varG.NumGroup].timeDisarm[dayWeek];
             int hour = intArm / 60;
             int min = intArm % 60;
-            string result = hour.ToString("D2") + ":" + min.ToString("D2");
-            return result;
+            return hour.ToString("D2") + ":" + min.ToString("D2");
         }
         public StageViewModel(VariablesGglobal varG, BaseLun11ConfigurationProxy model, int numDays)
             : base(model)

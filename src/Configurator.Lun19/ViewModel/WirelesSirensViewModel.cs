@@ -4,6 +4,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using NorbeRex.Lun19.Model;
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 using Languages;
 using NorbeRex.Lun11.ViewModel;
@@ -74,8 +75,8 @@ namespace NorbeRex.Lun19.ViewModel
 
         private void AddToWirelesSirensList(byte number)
         {
-            var wirelessKey = new WirelesSirenViewModel(_model, number);
-            WirelesSirens.Add(wirelessKey);
+            var wirelessSiren = new WirelesSirenViewModel(_model, number);
+            WirelesSirens.Add(wirelessSiren);
         }
 
         private void CalculateWirelessSirenCount()
@@ -90,13 +91,13 @@ namespace NorbeRex.Lun19.ViewModel
             //Сбросить неиспользуемые ключи
             if (ConfigProxy != null)
             {
-                for (int i = _wirelessSirenCount; i < 16; i++)
+                for (int i = _wirelessSirenCount; i < Lun19Consts.MaxWirelessSirens; i++)
                 {
                     ConfigProxy.Configuration.WirelessSirens.wid[i] = UInt32.MaxValue;
 
-                    ConfigProxy.Configuration.WirelessSirens.enabledMask |= (UInt16)((UInt16)1 << i);
+                    ConfigProxy.Configuration.WirelessSirens.enabledMask |= (UInt16)(1 << i);
 
-                    ConfigProxy.Configuration.WirelessSirens.armAckEnabled |= (UInt16)((UInt16)1 << i);
+                    ConfigProxy.Configuration.WirelessSirens.armAckEnabled |= (UInt16)(1 << i);
                 }
             }
 
@@ -162,7 +163,7 @@ namespace NorbeRex.Lun19.ViewModel
             get
             {
                 _originalWirelessSirenCount = 0;
-                for (int i = 0; i < 16; i++)
+                for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                 {
                     if (ConfigProxyOrig != null && (ConfigProxyOrig.Configuration.WirelessSirens.enabledMask & (1 << i)) == 0)
                         _originalWirelessSirenCount++;
@@ -180,7 +181,7 @@ namespace NorbeRex.Lun19.ViewModel
 
         public bool IsCrowReciver
         {
-            get { return ConfigProxy.Configuration.Radio.WirelessZonesRecieverType == 1;}
+            get { return ConfigProxy.Configuration.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.Crow;}
         }
 
         public bool IsNotCrowReciver
@@ -192,9 +193,9 @@ namespace NorbeRex.Lun19.ViewModel
         {
             _wirelessSirenCount = 0;
 
-            for (int i = 0; i < 16; i++)
+            for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
             {
-                if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.enabledMask & (UInt16)((UInt16)1 << i)) == 0)
+                if (ConfigProxy != null && (ConfigProxy.Configuration.WirelessSirens.enabledMask & (UInt16)(1 << i)) == 0)
                     _wirelessSirenCount++;
                 else
                     break;
@@ -208,9 +209,9 @@ namespace NorbeRex.Lun19.ViewModel
             get
             {
                 var receiverType = ConfigProxy.Configuration.Radio.WirelessZonesRecieverType;
-                return (receiverType == 8 ||
-                    receiverType == 9 ||
-                    receiverType == 10);
+                return (receiverType == (byte)WirelesRecieverTypeEnum.RieltaRk ||
+                    receiverType == (byte)WirelesRecieverTypeEnum.RieltaRkAxsem ||
+                    receiverType == (byte)WirelesRecieverTypeEnum.ProtectionAndSecurity);
             }
         }
 

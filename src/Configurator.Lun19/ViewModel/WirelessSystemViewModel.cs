@@ -9,6 +9,7 @@ using NorbeRex.Lun11.Model;
 using NorbeRex.Lun19.Resources;
 
 using Configurator.Lun19.Model;
+using Configurator.Lun19.Model.Consts;
 using Configurator.Lun19.Model.Enum;
 
 using Languages;
@@ -92,8 +93,8 @@ namespace NorbeRex.Lun19.ViewModel
             {
                 for (var i = 0; i < 30; i++)
                 {
-                    if (ConfigProxy.Configuration.Zones[i].ZoneType == 54)
-                        ConfigProxy.Configuration.Zones[i].ZoneType = 13;
+                    if (ConfigProxy.Configuration.Zones[i].ZoneType == (byte)ZoneType.RC60)
+                        ConfigProxy.Configuration.Zones[i].ZoneType = (byte)ZoneType.Unused;
                 }
             }
         }
@@ -131,8 +132,7 @@ namespace NorbeRex.Lun19.ViewModel
         {
             get
             {
-                string prevType = GetWrlsReceiverType();
-                return prevType;
+                return GetWrlsReceiverType();
             }
 
             set
@@ -159,7 +159,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessSirens; i++)
                         {
                             ConfigProxy.Configuration.WirelessSirens.wid[i] = UInt32.MaxValue;
                         }
@@ -173,7 +173,7 @@ namespace NorbeRex.Lun19.ViewModel
                 {
                     if (ConfigProxy != null)
                     {
-                        for (int i = 0; i < 16; i++)
+                        for (int i = 0; i < Lun19Consts.MaxWirelessOutputs; i++)
                         {
                             ConfigProxy.Configuration.WrlsOuts[i].wid = UInt32.MaxValue;
                         }
