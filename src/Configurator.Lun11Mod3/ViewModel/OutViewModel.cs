@@ -384,8 +384,6 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             string result = string.Empty;
             if (ConfigProxyOrig != null) m_OutTypes.TryGetValue(ConfigProxyOrig.Configuration.Outs[_number].Type, out result);
-            byte key;
-            key = CommonExtension.KeyByValue(m_OutTypes, result);
 
             return result;
         }

@@ -73,7 +73,6 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
         private void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
         {
-            var index = e.Value;
             OnPropertyChanged("EnableScheduleModeGroup");
         }
 
@@ -117,7 +116,6 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
         private void OnCheckedChangedEvent(object sender, GenericEventArgs<int> e)
         {
-            int index = e.Value;
             Update();
         }
 

@@ -281,7 +281,6 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
 		private void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
 		{
-			int i = e.Value;
 			OnPropertyChanged("EnableScheduleModeGroup");
 		}
 
@@ -309,7 +308,6 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
 		void OnCheckedChangedEvent(object sender, GenericEventArgs<int> e)
 		{
-			int arg = e.Value;
 			Update();
 		}
 
