@@ -75,7 +75,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             get
             {
-                return ConfigProxy.Configuration.FireConfig.FireSettings.HasFlag((byte)1);
+                return ConfigProxy.Configuration.FireConfig.FireSettings.HasFlag(1);
             }
             set
             {
@@ -139,7 +139,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
         {
             get
             {
-                return ConfigProxyOrig.Configuration.FireConfig.FireSettings.HasFlag((byte)1);
+                return ConfigProxyOrig.Configuration.FireConfig.FireSettings.HasFlag(1);
             }
         }
 
@@ -275,7 +275,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 if (configProxy != null && FireModeDictionary != null)
                 {
                     FireWorkMode fireMode = FireWorkMode.FirstAlarm;
-                    bool doubleAlarm = ConfigProxyOrig.Configuration.FireConfig.FireSettings.HasFlag((byte)1);
+                    bool doubleAlarm = ConfigProxyOrig.Configuration.FireConfig.FireSettings.HasFlag(1);
                     byte twoSensorsInWireFire = configProxy.Configuration.TwoSensorsInWireFire;
                     byte detectFire2 = configProxy.Configuration.DetectFire2;
                     if (!doubleAlarm && twoSensorsInWireFire != 1 && detectFire2 != 1)

@@ -382,7 +382,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 		{
 			get
 			{
-				return ConfigProxyOrig != null ? (byte)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.AttemptCount : (byte)0;
+				return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.AttemptCount : (byte)0;
 			}
 		}
 
@@ -390,7 +390,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 		{
 			get
 			{
-				return ConfigProxyOrig != null ? (byte)ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.ConfirmationTimeout : (byte)0;
+				return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Sims[m_SimNumber].GPRS.ConfirmationTimeout : (byte)0;
 			}
 		}
 

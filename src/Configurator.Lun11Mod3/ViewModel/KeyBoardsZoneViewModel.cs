@@ -45,7 +45,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 
                 if (oldValue != value)
                 {                    
-                    if (ConfigProxy.Configuration.Groups[(int) (value - 1)].GroupType == (byte) GroupType.General)
+                    if (ConfigProxy.Configuration.Groups[value - 1].GroupType == (byte) GroupType.General)
                     {
                         ZoneType zoneType = ZoneType.Unused;
                         FillLineTypeDependsOnZoneType(zoneType); //показать список возможных типов

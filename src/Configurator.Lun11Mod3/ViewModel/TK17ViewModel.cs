@@ -167,7 +167,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 {
                     if (ConfigProxy.Configuration.ChannelPrior[i] == 3) // T
                     {
-                        ConfigProxy.Configuration.ChannelPrior[i] = (byte)4; // OOS (T) <-> OOS (OOS)
+                        ConfigProxy.Configuration.ChannelPrior[i] = 4; // OOS (T) <-> OOS (OOS)
                         return;
                     }
                 }

@@ -255,7 +255,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
 				if (Type != Language.NotUsed)
 				{
 					if (ConfigProxy != null)
-						UpdateZoneMask((byte)((byte)(ConfigProxy.Configuration.Zones[Number - 1].Group + 1)));
+						UpdateZoneMask((byte)(ConfigProxy.Configuration.Zones[Number - 1].Group + 1));
 				}
 				else
 				{

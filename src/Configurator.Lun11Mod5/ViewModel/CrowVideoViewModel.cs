@@ -332,7 +332,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             set
             {
                 ref CrowVideoConfiguration camConfig = ref ConfigProxy.Configuration.CrowVideoConfig[_number];
-                camConfig.CameraSettings = CameraEventSettingsHelper.setBitfield(_CameraSettings, (byte)26, (byte)1, (UInt32)(value ? 1 : 0));
+                camConfig.CameraSettings = CameraEventSettingsHelper.setBitfield(_CameraSettings, 26, 1, (UInt32)(value ? 1 : 0));
                 OnPropertyChanged(nameof(IsChangedContrast));
             }
         }
@@ -350,7 +350,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             set
             {
                 ref CrowVideoConfiguration camConfig = ref ConfigProxy.Configuration.CrowVideoConfig[_number];
-                camConfig.CameraSettings = CameraEventSettingsHelper.setBitfield(_CameraSettings, (byte)27, (byte)1, (UInt32)(value ? 1 : 0));
+                camConfig.CameraSettings = CameraEventSettingsHelper.setBitfield(_CameraSettings, 27, 1, (UInt32)(value ? 1 : 0));
                 OnPropertyChanged(nameof(IsChangedSharpness));
             }
         }

@@ -325,7 +325,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
                     .Continue(innerTask =>
                     {
                         if (innerTask == null || innerTask.IsFaulted) return;
-                        uint key = (uint)innerTask.Result;
+                        uint key = innerTask.Result;
                         if (key == uint.MaxValue || key == 0) return;
                         if (LineNum < 256) ConfigProxy.AdditionalConfiguration.GroupPass.strUser[LineNum].key = key;
                         else ConfigProxy.UserPassTowConfig.strUser[LineNum-256].key = key;

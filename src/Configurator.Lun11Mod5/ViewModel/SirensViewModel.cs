@@ -34,7 +34,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 byte j = (byte)i;
                 if ((ConfigProxy.Configuration.EnableExtender & (1 << (i - 1))) > 0)
                 {
-                    var typEx = (ExtenderType)(int)(((uint)ConfigProxy.Configuration.ExtendersType >> ((i - 1) * 2)) & 3);
+                    var typEx = (ExtenderType)(int)((ConfigProxy.Configuration.ExtendersType >> ((i - 1) * 2)) & 3);
                     string typeExs;
                     if (!ExtenderViewModel.ExtenderTypes.TryGetValue(typEx, out typeExs))
                         typeExs = Language.ExtenderType_Lun11H;

@@ -77,14 +77,14 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
         private Dictionary<uint, string> _pirR_LunR_StabilityType;
 
-        private const uint PirSetLunAirDefault = (uint)0xFF02;
-        private const uint MagnetSetLunAirDefault = (uint)0xFF02;
-        private const uint PirCombiSetLunAirDefault = (uint)0xF002;
-        private const uint SmokeSetLunAirDefault = (uint)0x3672;
-        private const uint FloodSetLunAirDefault = (uint)0xFF02;
-        private const uint TiltSetLunAirDefault = (uint)0x0562;
-        private const uint TiltPulsSetLunAirDefault = (uint)0x0562;
-        private const uint AlarmKeyLunAirDefault = (uint)0xFF02;
+        private const uint PirSetLunAirDefault = 0xFF02;
+        private const uint MagnetSetLunAirDefault = 0xFF02;
+        private const uint PirCombiSetLunAirDefault = 0xF002;
+        private const uint SmokeSetLunAirDefault = 0x3672;
+        private const uint FloodSetLunAirDefault = 0xFF02;
+        private const uint TiltSetLunAirDefault = 0x0562;
+        private const uint TiltPulsSetLunAirDefault = 0x0562;
+        private const uint AlarmKeyLunAirDefault = 0xFF02;
 
         /// <summary>
         /// init Wireler sensor type
@@ -700,9 +700,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                                 if (ConfigProxy != null)
                                 {
                                     if (ConfigProxy.Configuration.Rielta_network == 0)
-                                        ConfigProxy.Configuration.Rielta_network = (byte)1;
+                                        ConfigProxy.Configuration.Rielta_network = 1;
                                     if (ConfigProxy.Configuration.Rielta_network == 255)
-                                        ConfigProxy.Configuration.Rielta_network = (byte)127;
+                                        ConfigProxy.Configuration.Rielta_network = 127;
                                     ConfigProxy.Configuration.Rielta_user_conf_on = 0xFF;
                                 }
                             }
@@ -868,8 +868,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     if (bDevTypeRadioKeyFob)
                     {
                         configuration.crowWrlsSensors[_index].type = (byte)WrlsKbTypeLunAir.RadioKeyFob;
-                        configuration.crowWrlsSensors[_index].settings = (uint)0xFFF0;
-                        conf.crowWrlsSensors[_index].settings = (uint)0xFFF0;
+                        configuration.crowWrlsSensors[_index].settings = 0xFFF0;
+                        conf.crowWrlsSensors[_index].settings = 0xFFF0;
                     }
                     else if (bLunAirKeyboard)
                     {
@@ -886,20 +886,20 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                             configuration.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsSmoke;
                             conf.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsSmoke;
 
-                            configuration.crowWrlsSensors[_index].settings = (uint)SmokeSetLunAirDefault;
-                            conf.crowWrlsSensors[_index].settings = (uint)SmokeSetLunAirDefault;
+                            configuration.crowWrlsSensors[_index].settings = SmokeSetLunAirDefault;
+                            conf.crowWrlsSensors[_index].settings = SmokeSetLunAirDefault;
                         }
                         else
                         {
                             configuration.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsPir;
                             conf.crowWrlsSensors[_index].type = (byte)WrlsSensorType0x.WrlsPir;
-                            configuration.crowWrlsSensors[_index].settings = (uint)0xFF02;
-                            conf.crowWrlsSensors[_index].settings = (uint)0xFF02;
+                            configuration.crowWrlsSensors[_index].settings = 0xFF02;
+                            conf.crowWrlsSensors[_index].settings = 0xFF02;
                         }
                     }
                     if (bLunAirKeyboard || bLunAirButton)
                     {
-                        configuration.crowWrlsSensors[_index].settings = (uint)0xFF02;
+                        configuration.crowWrlsSensors[_index].settings = 0xFF02;
                         conf.crowWrlsSensors[_index].settings = 0xFF02;
                     }
                 }
@@ -1309,7 +1309,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.PirPulseMask))) | (vl << (int)(SensorSetDefaultCrowShift.PirPulseShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedPirPulse");
             }
@@ -1360,7 +1360,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.PirGainMask))) | vl;
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedPirGain");
             }
@@ -1435,7 +1435,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.MagnetInternalOr))) | vl;
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedMagnetLogic");
             }
@@ -1612,7 +1612,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.GlassVibraionMask))) | (vl << (int)(SensorSetDefaultCrowShift.GlassVibraionShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedGlassVibration");
             }
@@ -1664,7 +1664,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.GlassFallMask))) | (vl << (int)(SensorSetDefaultCrowShift.GlassFallShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedGlassFall");
             }
@@ -1715,7 +1715,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.GlassBreakMask))) | (vl << (int)(SensorSetDefaultCrowShift.GlassBreakShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedGlassBreak");
             }
@@ -1767,7 +1767,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultCrowMask.GlassLogicMask))) | vl;
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedGlassLogic");
             }
@@ -2782,7 +2782,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultRMask.PirRLunRStabilityMask))) | vl;
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedPirR_LunR_Stability");
             }
@@ -3139,7 +3139,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetPirGainLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetPirGainLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedPirGainLunAir");
             }
@@ -3191,7 +3191,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetPirAudioGainLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetPirAudioGainLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedPirAudioGainLunAir");
             }
@@ -3381,7 +3381,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetSmokeLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetSmokeLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedSmokeSelectLunAir");
             }
@@ -3437,7 +3437,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetTiltSenseLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetTiltSenseLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedTiltSensitivityLunAir");
             }
@@ -3489,7 +3489,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetAngleLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetAngleLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedTiltAngleLunAir");
             }
@@ -3586,7 +3586,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetTiltSenseLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetTiltSenseLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedTiltPlusSensitivityLunAir");
             }
@@ -3638,7 +3638,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 {
                     var conf = ConfigProxy.Configuration.crowWrlsSensors[_index].settings;
                     var s = (conf & ~((uint)(SensorSetDefaultLunAirMask.SetAngleLunAirMask))) | (vl << (int)(SensorSetDefaultLunAirShift.SetAngleLunAirShift));
-                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = (uint)s;
+                    ConfigProxy.Configuration.crowWrlsSensors[_index].settings = s;
                 }
                 OnPropertyChanged("IsChangedTiltPlusAngleLunAir");
             }
@@ -3939,9 +3939,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             get
             {
                 if (ConfigProxy.Configuration.Rielta_network == 0)
-                    ConfigProxy.Configuration.Rielta_network = (byte)1;
+                    ConfigProxy.Configuration.Rielta_network = 1;
                 if (ConfigProxy.Configuration.Rielta_network == 255)
-                    ConfigProxy.Configuration.Rielta_network = (byte)127;
+                    ConfigProxy.Configuration.Rielta_network = 127;
 
                 return ConfigProxy.Configuration.Rielta_network.ToString();
             }
@@ -3956,9 +3956,9 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             get
             {
                 if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.Rielta_network == 0)
-                    ConfigProxyOrig.Configuration.Rielta_network = (byte)1;
+                    ConfigProxyOrig.Configuration.Rielta_network = 1;
                 if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.Rielta_network == 255)
-                    ConfigProxyOrig.Configuration.Rielta_network = (byte)127;
+                    ConfigProxyOrig.Configuration.Rielta_network = 127;
                 return ConfigProxyOrig != null ? ConfigProxyOrig.Configuration.Rielta_network.ToString() : "1";
             }
         }
