@@ -371,7 +371,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
         _confProxy.Configuration.QuickZoneDisable = new byte[16];
         for (int i = 0; i < 16; i++)
         {
-          _confProxy.Configuration.QuickZoneDisable [i] = (byte)255;
+          _confProxy.Configuration.QuickZoneDisable [i] = 255;
         }
         
       }
@@ -529,9 +529,9 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       //Код нужен для подавления ошибки в предыдущих версиях прошивки
 
       Lun11m9Configuration cfg = _confProxy.Configuration;
-      if (cfg.Res01 != (byte)255) cfg.Res01 = (byte)255;
-      if (cfg.Res02 != (byte)255) cfg.Res02 = (byte)255;
-      if (cfg.Res03 != (byte)255) cfg.Res03 = (byte)255;
+      if (cfg.Res01 != 255) cfg.Res01 = 255;
+      if (cfg.Res02 != 255) cfg.Res02 = 255;
+      if (cfg.Res03 != 255) cfg.Res03 = 255;
 
       object o2 = _confProxy.AdditionalConfiguration;
       list[1].Buffer.ByteArrayToStruct(ref o2);
