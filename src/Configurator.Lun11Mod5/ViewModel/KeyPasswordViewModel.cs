@@ -997,10 +997,10 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             }
 
             if (Number > 256) mark++;
-            int miu = Number - 1 + mark * 256;
+            int ownIndex = Number - 1 + mark * 256;
             for (int i = 0; i < 1024; i++)
             {
-                if (i == miu) { }
+                if (i == ownIndex) { }
                 else
                     if (arr[i] == pswd) return true;
             }

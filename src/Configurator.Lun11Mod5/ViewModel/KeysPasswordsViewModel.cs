@@ -249,8 +249,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel {
                     {
                         int num = CommonExtension.zoneOffset32(i);
                         int bit = CommonExtension.zoneIndex32(i);
-                        uint foo = (uint)1 << bit;
-                        if ((_varG.UserCopy.Mask[num] & foo) == foo)
+                        uint bitMask = (uint)1 << bit;
+                        if ((_varG.UserCopy.Mask[num] & bitMask) == bitMask)
                         {
                             if (i < 256) ConfigProxy.AdditionalConfiguration.GroupPass.strUser[i].group_mask = mask;
                             else ConfigProxy.UserPassTowConfig.strUser[i-256].group_mask = mask;

@@ -481,7 +481,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
             object configurationStruct = _confProxy.Configuration;
             conf[0].Buffer.ByteArrayToStruct(ref configurationStruct);
-            var rrr = _confProxy.Configuration.WrlsOuts;
+            var previousWrlsOuts = _confProxy.Configuration.WrlsOuts;
             _confProxy.Configuration = (Lun11m5Configuration)configurationStruct;
 
             var device = _confProxy.Configuration;
@@ -535,7 +535,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             }
             if (num > 12)
             {
-                device.WrlsOuts = rrr;
+                device.WrlsOuts = previousWrlsOuts;
                 device.WirelessOutDisabledMask = 0xFFFF;
             }
 
