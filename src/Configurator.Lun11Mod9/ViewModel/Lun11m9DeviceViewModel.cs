@@ -665,14 +665,14 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       {
         var cnfg = _confProxy.Configuration;
 
-        bool en1 = (cnfg.WirelessZonesRecieverType == 15 || cnfg.WirelessZonesRecieverType == 11 ||
-                    cnfg.WirelessZonesRecieverType == 12) || (cnfg.WirelessZonesRecieverType == 14);
-        bool en2 = cnfg.WirelessZonesRecieverType == 7;
-        bool en3 = cnfg.WirelessZonesRecieverType == 0;
+        bool rusr_b = (cnfg.WirelessZonesRecieverType == 15 || cnfg.WirelessZonesRecieverType == 11 ||
+                       cnfg.WirelessZonesRecieverType == 12) || (cnfg.WirelessZonesRecieverType == 14);
+        bool lun03_8_b = cnfg.WirelessZonesRecieverType == 7;
+        bool noDevice = cnfg.WirelessZonesRecieverType == 0;
 
-        _categories[5].ChildCategories[0].IsEnabled = !en3;
-        _categories[5].ChildCategories[1].IsEnabled = en1 | en2;
-        _categories[5].ChildCategories[2].IsEnabled = en1;
+        _categories[5].ChildCategories[0].IsEnabled = !noDevice;
+        _categories[5].ChildCategories[1].IsEnabled = rusr_b | lun03_8_b;
+        _categories[5].ChildCategories[2].IsEnabled = rusr_b;
       }
 
       return result;
