@@ -18,8 +18,8 @@ namespace NorbeRex.Lun11Mod10_5G.UI.View
             PasswordBox pb = sender as PasswordBox;
             if (pb != null)
             {
-                string a = pb.Password;
-                if (a.Length != 4)
+                string password = pb.Password;
+                if (password.Length != 4)
                 {
                     pb.Clear();
                 }
