@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod5.Model;
+using NorbeRex.Lun11Mod5.Model.Consts;
 using NorbeRex.Lun11Mod5.Model.Validation;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
@@ -450,15 +451,15 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 new ConfigurationDto(
                     _confProxy.Configuration.StructToByteArray(),
-                    0x0805B000,
+                    Lun11m5Consts.MainBaseAddress,
                     TypeConfigEnum.DeviceTypeConfig),
                 new ConfigurationDto(
                     _confProxy.AdditionalConfiguration.StructToByteArray(),
-                    0x0805E000,
+                    Lun11m5Consts.AdditionalBaseAddress,
                     TypeConfigEnum.UserTypeConfig),
                 new ConfigurationDto(
                     _confProxy.UserPassTowConfig.StructToByteArray(),
-                    0x0805E000 + startUserAddr,
+                    Lun11m5Consts.AdditionalBaseAddress + startUserAddr,
                     TypeConfigEnum.UserTypeConfig)
             };
             return configs;

@@ -13,6 +13,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod9.Model;
 using NorbeRex.Lun11Mod5.Model;
+using NorbeRex.Lun11Mod5.Model.Consts;
 using NorbeRex.Lun11Mod5.Model.Enums;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
@@ -501,9 +502,9 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       var additionalConfLen = _confProxy.AdditionalConfiguration.StructToByteArray().Length;
       var configurations = new List<ConfigurationDto>
       {
-        new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),134590464,0),
-        new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 134602752, TypeConfigEnum.Additional),
-        new ConfigurationDto(_confProxy.UserPassTowConfig.StructToByteArray(), 134602752 + additionalConfLen, TypeConfigEnum.Additional)
+        new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),Lun11m5Consts.MainBaseAddress,TypeConfigEnum.Basic),
+        new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), Lun11m5Consts.AdditionalBaseAddress, TypeConfigEnum.Additional),
+        new ConfigurationDto(_confProxy.UserPassTowConfig.StructToByteArray(), Lun11m5Consts.AdditionalBaseAddress + additionalConfLen, TypeConfigEnum.Additional)
       };
       return configurations;
     }
