@@ -75,8 +75,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
     {
       get
       {
-        DeviceType result = DeviceType.Lun11M9;
-        return result;
+        return DeviceType.Lun11M9;
       }
       protected set
       {
