@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod5.Model;
+using NorbeRex.Lun11Mod5.Model.Consts;
 using NorbeRex.Lun11Mod5.Model.Validation;
 using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
@@ -450,15 +451,15 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             {
                 new ConfigurationDto(
                     _confProxy.Configuration.StructToByteArray(),
-                    0x0805B000,
+                    Lun11m5Consts.MainBaseAddress,
                     TypeConfigEnum.DeviceTypeConfig),
                 new ConfigurationDto(
                     _confProxy.AdditionalConfiguration.StructToByteArray(),
-                    0x0805E000,
+                    Lun11m5Consts.AdditionalBaseAddress,
                     TypeConfigEnum.UserTypeConfig),
                 new ConfigurationDto(
                     _confProxy.UserPassTowConfig.StructToByteArray(),
-                    0x0805E000 + startUserAddr,
+                    Lun11m5Consts.AdditionalBaseAddress + startUserAddr,
                     TypeConfigEnum.UserTypeConfig)
             };
             return configs;
@@ -481,7 +482,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
 
             object configurationStruct = _confProxy.Configuration;
             conf[0].Buffer.ByteArrayToStruct(ref configurationStruct);
-            var rrr = _confProxy.Configuration.WrlsOuts;
+            var previousWrlsOuts = _confProxy.Configuration.WrlsOuts;
             _confProxy.Configuration = (Lun11m5Configuration)configurationStruct;
 
             var device = _confProxy.Configuration;
@@ -535,7 +536,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             }
             if (num > 12)
             {
-                device.WrlsOuts = rrr;
+                device.WrlsOuts = previousWrlsOuts;
                 device.WirelessOutDisabledMask = 0xFFFF;
             }
 

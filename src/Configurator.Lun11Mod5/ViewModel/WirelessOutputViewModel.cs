@@ -95,10 +95,8 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if ((int)original.WirelessZonesRecieverType == 7)
+                        if (original.WirelessZonesRecieverType == 7)
                         {
-                            byte[] a = BitConverter.GetBytes(n);
-                            byte[] b = { a[3], a[2], a[1], 0 };
                             id = n.ToString("X8");
                         }
                         else

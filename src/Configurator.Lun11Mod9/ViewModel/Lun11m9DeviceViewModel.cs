@@ -13,6 +13,7 @@ using System.Windows.Input;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun11Mod9.Model;
 using NorbeRex.Lun11Mod5.Model;
+using NorbeRex.Lun11Mod5.Model.Consts;
 using NorbeRex.Lun11Mod5.Model.Enums;
 using NorbeRex.Lun11Mod5.ViewModel;
 using NorbeRex.SharedResources;
@@ -74,8 +75,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
     {
       get
       {
-        DeviceType result = DeviceType.Lun11M9;
-        return result;
+        return DeviceType.Lun11M9;
       }
       protected set
       {
@@ -371,7 +371,7 @@ namespace NorbeRex.Lun11Mod9.ViewModel
         _confProxy.Configuration.QuickZoneDisable = new byte[16];
         for (int i = 0; i < 16; i++)
         {
-          _confProxy.Configuration.QuickZoneDisable [i] = (byte)255;
+          _confProxy.Configuration.QuickZoneDisable [i] = 255;
         }
         
       }
@@ -501,9 +501,9 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       var additionalConfLen = _confProxy.AdditionalConfiguration.StructToByteArray().Length;
       var configurations = new List<ConfigurationDto>
       {
-        new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),134590464,0),
-        new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 134602752, TypeConfigEnum.Additional),
-        new ConfigurationDto(_confProxy.UserPassTowConfig.StructToByteArray(), 134602752 + additionalConfLen, TypeConfigEnum.Additional)
+        new ConfigurationDto(_confProxy.Configuration.StructToByteArray(),Lun11m5Consts.MainBaseAddress,TypeConfigEnum.Basic),
+        new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), Lun11m5Consts.AdditionalBaseAddress, TypeConfigEnum.Additional),
+        new ConfigurationDto(_confProxy.UserPassTowConfig.StructToByteArray(), Lun11m5Consts.AdditionalBaseAddress + additionalConfLen, TypeConfigEnum.Additional)
       };
       return configurations;
     }
@@ -529,9 +529,9 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       //Код нужен для подавления ошибки в предыдущих версиях прошивки
 
       Lun11m9Configuration cfg = _confProxy.Configuration;
-      if (cfg.Res01 != (byte)255) cfg.Res01 = (byte)255;
-      if (cfg.Res02 != (byte)255) cfg.Res02 = (byte)255;
-      if (cfg.Res03 != (byte)255) cfg.Res03 = (byte)255;
+      if (cfg.Res01 != 255) cfg.Res01 = 255;
+      if (cfg.Res02 != 255) cfg.Res02 = 255;
+      if (cfg.Res03 != 255) cfg.Res03 = 255;
 
       object o2 = _confProxy.AdditionalConfiguration;
       list[1].Buffer.ByteArrayToStruct(ref o2);
@@ -665,14 +665,14 @@ namespace NorbeRex.Lun11Mod9.ViewModel
       {
         var cnfg = _confProxy.Configuration;
 
-        bool en1 = (cnfg.WirelessZonesRecieverType == 15 || cnfg.WirelessZonesRecieverType == 11 ||
-                    cnfg.WirelessZonesRecieverType == 12) || (cnfg.WirelessZonesRecieverType == 14);
-        bool en2 = cnfg.WirelessZonesRecieverType == 7;
-        bool en3 = cnfg.WirelessZonesRecieverType == 0;
+        bool rusr_b = (cnfg.WirelessZonesRecieverType == 15 || cnfg.WirelessZonesRecieverType == 11 ||
+                       cnfg.WirelessZonesRecieverType == 12) || (cnfg.WirelessZonesRecieverType == 14);
+        bool lun03_8_b = cnfg.WirelessZonesRecieverType == 7;
+        bool noDevice = cnfg.WirelessZonesRecieverType == 0;
 
-        _categories[5].ChildCategories[0].IsEnabled = !en3;
-        _categories[5].ChildCategories[1].IsEnabled = en1 | en2;
-        _categories[5].ChildCategories[2].IsEnabled = en1;
+        _categories[5].ChildCategories[0].IsEnabled = !noDevice;
+        _categories[5].ChildCategories[1].IsEnabled = rusr_b | lun03_8_b;
+        _categories[5].ChildCategories[2].IsEnabled = rusr_b;
       }
 
       return result;
