@@ -95,8 +95,6 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     {
                         if ((int)original.WirelessZonesRecieverType == 7)
                         {
-                            byte[] a = BitConverter.GetBytes(n);
-                            byte[] b = { a[3], a[2], a[1], 0 };
                             id = n.ToString("X8");
                         }
                         else
