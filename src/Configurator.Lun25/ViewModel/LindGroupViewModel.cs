@@ -658,8 +658,6 @@ namespace NorbeRex.Lun25.ViewModel
             int zn = Number * 3 + 3;
             for (int i = zn; i < zn + 3; i++)
             {
-                int zoneOffset=NorbeRex.Lun25.Extensions.Lun25Extensions.zoneOffset32(i-1);
-                int zoneIndex=NorbeRex.Lun25.Extensions.Lun25Extensions.zoneIndex32(i-1);
                 if (ConfigProxy is not null)
                     if (Number < 5 && !Enabled)
                     {

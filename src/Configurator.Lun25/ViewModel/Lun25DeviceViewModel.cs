@@ -170,7 +170,7 @@ namespace NorbeRex.Lun25.ViewModel
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
                 _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
 
-            byte[] testConfigSize = ((object)_confProxy.Configuration).StructToByteArray();
+            ((object)_confProxy.Configuration).StructToByteArray();
 
             _confProxy.Configuration.SntpDisable = 0;
             _confProxy.Configuration.TimeSyncEnable = 0;

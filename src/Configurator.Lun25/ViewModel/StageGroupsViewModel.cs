@@ -41,7 +41,6 @@ namespace NorbeRex.Lun25.ViewModel
 
         void OnCheckedChangeGroupdEvent(object sender, GenericEventArgs<int> e)
         {
-            int Value = e.Value;
             OnPropertyChanged("EnableScheduleModeGroup");
         }
         private int _selectInd;
@@ -68,7 +67,6 @@ namespace NorbeRex.Lun25.ViewModel
 
         void OnCheckedChangedEvent(object sender, GenericEventArgs<int> e)
         {
-            int Value = e.Value;
            
             Update();
             

@@ -104,7 +104,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                string type = GetZoneType(Number - 18);
+                GetZoneType(Number - 18);
                 return true;
             }
         }

@@ -658,8 +658,6 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             int zn = Number * 3 + 8;
             for (int i = zn; i < zn + 3; i++)
             {
-                int zoneOffset=NorbeRex.SharedResources.Extensions.CommonExtension.zoneOffset32(i-1);
-                int zoneIndex=NorbeRex.SharedResources.Extensions.CommonExtension.zoneIndex32(i-1);
                 if (ConfigProxy is not null)
                     if (Number < 5 && !Enabled)
                     {

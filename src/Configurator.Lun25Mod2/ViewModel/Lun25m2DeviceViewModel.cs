@@ -239,7 +239,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             }
 
 
-            var TESTBITE = _confProxy.Configuration.StructToByteArray();
+            _confProxy.Configuration.StructToByteArray();
             //--------------------
             _confProxy.Configuration.SntpDisable = 0x00;
             _confProxy.Configuration.TimeSyncEnable = 0x00;

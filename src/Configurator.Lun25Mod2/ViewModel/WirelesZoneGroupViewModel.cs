@@ -112,7 +112,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                var zt = GetZoneType(Number - 23);
+                GetZoneType(Number - 23);
                 return true;
             }
         }
