@@ -510,9 +510,7 @@ namespace NorbeRex.Lun25.ViewModel
     {
       get
       {
-        var result = this._secretIButtonKey.ToUpper();
-
-        return result;
+        return this._secretIButtonKey.ToUpper();
       }
 
       set
@@ -542,8 +540,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         this.Transposition(newSecretIButtonKey);
 
-        var result = string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
-        return result;
+        return string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
       }
     }
 

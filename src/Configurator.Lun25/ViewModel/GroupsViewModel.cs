@@ -485,9 +485,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var get = (ConfigProxy.Configuration.CommonArmDisableMask & (ushort)(0x1 << (Number - 1))) ==0;
-                
-                return get;
+                return (ConfigProxy.Configuration.CommonArmDisableMask & (ushort)(0x1 << (Number - 1))) ==0;
             }
             set
             {
@@ -591,8 +589,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s=string.Empty; 
-                return s;
+                return string.Empty;
             }
             set
             {
@@ -603,8 +600,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s=string.Empty;
-                return s;
+                return string.Empty;
             }
         }
 

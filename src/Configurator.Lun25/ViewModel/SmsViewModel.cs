@@ -171,8 +171,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var isChanged = !Call.Equals(OriginCall);
-                return isChanged;
+                return !Call.Equals(OriginCall);
             }
         }
 
@@ -198,8 +197,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var isChanged = !AlarmCall.Equals(OriginAlarmCall);
-                return isChanged;
+                return !AlarmCall.Equals(OriginAlarmCall);
             }
         }
 

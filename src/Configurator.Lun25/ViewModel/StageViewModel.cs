@@ -45,8 +45,7 @@ namespace NorbeRex.Lun25.ViewModel
             int h = time/60;
             int m = time%60;
 
-            String t = h.ToString("D2") + ":" + m.ToString("D2");
-            return t;
+            return h.ToString("D2") + ":" + m.ToString("D2");
         }
         #endregion
 

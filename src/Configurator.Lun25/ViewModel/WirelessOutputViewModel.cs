@@ -957,8 +957,7 @@ namespace NorbeRex.Lun25.ViewModel
                     byte k = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
                     if (k < 255)
                     {
-                        var res = string.Format("{0} ({1})", k + 1, k + 145);
-                        return res;
+                        return string.Format("{0} ({1})", k + 1, k + 145);
                     }
                 }
                 return Languages.Language.NotUse;

@@ -58,8 +58,7 @@ namespace NorbeRex.Lun25.ViewModel
         protected virtual void EnableExtenders() {}
         protected virtual ZoneViewModel CreateZone()
         {
-            var zone = new ZoneViewModel(_model as Lun25ConfigurationProxy, _zones.Count + 1, false);
-            return zone;
+            return new ZoneViewModel(_model as Lun25ConfigurationProxy, _zones.Count + 1, false);
         }
 
         protected virtual void FillNotUsedZonesByDefault() {}

@@ -459,8 +459,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                 if (i > 0)
                 {
-                    string str = Encoding.BigEndianUnicode.GetString(arr, 0, i * 2);
-                    return str;
+                    return Encoding.BigEndianUnicode.GetString(arr, 0, i * 2);
                 }
                 return String.Empty;
             }
@@ -489,8 +488,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 for (i = 0; i < 20; i++) if (cc[i] == 0x0000) break;
                 if (i > 0)
                 {
-                    string str = Encoding.BigEndianUnicode.GetString(arr, 0, i * 2);
-                    return str;
+                    return Encoding.BigEndianUnicode.GetString(arr, 0, i * 2);
                 }
                 
                 return String.Empty;

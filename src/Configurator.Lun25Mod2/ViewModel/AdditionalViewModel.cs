@@ -513,9 +513,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
     {
       get
       {
-        var result = this._secretIButtonKey.ToUpper();
-
-        return result;
+        return this._secretIButtonKey.ToUpper();
       }
 
       set
@@ -545,8 +543,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         this.Transposition(newSecretIButtonKey);
 
-        var result = string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
-        return result;
+        return string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
       }
     }
 

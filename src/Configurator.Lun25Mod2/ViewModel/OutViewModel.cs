@@ -498,9 +498,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                 if (count > 0)
                 {                    
-                    var result = Encoding.BigEndianUnicode.GetString(bytes, 0, count*2);
-
-                    return result;
+                    return Encoding.BigEndianUnicode.GetString(bytes, 0, count*2);
                 }
 
                 return string.Empty;
@@ -539,9 +537,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                 if (count > 0)
                 {
-                    var result = Encoding.BigEndianUnicode.GetString(bytes, 0, count * 2);
-
-                    return result;
+                    return Encoding.BigEndianUnicode.GetString(bytes, 0, count * 2);
                 }
 
                 return string.Empty;

@@ -1071,8 +1071,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         private string GetZoneId(int i)
         {
             uint tmp = ConfigProxy.Configuration.WirelessZones[i].SensorId;
-            var result = tmp == 0xffffffff ? string.Empty : tmp.ToString("X8");
-            return result;
+            return tmp == 0xffffffff ? string.Empty : tmp.ToString("X8");
         }
 
         public bool TerminalDescription
@@ -1328,9 +1327,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         var result = ConfigProxyOrig.Configuration.WirelessZoneRetranslatorId[currZone];
                         if (result < 255)
                         {
-                            var ret = string.Format("{0} ({1})", result + 1, result + 23);
-
-                            return ret;
+                            return string.Format("{0} ({1})", result + 1, result + 23);
                         }
                         break;
                 }

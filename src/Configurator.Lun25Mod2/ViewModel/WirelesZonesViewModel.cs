@@ -1866,8 +1866,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -1893,8 +1892,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -1920,8 +1918,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0020) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0020) != 0);
             }
             set
             {
@@ -1947,8 +1944,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0040) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0040) != 0);
             }
             set
             {
@@ -2135,8 +2131,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -2275,8 +2270,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -2302,8 +2296,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x8000) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x8000) != 0);
             }
             set
             {
@@ -2329,8 +2322,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0001) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0001) != 0);
             }
             set
             {

@@ -70,8 +70,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         protected virtual ZoneViewModel CreateZone()
         {
-            var result = new ZoneViewModel(_varG, _model as Lun25m2ConfigurationProxy, _zones.Count + 1, false);
-            return result;
+            return new ZoneViewModel(_varG, _model as Lun25m2ConfigurationProxy, _zones.Count + 1, false);
         }
 
         protected virtual void FillNotUsedZonesByDefault()
