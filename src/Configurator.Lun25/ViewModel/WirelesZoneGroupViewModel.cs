@@ -870,10 +870,9 @@ namespace NorbeRex.Lun25.ViewModel
                 return;
             if (ConfigProxy != null && value <= 2)
             {
-                    ushort repZone = ConfigProxy.Configuration.EnableWirelesZones[0];
-                    ushort doorBell = ConfigProxy.Configuration.EnableWirelesZones[1];
-                    ushort brel = ConfigProxy.Configuration.EnableWirelesZones[2];
-                    if ((repZone + doorBell+brel) != 0)
+                    if ((ConfigProxy.Configuration.EnableWirelesZones[0] +
+                         ConfigProxy.Configuration.EnableWirelesZones[1] +
+                         ConfigProxy.Configuration.EnableWirelesZones[2]) != 0)
                         ConfigProxy.Configuration.Groups[value - 1].ZonesMask[offset] |= 1u << index;
             }
         }
