@@ -300,7 +300,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint EntryDelay
         {
-            get {return (uint)(ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].EntryTimeout : 0);}
+            get {return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].EntryTimeout : 0;}
             set {
                  if (ConfigProxy != null) 
                      ConfigProxy.Configuration.Groups[Number-1].EntryTimeout = value;
@@ -323,7 +323,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint ExitDelay
         {
-            get { return (uint)(ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].ExitTimeout : 0); }
+            get { return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].ExitTimeout : 0; }
             set {
                 if (ConfigProxy != null) 
                     ConfigProxy.Configuration.Groups[Number-1].ExitTimeout = value;
@@ -357,7 +357,7 @@ namespace NorbeRex.Lun25.ViewModel
             set
             {
                 if (ConfigProxy != null) 
-                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword = value == string.Empty ? (int)0xFFFF : SetStringFromHexValue(value);
+                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword = value == string.Empty ? 0xFFFF : SetStringFromHexValue(value);
                 OnPropertyChanged("IsChangedAdminPassword");
             }
         }
@@ -394,7 +394,7 @@ namespace NorbeRex.Lun25.ViewModel
             set
             {
                 if (ConfigProxy != null)
-                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword = value == string.Empty ? (int)0xFFFF : SetStringFromHexValue(value);
+                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword = value == string.Empty ? 0xFFFF : SetStringFromHexValue(value);
 
                 OnPropertyChanged("IsChangedFirePassword");
             }

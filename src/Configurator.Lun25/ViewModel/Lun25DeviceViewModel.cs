@@ -170,7 +170,7 @@ namespace NorbeRex.Lun25.ViewModel
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
                 _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
 
-            ((object)_confProxy.Configuration).StructToByteArray();
+            _confProxy.Configuration.StructToByteArray();
 
             _confProxy.Configuration.SntpDisable = 0;
             _confProxy.Configuration.TimeSyncEnable = 0;
@@ -221,8 +221,8 @@ namespace NorbeRex.Lun25.ViewModel
         {
             List<ConfigurationDto> list = new List<ConfigurationDto>
             {
-                new ConfigurationDto(((object)_confProxy.Configuration).StructToByteArray(), 0, TypeConfigEnum.KKM),
-                new ConfigurationDto(((object)_confProxy.AdditionalConfiguration).StructToByteArray(), 8192, TypeConfigEnum.Additional),
+                new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0, TypeConfigEnum.KKM),
+                new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 8192, TypeConfigEnum.Additional),
             };
             return list;
         }

@@ -351,7 +351,7 @@ namespace NorbeRex.Lun25.ViewModel
                 var frequencyLetter = string.Empty;
                 if (ConfigProxy != null)
                 {
-                    _frequencyLetter.TryGetValue((int)ConfigProxy.Configuration.Rielta_network, out frequencyLetter);
+                    _frequencyLetter.TryGetValue(ConfigProxy.Configuration.Rielta_network, out frequencyLetter);
                 }
                 return frequencyLetter;
             }
@@ -373,7 +373,7 @@ namespace NorbeRex.Lun25.ViewModel
                 var channelRIM = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
-                    _frequencyLetter.TryGetValue((int)ConfigProxyOrig.Configuration.Rielta_network, out channelRIM);
+                    _frequencyLetter.TryGetValue(ConfigProxyOrig.Configuration.Rielta_network, out channelRIM);
                 }
                 return channelRIM;
             }
@@ -436,7 +436,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint TestTimeoutWrlsConnect
         {
-            get { return (uint)(ConfigProxy != null ? FromSecondsToMinutes(ConfigProxy.Configuration.TestTimeoutWrlsConnect) : 0); }
+            get { return ConfigProxy != null ? FromSecondsToMinutes(ConfigProxy.Configuration.TestTimeoutWrlsConnect) : 0; }
             set
             {
                 if (ConfigProxy != null)
@@ -447,7 +447,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint OriginalTestTimeoutWrlsConnect
         {
-            get { return (uint)(ConfigProxyOrig != null ? FromSecondsToMinutes(ConfigProxyOrig.Configuration.TestTimeoutWrlsConnect) : 0); }
+            get { return ConfigProxyOrig != null ? FromSecondsToMinutes(ConfigProxyOrig.Configuration.TestTimeoutWrlsConnect) : 0; }
         }
 
         public bool IsChangedTestTimeoutWrlsConnect

@@ -43,7 +43,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 		{
 		    get
 		    {
-                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number - 1].EntryTimeout : (uint)0;				
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number - 1].EntryTimeout : 0;				
             }
             set 
             { 
@@ -76,7 +76,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 		{
 		    get
 		    {
-                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number - 1].ExitTimeout : (uint)0;				
+                return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number - 1].ExitTimeout : 0;				
             }
             set 
             { 
@@ -503,7 +503,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
 	    public override void Update()
 	    {
-            OnPropertyChanged((string)null);
+            OnPropertyChanged(null);
         }
 	}
 }

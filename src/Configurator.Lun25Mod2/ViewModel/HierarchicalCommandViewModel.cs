@@ -100,7 +100,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         private void OnRefreshed()
         {
-            OnPropertyChanged((string)null);
+            OnPropertyChanged(null);
         }
         #endregion
 

@@ -259,7 +259,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             set
             {
                 ref User user = ref ConfigProxy.AdditionalConfiguration.GroupPass.strUser[Number - 1];
-                user.user_phone_numb = value == string.Empty ? (ulong)0 : value.SetPhoneNumber();
+                user.user_phone_numb = value == string.Empty ? 0 : value.SetPhoneNumber();
                 OnPropertyChanged("IsChangedMobilePhone");
             }
         }

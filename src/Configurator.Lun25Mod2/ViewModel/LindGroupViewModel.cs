@@ -164,9 +164,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     if (Number < 5)
                     {
                         ConfigProxy.Configuration.EnableTAN =
-                            (uint)(ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number));
+                            ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number);
                         ConfigProxy.Configuration.EnableMiniExtender =
-                            (uint)(ConfigProxy.Configuration.EnableMiniExtender | (uint)1 << (Number));
+                            ConfigProxy.Configuration.EnableMiniExtender | (uint)1 << (Number);
                     }
                     else
                        if (Number == 7)
@@ -176,7 +176,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     else
                     {
                         ConfigProxy.Configuration.EnableTAN =
-                            (uint)(ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number+3));
+                            ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number+3);
                     }
                     PeripheralsType type = PeriferalTypes.KeyByValue(Type);
                     if (type == PeripheralsType.LindTM || type == PeripheralsType.Lind9M3)
@@ -188,8 +188,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 {
                     if (Number < 5)
                     {
-                        ConfigProxy.Configuration.EnableTAN &= (uint)~((uint)1 << (Number));
-                        ConfigProxy.Configuration.EnableMiniExtender &= (uint)~((uint)1 << (Number));
+                        ConfigProxy.Configuration.EnableTAN &= ~((uint)1 << (Number));
+                        ConfigProxy.Configuration.EnableMiniExtender &= ~((uint)1 << (Number));
                     }
                     else
                        if (Number == 7)
@@ -198,7 +198,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     }
                     else
                     {
-                        ConfigProxy.Configuration.EnableTAN &= (uint)~((uint)1 << (Number+3));
+                        ConfigProxy.Configuration.EnableTAN &= ~((uint)1 << (Number+3));
                     }
                     ResetLindMaskInAllGroups();
                 }
@@ -271,8 +271,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             set
             {
-                PeripheralsType type = (PeripheralsType)PeriferalTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EnableLind = (uint)(ConfigProxy.Configuration.EnableLind & ~(uint)((uint)1 << (Number - 5)));
+                PeripheralsType type = PeriferalTypes.KeyByValue(value);
+                ConfigProxy.Configuration.EnableLind = ConfigProxy.Configuration.EnableLind & ~((uint)1 << (Number - 5));
                 if (type == PeripheralsType.LindTM || type == PeripheralsType.Lind9M3)
                 {
                     ConfigProxy.Configuration.EnableLind |= (uint)1 << (Number - 5);
@@ -369,8 +369,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 ResetLindMaskInAllGroups();
                 if (value == string.Empty)
                 {
-                    ConfigProxy.Configuration.EnableLind = (uint)(ConfigProxy.Configuration.EnableLind & ~(uint)((uint)1 << (Number - 5)));
-                    ConfigProxy.Configuration.LindGroups[Number - 5] = (byte)0xff;
+                    ConfigProxy.Configuration.EnableLind = ConfigProxy.Configuration.EnableLind & ~((uint)1 << (Number - 5));
+                    ConfigProxy.Configuration.LindGroups[Number - 5] = 0xff;
                 }
                 else
                 {
@@ -426,7 +426,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     ConfigProxy.Configuration.EnableTamper |= (uint)1 << (Number+3);
                 else
                 {
-                    ConfigProxy.Configuration.EnableTamper &= (uint)~((uint)1 << (Number+3));
+                    ConfigProxy.Configuration.EnableTamper &= ~((uint)1 << (Number+3));
                 }
                 OnPropertyChanged("IsChangedTamperEnable");
             }
@@ -662,7 +662,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     if (Number < 5 && !Enabled)
                     {
                         for (int gn = 0; gn < 2; gn++)
-                            ConfigProxy.Configuration.Groups[gn].ZonesMask[0] &= (uint)(~(1u<<((i-1))));
+                            ConfigProxy.Configuration.Groups[gn].ZonesMask[0] &= ~(1u<<((i-1)));
                     }
             }
             if (!Enabled)

@@ -272,8 +272,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             var config = new List<ConfigurationDto>()
                 {
-                    new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), (int)0x08070000, TypeConfigEnum.Device),
-                    new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), (int)0x0807E000, TypeConfigEnum.Setting)
+                    new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0x08070000, TypeConfigEnum.Device),
+                    new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 0x0807E000, TypeConfigEnum.Setting)
                 };
             return config;
         }
@@ -400,7 +400,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             //------------------
             //      1
             //------------------
-            tmp = (object)_confProxy.AdditionalConfiguration;
+            tmp = _confProxy.AdditionalConfiguration;
             dtos[1].Buffer.ByteArrayToStruct(ref tmp);
             _confProxy.AdditionalConfiguration = (AdditionalLun25m2Configuration)tmp;
 

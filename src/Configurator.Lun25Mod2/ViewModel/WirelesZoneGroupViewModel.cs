@@ -343,7 +343,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     try
                     {
                         if (String.IsNullOrEmpty(value))
-                            config.WirelessZones[i].SensorId = (uint) 0xffffffff;
+                            config.WirelessZones[i].SensorId = 0xffffffff;
                         else
                         {
                             if (uint.Parse(value) <= 0xFFFFFE)
@@ -862,12 +862,12 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (value)
                 {
                     if (ConfigProxy != null)
-                        ConfigProxy.Configuration.doorBellDisabled[off] &= ~(UInt32) ((UInt32) 1 << ind);
+                        ConfigProxy.Configuration.doorBellDisabled[off] &= ~((UInt32) 1 << ind);
                 }
                 else
                 {
                     if (ConfigProxy != null)
-                        ConfigProxy.Configuration.doorBellDisabled[off] |= (UInt32) ((UInt32) 1 << ind);
+                        ConfigProxy.Configuration.doorBellDisabled[off] |= (UInt32) 1 << ind;
                 }
                 OnPropertyChanged("IsChangedDoorBell");
             }
@@ -1351,7 +1351,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             {
                 int currZone = Number - 23;
                 return ConfigProxy != null &&
-                       ((uint) ConfigProxy.Configuration.LunAirSensorTamperEnable & (1 << currZone)) > 0;
+                       (ConfigProxy.Configuration.LunAirSensorTamperEnable & (1 << currZone)) > 0;
             }
             set
             {
@@ -1375,7 +1375,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 int currZone = Number - 23;
-                return ((uint) ConfigProxyOrig.Configuration.LunAirSensorTamperEnable & (1 << currZone)) != 0;
+                return (ConfigProxyOrig.Configuration.LunAirSensorTamperEnable & (1 << currZone)) != 0;
             }
         }
 

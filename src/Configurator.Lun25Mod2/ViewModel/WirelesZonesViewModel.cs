@@ -1621,7 +1621,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (ConfigProxy != null)
                 {
                     {
-                        var t = (byte) (ConfigProxy.Configuration.crowWrlsSensors[_index].type);
+                        var t = ConfigProxy.Configuration.crowWrlsSensors[_index].type;
                         var tt = _sensorType0x.ContainsKey(t) ? _sensorType0x[t] : 1;
                         WrlsSensorTypesLunAir.TryGetValue((byte) tt, out strValue);
                     }
@@ -1656,7 +1656,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 string strValue = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
-                    var bType = (byte) (ConfigProxyOrig.Configuration.crowWrlsSensors[_index].type);
+                    var bType = ConfigProxyOrig.Configuration.crowWrlsSensors[_index].type;
                     var tt = _sensorType0x.ContainsKey(bType) ? _sensorType0x[bType] : 1;
                     _wrlsSensorTypeLunAir.TryGetValue((byte) tt, out strValue);
                 }

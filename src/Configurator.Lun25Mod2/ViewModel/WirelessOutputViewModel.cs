@@ -93,7 +93,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if ((int)original.WirelessZonesRecieverType == 7)
+                        if (original.WirelessZonesRecieverType == 7)
                         {
                             id = n.ToString("X8");
                         }
