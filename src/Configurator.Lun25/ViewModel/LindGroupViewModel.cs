@@ -348,12 +348,12 @@ namespace NorbeRex.Lun25.ViewModel
                 else
                 {
                     ResetLindMaskInAllGroups();
-                    byte ger = ConfigProxy.Configuration.LindGroups[Number - 5];
-                    if (ConfigProxy != null && ger < 3)
+                    byte lindGroup = ConfigProxy.Configuration.LindGroups[Number - 5];
+                    if (ConfigProxy != null && lindGroup < 3)
                     {
-                        groupNum.TryGetValue((GroupN)ger, out value);
-                        SetLindMaskForGroup(ger);
-                        SetLindGroupMaskForGroup(ger);
+                        groupNum.TryGetValue((GroupN)lindGroup, out value);
+                        SetLindMaskForGroup(lindGroup);
+                        SetLindGroupMaskForGroup(lindGroup);
                     }
                     else
                     {

@@ -2668,15 +2668,15 @@ namespace NorbeRex.Lun25.ViewModel
                         else
                             break;
                     }
-                    var aaa = 30 - (outDeviceCount + sirenCount);
-                    if (aaa > 30 || aaa < 0) aaa = 30;
-                    numWirelesZones = aaa;
+                    var maxZoneCount = 30 - (outDeviceCount + sirenCount);
+                    if (maxZoneCount > 30 || maxZoneCount < 0) maxZoneCount = 30;
+                    numWirelesZones = maxZoneCount;
 
                     if (numWirelesZones != _numOld)
                     {
                         _numOld = numWirelesZones;
                         WirelesZonesNumbers.Clear();
-                        WirelesZonesNumbers = new List<string>(Enumerable.Range(0, aaa + 1).Select(x => x.ToString()));
+                        WirelesZonesNumbers = new List<string>(Enumerable.Range(0, maxZoneCount + 1).Select(x => x.ToString()));
                         CalculateWirelesZoneCount(4);
                     }
                     break;

@@ -915,14 +915,14 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                byte i = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 15 || i == 12)
+                byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
+                if (recieverType == 11 || recieverType == 14 || recieverType == 15 || recieverType == 12)
                 {
                     var n = this.Number - 1;
-                    byte k = ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId;
-                    if (k < 255)
+                    byte retranslatorId = ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId;
+                    if (retranslatorId < 255)
                     {
-                        var res = string.Format("{0} ({1})", k + 1, k + 145);
+                        var res = string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 145);
                         if (_zoneNumbers.Exists(x => x == res))
                             return res;
                         ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId = 255;
@@ -955,14 +955,14 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                byte i = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 15 || i == 12)
+                byte recieverType = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
+                if (recieverType == 11 || recieverType == 14 || recieverType == 15 || recieverType == 12)
                 {
                     var n = this.Number - 1;
-                    byte k = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
-                    if (k < 255)
+                    byte retranslatorId = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
+                    if (retranslatorId < 255)
                     {
-                        return string.Format("{0} ({1})", k + 1, k + 145);
+                        return string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 145);
                     }
                 }
                 return Languages.Language.NotUse;
