@@ -14,6 +14,7 @@ using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Extensions;
 using NorbeRex.SharedResources.Interfaces;
+using NorbeRex.Lun25.Model.Enums;
 
 namespace NorbeRex.Lun25.ViewModel
 {
@@ -488,10 +489,10 @@ namespace NorbeRex.Lun25.ViewModel
             if (_categories != null)
             {
                 var c = _confProxy.Configuration;
-                bool visibleNetProperties =  (c.WirelessZonesRecieverType == 0x0F || c.WirelessZonesRecieverType == 0x0B
-                                                || c.WirelessZonesRecieverType == 0x0C || c.WirelessZonesRecieverType == 0x0E) ? true : false;
-                bool visibleComBaudRate = (c.WirelessZonesRecieverType == 0x07) ? true : false;         
-                bool noVisibel = (c.WirelessZonesRecieverType == 0x00) ? true : false;
+                bool visibleNetProperties =  (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK
+                                                || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR) ? true : false;
+                bool visibleComBaudRate = (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) ? true : false;         
+                bool noVisibel = (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused) ? true : false;
 
                 _categories[3].ChildCategories[0].IsEnabled = !noVisibel;
                 _categories[3].ChildCategories[1].IsEnabled = visibleComBaudRate | visibleNetProperties;

@@ -10,6 +10,7 @@ using NorbeRex.SharedResources;
 using NorbeRex.Lun25.Model;
 using Languages;
 using System.Text.RegularExpressions;
+using NorbeRex.Lun25.Model.Enums;
 
 namespace NorbeRex.Lun25.ViewModel
 {
@@ -71,14 +72,14 @@ namespace NorbeRex.Lun25.ViewModel
             if (string.IsNullOrEmpty(WirelesZoneID))
                 WirelesZoneID = string.Empty;
 
-            if (config != null && config.WirelessZonesRecieverType == 7)
+            if (config != null && config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
             {
                 string repeater = Language.Repeater1.Trim(new char[] { '1','4','-',' '}) + "-FW";
                 ZoneTypes[Model.Enums.ZoneType.RadioKeyFob] = Language.RadioKeyFob + "/" + repeater;
                 Rkf_R = Language.RadioKeyFob + "/" + repeater;
             }
             else
-                if (config != null && config.WirelessZonesRecieverType == 15)
+                if (config != null && config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
                 {
                     ZoneTypes[Model.Enums.ZoneType.Keypad] = Language.ZoneKeyboard + "/" + Language.ReaderLunAir;
                 }
@@ -131,7 +132,7 @@ namespace NorbeRex.Lun25.ViewModel
                     uint sensorId = ConfigProxy.Configuration.WirelessZones[Number - 18].SensorId;
                     if (sensorId != UInt32.MaxValue)
                     {
-                        if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10) //переводим в формат 002921
+                        if (ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax) //переводим в формат 002921
                             sensorId = sensorId & 0xFFFFFF;
                         wirelesZoneId = sensorId.ToString("X8");
                     }
@@ -158,12 +159,12 @@ namespace NorbeRex.Lun25.ViewModel
                     uint sensorId = config.WirelessZones[Number - 18].SensorId;
                     if (sensorId != UInt32.MaxValue)
                     {
-                        if (config.WirelessZonesRecieverType == 10) //переводим в формат 002921
+                        if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax) //переводим в формат 002921
                         {
                             sensorId = sensorId & 0xFFFFFF;
                             wirelesZoneId = sensorId.ToString("X8");
                         }
-                        else if (config.WirelessZonesRecieverType == 7)
+                        else if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             byte[] src = BitConverter.GetBytes(sensorId);
                             byte[] dest = new byte[4];
@@ -194,7 +195,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                if (ConfigProxy.Configuration.WirelessZonesRecieverType != 7)
+                if (ConfigProxy.Configuration.WirelessZonesRecieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                     return null;
                 if (columnName == "NewWirelesZoneID")
                 {
@@ -254,7 +255,7 @@ namespace NorbeRex.Lun25.ViewModel
                     {
                         string newWirelesZoneId = _tmpId;
                         uint sensorId = config.WirelessZones[Number - 18].SensorId;
-                        if (config.WirelessZonesRecieverType == 7)
+                        if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             if (sensorId != UInt32.MaxValue)
                             {
@@ -286,7 +287,7 @@ namespace NorbeRex.Lun25.ViewModel
                 _tmpId = value;// выполнив преобразование нужно вернуть значений как было
                 int zoneNumber = Number - 18;
                 var configp = ConfigProxy.Configuration;
-                if (configp.WirelessZonesRecieverType == 7)
+                if (configp.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                 {
                     try
                     {
@@ -328,7 +329,7 @@ namespace NorbeRex.Lun25.ViewModel
                 {
                     string newWirelesZoneId = string.Empty;
                     uint sensorId = config.WirelessZones[Number - 18].SensorId;
-                    if (config.WirelessZonesRecieverType == 7)
+                    if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                     {
                         if (sensorId != UInt32.MaxValue)
                         {
@@ -418,35 +419,35 @@ namespace NorbeRex.Lun25.ViewModel
             {
                 byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
                 List<string> result = _types;
-                if (TerminalZoneNumber != Language.NotUse && recieverType == 10)
+                if (TerminalZoneNumber != Language.NotUse && recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax)
                 {
                     result = result.Where(x => x != Rkf_R).ToList();
                 }
-                if (IsInverseEnabled && recieverType == 10)
+                if (IsInverseEnabled && recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax)
                 {
                     result = result.Where(x => x != Rkf_R).ToList();
                     result = result.Where(x => x != Language.ZoneFire).ToList();
                 }
-                if (recieverType != 8)
+                if (recieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeJablotron)
                 {
                     result = result.Where(x => x != Language.RC_60).ToList();
                 }
-                if (!(recieverType == 15 || recieverType == 11
-                                       || recieverType == 9
-                                       || recieverType == 13
-                                       || recieverType == 14
-                                       || recieverType == 12))
+                if (!(recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK
+                                       || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim
+                                       || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew
+                                       || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR
+                                       || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew))
                 {
                     result = result.Where(x => x != Language.Repeater1).ToList();
                 }
-                if (!(recieverType == 7
-                    || recieverType == 12
-                    || recieverType == 15
-                    || recieverType == 14))
+                if (!(recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow
+                    || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew
+                    || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir
+                    || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR))
                 {
                     result = result.Where(x => x != Language.ZoneKeyboard).ToList();
                 }
-                if (recieverType != 7)
+                if (recieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                 {
                     result = result.Where(x => x != Language.RepeaterSH).ToList();
                 }
@@ -525,7 +526,7 @@ namespace NorbeRex.Lun25.ViewModel
                     else
                     {
                         type = (ZoneType)(byte)(zoneTypeAndSilent & 0x0F);
-                        if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 7)
+                        if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             if (type == ZoneType.Repeater)
                             {
@@ -768,7 +769,7 @@ namespace NorbeRex.Lun25.ViewModel
                     else
                     {
                         type = (Model.Enums.ZoneType)(byte)(zoneTypeAndSilent & 0xE0);
-                        if (config.WirelessZonesRecieverType == 7)
+                        if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             string repeater = Language.Repeater1.Trim(new char[] { '1', '4', '-', ' ' }) + "-FW";
                             ZoneTypes[Model.Enums.ZoneType.RadioKeyFob] = Language.RadioKeyFob + "/" + repeater;
@@ -784,7 +785,7 @@ namespace NorbeRex.Lun25.ViewModel
                 else
                 {
                     type = (Model.Enums.ZoneType)(byte)(zoneTypeAndSilent & 0x0F);
-                    if (config.WirelessZonesRecieverType == 7)
+                    if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                     {
                         if (type == Model.Enums.ZoneType.Repeater)
                         {
@@ -906,7 +907,7 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 string wirelesZoneId = GetZoneId(Number-18);
-                return ConfigProxy.Configuration.WirelessZonesRecieverType == 10
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax
                        && wirelesZoneId.Length > 2
                        && wirelesZoneId.EndsWith("000000"); //проверка описания для терминала
             }
@@ -949,16 +950,16 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (recieverType == 15 ||
-                    recieverType == 11 ||
-                    recieverType == 9 ||
-                    recieverType == 13 ||
-                    recieverType == 14 ||
-                    recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     int n = Number - 18;
                     string type = GetZoneType(n);
-                    if (recieverType == 15)
+                    if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
                     {
                         if (type == Language.RadioKeyFob)
                         {
@@ -993,12 +994,12 @@ namespace NorbeRex.Lun25.ViewModel
                         break;
                 }
                 byte recieverType = config.WirelessZonesRecieverType;
-                if (recieverType == 15 ||
-                    recieverType == 11 ||
-                    recieverType == 9 ||
-                    recieverType == 13 ||
-                    recieverType == 14 ||
-                    recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     for (int i = 0; i < repZoneCount; i++)
                     {
@@ -1049,12 +1050,12 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (recieverType == 15 ||
-                    recieverType == 11 ||
-                    recieverType == 9 ||
-                    recieverType == 13 ||
-                    recieverType == 14 ||
-                    recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     int curZone = Number - 18;
                     byte parentZone = ConfigProxy.Configuration.WirelessZoneRetranslatorId[curZone];
@@ -1081,7 +1082,7 @@ namespace NorbeRex.Lun25.ViewModel
                 }
                 else
                     config.WirelessZoneRetranslatorId[curZone] = 0xFF;
-                if (config.WirelessZonesRecieverType == 15)
+                if (config.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
                 {
                     if (!ValidateLenChain((byte)curZone))
                         config.WirelessZoneRetranslatorId[curZone] = 0xFF;
@@ -1097,12 +1098,12 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 byte recieverType = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (recieverType == 15 ||
-                    recieverType == 11 ||
-                    recieverType == 9 ||
-                    recieverType == 13 ||
-                    recieverType == 14 ||
-                    recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR ||
+                    recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     int curZone = Number - 18;
                     byte parentZone = ConfigProxyOrig.Configuration.WirelessZoneRetranslatorId[curZone];
@@ -1169,7 +1170,7 @@ namespace NorbeRex.Lun25.ViewModel
                 bool zoneIdEmpty = string.IsNullOrEmpty(wirelesZoneId);
                 bool lenIdMore2 = wirelesZoneId.Length > 2;
                 bool idEndsWith000000 = !wirelesZoneId.EndsWith("000000");
-                bool enabTerminal = ConfigProxy.Configuration.WirelessZonesRecieverType == 10 && 
+                bool enabTerminal = ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax && 
                       (zoneIdEmpty || 
                       lenIdMore2 && idEndsWith000000);
                 return enabTerminal; //проверка описания для терминала
@@ -1192,7 +1193,7 @@ namespace NorbeRex.Lun25.ViewModel
                         break;
                 }
 
-                if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+                if (ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax)
                 {
                     string wzoneid = GetZoneId(Number - 18);
                     if (string.IsNullOrEmpty(wzoneid) || wzoneid.StartsWith("FF")) // новое описание добавляем бесплатные зоны в список
@@ -1267,7 +1268,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         private string GetTerminalZoneNumber()
         {
-            if (ConfigProxy.Configuration.WirelessZonesRecieverType == 10)
+            if (ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax)
             {
                 string wirelessZoneId = GetZoneId(Number - 18);
                 if (wirelessZoneId.Length > 2 && !wirelessZoneId.StartsWith("FF"))
@@ -1331,7 +1332,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         protected string GetOriginalTerminalZoneNumber()
         {
-            if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 10)
+            if (ConfigProxyOrig != null && ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax)
             {
                 uint origSensorId = ConfigProxyOrig.Configuration.WirelessZones[Number - 18].SensorId;
                 string wirelessZoneId = origSensorId == UInt32.MaxValue ? string.Empty : origSensorId.ToString("X8");

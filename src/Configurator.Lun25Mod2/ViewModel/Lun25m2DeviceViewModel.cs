@@ -15,6 +15,7 @@ using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
 using Languages;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -478,13 +479,13 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 var newConfig = _confProxy.Configuration;
 
                 var cs =
-                    (newConfig.WirelessZonesRecieverType == 15 ||
-                    newConfig.WirelessZonesRecieverType == 11 ||
-                    newConfig.WirelessZonesRecieverType == 12 ||
-                    newConfig.WirelessZonesRecieverType == 14);
+                    (newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR);
 
-                var r = newConfig.WirelessZonesRecieverType == 7;
-                var n = newConfig.WirelessZonesRecieverType == 0;
+                var r = newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow;
+                var n = newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused;
 
                 _categories[4].ChildCategories[0].IsEnabled = !n;
                 _categories[4].ChildCategories[1].IsEnabled = cs | r;

@@ -4,6 +4,7 @@ using Languages;
 using NorbeRex.Lun25Mod2.Model;
 using System.Linq;
 using NorbeRex.SharedResources.Extensions;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -148,7 +149,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 // возможные ошибки при проверке заводского номера
                 string result = null;
 
-                if (ConfigProxy.Configuration.WirelessZonesRecieverType != 7) return result; // частота 868
+                if (ConfigProxy.Configuration.WirelessZonesRecieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) return result; // частота 868
 
                 if (columnName == "NewWirelesSirenId")
                 {
@@ -222,7 +223,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         string result = _tmpId;
                         var wid = pCfg.WirelessSirens.wid[Number - 1];
 
-                        if (pCfg.WirelessZonesRecieverType == 7)
+                        if (pCfg.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             if (!wid.Equals(uint.MaxValue))
                             {
@@ -253,7 +254,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _tmpId = value;
                 int dev = Number - 1;
                 var data = ConfigProxy.Configuration;
-                if (data.WirelessZonesRecieverType == 7) // частота 868, full RF address
+                if (data.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) // частота 868, full RF address
                 {
                     try
                     {
@@ -297,7 +298,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     var wid = ConfigProxyOrig.Configuration.WirelessSirens.wid[Number - 1];
                     if (!wid.Equals(uint.MaxValue))
                     {
-                        if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 7)
+                        if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             byte[] tmp = BitConverter.GetBytes(wid);
                             byte[] bytes = {tmp[3], tmp[2], tmp[1], 0};
@@ -1037,7 +1038,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 var repeaterZones = new WirelesZoneGroupViewModel(_model as Lun25m2ConfigurationProxy, 0);
 
                 byte radioType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (radioType == 15)
+                if (radioType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
                 {
                     _zoneNumbers = new List<string>() {Language.NotUse};
                     int zonesCount = 0; // zones count list begins from zero index to 47
@@ -1130,10 +1131,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 // радиус 3000м
-                if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 11 ||
-                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 14 ||
-                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 15 ||
-                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == 12) 
+                if (ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR ||
+                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    ConfigProxyOrig.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew) 
                 {
                     int curSirenNumber = Number - 1;
                     var zc = ConfigProxyOrig.Configuration;

@@ -314,7 +314,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             ImagePath = _enable ? "ok-green.png" : "ko-red.png";
             var conf = ConfigProxy.Configuration;
-            var bolValue = conf.WirelessZonesRecieverType == 0;
+            var bolValue = conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused;
             ImagePath = bolValue ? "ko-grey.png" : ImagePath;
         }
 
@@ -574,7 +574,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             OnPropertyChanged("ListSelectedIndex");
             _index = e.Value < 0 ? 0 : e.Value;
             var conf = ConfigProxy.Configuration;
-            if (conf.WirelessZonesRecieverType == 0x0F)
+            if (conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
             {
                 if ((o as string) == "OnEventZoneType")
                 {

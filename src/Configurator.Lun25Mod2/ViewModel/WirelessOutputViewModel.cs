@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -93,7 +94,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if (original.WirelessZonesRecieverType == 7)
+                        if (original.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
                             id = n.ToString("X8");
                         }
@@ -916,7 +917,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (recieverType == 11 || recieverType == 14 || recieverType == 15 || recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     var n = this.Number - 1;
                     byte retranslatorId = ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId;
@@ -956,7 +957,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 byte recieverType = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (recieverType == 11 || recieverType == 14 || recieverType == 15 || recieverType == 12)
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     var n = this.Number - 1;
                     byte retranslatorId = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
@@ -981,7 +982,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 string result = null;
-                if (ConfigProxy.Configuration.WirelessZonesRecieverType != 7) return null;
+                if (ConfigProxy.Configuration.WirelessZonesRecieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) return null;
                 switch (columnName)
                 {
                     case "WirelessOutputId":

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading.Tasks;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -200,7 +201,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     if (ConfigProxy != null)
                         conf.WirelessZonesRecieverType = newReceiverType;
 
-                    if (newReceiverType == 4)
+                    if (newReceiverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRielta)
                     {
                         if (ConfigProxy != null)
                         {
@@ -219,10 +220,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                     switch (newReceiverType)
                     {
-                        case 7:
-                        case 11:
-                        case 12:
-                        case 14:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR:
                             break;
                         default:
                             if (ConfigProxy != null)
@@ -239,9 +240,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                     switch (newReceiverType)
                     {
-                        case 11:
-                        case 12:
-                        case 14:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew:
+                        case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR:
                             break;
                         default:
                             if (ConfigProxy != null)
@@ -253,9 +254,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                                 }
                                 switch (conf.WirelessZonesRecieverType)
                                 {
-                                    case 0:
-                                    case 10:
-                                    case 13:
+                                    case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused:
+                                    case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax:
+                                    case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew:
                                         conf.WirelessOutDisabledMask = 0xffff;
                                         conf.WirelessOutArmAckDisabled = 0xffff;
                                         break;
@@ -265,7 +266,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                             break;
                     }
 
-                    if (conf.WirelessZonesRecieverType == 0xF)
+                    if (conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
                     {
                         var proxyOrig = ConfigProxyOrig.Configuration;
                         for (int i = 0; i < conf.crowWrlsSensors.Length; i++)
@@ -279,7 +280,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
                     }
 
-                    if (conf.WirelessZonesRecieverType == 0x7)
+                    if (conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                     {
                         var proxyOrig = ConfigProxyOrig.Configuration;
                         for (int i = 0; i < conf.crowWrlsSensors.Length; i++)
@@ -340,7 +341,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 var reciverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                return (reciverType == 9) || (reciverType == 13);
+                return (reciverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRim) || (reciverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAstraRimNew);
             }
         }
 
@@ -397,7 +398,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             var wrlsZonesCount = _wrlsZoneCount;
 
-            if (reciverType != 8)
+            if (reciverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeJablotron)
             {
                 for (int i = 0; i < wrlsZonesCount; i++)
                 {
@@ -411,9 +412,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             switch (reciverType)
             {
-                case 11:
-                case 12:
-                case 14:
+                case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK:
+                case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew:
+                case (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR:
                     break;
                 default:
                     for (int i = 0; i < wrlsZonesCount; i++)
@@ -501,7 +502,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 var reciverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                return (reciverType == 15) ? "Visible" : "Hidden";
+                return (reciverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir) ? "Visible" : "Hidden";
             }
         }
         public bool AlarmSecondTrigger
@@ -594,7 +595,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             GetWirelessZoneCountFromModel();
             EnableWirelesZones();
 
-            _enable = ConfigProxy.Configuration.WirelessZonesRecieverType != 0;
+            _enable = ConfigProxy.Configuration.WirelessZonesRecieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused;
 
             _rdBtModeActive = ConfigProxy.Configuration.LunAirOutsEnergySaveModeDisable == 0;
             _rdBtSensorsModeActive = ConfigProxy.Configuration.LunAirSensorLedsEnable != 0;
