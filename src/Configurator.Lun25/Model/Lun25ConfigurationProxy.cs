@@ -28,7 +28,7 @@ namespace NorbeRex.Lun25.Model
 
         protected void InitializedIsNewZonesFlag()
         {
-            this.IsNewZones = new IsNewZone[18];
+            this.IsNewZones = new IsNewZone[Lun25Configuration.ZonesCountConst];
             for (int index = 0; index < this.IsNewZones.Length; index++)
             {
                 this.IsNewZones[index] = new IsNewZone(true);
@@ -49,17 +49,17 @@ namespace NorbeRex.Lun25.Model
             
             this.Configuration.Sims = new SimConfiguration[2] { new SimConfiguration() { Sockets = new SocketConfiguration[3] }, new SimConfiguration() { Sockets = new SocketConfiguration[3] } };
             this.Configuration.SmsConfig = new SmsConfiguration() { Phone_numbers = new DialNumber[5], FilterSet = new uint[5], CheckBalansCmd = new DialNumber[2] };
-            this.Configuration.ZoneSms = new ZoneName[47];
-            this.Configuration.KeyboardZoneSms = new ZoneName[2];
-            this.Configuration.Groups = new GroupConfiguration[2];
+            this.Configuration.ZoneSms = new ZoneName[Lun25Configuration.ZoneSmsCountConst];
+            this.Configuration.KeyboardZoneSms = new ZoneName[Lun25Configuration.KeyboardZonesCountConst];
+            this.Configuration.Groups = new GroupConfiguration[Lun25Configuration.GroupsCountConst];
             this.Configuration.LindGroups = new byte[3];
             this.Configuration.TanDevice = new byte[2];
             this.Configuration.PanelId = new byte[6]; 
-            this.Configuration.WirelessZones = new WirelesZone[30];
-            this.Configuration.WLSSensorConf = new byte[30];
-            this.Configuration.Zones = new ZoneConfiguration[18];
-            this.Configuration.KeyboardZones = new ZoneConfiguration[2];
-            this.Configuration.Outs = new OutConfiguration[2];
+            this.Configuration.WirelessZones = new WirelesZone[Lun25Configuration.WirelessZonesCountConst];
+            this.Configuration.WLSSensorConf = new byte[Lun25Configuration.WirelessZonesCountConst];
+            this.Configuration.Zones = new ZoneConfiguration[Lun25Configuration.ZonesCountConst];
+            this.Configuration.KeyboardZones = new ZoneConfiguration[Lun25Configuration.KeyboardZonesCountConst];
+            this.Configuration.Outs = new OutConfiguration[Lun25Configuration.OutsCountConst];
             this.Configuration.GprsUpdates = new GprsUpdate[2];
             this.Configuration.EnableWirelesZones = new ushort[3];
             this.Configuration.ChannelPrior = new byte[5];
@@ -86,7 +86,7 @@ namespace NorbeRex.Lun25.Model
                 2638
             };            
 
-            this.AdditionalConfiguration = new AdditionalLun25Configuration { GroupPass = new GroupPasswords[2], KeyboardPass = new KeyboardPasswords[2] };
+            this.AdditionalConfiguration = new AdditionalLun25Configuration { GroupPass = new GroupPasswords[AdditionalLun25Configuration.GroupsCountConst], KeyboardPass = new KeyboardPasswords[AdditionalLun25Configuration.GroupsCountConst] };
             for (int index = 0; index < 2; index++)
             {
                 this.AdditionalConfiguration.GroupPass[index] = new GroupPasswords
@@ -101,7 +101,7 @@ namespace NorbeRex.Lun25.Model
                 };
             }
 
-            this.Lun25GroupPasswords = new AdditionalLun25Configuration { GroupPass = new GroupPasswords[2], KeyboardPass = new KeyboardPasswords[2] };
+            this.Lun25GroupPasswords = new AdditionalLun25Configuration { GroupPass = new GroupPasswords[AdditionalLun25Configuration.GroupsCountConst], KeyboardPass = new KeyboardPasswords[AdditionalLun25Configuration.GroupsCountConst] };
             this.Configuration.GsmSockets = new SocketsIPConfig[2];
 
             for (int i = 0; i < 2; i++)
@@ -110,23 +110,23 @@ namespace NorbeRex.Lun25.Model
             }
 
             this.Configuration.doorBellDisabled = new uint[2];
-            this.Configuration.OutsText = new TextSms[2];
+            this.Configuration.OutsText = new TextSms[Lun25Configuration.OutsCountConst];
             this.Configuration.WirelessSirens = new WirelessSirenConf { wid = new uint[16] };
             this.Configuration.SntpServer = new char[32];
-            this.Configuration.GroupSchedule = new GroupScheduleTime[2] {
+            this.Configuration.GroupSchedule = new GroupScheduleTime[Lun25Configuration.GroupsCountConst] {
                 new GroupScheduleTime { timeDisarm = new ushort[7], timeArm = new ushort[7] },
                 new GroupScheduleTime { timeDisarm = new ushort[7], timeArm = new ushort[7] }
             };
-            this.Configuration.WirelessZoneRetranslatorId = new byte[30];
-            this.Configuration.WirelessSirenRetranslatorId = new byte[16];
-            this.Configuration.crowWrlsSensors = new Enums.CrowWirelessSensors[30];
+            this.Configuration.WirelessZoneRetranslatorId = new byte[Lun25Configuration.WirelessZonesCountConst];
+            this.Configuration.WirelessSirenRetranslatorId = new byte[Lun25Configuration.WirelessSirensCountConst];
+            this.Configuration.crowWrlsSensors = new Enums.CrowWirelessSensors[Lun25Configuration.WirelessZonesCountConst];
             this.Configuration.panelName = new char[21];
             this.Configuration.secretIButtonKey = new byte[8];
-            this.Configuration.WrlsOuts = new WirelessOutConfig[16];
+            this.Configuration.WrlsOuts = new WirelessOutConfig[Lun25Configuration.WirelessOutsCountConst];
             for (int i = 0; i < 16; i++) this.Configuration.WrlsOuts[i].txt = string.Empty;
             this.Configuration.PrimDns = new byte[4];
             this.Configuration.SecDns = new byte[4];
-            this.Configuration.WirelessSirenLedGroup = new byte[16];
+            this.Configuration.WirelessSirenLedGroup = new byte[Lun25Configuration.WirelessSirensCountConst];
 
             this.Configuration.Res00 = 0xFF;
         }
@@ -554,7 +554,7 @@ namespace NorbeRex.Lun25.Model
             }
 
             if (this.Configuration.crowWrlsSensors == null)
-                this.Configuration.crowWrlsSensors = new Enums.CrowWirelessSensors[30];
+                this.Configuration.crowWrlsSensors = new Enums.CrowWirelessSensors[Lun25Configuration.WirelessZonesCountConst];
 
             for (int i = 0; i < this.Configuration.crowWrlsSensors.Length; i++)
             {
@@ -586,7 +586,7 @@ namespace NorbeRex.Lun25.Model
             original.Configuration.LunAirSirenLightEnable = this.Configuration.LunAirSirenLightEnable;
 
             if (this.Configuration.WirelessSirenLedGroup == null)
-                this.Configuration.WirelessSirenLedGroup = new byte[16];
+                this.Configuration.WirelessSirenLedGroup = new byte[Lun25Configuration.WirelessSirensCountConst];
 
             for (int i = 0; i < this.Configuration.WirelessSirenLedGroup.Length; i++)
             {
@@ -602,7 +602,7 @@ namespace NorbeRex.Lun25.Model
 
             if (this.Configuration.WrlsOuts == null)
             {
-                this.Configuration.WrlsOuts = new WirelessOutConfig[16];
+                this.Configuration.WrlsOuts = new WirelessOutConfig[Lun25Configuration.WirelessOutsCountConst];
                 for (int i = 0; i < 16; i++) this.Configuration.WrlsOuts[i].txt = string.Empty;
             }
 

@@ -50,7 +50,7 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (ConfigProxy.AdditionalConfiguration.GroupPass == null)
             {
-                ConfigProxy.AdditionalConfiguration.GroupPass = new GroupPasswords[2];
+                ConfigProxy.AdditionalConfiguration.GroupPass = new GroupPasswords[AdditionalLun25Configuration.GroupsCountConst];
                 if (ConfigProxy.AdditionalConfiguration.GroupPass[0].GroupPhoneNumbers == null)
                     ConfigProxy.AdditionalConfiguration.GroupPass[0].GroupPhoneNumbers = new ulong[7];
                 if (ConfigProxy.AdditionalConfiguration.GroupPass[0].IButtonKeys == null)

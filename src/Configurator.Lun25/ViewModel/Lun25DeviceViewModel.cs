@@ -76,7 +76,7 @@ namespace NorbeRex.Lun25.ViewModel
             _confProxy = configuration;
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun25Configuration.OutsCountConst];
             }
             if (_confProxy.Configuration.GprsUpdates == null) _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
 
@@ -88,7 +88,7 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (_confProxy.Configuration.WirelessZones == null || _confProxy.Configuration.WirelessZones.Length == 0 )
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZone[30];
+                _confProxy.Configuration.WirelessZones = new WirelesZone[Lun25Configuration.WirelessZonesCountConst];
             }
 
             if (_confProxy.Configuration.EnableWirelesZones == null || _confProxy.Configuration.EnableWirelesZones.Count() == 0)
@@ -105,8 +105,8 @@ namespace NorbeRex.Lun25.ViewModel
             if (_confProxy.Configuration.SmsConfig.FilterSet == null) _confProxy.Configuration.SmsConfig.FilterSet = new uint[5];
             if (_confProxy.Configuration.SmsConfig.CheckBalansCmd == null) _confProxy.Configuration.SmsConfig.CheckBalansCmd = new DialNumber[2];
 
-            if (_confProxy.Configuration.ZoneSms == null) _confProxy.Configuration.ZoneSms = new ZoneName[47];
-            if (_confProxy.Configuration.KeyboardZoneSms == null) _confProxy.Configuration.KeyboardZoneSms = new ZoneName[2];
+            if (_confProxy.Configuration.ZoneSms == null) _confProxy.Configuration.ZoneSms = new ZoneName[Lun25Configuration.ZoneSmsCountConst];
+            if (_confProxy.Configuration.KeyboardZoneSms == null) _confProxy.Configuration.KeyboardZoneSms = new ZoneName[Lun25Configuration.KeyboardZonesCountConst];
 
             if (_confProxy.Configuration.GsmSockets == null)
             {
@@ -140,18 +140,18 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (_confProxy.Configuration.doorBellDisabled == null) _confProxy.Configuration.doorBellDisabled = new uint[2];
 
-            if (_confProxy.Configuration.OutsText == null) _confProxy.Configuration.OutsText = new TextSms[2];
+            if (_confProxy.Configuration.OutsText == null) _confProxy.Configuration.OutsText = new TextSms[Lun25Configuration.OutsCountConst];
             
             if (_confProxy.Configuration.WirelessSirens.wid == null) _confProxy.Configuration.WirelessSirens.wid = new uint[16];
 
-            if (_confProxy.Configuration.GroupSchedule == null) _confProxy.Configuration.GroupSchedule = new GroupScheduleTime[2] { 
+            if (_confProxy.Configuration.GroupSchedule == null) _confProxy.Configuration.GroupSchedule = new GroupScheduleTime[Lun25Configuration.GroupsCountConst] { 
                 new GroupScheduleTime(){timeDisarm = new UInt16[7], timeArm = new UInt16[7]},
                 new GroupScheduleTime(){timeDisarm = new UInt16[7], timeArm = new UInt16[7]}
             };
 
             if (_confProxy.Configuration.KeyboardZones == null || _confProxy.Configuration.KeyboardZones.Length == 0)
             {
-                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[2];
+                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[Lun25Configuration.KeyboardZonesCountConst];
             }
 
             if (_confProxy.Configuration.KeyboardZones != null)
@@ -165,11 +165,11 @@ namespace NorbeRex.Lun25.ViewModel
             }
 
             if (_confProxy.Configuration.WirelessZoneRetranslatorId == null)
-                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[30];
+                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[Lun25Configuration.WirelessZonesCountConst];
             if (_confProxy.Configuration.WirelessSirenRetranslatorId == null)
-                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[16];
+                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[Lun25Configuration.WirelessSirensCountConst];
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
-                _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
+                _confProxy.Configuration.WirelessSirenLedGroup = new byte[Lun25Configuration.WirelessSirensCountConst];
 
             _confProxy.Configuration.StructToByteArray();
 

@@ -66,7 +66,7 @@ namespace NorbeRex.Lun25.ViewModel
             NumberTxt = string.Format("{0} ({1})", number + 1, number + 18);
             var config = ConfigProxy.Configuration;
             if (config != null && (config.WirelessZones == null || config.WirelessZones.Count() == 0))
-                config.WirelessZones = new WirelesZone[30];
+                config.WirelessZones = new WirelesZone[Lun25Configuration.WirelessZonesCountConst];
             if (config != null && (config.EnableWirelesZones == null || config.EnableWirelesZones.Count() == 0))
                 config.EnableWirelesZones = new UInt16[3];
             if (string.IsNullOrEmpty(WirelesZoneID))

@@ -46,7 +46,7 @@ namespace NorbeRex.Lun25Mod2.Model
         /// </summary>
         protected void InitializedIsNewZonesFlag()
         {
-            this.IsNewZones = new IsNewZone[22];
+            this.IsNewZones = new IsNewZone[Lun25m2Configuration.ZonesCountConst];
 
             for (int i = 0; i < this.IsNewZones.Length; i++)
             {
@@ -92,17 +92,17 @@ namespace NorbeRex.Lun25Mod2.Model
                 CheckBalansCmd = new DialNumber[2],
             };
 
-            Configuration.Groups = new GroupConfiguration[2];
+            Configuration.Groups = new GroupConfiguration[Lun25m2Configuration.GroupsCountConst];
             Configuration.LindGroups = new byte[3];
             Configuration.TanDevice = new byte[2];
             Configuration.PanelId = new byte[6];
                     
-	        Configuration.WirelessZones = new WirelesZone[30];
-	        Configuration.WLSSensorConf = new byte[30];
+	        Configuration.WirelessZones = new WirelesZone[Lun25m2Configuration.WirelessZonesCountConst];
+	        Configuration.WLSSensorConf = new byte[Lun25m2Configuration.WirelessZonesCountConst];
 
-	        Configuration.Zones = new ZoneConfiguration[22];
-	        Configuration.KeyboardZones = new ZoneConfiguration[2];
-	        Configuration.Outs = new OutConfiguration[2];
+	        Configuration.Zones = new ZoneConfiguration[Lun25m2Configuration.ZonesCountConst];
+	        Configuration.KeyboardZones = new ZoneConfiguration[Lun25m2Configuration.KeyboardZonesCountConst];
+	        Configuration.Outs = new OutConfiguration[Lun25m2Configuration.OutsCountConst];
 	        Configuration.GprsUpdates = new GprsUpdate[2];
   
             Configuration.EnableWirelesZones = new ushort[3];
@@ -159,7 +159,7 @@ namespace NorbeRex.Lun25Mod2.Model
             }
 
             Configuration.doorBellDisabled = new uint[2];
-            Configuration.OutsText = new TextSms[2];
+            Configuration.OutsText = new TextSms[Lun25m2Configuration.OutsCountConst];
 
             Configuration.WirelessSirens = new WirelessSirenConf
                                            {
@@ -183,25 +183,25 @@ namespace NorbeRex.Lun25Mod2.Model
                     },
                 };
                         
-            Configuration.WirelessZoneRetranslatorId = new byte[30];
-            Configuration.WirelessSirenRetranslatorId = new byte[16];
+            Configuration.WirelessZoneRetranslatorId = new byte[Lun25m2Configuration.WirelessZonesCountConst];
+            Configuration.WirelessSirenRetranslatorId = new byte[Lun25m2Configuration.WirelessSirensCountConst];
 
-            Configuration.crowWrlsSensors = new CrowWirelessSensors[30];
+            Configuration.crowWrlsSensors = new CrowWirelessSensors[Lun25m2Configuration.WirelessZonesCountConst];
                         
             Configuration.panelName = new byte[40];
             Configuration.secretIButtonKey = new byte[8];
             
-            Configuration.DescriptionZone = new TextDescriptionZone[54];
-            Configuration.DescriptionGroup = new TextDescriptionGroup[2];
-            Configuration.SmsMessage = new TextSmsMessage[128];
+            Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
+            Configuration.DescriptionGroup = new TextDescriptionGroup[Lun25m2Configuration.GroupsCountConst];
+            Configuration.SmsMessage = new TextSmsMessage[Lun25m2Configuration.SmsMessageCountConst];
             for (int i = 0; i < Configuration.SmsMessage.Length; i++)
                 Configuration.SmsMessage[i].txt = new byte[40];
             Configuration.DescriptionUser = new TextDescriptionUser[256];
             
-            Configuration.PmOnDelayTout = new ushort[2];
-            Configuration.PmOnTout = new ushort[2];
+            Configuration.PmOnDelayTout = new ushort[Lun25m2Configuration.OutsCountConst];
+            Configuration.PmOnTout = new ushort[Lun25m2Configuration.OutsCountConst];
 
-            Configuration.WrlsOuts = new WirelessOutConfig[16];
+            Configuration.WrlsOuts = new WirelessOutConfig[Lun25m2Configuration.WirelessOutsCountConst];
 
             for (int i = 0; i < 16; i++)
             {
@@ -211,7 +211,7 @@ namespace NorbeRex.Lun25Mod2.Model
             Configuration.PrimDns = new byte[4];
             Configuration.SecDns = new byte[4];
 
-            Configuration.WirelessSirenLedGroup = new byte[16];
+            Configuration.WirelessSirenLedGroup = new byte[Lun25m2Configuration.WirelessSirensCountConst];
         }
         
         /// <summary>
@@ -317,7 +317,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.DescriptionGroup == null)
                             {
-                this.Configuration.DescriptionGroup = new TextDescriptionGroup[2];
+                this.Configuration.DescriptionGroup = new TextDescriptionGroup[Lun25m2Configuration.GroupsCountConst];
             }
             for (int j = 0; j < Configuration.DescriptionGroup.Length; j++)
             {
@@ -834,7 +834,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.crowWrlsSensors == null)
             {
-                this.Configuration.crowWrlsSensors = new CrowWirelessSensors[30];
+                this.Configuration.crowWrlsSensors = new CrowWirelessSensors[Lun25m2Configuration.WirelessZonesCountConst];
             }
             for (int i = 0; i < Configuration.crowWrlsSensors.Length; i++)
             {
@@ -878,7 +878,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.WirelessSirenLedGroup == null)
             {
-                Configuration.WirelessSirenLedGroup = new byte[16];
+                Configuration.WirelessSirenLedGroup = new byte[Lun25m2Configuration.WirelessSirensCountConst];
             }
             for (int i = 0; i < Configuration.WirelessSirenLedGroup.Length; i++)
             {
@@ -902,7 +902,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (this.Configuration.WrlsOuts == null)
             {
-                this.Configuration.WrlsOuts = new WirelessOutConfig[16];
+                this.Configuration.WrlsOuts = new WirelessOutConfig[Lun25m2Configuration.WirelessOutsCountConst];
                 for (int i = 0; i < 16; i++)
                 {
                     Configuration.WrlsOuts[i].txt = new byte[40];
@@ -945,7 +945,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (this.Configuration.OutsText == null)
             {
-                this.Configuration.OutsText = new TextSms[2];
+                this.Configuration.OutsText = new TextSms[Lun25m2Configuration.OutsCountConst];
             }
 
             for (int i = 0; i < this.Configuration.OutsText.Length; i++)
@@ -955,7 +955,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.PmOnDelayTout == null)
             {
-                this.Configuration.PmOnDelayTout = new ushort[2];
+                this.Configuration.PmOnDelayTout = new ushort[Lun25m2Configuration.OutsCountConst];
             }
 
             for (int i = 0; i < Configuration.PmOnDelayTout.Length; i++)
@@ -965,7 +965,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.PmOnTout == null)
             {
-                this.Configuration.PmOnTout = new ushort[2];
+                this.Configuration.PmOnTout = new ushort[Lun25m2Configuration.OutsCountConst];
             }
 
             for (int i = 0; i < Configuration.PmOnTout.Length; i++)
@@ -1008,7 +1008,7 @@ namespace NorbeRex.Lun25Mod2.Model
 
             if (Configuration.DescriptionZone == null)
             {
-                this.Configuration.DescriptionZone = new TextDescriptionZone[54];
+                this.Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
             }
             for (int i = 0; i < Configuration.DescriptionZone.Length; i++)
             {
@@ -1094,7 +1094,7 @@ namespace NorbeRex.Lun25Mod2.Model
             
             if (this.Configuration.SmsMessage == null)
             {
-                this.Configuration.SmsMessage = new TextSmsMessage[128];
+                this.Configuration.SmsMessage = new TextSmsMessage[Lun25m2Configuration.SmsMessageCountConst];
             }
             for (int i = 0; i < Configuration.SmsMessage.Length; i++)
             {

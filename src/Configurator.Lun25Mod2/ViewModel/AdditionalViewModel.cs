@@ -105,7 +105,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
       if (ConfigProxy.Configuration.WLSSensorConf == null)
       {
-        ConfigProxy.Configuration.WLSSensorConf = new byte[30];
+        ConfigProxy.Configuration.WLSSensorConf = new byte[Lun25m2Configuration.WirelessZonesCountConst];
       }
 
       if (ConfigProxy.Configuration.SntpServer == null)

@@ -76,7 +76,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             //--------------------
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun25m2Configuration.OutsCountConst];
             }
             if (_confProxy.Configuration.GprsUpdates == null)
                 _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
@@ -91,7 +91,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             if (_confProxy.Configuration.WirelessZones == null ||
                 _confProxy.Configuration.WirelessZones.Length == 0)
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZone[30];
+                _confProxy.Configuration.WirelessZones = new WirelesZone[Lun25m2Configuration.WirelessZonesCountConst];
             }
 
             if (_confProxy.Configuration.EnableWirelesZones == null ||
@@ -115,7 +115,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.SmsConfig.CheckBalansCmd = new DialNumber[2];
 
             if (_confProxy.Configuration.DescriptionZone == null)
-                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[54];
+                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
 
             if (_confProxy.Configuration.GsmSockets == null)
             {
@@ -161,7 +161,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.doorBellDisabled = new uint[2];
 
             if (_confProxy.Configuration.OutsText == null)
-                _confProxy.Configuration.OutsText = new TextSms[2];
+                _confProxy.Configuration.OutsText = new TextSms[Lun25m2Configuration.OutsCountConst];
 
             if (_confProxy.Configuration.WirelessSirens.wid == null)
                 _confProxy.Configuration.WirelessSirens.wid = new uint[16];
@@ -185,7 +185,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             if (_confProxy.Configuration.KeyboardZones == null || _confProxy.Configuration.KeyboardZones.Length == 0)
             {
-                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[2];
+                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[Lun25m2Configuration.KeyboardZonesCountConst];
             }
 
             if (_confProxy.Configuration.KeyboardZones != null)
@@ -200,10 +200,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             }
 
             if (_confProxy.Configuration.WirelessZoneRetranslatorId == null)
-                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[30];
+                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[Lun25m2Configuration.WirelessZonesCountConst];
             if (_confProxy.Configuration.WirelessSirenRetranslatorId == null)
             {
-                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[16];
+                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[Lun25m2Configuration.WirelessSirensCountConst];
             }
 
 
@@ -211,32 +211,32 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.panelName = new byte[40];
 
             if (_confProxy.Configuration.DescriptionZone == null)
-                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[54];
+                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
 
             if (_confProxy.Configuration.DescriptionGroup == null)
-                _confProxy.Configuration.DescriptionGroup = new TextDescriptionGroup[2];
+                _confProxy.Configuration.DescriptionGroup = new TextDescriptionGroup[Lun25m2Configuration.GroupsCountConst];
 
             if (_confProxy.Configuration.SmsMessage == null)
-                _confProxy.Configuration.SmsMessage = new TextSmsMessage[128];
+                _confProxy.Configuration.SmsMessage = new TextSmsMessage[Lun25m2Configuration.SmsMessageCountConst];
 
             if (_confProxy.Configuration.DescriptionUser == null)
                 _confProxy.Configuration.DescriptionUser = new TextDescriptionUser[256];
 
             if (_confProxy.Configuration.PmOnDelayTout == null)
-                _confProxy.Configuration.PmOnDelayTout = new ushort[2];
+                _confProxy.Configuration.PmOnDelayTout = new ushort[Lun25m2Configuration.OutsCountConst];
             if (_confProxy.Configuration.PmOnTout == null)
-                _confProxy.Configuration.PmOnTout = new ushort[2];
+                _confProxy.Configuration.PmOnTout = new ushort[Lun25m2Configuration.OutsCountConst];
 
             if (_confProxy.Configuration.WrlsOuts == null)
             {
-                _confProxy.Configuration.WrlsOuts = new WirelessOutConfig[16];
+                _confProxy.Configuration.WrlsOuts = new WirelessOutConfig[Lun25m2Configuration.WirelessOutsCountConst];
                 for (int i = 0; i < 16; i++)
                     _confProxy.Configuration.WrlsOuts[i].txt = new byte[40];
             }
 
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
             {
-                _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
+                _confProxy.Configuration.WirelessSirenLedGroup = new byte[Lun25m2Configuration.WirelessSirensCountConst];
             }
 
 

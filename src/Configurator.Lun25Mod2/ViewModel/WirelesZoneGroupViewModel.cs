@@ -77,7 +77,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             var config = ConfigProxy.Configuration;
             if (config != null
                 && (config.WirelessZones == null || config.WirelessZones.Count() == 0))
-                config.WirelessZones = new WirelesZone[30];
+                config.WirelessZones = new WirelesZone[Lun25m2Configuration.WirelessZonesCountConst];
             if (config != null
                 && (config.EnableWirelesZones == null || config.EnableWirelesZones.Count() == 0))
                 config.EnableWirelesZones = new UInt16[3];
