@@ -346,13 +346,12 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s = ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword == 0xFFFF ||
+                return ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword == 0xFFFF ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword ==0 ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword ==-1)
                                     ? string.Empty
                                     :
                            GetStringFromHexValue(((Lun25ConfigurationProxy) _model).AdditionalConfiguration.KeyboardPass[Number-1].AdminPassword);
-                return s;
             }
             set
             {
@@ -383,13 +382,12 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s = ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword == 0xFFFF ||
+                return ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword == 0xFFFF ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword ==0 ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword ==-1)
                                     ? string.Empty
                                     :
                            GetStringFromHexValue(((Lun25ConfigurationProxy) _model).AdditionalConfiguration.KeyboardPass[Number-1].FirePassword);
-                return s;
             }
             set
             {

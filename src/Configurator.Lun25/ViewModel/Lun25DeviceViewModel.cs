@@ -220,12 +220,11 @@ namespace NorbeRex.Lun25.ViewModel
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            List<ConfigurationDto> list = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
                 new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0, TypeConfigEnum.KKM),
                 new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 8192, TypeConfigEnum.Additional),
             };
-            return list;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)

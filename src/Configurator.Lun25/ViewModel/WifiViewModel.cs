@@ -246,10 +246,9 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var dhcp = ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "" &&
+                return ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "" &&
                             ConfigProxy.Configuration.Wifi.GW.GetIpStringNew() == "" &&
                             ConfigProxy.Configuration.Wifi.SubNetMask.GetIpStringNew() == "";
-                return dhcp;
             }
             set
             {
@@ -277,10 +276,9 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var dhcp = ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty &&
+                return ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty &&
                            ConfigProxyOrig.Configuration.Wifi.GW.GetIpStringNew() == string.Empty &&
                            ConfigProxyOrig.Configuration.Wifi.SubNetMask.GetIpStringNew() == string.Empty;
-                return dhcp;
             }
         }
 

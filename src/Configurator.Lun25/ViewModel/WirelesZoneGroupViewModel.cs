@@ -1170,10 +1170,9 @@ namespace NorbeRex.Lun25.ViewModel
                 bool zoneIdEmpty = string.IsNullOrEmpty(wirelesZoneId);
                 bool lenIdMore2 = wirelesZoneId.Length > 2;
                 bool idEndsWith000000 = !wirelesZoneId.EndsWith("000000");
-                bool enabTerminal = ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax && 
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax && 
                       (zoneIdEmpty || 
-                      lenIdMore2 && idEndsWith000000);
-                return enabTerminal; //проверка описания для терминала
+                      lenIdMore2 && idEndsWith000000); //проверка описания для терминала
             }
         }
 

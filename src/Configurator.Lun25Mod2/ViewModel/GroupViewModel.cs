@@ -109,9 +109,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 AdditionalLun25m2Configuration addConfig = ConfigProxy.AdditionalConfiguration;
-                string returnedValue =  ConfigProxy != null && (addConfig.GroupPass.AdminPassword[Number - 1] == uint.MaxValue || addConfig.GroupPass.AdminPassword[Number - 1] == 0 || addConfig.GroupPass.AdminPassword[Number - 1] == ulong.MaxValue) ?
+                return ConfigProxy != null && (addConfig.GroupPass.AdminPassword[Number - 1] == uint.MaxValue || addConfig.GroupPass.AdminPassword[Number - 1] == 0 || addConfig.GroupPass.AdminPassword[Number - 1] == ulong.MaxValue) ?
                     String.Empty : GetStringFromHexValue((int)ConfigProxy.AdditionalConfiguration.GroupPass.AdminPassword[Number - 1]);
-                return returnedValue;
             }
             set
             {
@@ -144,9 +143,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 		{
             get
             {
-                string returnedValue = ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == uint.MaxValue || ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == 0 || ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == ulong.MaxValue) ?
+                return ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == uint.MaxValue || ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == 0 || ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1] == ulong.MaxValue) ?
                     String.Empty : GetStringFromHexValue((int)ConfigProxy.AdditionalConfiguration.GroupPass.FirePassword[Number - 1]);
-                return returnedValue;
             }
             set
             {

@@ -271,12 +271,11 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var config = new List<ConfigurationDto>()
+            return new List<ConfigurationDto>()
                 {
                     new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0x08070000, TypeConfigEnum.Device),
                     new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 0x0807E000, TypeConfigEnum.Setting)
                 };
-            return config;
         }
 
 

@@ -1401,10 +1401,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 bool isGreater = zoneId.Length > 2;
                 bool isNotendsWith = !zoneId.EndsWith("000000");
 
-                bool term = ConfigProxy.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex &&
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex &&
                        (isNotNull || isGreater && isNotendsWith);
-
-                return term;
             }
         }
 
