@@ -1169,10 +1169,10 @@ namespace NorbeRex.Lun25.ViewModel
                 return false;
                 bool zoneIdEmpty = string.IsNullOrEmpty(wirelesZoneId);
                 bool lenIdMore2 = wirelesZoneId.Length > 2;
-                bool idEndsWith000000 = !wirelesZoneId.EndsWith("000000");
+                bool idNotEndsWith000000 = !wirelesZoneId.EndsWith("000000");
                 return ConfigProxy.Configuration.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeAjax && 
                       (zoneIdEmpty || 
-                      lenIdMore2 && idEndsWith000000); //проверка описания для терминала
+                      lenIdMore2 && idNotEndsWith000000); //проверка описания для терминала
             }
         }
 

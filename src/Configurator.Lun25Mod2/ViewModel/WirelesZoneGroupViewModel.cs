@@ -1397,12 +1397,12 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (GetZoneType(Number - 23) == Rkf_R)
                     return false;
 
-                bool isNotNull = String.IsNullOrEmpty(zoneId);
-                bool isGreater = zoneId.Length > 2;
-                bool isNotendsWith = !zoneId.EndsWith("000000");
+                bool zoneIdEmpty = String.IsNullOrEmpty(zoneId);
+                bool lenIdMore2 = zoneId.Length > 2;
+                bool idNotEndsWith000000 = !zoneId.EndsWith("000000");
 
                 return ConfigProxy.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex &&
-                       (isNotNull || isGreater && isNotendsWith);
+                       (zoneIdEmpty || lenIdMore2 && idNotEndsWith000000);
             }
         }
 
