@@ -782,7 +782,7 @@ namespace NorbeRex.Lun25.ViewModel
       {
         var config = this.ConfigProxy.Configuration;
 
-        return config.PcnType == 2 && config.WorkMode == 0;
+        return config.PcnType == 2 && config.WorkMode == Device.WorkMode.Norm;
       }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Runtime.CompilerServices;
 using NorbeRex.Lun25.Model;
+using NorbeRex.Lun25.Model.Enums;
 using Languages;
 
 namespace NorbeRex.Lun25.ViewModel
@@ -46,7 +47,7 @@ namespace NorbeRex.Lun25.ViewModel
             for (byte i = 0; i < 4; ++i)
                 if(ConfigProxy.Configuration.ChannelPrior[i] == m_SimNumber)
                 {
-                    ConfigProxy.Configuration.ChannelPrior[i] = 0x04;
+                    ConfigProxy.Configuration.ChannelPrior[i] = (byte)ChannelTypesEnum.Dummy;
                     break;
                 }
         }

@@ -785,7 +785,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
       {
         var config = this.ConfigProxy.Configuration;
 
-        return config.PcnType == 2 && config.WorkMode == 0;
+        return config.PcnType == 2 && config.WorkMode == Device.WorkMode.Norm;
       }
     }
 

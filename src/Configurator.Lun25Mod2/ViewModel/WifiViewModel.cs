@@ -498,7 +498,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 var conf = ConfigProxy.Configuration;
-                return conf.PcnType != 2 || conf.WorkMode != 0;
+                return conf.PcnType != 2 || conf.WorkMode != Device.WorkMode.Norm;
             }
         }
 
@@ -729,10 +729,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         public bool IsSetLanWifiInChannelPriority
         {
-            get { return ConfigProxy.Configuration.ChannelPrior[0] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[1] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[2] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[3] == 2;
+            get { return ConfigProxy.Configuration.ChannelPrior[0] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[1] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[2] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[3] == (byte)ChannelTypesEnum.Wifi;
             }
         }
 
