@@ -406,7 +406,6 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             {
                 if (value != null)
                 {
-                    int key = LineTypes.KeyByValue(value);
                     if (ConfigProxy != null)
                     {
                     }

@@ -552,7 +552,6 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (buffer == null) return string.Empty;
                 var dest = Encoding.BigEndianUnicode.GetChars(buffer);
                 int count = 0;
-                count = 0;
                 for (; count < 20; ++count)
                     if (dest[count] == '\0') break;
                 if (count > 0)
@@ -585,7 +584,6 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (buffer == null) return string.Empty;
                 char[] dest = Encoding.BigEndianUnicode.GetChars(buffer);
                 int count = 0;
-                count = 0;
                 for (; count < 20; ++count)
                     if (dest[count] == '\0') break;
                 if (count > 0)
