@@ -55,8 +55,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         protected virtual void CalculateOutsCount()
         {
-            int count = 2;
-              CreateDefaultListOutViewModel(count);
+            CreateDefaultListOutViewModel(Lun25Configuration.OutsCountConst);
         }
 
         protected virtual  void CreateDefaultListOutViewModel(int count)

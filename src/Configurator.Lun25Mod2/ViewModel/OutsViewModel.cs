@@ -51,8 +51,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         protected virtual void CalculateOutsCount()
         {
-            var count = 2;
-            CreateDefaultListOutViewModel(count);
+            CreateDefaultListOutViewModel(Lun25m2Configuration.OutsCountConst);
         }
 
         protected virtual void CreateDefaultListOutViewModel(int count)
