@@ -105,7 +105,7 @@ namespace NorbeRex.Lun25.ViewModel
 
       if (ConfigProxy.Configuration.WLSSensorConf == null)
       {
-        ConfigProxy.Configuration.WLSSensorConf = new byte[30];
+        ConfigProxy.Configuration.WLSSensorConf = new byte[Lun25Configuration.WirelessZonesCountConst];
       }
 
       if (ConfigProxy.Configuration.SntpServer == null)
@@ -510,9 +510,7 @@ namespace NorbeRex.Lun25.ViewModel
     {
       get
       {
-        var result = this._secretIButtonKey.ToUpper();
-
-        return result;
+        return this._secretIButtonKey.ToUpper();
       }
 
       set
@@ -542,8 +540,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         this.Transposition(newSecretIButtonKey);
 
-        var result = string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
-        return result;
+        return string.Concat(System.Array.ConvertAll(newSecretIButtonKey, x => x.ToString("X2")));
       }
     }
 
@@ -785,7 +782,7 @@ namespace NorbeRex.Lun25.ViewModel
       {
         var config = this.ConfigProxy.Configuration;
 
-        return config.PcnType == 2 && config.WorkMode == 0;
+        return config.PcnType == 2 && config.WorkMode == Device.WorkMode.Norm;
       }
     }
 

@@ -50,7 +50,7 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (ConfigProxy.AdditionalConfiguration.GroupPass == null)
             {
-                ConfigProxy.AdditionalConfiguration.GroupPass = new GroupPasswords[2];
+                ConfigProxy.AdditionalConfiguration.GroupPass = new GroupPasswords[AdditionalLun25Configuration.GroupsCountConst];
                 if (ConfigProxy.AdditionalConfiguration.GroupPass[0].GroupPhoneNumbers == null)
                     ConfigProxy.AdditionalConfiguration.GroupPass[0].GroupPhoneNumbers = new ulong[7];
                 if (ConfigProxy.AdditionalConfiguration.GroupPass[0].IButtonKeys == null)
@@ -300,7 +300,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint EntryDelay
         {
-            get {return (uint)(ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].EntryTimeout : 0);}
+            get {return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].EntryTimeout : 0;}
             set {
                  if (ConfigProxy != null) 
                      ConfigProxy.Configuration.Groups[Number-1].EntryTimeout = value;
@@ -323,7 +323,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         public uint ExitDelay
         {
-            get { return (uint)(ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].ExitTimeout : 0); }
+            get { return ConfigProxy != null ? ConfigProxy.Configuration.Groups[Number-1].ExitTimeout : 0; }
             set {
                 if (ConfigProxy != null) 
                     ConfigProxy.Configuration.Groups[Number-1].ExitTimeout = value;
@@ -346,18 +346,17 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s = ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword == 0xFFFF ||
+                return ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword == 0xFFFF ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword ==0 ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword ==-1)
                                     ? string.Empty
                                     :
                            GetStringFromHexValue(((Lun25ConfigurationProxy) _model).AdditionalConfiguration.KeyboardPass[Number-1].AdminPassword);
-                return s;
             }
             set
             {
                 if (ConfigProxy != null) 
-                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword = value == string.Empty ? (int)0xFFFF : SetStringFromHexValue(value);
+                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].AdminPassword = value == string.Empty ? 0xFFFF : SetStringFromHexValue(value);
                 OnPropertyChanged("IsChangedAdminPassword");
             }
         }
@@ -383,18 +382,17 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s = ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword == 0xFFFF ||
+                return ConfigProxy != null && (ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword == 0xFFFF ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword ==0 ||
                         ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword ==-1)
                                     ? string.Empty
                                     :
                            GetStringFromHexValue(((Lun25ConfigurationProxy) _model).AdditionalConfiguration.KeyboardPass[Number-1].FirePassword);
-                return s;
             }
             set
             {
                 if (ConfigProxy != null)
-                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword = value == string.Empty ? (int)0xFFFF : SetStringFromHexValue(value);
+                    ConfigProxy.AdditionalConfiguration.KeyboardPass[Number - 1].FirePassword = value == string.Empty ? 0xFFFF : SetStringFromHexValue(value);
 
                 OnPropertyChanged("IsChangedFirePassword");
             }
@@ -485,9 +483,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var get = (ConfigProxy.Configuration.CommonArmDisableMask & (ushort)(0x1 << (Number - 1))) ==0;
-                
-                return get;
+                return (ConfigProxy.Configuration.CommonArmDisableMask & (ushort)(0x1 << (Number - 1))) ==0;
             }
             set
             {
@@ -591,8 +587,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s=string.Empty; 
-                return s;
+                return string.Empty;
             }
             set
             {
@@ -603,8 +598,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var s=string.Empty;
-                return s;
+                return string.Empty;
             }
         }
 

@@ -14,6 +14,7 @@ using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Extensions;
 using NorbeRex.SharedResources.Interfaces;
+using NorbeRex.Lun25.Model.Enums;
 
 namespace NorbeRex.Lun25.ViewModel
 {
@@ -75,7 +76,7 @@ namespace NorbeRex.Lun25.ViewModel
             _confProxy = configuration;
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun25Configuration.OutsCountConst];
             }
             if (_confProxy.Configuration.GprsUpdates == null) _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
 
@@ -87,7 +88,7 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (_confProxy.Configuration.WirelessZones == null || _confProxy.Configuration.WirelessZones.Length == 0 )
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZone[30];
+                _confProxy.Configuration.WirelessZones = new WirelesZone[Lun25Configuration.WirelessZonesCountConst];
             }
 
             if (_confProxy.Configuration.EnableWirelesZones == null || _confProxy.Configuration.EnableWirelesZones.Count() == 0)
@@ -104,8 +105,8 @@ namespace NorbeRex.Lun25.ViewModel
             if (_confProxy.Configuration.SmsConfig.FilterSet == null) _confProxy.Configuration.SmsConfig.FilterSet = new uint[5];
             if (_confProxy.Configuration.SmsConfig.CheckBalansCmd == null) _confProxy.Configuration.SmsConfig.CheckBalansCmd = new DialNumber[2];
 
-            if (_confProxy.Configuration.ZoneSms == null) _confProxy.Configuration.ZoneSms = new ZoneName[47];
-            if (_confProxy.Configuration.KeyboardZoneSms == null) _confProxy.Configuration.KeyboardZoneSms = new ZoneName[2];
+            if (_confProxy.Configuration.ZoneSms == null) _confProxy.Configuration.ZoneSms = new ZoneName[Lun25Configuration.ZoneSmsCountConst];
+            if (_confProxy.Configuration.KeyboardZoneSms == null) _confProxy.Configuration.KeyboardZoneSms = new ZoneName[Lun25Configuration.KeyboardZonesCountConst];
 
             if (_confProxy.Configuration.GsmSockets == null)
             {
@@ -139,18 +140,18 @@ namespace NorbeRex.Lun25.ViewModel
 
             if (_confProxy.Configuration.doorBellDisabled == null) _confProxy.Configuration.doorBellDisabled = new uint[2];
 
-            if (_confProxy.Configuration.OutsText == null) _confProxy.Configuration.OutsText = new TextSms[2];
+            if (_confProxy.Configuration.OutsText == null) _confProxy.Configuration.OutsText = new TextSms[Lun25Configuration.OutsCountConst];
             
             if (_confProxy.Configuration.WirelessSirens.wid == null) _confProxy.Configuration.WirelessSirens.wid = new uint[16];
 
-            if (_confProxy.Configuration.GroupSchedule == null) _confProxy.Configuration.GroupSchedule = new GroupScheduleTime[2] { 
+            if (_confProxy.Configuration.GroupSchedule == null) _confProxy.Configuration.GroupSchedule = new GroupScheduleTime[Lun25Configuration.GroupsCountConst] { 
                 new GroupScheduleTime(){timeDisarm = new UInt16[7], timeArm = new UInt16[7]},
                 new GroupScheduleTime(){timeDisarm = new UInt16[7], timeArm = new UInt16[7]}
             };
 
             if (_confProxy.Configuration.KeyboardZones == null || _confProxy.Configuration.KeyboardZones.Length == 0)
             {
-                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[2];
+                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[Lun25Configuration.KeyboardZonesCountConst];
             }
 
             if (_confProxy.Configuration.KeyboardZones != null)
@@ -164,13 +165,13 @@ namespace NorbeRex.Lun25.ViewModel
             }
 
             if (_confProxy.Configuration.WirelessZoneRetranslatorId == null)
-                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[30];
+                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[Lun25Configuration.WirelessZonesCountConst];
             if (_confProxy.Configuration.WirelessSirenRetranslatorId == null)
-                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[16];
+                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[Lun25Configuration.WirelessSirensCountConst];
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
-                _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
+                _confProxy.Configuration.WirelessSirenLedGroup = new byte[Lun25Configuration.WirelessSirensCountConst];
 
-            byte[] testConfigSize = ((object)_confProxy.Configuration).StructToByteArray();
+            _confProxy.Configuration.StructToByteArray();
 
             _confProxy.Configuration.SntpDisable = 0;
             _confProxy.Configuration.TimeSyncEnable = 0;
@@ -219,12 +220,11 @@ namespace NorbeRex.Lun25.ViewModel
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            List<ConfigurationDto> list = new List<ConfigurationDto>
+            return new List<ConfigurationDto>
             {
-                new ConfigurationDto(((object)_confProxy.Configuration).StructToByteArray(), 0, TypeConfigEnum.KKM),
-                new ConfigurationDto(((object)_confProxy.AdditionalConfiguration).StructToByteArray(), 8192, TypeConfigEnum.Additional),
+                new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0, TypeConfigEnum.KKM),
+                new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 8192, TypeConfigEnum.Additional),
             };
-            return list;
         }
 
         public override void LoadFromConfigurationDto(IEnumerable<IConfigurationDto> configurations)
@@ -488,10 +488,10 @@ namespace NorbeRex.Lun25.ViewModel
             if (_categories != null)
             {
                 var c = _confProxy.Configuration;
-                bool visibleNetProperties =  (c.WirelessZonesRecieverType == 0x0F || c.WirelessZonesRecieverType == 0x0B
-                                                || c.WirelessZonesRecieverType == 0x0C || c.WirelessZonesRecieverType == 0x0E) ? true : false;
-                bool visibleComBaudRate = (c.WirelessZonesRecieverType == 0x07) ? true : false;         
-                bool noVisibel = (c.WirelessZonesRecieverType == 0x00) ? true : false;
+                bool visibleNetProperties =  (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK
+                                                || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew || c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR) ? true : false;
+                bool visibleComBaudRate = (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) ? true : false;         
+                bool noVisibel = (c.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused) ? true : false;
 
                 _categories[3].ChildCategories[0].IsEnabled = !noVisibel;
                 _categories[3].ChildCategories[1].IsEnabled = visibleComBaudRate | visibleNetProperties;

@@ -246,10 +246,9 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var dhcp = ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "" &&
+                return ConfigProxy.Configuration.Wifi.IPAddres.GetIpStringNew() == "" &&
                             ConfigProxy.Configuration.Wifi.GW.GetIpStringNew() == "" &&
                             ConfigProxy.Configuration.Wifi.SubNetMask.GetIpStringNew() == "";
-                return dhcp;
             }
             set
             {
@@ -277,10 +276,9 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                var dhcp = ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty &&
+                return ConfigProxyOrig.Configuration.Wifi.IPAddres.GetIpStringNew() == string.Empty &&
                            ConfigProxyOrig.Configuration.Wifi.GW.GetIpStringNew() == string.Empty &&
                            ConfigProxyOrig.Configuration.Wifi.SubNetMask.GetIpStringNew() == string.Empty;
-                return dhcp;
             }
         }
 
@@ -500,7 +498,7 @@ namespace NorbeRex.Lun25.ViewModel
             get
             {
                 var conf = ConfigProxy.Configuration;
-                return conf.PcnType != 2 || conf.WorkMode != 0;
+                return conf.PcnType != 2 || conf.WorkMode != Device.WorkMode.Norm;
             }
         }
 
@@ -731,10 +729,10 @@ namespace NorbeRex.Lun25.ViewModel
 
         public bool IsSetLanWifiInChannelPriority
         {
-            get { return ConfigProxy.Configuration.ChannelPrior[0] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[1] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[2] == 2 ||
-                         ConfigProxy.Configuration.ChannelPrior[3] == 2;
+            get { return ConfigProxy.Configuration.ChannelPrior[0] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[1] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[2] == (byte)ChannelTypesEnum.Wifi ||
+                         ConfigProxy.Configuration.ChannelPrior[3] == (byte)ChannelTypesEnum.Wifi;
             }
         }
 

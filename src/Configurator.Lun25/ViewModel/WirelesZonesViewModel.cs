@@ -314,7 +314,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             ImagePath = _enable ? "ok-green.png" : "ko-red.png";
             var conf = ConfigProxy.Configuration;
-            var bolValue = conf.WirelessZonesRecieverType == 0;
+            var bolValue = conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused;
             ImagePath = bolValue ? "ko-grey.png" : ImagePath;
         }
 
@@ -574,7 +574,7 @@ namespace NorbeRex.Lun25.ViewModel
             OnPropertyChanged("ListSelectedIndex");
             _index = e.Value < 0 ? 0 : e.Value;
             var conf = ConfigProxy.Configuration;
-            if (conf.WirelessZonesRecieverType == 0x0F)
+            if (conf.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir)
             {
                 if ((o as string) == "OnEventZoneType")
                 {
@@ -1621,7 +1621,7 @@ namespace NorbeRex.Lun25.ViewModel
                 if (ConfigProxy != null)
                 {
                     {
-                        var t = (byte) (ConfigProxy.Configuration.crowWrlsSensors[_index].type);
+                        var t = ConfigProxy.Configuration.crowWrlsSensors[_index].type;
                         var tt = _sensorType0x.ContainsKey(t) ? _sensorType0x[t] : 1;
                         WrlsSensorTypesLunAir.TryGetValue((byte) tt, out strValue);
                     }
@@ -1656,7 +1656,7 @@ namespace NorbeRex.Lun25.ViewModel
                 string strValue = string.Empty;
                 if (ConfigProxyOrig != null)
                 {
-                    var bType = (byte) (ConfigProxyOrig.Configuration.crowWrlsSensors[_index].type);
+                    var bType = ConfigProxyOrig.Configuration.crowWrlsSensors[_index].type;
                     var tt = _sensorType0x.ContainsKey(bType) ? _sensorType0x[bType] : 1;
                     _wrlsSensorTypeLunAir.TryGetValue((byte) tt, out strValue);
                 }
@@ -1866,8 +1866,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -1893,8 +1892,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -1920,8 +1918,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0020) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0020) != 0);
             }
             set
             {
@@ -1947,8 +1944,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0040) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0040) != 0);
             }
             set
             {
@@ -2135,8 +2131,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -2275,8 +2270,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0010) != 0);
             }
             set
             {
@@ -2302,8 +2296,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x8000) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x8000) != 0);
             }
             set
             {
@@ -2329,8 +2322,7 @@ namespace NorbeRex.Lun25.ViewModel
         {
             get
             {
-                bool bValue = ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0001) != 0);
-                return bValue;
+                return ((ConfigProxy.Configuration.crowWrlsSensors[_index].settings & 0x0001) != 0);
             }
             set
             {
@@ -2676,15 +2668,15 @@ namespace NorbeRex.Lun25.ViewModel
                         else
                             break;
                     }
-                    var aaa = 30 - (outDeviceCount + sirenCount);
-                    if (aaa > 30 || aaa < 0) aaa = 30;
-                    numWirelesZones = aaa;
+                    var maxZoneCount = 30 - (outDeviceCount + sirenCount);
+                    if (maxZoneCount > 30 || maxZoneCount < 0) maxZoneCount = 30;
+                    numWirelesZones = maxZoneCount;
 
                     if (numWirelesZones != _numOld)
                     {
                         _numOld = numWirelesZones;
                         WirelesZonesNumbers.Clear();
-                        WirelesZonesNumbers = new List<string>(Enumerable.Range(0, aaa + 1).Select(x => x.ToString()));
+                        WirelesZonesNumbers = new List<string>(Enumerable.Range(0, maxZoneCount + 1).Select(x => x.ToString()));
                         CalculateWirelesZoneCount(4);
                     }
                     break;

@@ -164,9 +164,9 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     if (Number < 5)
                     {
                         ConfigProxy.Configuration.EnableTAN =
-                            (uint)(ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number));
+                            ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number);
                         ConfigProxy.Configuration.EnableMiniExtender =
-                            (uint)(ConfigProxy.Configuration.EnableMiniExtender | (uint)1 << (Number));
+                            ConfigProxy.Configuration.EnableMiniExtender | (uint)1 << (Number);
                     }
                     else
                        if (Number == 7)
@@ -176,7 +176,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     else
                     {
                         ConfigProxy.Configuration.EnableTAN =
-                            (uint)(ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number+3));
+                            ConfigProxy.Configuration.EnableTAN | (uint)1 << (Number+3);
                     }
                     PeripheralsType type = PeriferalTypes.KeyByValue(Type);
                     if (type == PeripheralsType.LindTM || type == PeripheralsType.Lind9M3)
@@ -188,8 +188,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 {
                     if (Number < 5)
                     {
-                        ConfigProxy.Configuration.EnableTAN &= (uint)~((uint)1 << (Number));
-                        ConfigProxy.Configuration.EnableMiniExtender &= (uint)~((uint)1 << (Number));
+                        ConfigProxy.Configuration.EnableTAN &= ~((uint)1 << (Number));
+                        ConfigProxy.Configuration.EnableMiniExtender &= ~((uint)1 << (Number));
                     }
                     else
                        if (Number == 7)
@@ -198,7 +198,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     }
                     else
                     {
-                        ConfigProxy.Configuration.EnableTAN &= (uint)~((uint)1 << (Number+3));
+                        ConfigProxy.Configuration.EnableTAN &= ~((uint)1 << (Number+3));
                     }
                     ResetLindMaskInAllGroups();
                 }
@@ -271,8 +271,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             set
             {
-                PeripheralsType type = (PeripheralsType)PeriferalTypes.KeyByValue(value);
-                ConfigProxy.Configuration.EnableLind = (uint)(ConfigProxy.Configuration.EnableLind & ~(uint)((uint)1 << (Number - 5)));
+                PeripheralsType type = PeriferalTypes.KeyByValue(value);
+                ConfigProxy.Configuration.EnableLind = ConfigProxy.Configuration.EnableLind & ~((uint)1 << (Number - 5));
                 if (type == PeripheralsType.LindTM || type == PeripheralsType.Lind9M3)
                 {
                     ConfigProxy.Configuration.EnableLind |= (uint)1 << (Number - 5);
@@ -348,12 +348,12 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 else
                 {
                     ResetLindMaskInAllGroups();
-                    byte ger = ConfigProxy.Configuration.LindGroups[Number - 5];
-                    if (ConfigProxy != null && ger < 3)
+                    byte lindGroup = ConfigProxy.Configuration.LindGroups[Number - 5];
+                    if (ConfigProxy != null && lindGroup < 3)
                     {
-                        groupNum.TryGetValue((GroupN)ger, out value);
-                        SetLindMaskForGroup(ger);
-                        SetLindGroupMaskForGroup(ger);
+                        groupNum.TryGetValue((GroupN)lindGroup, out value);
+                        SetLindMaskForGroup(lindGroup);
+                        SetLindGroupMaskForGroup(lindGroup);
                     }
                     else
                     {
@@ -369,8 +369,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 ResetLindMaskInAllGroups();
                 if (value == string.Empty)
                 {
-                    ConfigProxy.Configuration.EnableLind = (uint)(ConfigProxy.Configuration.EnableLind & ~(uint)((uint)1 << (Number - 5)));
-                    ConfigProxy.Configuration.LindGroups[Number - 5] = (byte)0xff;
+                    ConfigProxy.Configuration.EnableLind = ConfigProxy.Configuration.EnableLind & ~((uint)1 << (Number - 5));
+                    ConfigProxy.Configuration.LindGroups[Number - 5] = 0xff;
                 }
                 else
                 {
@@ -426,7 +426,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     ConfigProxy.Configuration.EnableTamper |= (uint)1 << (Number+3);
                 else
                 {
-                    ConfigProxy.Configuration.EnableTamper &= (uint)~((uint)1 << (Number+3));
+                    ConfigProxy.Configuration.EnableTamper &= ~((uint)1 << (Number+3));
                 }
                 OnPropertyChanged("IsChangedTamperEnable");
             }
@@ -658,13 +658,11 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             int zn = Number * 3 + 8;
             for (int i = zn; i < zn + 3; i++)
             {
-                int zoneOffset=NorbeRex.SharedResources.Extensions.CommonExtension.zoneOffset32(i-1);
-                int zoneIndex=NorbeRex.SharedResources.Extensions.CommonExtension.zoneIndex32(i-1);
                 if (ConfigProxy is not null)
                     if (Number < 5 && !Enabled)
                     {
                         for (int gn = 0; gn < 2; gn++)
-                            ConfigProxy.Configuration.Groups[gn].ZonesMask[0] &= (uint)(~(1u<<((i-1))));
+                            ConfigProxy.Configuration.Groups[gn].ZonesMask[0] &= ~(1u<<((i-1)));
                     }
             }
             if (!Enabled)

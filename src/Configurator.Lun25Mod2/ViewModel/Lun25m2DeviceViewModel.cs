@@ -15,6 +15,7 @@ using NorbeRex.SharedResources;
 using NorbeRex.SharedResources.Enums;
 using NorbeRex.SharedResources.Interfaces;
 using Languages;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -75,7 +76,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             //--------------------
             if (_confProxy.Configuration.Outs == null)
             {
-                _confProxy.Configuration.Outs = new OutConfiguration[2];
+                _confProxy.Configuration.Outs = new OutConfiguration[Lun25m2Configuration.OutsCountConst];
             }
             if (_confProxy.Configuration.GprsUpdates == null)
                 _confProxy.Configuration.GprsUpdates = new GprsUpdate[2];
@@ -90,7 +91,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             if (_confProxy.Configuration.WirelessZones == null ||
                 _confProxy.Configuration.WirelessZones.Length == 0)
             {
-                _confProxy.Configuration.WirelessZones = new WirelesZone[30];
+                _confProxy.Configuration.WirelessZones = new WirelesZone[Lun25m2Configuration.WirelessZonesCountConst];
             }
 
             if (_confProxy.Configuration.EnableWirelesZones == null ||
@@ -114,7 +115,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.SmsConfig.CheckBalansCmd = new DialNumber[2];
 
             if (_confProxy.Configuration.DescriptionZone == null)
-                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[54];
+                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
 
             if (_confProxy.Configuration.GsmSockets == null)
             {
@@ -160,7 +161,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.doorBellDisabled = new uint[2];
 
             if (_confProxy.Configuration.OutsText == null)
-                _confProxy.Configuration.OutsText = new TextSms[2];
+                _confProxy.Configuration.OutsText = new TextSms[Lun25m2Configuration.OutsCountConst];
 
             if (_confProxy.Configuration.WirelessSirens.wid == null)
                 _confProxy.Configuration.WirelessSirens.wid = new uint[16];
@@ -184,7 +185,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
             if (_confProxy.Configuration.KeyboardZones == null || _confProxy.Configuration.KeyboardZones.Length == 0)
             {
-                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[2];
+                _confProxy.Configuration.KeyboardZones = new ZoneConfiguration[Lun25m2Configuration.KeyboardZonesCountConst];
             }
 
             if (_confProxy.Configuration.KeyboardZones != null)
@@ -199,10 +200,10 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             }
 
             if (_confProxy.Configuration.WirelessZoneRetranslatorId == null)
-                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[30];
+                _confProxy.Configuration.WirelessZoneRetranslatorId = new byte[Lun25m2Configuration.WirelessZonesCountConst];
             if (_confProxy.Configuration.WirelessSirenRetranslatorId == null)
             {
-                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[16];
+                _confProxy.Configuration.WirelessSirenRetranslatorId = new byte[Lun25m2Configuration.WirelessSirensCountConst];
             }
 
 
@@ -210,36 +211,36 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 _confProxy.Configuration.panelName = new byte[40];
 
             if (_confProxy.Configuration.DescriptionZone == null)
-                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[54];
+                _confProxy.Configuration.DescriptionZone = new TextDescriptionZone[Lun25m2Configuration.DescriptionZoneCountConst];
 
             if (_confProxy.Configuration.DescriptionGroup == null)
-                _confProxy.Configuration.DescriptionGroup = new TextDescriptionGroup[2];
+                _confProxy.Configuration.DescriptionGroup = new TextDescriptionGroup[Lun25m2Configuration.GroupsCountConst];
 
             if (_confProxy.Configuration.SmsMessage == null)
-                _confProxy.Configuration.SmsMessage = new TextSmsMessage[128];
+                _confProxy.Configuration.SmsMessage = new TextSmsMessage[Lun25m2Configuration.SmsMessageCountConst];
 
             if (_confProxy.Configuration.DescriptionUser == null)
                 _confProxy.Configuration.DescriptionUser = new TextDescriptionUser[256];
 
             if (_confProxy.Configuration.PmOnDelayTout == null)
-                _confProxy.Configuration.PmOnDelayTout = new ushort[2];
+                _confProxy.Configuration.PmOnDelayTout = new ushort[Lun25m2Configuration.OutsCountConst];
             if (_confProxy.Configuration.PmOnTout == null)
-                _confProxy.Configuration.PmOnTout = new ushort[2];
+                _confProxy.Configuration.PmOnTout = new ushort[Lun25m2Configuration.OutsCountConst];
 
             if (_confProxy.Configuration.WrlsOuts == null)
             {
-                _confProxy.Configuration.WrlsOuts = new WirelessOutConfig[16];
+                _confProxy.Configuration.WrlsOuts = new WirelessOutConfig[Lun25m2Configuration.WirelessOutsCountConst];
                 for (int i = 0; i < 16; i++)
                     _confProxy.Configuration.WrlsOuts[i].txt = new byte[40];
             }
 
             if (_confProxy.Configuration.WirelessSirenLedGroup == null)
             {
-                _confProxy.Configuration.WirelessSirenLedGroup = new byte[16];
+                _confProxy.Configuration.WirelessSirenLedGroup = new byte[Lun25m2Configuration.WirelessSirensCountConst];
             }
 
 
-            var TESTBITE = _confProxy.Configuration.StructToByteArray();
+            _confProxy.Configuration.StructToByteArray();
             //--------------------
             _confProxy.Configuration.SntpDisable = 0x00;
             _confProxy.Configuration.TimeSyncEnable = 0x00;
@@ -270,12 +271,11 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         public override IEnumerable<IConfigurationDto> Configurations()
         {
-            var config = new List<ConfigurationDto>()
+            return new List<ConfigurationDto>()
                 {
-                    new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), (int)0x08070000, TypeConfigEnum.Device),
-                    new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), (int)0x0807E000, TypeConfigEnum.Setting)
+                    new ConfigurationDto(_confProxy.Configuration.StructToByteArray(), 0x08070000, TypeConfigEnum.Device),
+                    new ConfigurationDto(_confProxy.AdditionalConfiguration.StructToByteArray(), 0x0807E000, TypeConfigEnum.Setting)
                 };
-            return config;
         }
 
 
@@ -400,7 +400,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             //------------------
             //      1
             //------------------
-            tmp = (object)_confProxy.AdditionalConfiguration;
+            tmp = _confProxy.AdditionalConfiguration;
             dtos[1].Buffer.ByteArrayToStruct(ref tmp);
             _confProxy.AdditionalConfiguration = (AdditionalLun25m2Configuration)tmp;
 
@@ -478,13 +478,13 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 var newConfig = _confProxy.Configuration;
 
                 var cs =
-                    (newConfig.WirelessZonesRecieverType == 15 ||
-                    newConfig.WirelessZonesRecieverType == 11 ||
-                    newConfig.WirelessZonesRecieverType == 12 ||
-                    newConfig.WirelessZonesRecieverType == 14);
+                    (newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew ||
+                    newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR);
 
-                var r = newConfig.WirelessZonesRecieverType == 7;
-                var n = newConfig.WirelessZonesRecieverType == 0;
+                var r = newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow;
+                var n = newConfig.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeUnused;
 
                 _categories[4].ChildCategories[0].IsEnabled = !n;
                 _categories[4].ChildCategories[1].IsEnabled = cs | r;

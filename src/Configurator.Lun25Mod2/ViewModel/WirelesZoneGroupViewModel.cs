@@ -77,7 +77,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             var config = ConfigProxy.Configuration;
             if (config != null
                 && (config.WirelessZones == null || config.WirelessZones.Count() == 0))
-                config.WirelessZones = new WirelesZone[30];
+                config.WirelessZones = new WirelesZone[Lun25m2Configuration.WirelessZonesCountConst];
             if (config != null
                 && (config.EnableWirelesZones == null || config.EnableWirelesZones.Count() == 0))
                 config.EnableWirelesZones = new UInt16[3];
@@ -112,7 +112,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                var zt = GetZoneType(Number - 23);
+                GetZoneType(Number - 23);
                 return true;
             }
         }
@@ -343,7 +343,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     try
                     {
                         if (String.IsNullOrEmpty(value))
-                            config.WirelessZones[i].SensorId = (uint) 0xffffffff;
+                            config.WirelessZones[i].SensorId = 0xffffffff;
                         else
                         {
                             if (uint.Parse(value) <= 0xFFFFFE)
@@ -862,12 +862,12 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (value)
                 {
                     if (ConfigProxy != null)
-                        ConfigProxy.Configuration.doorBellDisabled[off] &= ~(UInt32) ((UInt32) 1 << ind);
+                        ConfigProxy.Configuration.doorBellDisabled[off] &= ~((UInt32) 1 << ind);
                 }
                 else
                 {
                     if (ConfigProxy != null)
-                        ConfigProxy.Configuration.doorBellDisabled[off] |= (UInt32) ((UInt32) 1 << ind);
+                        ConfigProxy.Configuration.doorBellDisabled[off] |= (UInt32) 1 << ind;
                 }
                 OnPropertyChanged("IsChangedDoorBell");
             }
@@ -1071,8 +1071,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         private string GetZoneId(int i)
         {
             uint tmp = ConfigProxy.Configuration.WirelessZones[i].SensorId;
-            var result = tmp == 0xffffffff ? string.Empty : tmp.ToString("X8");
-            return result;
+            return tmp == 0xffffffff ? string.Empty : tmp.ToString("X8");
         }
 
         public bool TerminalDescription
@@ -1328,9 +1327,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                         var result = ConfigProxyOrig.Configuration.WirelessZoneRetranslatorId[currZone];
                         if (result < 255)
                         {
-                            var ret = string.Format("{0} ({1})", result + 1, result + 23);
-
-                            return ret;
+                            return string.Format("{0} ({1})", result + 1, result + 23);
                         }
                         break;
                 }
@@ -1354,7 +1351,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             {
                 int currZone = Number - 23;
                 return ConfigProxy != null &&
-                       ((uint) ConfigProxy.Configuration.LunAirSensorTamperEnable & (1 << currZone)) > 0;
+                       (ConfigProxy.Configuration.LunAirSensorTamperEnable & (1 << currZone)) > 0;
             }
             set
             {
@@ -1378,7 +1375,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 int currZone = Number - 23;
-                return ((uint) ConfigProxyOrig.Configuration.LunAirSensorTamperEnable & (1 << currZone)) != 0;
+                return (ConfigProxyOrig.Configuration.LunAirSensorTamperEnable & (1 << currZone)) != 0;
             }
         }
 
@@ -1400,14 +1397,12 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                 if (GetZoneType(Number - 23) == Rkf_R)
                     return false;
 
-                bool isNotNull = String.IsNullOrEmpty(zoneId);
-                bool isGreater = zoneId.Length > 2;
-                bool isNotendsWith = !zoneId.EndsWith("000000");
+                bool zoneIdEmpty = String.IsNullOrEmpty(zoneId);
+                bool lenIdMore2 = zoneId.Length > 2;
+                bool idNotEndsWith000000 = !zoneId.EndsWith("000000");
 
-                bool term = ConfigProxy.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex &&
-                       (isNotNull || isGreater && isNotendsWith);
-
-                return term;
+                return ConfigProxy.Configuration.WirelessZonesRecieverType == (int) RecieverType.LunFlex &&
+                       (zoneIdEmpty || lenIdMore2 && idNotEndsWith000000);
             }
         }
 

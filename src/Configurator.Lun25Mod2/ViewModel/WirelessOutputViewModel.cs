@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
 using System.Windows;
+using NorbeRex.Lun25Mod2.Model.Enums;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -93,10 +94,8 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if ((int)original.WirelessZonesRecieverType == 7)
+                        if (original.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
                         {
-                            byte[] a = BitConverter.GetBytes(n);
-                            byte[] b = { a[3], a[2], a[1], 0 };
                             id = n.ToString("X8");
                         }
                         else
@@ -917,14 +916,14 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                byte i = ConfigProxy.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 15 || i == 12)
+                byte recieverType = ConfigProxy.Configuration.WirelessZonesRecieverType;
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     var n = this.Number - 1;
-                    byte k = ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId;
-                    if (k < 255)
+                    byte retranslatorId = ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId;
+                    if (retranslatorId < 255)
                     {
-                        var res = string.Format("{0} ({1})", k + 1, k + 145);
+                        var res = string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 145);
                         if (_zoneNumbers.Exists(x => x == res))
                             return res;
                         ConfigProxy.Configuration.WrlsOuts[n].RetranslatorId = 255;
@@ -957,15 +956,14 @@ namespace NorbeRex.Lun25Mod2.ViewModel
         {
             get
             {
-                byte i = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
-                if (i == 11 || i == 14 || i == 15 || i == 12)
+                byte recieverType = ConfigProxyOrig.Configuration.WirelessZonesRecieverType;
+                if (recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRK || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypePIRRLunR || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeLunAir || recieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeRKNew)
                 {
                     var n = this.Number - 1;
-                    byte k = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
-                    if (k < 255)
+                    byte retranslatorId = ConfigProxyOrig.Configuration.WrlsOuts[n].RetranslatorId;
+                    if (retranslatorId < 255)
                     {
-                        var res = string.Format("{0} ({1})", k + 1, k + 145);
-                        return res;
+                        return string.Format("{0} ({1})", retranslatorId + 1, retranslatorId + 145);
                     }
                 }
                 return Languages.Language.NotUse;
@@ -984,7 +982,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
             get
             {
                 string result = null;
-                if (ConfigProxy.Configuration.WirelessZonesRecieverType != 7) return null;
+                if (ConfigProxy.Configuration.WirelessZonesRecieverType != (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow) return null;
                 switch (columnName)
                 {
                     case "WirelessOutputId":
