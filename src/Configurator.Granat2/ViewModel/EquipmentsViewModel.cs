@@ -1111,20 +1111,6 @@ namespace NorbeRex.Granat2.ViewModel
         }
 
         public List<string> WrlsSensorTypeLunAirList { get; set; }
-
-        private int SensorSetLunAirIndex(int devType)
-        {
-            switch (devType)
-            {
-                case 514: return 1;
-                case 770: return 0;
-                case 1282: return 2;
-                case 1543: return 3;
-                case 1794: return 4;
-                case 2306: return 6;
-                default: return devType;
-            }
-        }
         public Dictionary<ushort, string> WrlsSensorTypesLunAir
         {
             get => _wrlsSensorTypeLunAir;
@@ -1156,7 +1142,7 @@ namespace NorbeRex.Granat2.ViewModel
                 if (ConfigProxy != null)
                 {
                     var cfg = ConfigProxy.Configuration;
-                    var set = _sensorSetLunAirDefault[SensorSetLunAirIndex(i)];
+                    var set = _sensorSetLunAirDefault[Math.Max(0, Array.IndexOf(new ushort[] { 770, 514, 1282, 1543, 1794, 2306 }, i))];
                     cfg.Equipment[_index].sensor_settings = set;
                     ConfigProxyOrig.Configuration.Equipment[_index].sensor_settings = set;
                     var wirelessType = (byte)(i >> 8);
