@@ -179,13 +179,7 @@ namespace NorbeRex.Granat2.ViewModel
       get { return ConfigProxy.Configuration.Common.masterPassword == 0 ? string.Empty : System.Text.Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxy.Configuration.Common.masterPassword)); }
       set
       {
-        var passwordBytes = new byte[4];
-        if (!string.IsNullOrEmpty(value))
-        {
-          var valueBytes = System.Text.Encoding.ASCII.GetBytes(value);
-          Array.Copy(valueBytes, passwordBytes, Math.Min(valueBytes.Length, passwordBytes.Length));
-        }
-        ConfigProxy.Configuration.Common.masterPassword = BitConverter.ToUInt32(passwordBytes, 0);
+        ConfigProxy.Configuration.Common.masterPassword = (value ?? string.Empty).ToASCIIByteUIntNew();
         OnPropertyChanged("IsChangedMasterPassword");
       }
     }

@@ -1,6 +1,7 @@
 using NorbeRex.GtLink.Model;
 using System;
 using System.Text;
+using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.GtLink.ViewModel;
 
@@ -50,10 +51,7 @@ public class AdditionalViewModel : GtLinkViewModelBase
     }
     set
     {
-      byte [] passwordBytes = new byte [4];
-      byte [] valueBytes = Encoding.ASCII.GetBytes (value ?? string.Empty);
-      Array.Copy (valueBytes, passwordBytes, Math.Min (valueBytes.Length, passwordBytes.Length));
-      ConfigProxy.Configuration.masterPassword = BitConverter.ToUInt32 (passwordBytes, 0);
+      ConfigProxy.Configuration.masterPassword = (value ?? string.Empty).ToASCIIByteUIntNew ();
       OnPropertyChanged ("IsChangedMasterPassword");
     }
   }

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using NorbeRex.Lun11.Model;
+using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.Lun11.ViewModel
 {
@@ -14,7 +15,7 @@ namespace NorbeRex.Lun11.ViewModel
             }
             set
             {
-                (_model as Lun11ConfigurationProxy).Configuration.MasterPassword = string.IsNullOrEmpty(value) ? 0 : BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.PadRight(4, '\0')), 0);
+                (_model as Lun11ConfigurationProxy).Configuration.MasterPassword = string.IsNullOrEmpty(value) ? 0 : value.ToASCIIByteUIntNew();
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }

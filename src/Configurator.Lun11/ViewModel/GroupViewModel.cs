@@ -37,10 +37,7 @@ namespace NorbeRex.Lun11.ViewModel
 
     private int SetStringFromHexValue(string value)
     {
-      byte[] ascBytes = Encoding.ASCII.GetBytes(value);
-      if (ascBytes.Length < 4)
-        Array.Resize(ref ascBytes, 4);
-      return BitConverter.ToInt32(ascBytes, 0);
+      return (int)NorbeRex.SharedResources.Extensions.CommonExtension.ToASCIIByteUIntNew(value);
     }
     #endregion
 

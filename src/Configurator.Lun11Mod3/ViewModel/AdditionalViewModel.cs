@@ -189,10 +189,7 @@ namespace NorbeRex.Lun11Mod3.ViewModel
                 : Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxy.Configuration.MasterPassword)); }
             set 
             {
-                var passwordBytes = new byte[4];
-                var sourceBytes = Encoding.ASCII.GetBytes(value ?? string.Empty);
-                Array.Copy(sourceBytes, passwordBytes, Math.Min(sourceBytes.Length, 4));
-                ConfigProxy.Configuration.MasterPassword = BitConverter.ToUInt32(passwordBytes, 0);
+                ConfigProxy.Configuration.MasterPassword = (value ?? string.Empty).ToASCIIByteUIntNew();
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }

@@ -189,10 +189,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                 : Encoding.ASCII.GetString(BitConverter.GetBytes(ConfigProxy.Configuration.MasterPassword)); }
             set 
             {
-                var passwordBytes = new byte[4];
-                var valueBytes = Encoding.ASCII.GetBytes(value ?? string.Empty);
-                Array.Copy(valueBytes, passwordBytes, Math.Min(valueBytes.Length, passwordBytes.Length));
-                ConfigProxy.Configuration.MasterPassword = BitConverter.ToUInt32(passwordBytes, 0);
+                ConfigProxy.Configuration.MasterPassword = (value ?? string.Empty).ToASCIIByteUIntNew();
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }

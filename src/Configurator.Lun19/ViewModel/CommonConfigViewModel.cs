@@ -63,7 +63,7 @@ namespace NorbeRex.Lun19.ViewModel
 
 			set
 			{
-				ConfigProxy.Configuration.CommonConfiguration.MasterPass = PasswordToUInt(value);
+				ConfigProxy.Configuration.CommonConfiguration.MasterPass = (value ?? String.Empty).ToASCIIByteUIntNew();
 				OnPropertyChanged("IsChangedMasterPassword");
 			}
 		}
@@ -79,20 +79,9 @@ namespace NorbeRex.Lun19.ViewModel
 
 			set
 			{
-				ConfigProxy.Configuration.CommonConfiguration.AdminPass = PasswordToUInt(value);
+				ConfigProxy.Configuration.CommonConfiguration.AdminPass = (value ?? String.Empty).ToASCIIByteUIntNew();
 				OnPropertyChanged("IsChangedAdminPassword");
 			}
-		}
-
-		private static uint PasswordToUInt(string value)
-		{
-			var bytes = new byte[4];
-			if (!String.IsNullOrEmpty(value))
-			{
-				var src = Encoding.ASCII.GetBytes(value);
-				Array.Copy(src, bytes, Math.Min(src.Length, bytes.Length));
-			}
-			return BitConverter.ToUInt32(bytes, 0);
 		}
 
 		public bool ConfigWithPassword

@@ -60,10 +60,7 @@ namespace NorbeRex.Lun23.ViewModel
             }
             set
             {
-                var passwordBytes = new byte[4];
-                var enteredBytes = System.Text.Encoding.ASCII.GetBytes(value ?? string.Empty);
-                Array.Copy(enteredBytes, passwordBytes, Math.Min(enteredBytes.Length, passwordBytes.Length));
-                ConfigProxy.Configuration.MasterPassword = BitConverter.ToUInt32(passwordBytes, 0);             
+                ConfigProxy.Configuration.MasterPassword = (value ?? string.Empty).ToASCIIByteUIntNew();             
                 OnPropertyChanged("IsChangedMasterPassword"); 
             }
         }

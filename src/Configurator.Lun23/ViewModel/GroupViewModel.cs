@@ -279,10 +279,7 @@ namespace NorbeRex.Lun23.ViewModel
 
         private int SetStringFromHexValue(string value)
         {
-            var source = System.Text.Encoding.ASCII.GetBytes(value);
-            var bytes = new byte[4];
-            Array.Copy(source, bytes, Math.Min(source.Length, bytes.Length));
-            return BitConverter.ToInt32(bytes, 0);
+            return (int)NorbeRex.SharedResources.Extensions.CommonExtension.ToASCIIByteUIntNew(value);
         }
 
         private void ReinitalizeGroup()

@@ -187,7 +187,7 @@ namespace NorbeRex.Lun25.ViewModel
 
       set
       {
-        this.ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.PadRight(4, '\0')), 0);
+        this.ConfigProxy.Configuration.MasterPassword = value.ToASCIIByteUIntNew();
         this.OnPropertyChanged("IsChangedMasterPassword");
       }
     }

@@ -643,10 +643,7 @@ namespace NorbeRex.Lun25.ViewModel
 
         private int SetStringFromHexValue(string value)
         {
-            byte[] src = Encoding.ASCII.GetBytes(value);
-            byte[] inp = new byte[4];
-            Array.Copy(src, inp, Math.Min(src.Length, inp.Length));
-            return BitConverter.ToInt32(inp, 0);
+            return (int)NorbeRex.SharedResources.Extensions.CommonExtension.ToASCIIByteUIntNew(value);
         }
 
         /// <summary>

@@ -187,10 +187,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
       set
       {
-        var passwordBytes = new byte[4];
-        var sourceBytes = Encoding.ASCII.GetBytes(value);
-        System.Array.Copy(sourceBytes, passwordBytes, System.Math.Min(sourceBytes.Length, 4));
-        this.ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(passwordBytes, 0);
+        this.ConfigProxy.Configuration.MasterPassword = value.ToASCIIByteUIntNew();
         this.OnPropertyChanged("IsChangedMasterPassword");
       }
     }

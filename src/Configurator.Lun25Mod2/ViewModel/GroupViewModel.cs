@@ -6,6 +6,7 @@ using System.Windows;
 using System.Collections.ObjectModel;
 using Configurator.CommonViewModel;
 using NorbeRex.Lun25Mod2.Model;
+using NorbeRex.SharedResources.Extensions;
 
 namespace NorbeRex.Lun25Mod2.ViewModel
 {
@@ -464,10 +465,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
 
         private int SetStringFromHexValue(string value)
         {
-            byte[] bytes = new byte[4];
-            byte[] source = Encoding.ASCII.GetBytes(value);
-            Array.Copy(source, bytes, Math.Min(source.Length, bytes.Length));
-            return BitConverter.ToInt32(bytes, 0); 
+            return (int)value.ToASCIIByteUIntNew();
         }
 		
 		private void ReinitalizeGroup()

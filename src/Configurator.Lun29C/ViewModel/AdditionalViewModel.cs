@@ -97,10 +97,7 @@ namespace NorbeRex.Lun29C.ViewModel
 
             set
             {
-                var passwordBytes = new byte[4];
-                var sourceBytes = Encoding.ASCII.GetBytes(value);
-                System.Array.Copy(sourceBytes, passwordBytes, System.Math.Min(sourceBytes.Length, passwordBytes.Length));
-                ConfigProxy.Configuration.MasterPassword = System.BitConverter.ToUInt32(passwordBytes, 0);
+                ConfigProxy.Configuration.MasterPassword = value.ToASCIIByteUIntNew();
                 OnPropertyChanged("IsChangedMasterPassword");
             }
         }

@@ -109,7 +109,10 @@ namespace NorbeRex.SharedResources.Extensions
 
 		public static uint ToASCIIByteUIntNew(this string value)
 		{
-			return BitConverter.ToUInt32(Encoding.ASCII.GetBytes(value.PadRight(4, '\0').ToCharArray()), 0);
+			var bytes = new byte[4];
+			var source = Encoding.ASCII.GetBytes(value.ToCharArray());
+			Array.Copy(source, bytes, Math.Min(source.Length, bytes.Length));
+			return BitConverter.ToUInt32(bytes, 0);
 		}
 
 		public static byte[] ToASCIIByteArrayNew(this string value)
