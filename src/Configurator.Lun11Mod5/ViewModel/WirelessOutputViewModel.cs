@@ -95,14 +95,7 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if (original.WirelessZonesRecieverType == 7)
-                        {
-                            id = n.ToString("X8");
-                        }
-                        else
-                        {
-                            id = n.ToString("X8");
-                        }
+                        id = n.ToString("X8");
                     }
 
                     return id;

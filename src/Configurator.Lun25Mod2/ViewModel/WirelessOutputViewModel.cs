@@ -94,14 +94,7 @@ namespace NorbeRex.Lun25Mod2.ViewModel
                     uint n = original.WrlsOuts[Number - 1].wid;
                     if (n != uint.MaxValue)
                     {
-                        if (original.WirelessZonesRecieverType == (byte) WirelesRecieverTypeEnum.WirelesRecieverTypeCrow)
-                        {
-                            id = n.ToString("X8");
-                        }
-                        else
-                        {
-                            id = n.ToString("X8");
-                        }
+                        id = n.ToString("X8");
                     }
 
                     return id;
