@@ -146,10 +146,10 @@ namespace Configurator.Tests.Lun25
                 var pcn = (PCNViewModel)device.Categories[5].CategoryViewModel;
 
                 groups.Groups[0].Keys[4].ReadKey.Command.Execute(null);
-                pcn.ReadImeiCommand.Execute(null);
 
                 var keys = ProxyOf(device).AdditionalConfiguration.GroupPass[0].IButtonKeys;
                 for (int i = 0; i < 100 && keys[4] != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
+                pcn.ReadImeiCommand.Execute(null);
                 Assert.Equal(0x00C0FFEEu, keys[4]);
                 Assert.Equal("356938035643809", pcn.Imei);
             }

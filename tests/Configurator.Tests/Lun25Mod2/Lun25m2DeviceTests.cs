@@ -185,10 +185,10 @@ namespace Configurator.Tests.Lun25Mod2
 
                 keys.LineNum = 3;
                 keys.ReadKey.Command.Execute(null);
-                pcn.ReadImeiCommand.Execute(null);
 
                 var users = ProxyOf(device).AdditionalConfiguration.GroupPass.strUser;
                 for (int i = 0; i < 100 && users[3].key != 0x00C0FFEEu; i++) System.Threading.Thread.Sleep(50);
+                pcn.ReadImeiCommand.Execute(null);
                 Assert.Equal(0x00C0FFEEu, users[3].key);
                 Assert.Equal("356938035643809", pcn.Imei);
             }
