@@ -1540,23 +1540,26 @@ namespace NorbeRex.Lun11M.ViewModel
 
 			#region Не Инициализировавшиеся в конфигурации биты выставляем в default.
 
-			Sharpness = false;
-			Contrast = false;
-			PetFilter = false;
+			if (_CameraSettings == 0 || _CameraSettings == uint.MaxValue)
+			{
+				Sharpness = false;
+				Contrast = false;
+				PetFilter = false;
 			
-			Resolution = Language.Resolution320x240;
-			PictureRate = Language.Rate2;
-			CountPicturesInSet = Language.OneShoot;
-			PicQuality = Language.NinetyPercent;
-			GainControl = 2;
-			NumberOfPulse = 2;
-			CameraEnable = 1;
-			MuteDetection = 0;
-			IndicationLED = 1;
-			SystemState = 0;
-			HoldOffTime = 4;
-			DifJpegRatio = 0;
-			JpegMode = 0;
+				Resolution = Language.Resolution320x240;
+				PictureRate = Language.Rate2;
+				CountPicturesInSet = Language.OneShoot;
+				PicQuality = Language.NinetyPercent;
+				GainControl = 2;
+				NumberOfPulse = 2;
+				CameraEnable = 1;
+				MuteDetection = 0;
+				IndicationLED = 1;
+				SystemState = 0;
+				HoldOffTime = 4;
+				DifJpegRatio = 0;
+				JpegMode = 0;
+			}
 			#endregion // Default bits
 
 			Types = new List<string>(ResolutionTypes.Values);

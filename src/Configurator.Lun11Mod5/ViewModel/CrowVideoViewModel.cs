@@ -245,22 +245,25 @@ namespace NorbeRex.Lun11Mod5.ViewModel
             ZonesNumbers.Insert(0, Language.NotUse);
             _WrlsZones = new List<string>(Enumerable.Range(145, 48).Select(x => x.ToString()));
             _WrlsZones.Insert(0, Language.NotUse);
-            Sharpness = false;
-            Contrast = false;
-            PetFilter = false;
-            Resolution = Language.Resolution320x240;
-            PictureRate = Language.Rate2;
-            CountPicturesInSet = Language.OneShoot;
-            PicQuality = Language.NinetyPercent;
-            GainControl = 2;
-            NumberOfPulse = 2;
-            CameraEnable = 1;
-            MuteDetection = 0;
-            IndicationLED = 1;
-            SystemState = 0;
-            HoldOffTime = 4;
-            DifJpegRatio = 0;
-            JpegMode = 0;
+            if (_CameraSettings == 0 || _CameraSettings == uint.MaxValue)
+            {
+                Sharpness = false;
+                Contrast = false;
+                PetFilter = false;
+                Resolution = Language.Resolution320x240;
+                PictureRate = Language.Rate2;
+                CountPicturesInSet = Language.OneShoot;
+                PicQuality = Language.NinetyPercent;
+                GainControl = 2;
+                NumberOfPulse = 2;
+                CameraEnable = 1;
+                MuteDetection = 0;
+                IndicationLED = 1;
+                SystemState = 0;
+                HoldOffTime = 4;
+                DifJpegRatio = 0;
+                JpegMode = 0;
+            }
             Types = new List<string>(ResolutionTypes.Values);
             PictureCounts = new List<string>(PicturesCount.Values);
             Rates = new List<string>(PicturesRates.Values);

@@ -158,6 +158,22 @@ namespace Configurator.Tests.Lun11M
         }
 
         [Fact]
+        public void CrowVideo_ALoadedCameraKeepsItsSettings_ANewOneGetsTheDefaults()
+        {
+            var page = new Lun11MWirelesZonesViewModel(_proxy);
+            page.ReciverType = L.WirelesReciver_Crow;
+            page.WirelesZonesCount = "2";
+            Conf.CrowVideoConfiguration[2].StateMode = 0x01 | (1 << 1);
+            Conf.CrowVideoConfiguration[2].CameraSettings = 0x12345678;
+
+            Assert.Equal(L.CrowVideoN + "3", ((Lun11MWirelesZoneGroupViewModel)page.WirelesZones[1]).CrowNumber);
+            Assert.Equal(0x12345678u, Conf.CrowVideoConfiguration[2].CameraSettings);
+
+            ((Lun11MWirelesZoneGroupViewModel)page.WirelesZones[0]).CrowNumber = L.CrowVideoN + "4";
+            Assert.NotEqual(0u, Conf.CrowVideoConfiguration[3].CameraSettings);
+        }
+
+        [Fact]
         public void CommonArm_IsKeptOnlyForUsualGroups()
         {
             var group = new Lun11MGroupViewModel(_proxy, 4) { Type = L.GroupLogicUsual, CommonArm = true };

@@ -105,6 +105,17 @@ namespace Configurator.Tests.Lun11Mod5
         }
 
         [Fact]
+        public void CrowVideoPage_ALoadedCameraKeepsItsSettings()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.CrowVideoConfig[2].CameraSettings = 0x12345678;
+
+            new CrowVideoViewModel(proxy, 2, 146);
+
+            Assert.Equal(0x12345678u, proxy.Configuration.CrowVideoConfig[2].CameraSettings);
+        }
+
+        [Fact]
         public void KeyboardsPage_CountEnablesTheFirstKeyboards_TheirZones_AndTheBusMask()
         {
             var proxy = Proxy();
