@@ -142,6 +142,11 @@ namespace NorbeRex.Lun11Mod5.ViewModel
                     DateTime res = DateTime.Parse(value, System.Globalization.CultureInfo.InvariantCulture,
                                                     System.Globalization.DateTimeStyles.AdjustToUniversal);
                     int time = res.Hour * 3600 + res.Minute * 60 + res.Second;
+                    if (time >= UInt16.MaxValue)
+                    {
+                        OnPropertyChanged("TimeToPush");
+                        return;
+                    }
                     ConfigProxy.Configuration.GrifZoneSettings[Number - 1].TimeToPush = (UInt16)(time);
                     OnPropertyChanged("IsChangedTimeToPush");
                 }

@@ -109,6 +109,20 @@ namespace Configurator.Tests.Lun11Mod3
         }
 
         [Fact]
+        public void ZonesPage_AGrifZonesPushTimeBeyondEighteenHours_IsNotStored()
+        {
+            var proxy = Proxy();
+            proxy.Configuration.Zones[2].Group = 0;
+            proxy.Configuration.Groups[0].GroupType = 4;
+            var zone = (OwnZoneViewModel)new ZonesViewModel(proxy).Zones[2];
+
+            zone.TimeToPush = "10:00:00";
+            zone.TimeToPush = "19:00:00";
+
+            Assert.Equal(36000, proxy.Configuration.GrifZoneSettings[2].TimeToPush);
+        }
+
+        [Fact]
         public void KeyboardsAndBusPages_EnableKeyboardsAndALind()
         {
             var proxy = Proxy();
