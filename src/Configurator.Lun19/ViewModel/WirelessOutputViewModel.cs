@@ -88,16 +88,7 @@ namespace NorbeRex.Lun19.ViewModel
                 var wirelessOutputId = config.WrlsOuts[Number - 1].wid;
                 if (wirelessOutputId != UInt32.MaxValue)
                 {
-                  if (config.Radio.WirelessZonesRecieverType == (byte)WirelesRecieverTypeEnum.RieltaRk)
-                  {
-                    var val = BitConverter.GetBytes(wirelessOutputId);
-                    var senId = new[] { val[3], val[2], val[1], (byte)0 };
-                    res = BitConverter.ToUInt32(senId, 0).ToString();
-                  }
-                  else
-                  {
-                    res = wirelessOutputId.ToString("X8");
-                  }
+                  res = wirelessOutputId.ToString("X8");
                 }
                 return res;
               }
@@ -306,7 +297,7 @@ namespace NorbeRex.Lun19.ViewModel
                 return null;
               try
               {
-                var id = UInt32.Parse(WirelessOutputId);
+                var id = UInt32.Parse(WirelessOutputId, NumberStyles.AllowHexSpecifier) >> 8;
                 if (id < 1 || id > 16777214)
                   return Languages.Language.EnterNumberRange;
               }
@@ -316,14 +307,14 @@ namespace NorbeRex.Lun19.ViewModel
               }
               var index = Number - 1;
               var config = ConfigProxy.Configuration;
-              var id1 = config.WirelessSirens.wid[index] & 0xffffff00;
-              for (int i = 0; i < Lun19Consts.MaxWirelessSirens; ++i)
+              var id1 = config.WrlsOuts[index].wid & 0xffffff00;
+              for (int i = 0; i < Lun19Consts.MaxWirelessOutputs; ++i)
               {
                 if (i == index)
                   continue;
-                if ((config.WirelessSirens.wid[i] & 0x000000ff) == 0xff)
+                if ((config.WrlsOuts[i].wid & 0x000000ff) == 0xff)
                   continue;
-                var id2 = config.WirelessSirens.wid[i] & 0xffffff00;
+                var id2 = config.WrlsOuts[i].wid & 0xffffff00;
                 if (id2 == id1)
                   return Languages.Language.DevIdExists;
               }

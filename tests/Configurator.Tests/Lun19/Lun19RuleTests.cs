@@ -136,6 +136,21 @@ namespace Configurator.Tests.Lun19
         }
 
         [Fact]
+        public void RieltaRadioOutput_ALoadedHexIdShowsNoChange_AndIsCheckedAgainstTheOtherOutputs()
+        {
+            Conf.Radio.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.RieltaRk;
+            Conf.WrlsOuts[0].wid = 0xABCDEF00;
+            _proxy.Clone();
+            var output = new WirelessOutputsViewModel(_proxy) { WirelesOutputsCount = "1" }.WirelesOutputs[0];
+
+            Assert.Equal("ABCDEF00", output.WirelessOutputId);
+            Assert.False(output.IsChangedWirelessOutputId);
+            Assert.Null(output["WirelessOutputId"]);
+            Conf.WrlsOuts[1].wid = 0xABCDEF01;
+            Assert.Equal(L.DevIdExists, output["WirelessOutputId"]);
+        }
+
+        [Fact]
         public void RadioZone_AKeyFobChosenAsTerminalIsSetUnusedNotTheZoneItServes()
         {
             Conf.Radio.WirelessZonesRecieverType = (byte)WirelesRecieverTypeEnum.Crow;
